@@ -1,0 +1,34 @@
+using UnityEngine;
+
+/// <summary>
+/// Grays the ambient sky color while enabled and restores the cached value when disabled.
+/// </summary>
+public class GrayscaleAmbientLight : Singleton<GrayscaleAmbientLight>
+{
+    // revert
+    private Color sky;
+    private Color equator;
+    private Color ground;
+    private float illuminanceSky;
+    private float illuminanceEquator;
+    private float illuminanceGround;
+
+    private void Awake()
+    {
+        CacheSingleton(this);
+    }
+
+    private void OnEnable()
+    {
+        // Caches before overwriting; OnDisable writes this back, so the order matters.
+        sky = RenderSettings.ambientSkyColor;
+
+        Color grayscale = RenderSettings.ambientSkyColor.GetGrayscale();
+        RenderSettings.ambientSkyColor = grayscale;
+    }
+
+    private void OnDisable()
+    {
+        RenderSettings.ambientSkyColor = sky;
+    }
+}

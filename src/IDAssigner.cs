@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class IDAssigner: MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

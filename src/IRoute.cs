@@ -1,0 +1,7 @@
+/// <summary>
+/// Generic, so each implementer picks its own route type; readable and settable.
+/// </summary>
+internal interface IRoute<TRoute>
+{
+    TRoute Route { get; set; }
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Same as IScalableUI without SetRawScale, for elements that only step up or down.
+/// </summary>
+internal interface ISimpleScalableUI
+{
+    void ScaleUp();
+    void ScaleDown();
+}

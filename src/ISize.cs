@@ -1,0 +1,7 @@
+internal interface ISize
+{
+    /// <summary>
+    /// Property form of ISizeable.SetSize that also lets callers read the size back.
+    /// </summary>
+    float Size { get; set; }
+}

@@ -1,0 +1,7 @@
+public interface ISpreadable : IEnableDisable
+{
+    /// <summary>
+    /// Only a minimum is exposed; enabling and disabling come from IEnableDisable.
+    /// </summary>
+    float MinSpread { get; }
+}

@@ -1,0 +1,8 @@
+public interface IStunIndicator
+{
+    /// <summary>
+    /// Separate show and hide calls; callers must pair them themselves.
+    /// </summary>
+    void ShowStunIndicator();
+    void HideStunIndicator();
+}

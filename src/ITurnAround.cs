@@ -1,0 +1,8 @@
+internal interface ITurnAround
+{
+    /// <summary>
+    /// Read-only here; the speed arrives per call, not from ITurnAroundSpeed.
+    /// </summary>
+    bool Enabled { get; }
+    void TurnAround(float speed);
+}

@@ -1,0 +1,7 @@
+internal interface IVisualNoiseMaker
+{
+    /// <summary>
+    /// No arguments, so any position or strength must come from the implementer.
+    /// </summary>
+    void MakeVisualNoise();
+}

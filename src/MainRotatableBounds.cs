@@ -1,0 +1,6 @@
+using UnityEngine;
+
+/// <summary>
+/// Adds no members and behaves like RotatableBounds.
+/// </summary>
+public class MainRotatableBounds : RotatableBounds {}

@@ -1,0 +1,7 @@
+namespace SmartLocalization
+{
+    /// <summary>
+    /// Handler for ChangeLanguageEvent.
+    /// </summary>
+    public delegate void ChangeLanguageEventHandler(LanguageManager thisLanguageManager);
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Singleton speech bubble with its own instance slot.
+/// </summary>
+public class SpeechBubbleDouble : SpeechBubble<SpeechBubbleDouble>
+{
+}
