@@ -1,0 +1,13 @@
+// The Host's scene table: each scene's name, build index and builder. A builder makes the scene's
+// objects in code, with their components and inspector values set as the scene file would.
+using UnityEngine.SceneManagement;
+
+namespace Host {
+    public static class Scenes {
+        public const string Menu = "Menu";
+
+        public static void Register() {
+            SceneManager.Register(Menu, 0, MenuScene.Build);
+        }
+    }
+}

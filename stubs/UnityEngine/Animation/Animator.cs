@@ -1,0 +1,179 @@
+// Stand-in for Unity's UnityEngine.Animator: no controller assets exist, so it stores its parameters
+// and a current state per layer whose normalizedTime advances with scaled time and speed. Play and
+// CrossFade enter a state at once (IsInTransition is false). A state lasts 1 s unless the Host gives
+// it a length; the Host may also give the few transitions a scene's flow waits on (DefineState,
+// DefineTransition), the part of a controller asset that the game's code relies on.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public struct AnimatorStateInfo {
+        internal int hash;
+        internal float normalized;
+        internal float stateLength;
+        internal bool looping;
+
+        public int shortNameHash { get { return hash; } }
+        public int fullPathHash { get { return hash; } }
+        public int nameHash { get { return hash; } }
+        public float normalizedTime { get { return normalized; } }
+        public float length { get { return stateLength; } }
+        public bool loop { get { return looping; } }
+        public float speed { get { return 1f; } }
+        public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
+    }
+
+    public class Animator : Behaviour, IEngineUpdate {
+        sealed class StateDef {
+            public float length = 1f;
+            public bool loop;
+            public int next;
+        }
+
+        sealed class TransitionDef {
+            public int from;
+            public int parameter;
+            public bool value;
+            public int to;
+        }
+
+        static readonly Dictionary<int, string> names = new Dictionary<int, string>();
+
+        [NonSerialized] readonly Dictionary<int, float> floats = new Dictionary<int, float>();
+        [NonSerialized] readonly Dictionary<int, int> ints = new Dictionary<int, int>();
+        [NonSerialized] readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
+        [NonSerialized] readonly HashSet<int> triggers = new HashSet<int>();
+        [NonSerialized] readonly Dictionary<int, int> layerState = new Dictionary<int, int>();
+        [NonSerialized] readonly Dictionary<int, float> layerTime = new Dictionary<int, float>();
+        Dictionary<int, StateDef> states = new Dictionary<int, StateDef>();
+        List<TransitionDef> transitions = new List<TransitionDef>();
+        public float speed = 1f;
+        public bool applyRootMotion;
+
+        public bool isInitialized {
+            get { return awakeCalled && gameObject.activeInHierarchy; }
+        }
+
+        public static int StringToHash(string name) {
+            unchecked {
+                int hash = (int)2166136261;
+                foreach (char c in name) hash = (hash ^ c) * 16777619;
+                names[hash] = name;
+                return hash;
+            }
+        }
+
+        /// The name a hash was made from, for showing the current state.
+        internal static string NameOf(int hash) {
+            return names.TryGetValue(hash, out string n) ? n : hash.ToString();
+        }
+
+        #region What the Host gives in place of a controller asset
+        internal void DefineState(string name, float length, bool loop = false, string next = null) {
+            states[StringToHash(name)] = new StateDef { length = length, loop = loop, next = next == null ? 0 : StringToHash(next) };
+        }
+
+        /// From a state (null for any), when a bool parameter has that value or a trigger is set, go to a state.
+        internal void DefineTransition(string from, string parameter, bool value, string to) {
+            transitions.Add(new TransitionDef { from = from == null ? 0 : StringToHash(from), parameter = StringToHash(parameter), value = value, to = StringToHash(to) });
+        }
+
+        internal string CurrentStateName(int layer = 0) {
+            return layerState.TryGetValue(layer, out int h) ? NameOf(h) : "";
+        }
+        #endregion
+
+        #region Parameters
+        public void SetBool(int id, bool value) { bools[id] = value; }
+        public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
+        public bool GetBool(int id) { return bools.TryGetValue(id, out bool v) && v; }
+        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
+        public void SetFloat(int id, float value) { floats[id] = value; }
+        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
+        public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
+        public float GetFloat(int id) { return floats.TryGetValue(id, out float v) ? v : 0f; }
+        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
+        public void SetInteger(int id, int value) { ints[id] = value; }
+        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
+        public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : 0; }
+        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
+        public void SetTrigger(int id) { triggers.Add(id); }
+        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
+        public void ResetTrigger(int id) { triggers.Remove(id); }
+        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
+
+        /// Whether a trigger is set and not yet used by a transition.
+        internal bool IsTriggerSet(int id) { return triggers.Contains(id); }
+        #endregion
+
+        #region States
+        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity) {
+            int l = layer < 0 ? 0 : layer;
+            StateDef def = Def(stateNameHash);
+            layerState[l] = stateNameHash;
+            layerTime[l] = float.IsNegativeInfinity(normalizedTime) ? 0f : normalizedTime * def.length;
+        }
+
+        public void Play(string stateName, int layer = -1, float normalizedTime = float.NegativeInfinity) {
+            Play(StringToHash(stateName), layer, normalizedTime);
+        }
+
+        public void CrossFade(int stateNameHash, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) {
+            Play(stateNameHash, layer, normalizedTimeOffset);
+        }
+
+        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) {
+            Play(StringToHash(stateName), layer, normalizedTimeOffset);
+        }
+
+        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1) {
+            Play(StringToHash(stateName), layer);
+        }
+
+        StateDef Def(int hash) {
+            return states.TryGetValue(hash, out StateDef d) ? d : new StateDef();
+        }
+
+        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex) {
+            layerState.TryGetValue(layerIndex, out int hash);
+            layerTime.TryGetValue(layerIndex, out float t);
+            StateDef def = Def(hash);
+            return new AnimatorStateInfo { hash = hash, normalized = def.length > 0f ? t / def.length : 1f, stateLength = def.length, looping = def.loop };
+        }
+
+        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) {
+            return default(AnimatorStateInfo);
+        }
+
+        public bool IsInTransition(int layerIndex) {
+            return false;
+        }
+
+        public void Rebind() {
+            layerState.Clear();
+            layerTime.Clear();
+        }
+
+        void IEngineUpdate.EngineUpdate() {
+            foreach (int layer in new List<int>(layerTime.Keys)) {
+                int hash = layerState[layer];
+                StateDef def = Def(hash);
+                float t = layerTime[layer] + Time.deltaTime * speed;
+                if (!def.loop && def.next != 0 && t >= def.length) {
+                    Play(def.next, layer);
+                    continue;
+                }
+                layerTime[layer] = t;
+            }
+            foreach (TransitionDef tr in transitions) {
+                layerState.TryGetValue(0, out int current);
+                if ((tr.from != 0 && tr.from != current) || current == tr.to) continue;
+                bool fires = triggers.Contains(tr.parameter) ? tr.value : (bools.TryGetValue(tr.parameter, out bool b) && b == tr.value);
+                if (!fires) continue;
+                triggers.Remove(tr.parameter);
+                Play(tr.to, 0);
+            }
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,117 @@
+// Stand-in for Unity's UnityEngine.CharacterController: an upright capsule that Move displaces without
+// pushing anything; it counts as a moving body for trigger messages.
+namespace UnityEngine {
+    public class CharacterController : Collider {
+        public Vector3 center;
+        public float radius = 0.5f;
+        public float height = 2f;
+        public float slopeLimit = 45f;
+        public float stepOffset = 0.3f;
+        public float skinWidth = 0.08f;
+        public bool detectCollisions = true;
+        [System.NonSerialized] Vector3 lastVelocity;
+        [System.NonSerialized] bool grounded;
+
+        public Vector3 velocity {
+            get { return lastVelocity; }
+        }
+
+        public bool isGrounded {
+            get { return grounded; }
+        }
+
+        public CollisionFlags Move(Vector3 motion) {
+            transform.position += motion;
+            float dt = Time.deltaTime;
+            lastVelocity = dt > 0f ? motion / dt : Vector3.zero;
+            grounded = motion.y <= 0f && Physics.Raycast(WorldCenter, Vector3.down, HalfSegment + WorldRadius + skinWidth + 0.01f, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore);
+            return grounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+
+        public bool SimpleMove(Vector3 speed) {
+            Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
+            return grounded;
+        }
+
+        internal override Vector3 WorldCenter {
+            get { return transform.TransformPoint(center); }
+        }
+
+        internal float WorldRadius {
+            get { Vector3 s = transform.lossyScale; return radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Abs(s.z)); }
+        }
+
+        internal float HalfSegment {
+            get { return Mathf.Max(0f, height * Mathf.Abs(transform.lossyScale.y) * 0.5f - WorldRadius); }
+        }
+
+        internal override float BoundingRadius {
+            get { return HalfSegment + WorldRadius; }
+        }
+
+        Vector3 SegmentPoint(float t) {
+            Vector3 up = transform.up * HalfSegment;
+            return WorldCenter - up + up * (2f * t);
+        }
+
+        float ClosestT(Vector3 point) {
+            Vector3 a = SegmentPoint(0f), b = SegmentPoint(1f), ab = b - a;
+            float len = ab.sqrMagnitude;
+            return len < 1e-8f ? 0f : Mathf.Clamp01(Vector3.Dot(point - a, ab) / len);
+        }
+
+        internal override Vector3 ClosestPointTo(Vector3 point) {
+            Vector3 s = SegmentPoint(ClosestT(point));
+            Vector3 d = point - s;
+            float r = WorldRadius;
+            return d.sqrMagnitude <= r * r ? point : s + d.normalized * r;
+        }
+
+        /// The segment point nearest the other shape, found by a ternary search (distance to a
+        /// convex shape is convex along the segment).
+        internal bool OverlapsShape(Collider other) {
+            float lo = 0f, hi = 1f;
+            for (int i = 0; i < 40; i++) {
+                float m1 = lo + (hi - lo) / 3f, m2 = hi - (hi - lo) / 3f;
+                if (Gap(other, SegmentPoint(m1)) <= Gap(other, SegmentPoint(m2))) hi = m2; else lo = m1;
+            }
+            return Gap(other, SegmentPoint((lo + hi) * 0.5f)) <= WorldRadius;
+        }
+
+        static float Gap(Collider other, Vector3 p) {
+            if (other is CharacterController cc) {
+                Vector3 s = cc.SegmentPoint(cc.ClosestT(p));
+                return Mathf.Max(0f, (p - s).magnitude - cc.WorldRadius);
+            }
+            return (other.ClosestPointTo(p) - p).magnitude;
+        }
+
+        internal override float RayEnter(Ray ray, out Vector3 normal) {
+            normal = Vector3.zero;
+            float r = WorldRadius;
+            Vector3 a = SegmentPoint(0f), b = SegmentPoint(1f);
+            if ((ClosestPointTo(ray.origin) - ray.origin).sqrMagnitude < 1e-10f) return -1f;
+            // March along the ray to the first point within the radius of the segment.
+            float best = -1f;
+            float step = Mathf.Max(0.01f, r * 0.1f);
+            float reach = (ray.origin - WorldCenter).magnitude + BoundingRadius;
+            for (float t = 0f; t <= reach; t += step) {
+                Vector3 p = ray.GetPoint(t);
+                Vector3 s = SegmentPoint(ClosestT(p));
+                if ((p - s).sqrMagnitude <= r * r) {
+                    float lo = Mathf.Max(0f, t - step), hi = t;
+                    for (int i = 0; i < 20; i++) {
+                        float mid = (lo + hi) * 0.5f;
+                        Vector3 q = ray.GetPoint(mid);
+                        if ((q - SegmentPoint(ClosestT(q))).sqrMagnitude <= r * r) hi = mid; else lo = mid;
+                    }
+                    best = hi;
+                    Vector3 hit = ray.GetPoint(best);
+                    normal = (hit - SegmentPoint(ClosestT(hit))).normalized;
+                    break;
+                }
+            }
+            return best;
+        }
+    }
+}

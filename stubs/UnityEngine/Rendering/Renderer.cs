@@ -1,0 +1,140 @@
+// Stand-in for Unity's renderers (Renderer, MeshRenderer, SkinnedMeshRenderer, SpriteRenderer,
+// LineRenderer, TrailRenderer): nothing is drawn; what is set on them is kept and returned.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine {
+    public class Renderer : Component {
+        [SerializeField] bool enabledValue = true;
+        [SerializeField] Material sharedMaterialValue;
+        [NonSerialized] Material instanceMaterial;
+        public int sortingOrder;
+        public string sortingLayerName = "Default";
+
+        public bool enabled {
+            get { return enabledValue; }
+            set { enabledValue = value; }
+        }
+
+        public bool isVisible {
+            get { return enabledValue && gameObject.activeInHierarchy; }
+        }
+
+        /// The renderer's own copy of its material, made on first use as Unity does.
+        public Material material {
+            get {
+                if (instanceMaterial == null) {
+                    instanceMaterial = sharedMaterialValue != null ? new Material(sharedMaterialValue) : new Material((Shader)null);
+                    sharedMaterialValue = instanceMaterial;
+                }
+                return instanceMaterial;
+            }
+            set { instanceMaterial = value; sharedMaterialValue = value; }
+        }
+
+        public Material sharedMaterial {
+            get { return sharedMaterialValue; }
+            set { sharedMaterialValue = value; instanceMaterial = null; }
+        }
+
+        public Material[] materials {
+            get { return new[] { material }; }
+            set { material = value.Length > 0 ? value[0] : null; }
+        }
+
+        public Material[] sharedMaterials {
+            get { return new[] { sharedMaterialValue }; }
+            set { sharedMaterial = value.Length > 0 ? value[0] : null; }
+        }
+
+        /// World bounds: the mesh's bounds moved by the transform, or a unit box at the object.
+        public Bounds bounds {
+            get {
+                MeshFilter filter = GetComponent<MeshFilter>();
+                Mesh mesh = filter != null ? filter.sharedMesh : null;
+                if (mesh == null || mesh.vertexCount == 0) return new Bounds(transform.position, Vector3.Scale(Vector3.one, AbsScale));
+                var b = new Bounds(transform.TransformPoint(mesh.vertices[0]), Vector3.zero);
+                foreach (Vector3 v in mesh.vertices) b.Encapsulate(transform.TransformPoint(v));
+                return b;
+            }
+        }
+
+        Vector3 AbsScale {
+            get { Vector3 s = transform.lossyScale; return new Vector3(Mathf.Abs(s.x), Mathf.Abs(s.y), Mathf.Abs(s.z)); }
+        }
+    }
+
+    public class MeshRenderer : Renderer {
+    }
+
+    public class SkinnedMeshRenderer : Renderer {
+        public Mesh sharedMesh;
+    }
+
+    public sealed class SpriteRenderer : Renderer {
+        public Sprite sprite;
+        public Color color = Color.white;
+        public bool flipX;
+        public bool flipY;
+    }
+
+    public sealed class LineRenderer : Renderer {
+        [SerializeField] List<Vector3> positions = new List<Vector3>();
+        public Color startColor = Color.white;
+        public Color endColor = Color.white;
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+        public bool useWorldSpace = true;
+
+        public int positionCount {
+            get { return positions.Count; }
+            set {
+                while (positions.Count < value) positions.Add(Vector3.zero);
+                if (positions.Count > value) positions.RemoveRange(value, positions.Count - value);
+            }
+        }
+
+        [Obsolete("Use positionCount instead")]
+        public int numPositions {
+            get { return positionCount; }
+            set { positionCount = value; }
+        }
+
+        [Obsolete("Use positionCount instead")]
+        public void SetVertexCount(int count) {
+            positionCount = count;
+        }
+
+        public void SetPosition(int index, Vector3 position) {
+            positions[index] = position;
+        }
+
+        public Vector3 GetPosition(int index) {
+            return positions[index];
+        }
+
+        public void SetPositions(Vector3[] newPositions) {
+            positions = new List<Vector3>(newPositions);
+        }
+
+        public void SetColors(Color start, Color end) {
+            startColor = start;
+            endColor = end;
+        }
+
+        public void SetWidth(float start, float end) {
+            startWidth = start;
+            endWidth = end;
+        }
+    }
+
+    public sealed class TrailRenderer : Renderer {
+        public float time = 5f;
+        public float startWidth = 1f;
+        public float endWidth = 1f;
+        public bool emitting = true;
+
+        public void Clear() {
+        }
+    }
+}

@@ -1,0 +1,18 @@
+// Stand-in for Unity's UnityEngine.Canvas and UnityEngine.CanvasGroup: switches and values kept as data.
+namespace UnityEngine {
+    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
+
+    public sealed class Canvas : Behaviour {
+        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
+        public int sortingOrder;
+        public float scaleFactor = 1f;
+        public Camera worldCamera;
+    }
+
+    public sealed class CanvasGroup : Behaviour {
+        public float alpha = 1f;
+        public bool interactable = true;
+        public bool blocksRaycasts = true;
+        public bool ignoreParentGroups;
+    }
+}

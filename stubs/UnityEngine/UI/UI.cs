@@ -1,0 +1,134 @@
+// Stand-in for Unity's UnityEngine.UI: Graphic, Image, Text, Selectable, Button, Toggle, Slider,
+// CanvasScaler and GraphicRaycaster. Nothing is drawn; a Button invokes onClick when clicked while
+// interactable, a Toggle flips isOn and a Slider's value is clamped, each invoking its event as Unity does.
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI {
+    public class Graphic : UIBehaviour {
+        public Color color = Color.white;
+        public bool raycastTarget = true;
+        public Material material;
+
+        public RectTransform rectTransform {
+            get { return transform as RectTransform; }
+        }
+
+        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) {
+            Color c = color;
+            c.a = alpha;
+            color = c;
+        }
+    }
+
+    public class MaskableGraphic : Graphic {
+    }
+
+    public class Image : MaskableGraphic {
+        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
+
+        public Sprite sprite;
+        public Type type;
+        public float fillAmount = 1f;
+        public bool preserveAspect;
+    }
+
+    public class Text : MaskableGraphic {
+        public string text = "";
+        public int fontSize = 14;
+    }
+
+    public class Selectable : UIBehaviour {
+        public bool interactable = true;
+        public Graphic targetGraphic;
+
+        /// Interactable unless switched off here or by a CanvasGroup above it.
+        public virtual bool IsInteractable() {
+            if (!interactable) return false;
+            for (Transform t = transform; t != null; t = t.parent) {
+                CanvasGroup group = t.gameObject.GetComponent<CanvasGroup>();
+                if (group != null && group.enabled) {
+                    if (!group.interactable) return false;
+                    if (group.ignoreParentGroups) break;
+                }
+            }
+            return true;
+        }
+    }
+
+    public class Button : Selectable, IPointerClickHandler {
+        [System.Serializable]
+        public class ButtonClickedEvent : UnityEvent { }
+
+        public ButtonClickedEvent onClick = new ButtonClickedEvent();
+
+        public virtual void OnPointerClick(PointerEventData eventData) {
+            if (IsActive() && IsInteractable()) onClick.Invoke();
+        }
+    }
+
+    public class Toggle : Selectable, IPointerClickHandler {
+        [System.Serializable]
+        public class ToggleEvent : UnityEvent<bool> { }
+
+        public ToggleEvent onValueChanged = new ToggleEvent();
+        [SerializeField] bool m_IsOn;
+
+        public bool isOn {
+            get { return m_IsOn; }
+            set {
+                if (m_IsOn == value) return;
+                m_IsOn = value;
+                onValueChanged.Invoke(value);
+            }
+        }
+
+        public virtual void OnPointerClick(PointerEventData eventData) {
+            if (IsActive() && IsInteractable()) isOn = !isOn;
+        }
+    }
+
+    public class Slider : Selectable {
+        [System.Serializable]
+        public class SliderEvent : UnityEvent<float> { }
+
+        public SliderEvent onValueChanged = new SliderEvent();
+        public float minValue;
+        public float maxValue = 1f;
+        public bool wholeNumbers;
+        [SerializeField] float m_Value;
+
+        public float value {
+            get { return m_Value; }
+            set {
+                float v = Mathf.Clamp(value, minValue, maxValue);
+                if (wholeNumbers) v = Mathf.Round(v);
+                if (m_Value == v) return;
+                m_Value = v;
+                onValueChanged.Invoke(v);
+            }
+        }
+
+        public float normalizedValue {
+            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, m_Value); }
+            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
+        }
+    }
+
+    public class CanvasScaler : UIBehaviour {
+        public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
+
+        public ScaleMode uiScaleMode;
+        public Vector2 referenceResolution = new Vector2(800f, 600f);
+        public float matchWidthOrHeight;
+        public float scaleFactor = 1f;
+    }
+
+    public class GraphicRaycaster : UIBehaviour {
+    }
+
+    public class Outline : UIBehaviour {
+        public Color effectColor = Color.black;
+        public Vector2 effectDistance = new Vector2(1f, -1f);
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests {
+    /// Base of the tests: a fresh player loop, the Host's scenes registered, a temporary data folder,
+    /// and the game's log lines captured.
+    public abstract class GameTest : IDisposable {
+        readonly TextWriter originalOut = Console.Out;
+        readonly StringWriter log = new StringWriter();
+        protected readonly string dataDir = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
+
+        protected GameTest() {
+            PlayerLoop.Reset();
+            Input.ResetInput();
+            Directory.CreateDirectory(dataDir);
+            Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
+            Console.SetOut(log);
+            Host.Scenes.Register();
+        }
+
+        protected string Log {
+            get { return log.ToString(); }
+        }
+
+        public void Dispose() {
+            Console.SetOut(originalOut);
+            PlayerLoop.Reset();
+            Directory.Delete(dataDir, true);
+        }
+    }
+}
