@@ -1,7 +1,9 @@
-// Helpers for the scene builders: objects with components under a parent, and blank placeholder art.
+// Helpers for the scene builders: objects with components under a parent, screen-space UI, and blank
+// placeholder art (sprites, materials and clips with names and lengths, nothing to draw or hear).
 using System;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Host {
     public static class Make {
@@ -28,5 +30,64 @@ namespace Host {
         public static EventSystem EventSystem() {
             return Add<EventSystem>("EventSystem");
         }
+
+        #region Screen-space UI
+        /// An overlay canvas covering the screen; its children's positions are screen pixels.
+        public static Canvas Canvas(string name, Transform parent = null) {
+            var go = new GameObject(name, typeof(RectTransform));
+            if (parent != null) go.transform.SetParent(parent, false);
+            var rect = (RectTransform)go.transform;
+            rect.sizeDelta = new Vector2(Screen.width, Screen.height);
+            rect.position = new Vector3(Screen.width / 2f, Screen.height / 2f, 0f);
+            go.AddComponent<CanvasScaler>();
+            go.AddComponent<GraphicRaycaster>();
+            return go.AddComponent<Canvas>();
+        }
+
+        /// A UI element at a position relative to its parent's centre, of a size, with components added.
+        public static GameObject UI(string name, Transform parent, Vector2 position, Vector2 size, params Type[] components) {
+            var go = new GameObject(name, typeof(RectTransform));
+            go.transform.SetParent(parent, false);
+            var rect = (RectTransform)go.transform;
+            rect.sizeDelta = size;
+            rect.anchoredPosition = position;
+            foreach (Type t in components) go.AddComponent(t);
+            return go;
+        }
+
+        public static Button Button(string name, Transform parent, Vector2 position, Action onClick = null) {
+            GameObject go = UI(name, parent, position, new Vector2(160f, 80f), typeof(Image));
+            var button = go.AddComponent<Button>();
+            button.targetGraphic = go.GetComponent<Image>();
+            if (onClick != null) button.onClick.AddListener(() => onClick());
+            return button;
+        }
+
+        public static Text Text(string name, Transform parent, Vector2 position) {
+            return UI(name, parent, position, new Vector2(400f, 60f)).AddComponent<Text>();
+        }
+        #endregion
+
+        #region Placeholder art
+        public static Sprite Sprite(string name) {
+            return new Sprite { name = name };
+        }
+
+        public static Material Material(string name) {
+            return new Material((Shader)null) { name = name };
+        }
+
+        /// A silent clip of that many seconds.
+        public static AudioClip Clip(string name, float seconds) {
+            return AudioClip.Create(name, Mathf.RoundToInt(seconds * 44100), 1, 44100, false);
+        }
+
+        public static AudioSource Source(GameObject go, AudioClip clip = null, bool playOnAwake = false) {
+            var source = go.AddComponent<AudioSource>();
+            source.clip = clip;
+            source.playOnAwake = playOnAwake;
+            return source;
+        }
+        #endregion
     }
 }

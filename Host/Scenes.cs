@@ -8,6 +8,10 @@ namespace Host {
 
         public static void Register() {
             SceneManager.Register(Menu, 0, MenuScene.Build);
+            for (int i = 1; i <= LevelScene.Count; i++) {
+                int index = i;
+                SceneManager.Register(LevelScene.Name(index), index, () => LevelScene.Build(index));
+            }
         }
     }
 }

@@ -430,6 +430,25 @@ public class AnimatorHash : MonoBehaviour {
     }
 
     /// <summary>
+    /// Values of the ShurikenState integer. Deactivated is the resting 0; Deactivated and
+    /// Cancelled lie below Default, so a new charge is accepted only from them, and Firing lies
+    /// above it.
+    /// </summary>
+    public const int ShurikenStateCancelled = -1;
+    public const int ShurikenStateDeactivated = 0;
+    public const int ShurikenStateDefault = 1;
+    public const int ShurikenStateFiring = 2;
+
+    /// <summary>
+    /// Values of the VatState integer, in the order of a spawn: waiting in the vat, climbing out,
+    /// climbed out. Cancelled ends a spawn that found no checkpoint.
+    /// </summary>
+    public const int VatStateDefault = 0;
+    public const int VatStateGetOut = 1;
+    public const int VatStateAnimationComplete = 2;
+    public const int VatStateCancelled = 3;
+
+    /// <summary>
     /// StringToHash is deterministic, so these IDs match any Animator whose parameter or state
     /// names are spelled exactly as below; a renamed controller parameter silently stops matching.
     /// </summary>

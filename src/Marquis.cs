@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class Marquis : MonoBehaviour, IVisualNoiseMaker, IAudibleNoiseMaker, IMissileReceiver {
+public class Marquis : MonoBehaviour, IVisualNoiseMaker, IAudibleNoiseMaker, INoiseOwner, IMissileReceiver {
 	
 	Animator animator;
 	public AudioSource audioSource;

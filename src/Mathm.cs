@@ -154,6 +154,9 @@ public static class Mathm {
 		// Squared lengths are compared, which avoids a square root. The comparison is strict.
 		return ((val - about).sqrMagnitude < range * range);
 	}
+	public static bool Approx(Vector3 val, Vector3 about) {
+		return Approx(val, about, 0.01f);
+	}
 	public static bool ApproxXZ(Vector3 val, Vector3 about, float range) {
 		Vector2 val2 = new Vector2(val.x, val.z);
 		Vector2 about2 = new Vector2(about.x, about.z);

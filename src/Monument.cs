@@ -69,7 +69,7 @@ public class Monument : Singleton<Monument>, IMonument, IResetable {
 	Quaternion toRotationTopObelisk;
 
 	void Awake() {
-		Singleton<Monument>.CacheSingleton<Monument>(this);
+		Singleton<Monument>.CacheSingleton(this);
 		
 		// The graph update area is the collider's bounds read once in Awake, so the collider must
 		// already be placed.

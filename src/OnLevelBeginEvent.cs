@@ -6,5 +6,6 @@ public enum OnLevelBeginEvent
     /// <summary>
     /// 3 equals ShowLevel | ShowGoal (1 | 2), though the enum has no [Flags] attribute.
     /// </summary>
-    ShowLevelAndGoal = 3
+    ShowLevelAndGoal = 3,
+    Skip          = 4
 }

@@ -11,5 +11,6 @@ public enum ZoomAction
     DecreaseHeight,
     IncreseHeight,
     DecreaseDistance,
-    IncreaseDistance
+    IncreaseDistance,
+    NA
 }

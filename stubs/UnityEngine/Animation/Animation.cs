@@ -36,6 +36,10 @@ namespace UnityEngine {
             get { return length > 0f ? time / length : 0f; }
             set { time = value * length; }
         }
+
+        public static implicit operator bool(AnimationState state) {
+            return state != null;
+        }
     }
 
     public sealed class Animation : Behaviour, IEnumerable, IEngineUpdate {

@@ -95,6 +95,7 @@ namespace UnityEngine {
                 }
             }
             var c = (Component)CreateInstance(componentType);
+            FillSerializedFields(c, 0);
             Attach(c);
             PlayerLoop.Refresh(c);
             return c;

@@ -207,6 +207,27 @@ namespace UnityEngine {
             }
         }
 
+        /// As Unity's serializer does for a new component: serialized fields of array, list and
+        /// [Serializable] class types that are null get an empty or default-constructed value.
+        internal static void FillSerializedFields(object target, int depth) {
+            for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(Component) && t != typeof(object); t = t.BaseType) {
+                if (t.Assembly == typeof(Object).Assembly) return;
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                    if (f.IsNotSerialized || f.IsInitOnly || f.GetValue(target) != null) continue;
+                    if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
+                    Type ft = f.FieldType;
+                    if (!IsSerializable(ft) || typeof(Object).IsAssignableFrom(ft) || ft == typeof(string) || ft.IsValueType) continue;
+                    if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (!ft.IsAbstract && depth < 7) {
+                        object value = CreateInstance(ft);
+                        FillSerializedFields(value, depth + 1);
+                        f.SetValue(target, value);
+                    }
+                }
+            }
+        }
+
         static bool IsSerializable(Type type) {
             if (type.IsArray) return IsSerializable(type.GetElementType());
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(type.GetGenericArguments()[0]);

@@ -1,0 +1,7 @@
+/// <summary>
+/// Which way a volume fade runs.
+/// </summary>
+public enum FadeDirection {
+	In = 0,
+	Out
+}

@@ -1,0 +1,6 @@
+/// <summary>
+/// A button that can be made clickable or not.
+/// </summary>
+public interface IClickable {
+	void SetClickable(bool state);
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a component whose look target can be refreshed on request.
+/// </summary>
+public interface IForceUpdateTarget {
+}

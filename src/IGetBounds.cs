@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// World-space bounds of an object, for limiting the camera to them.
+/// </summary>
+public interface IGetBounds {
+	Bounds GetBounds();
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A light that can be switched on and off.
+/// </summary>
+public interface ILight {
+	void TurnOn();
+	void TurnOff();
+}

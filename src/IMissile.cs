@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a missile; ITargetingMissile adds how it is fired.
+/// </summary>
+public interface IMissile {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the level's monument.
+/// </summary>
+public interface IMonument {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a component that shows or uses a nav mesh path.
+/// </summary>
+public interface INavMeshPath {
+}

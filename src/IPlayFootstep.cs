@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a component that plays footstep sounds.
+/// </summary>
+public interface IPlayFootstep {
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks a component that plays servo sounds.
+/// </summary>
+public interface IPlayServo {
+}

@@ -1,0 +1,20 @@
+// Replacement for the A* Pathfinding Project's GraphHitInfo: what a linecast on a graph hit. The game
+// names it only as the out parameter of IRaycastableGraph.Linecast.
+using UnityEngine;
+
+namespace Pathfinding {
+	/// <summary>
+	/// The result of a graph linecast: where it stopped and on which node.
+	/// </summary>
+	public struct GraphHitInfo {
+		/// <summary>
+		/// The point where the line left the walkable area, in world space.
+		/// </summary>
+		public Vector3 point;
+
+		/// <summary>
+		/// The last node the line went through.
+		/// </summary>
+		public GraphNode node;
+	}
+}
