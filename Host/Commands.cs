@@ -99,8 +99,33 @@ namespace Host {
             data.pointerPress = null;
         }
 
+        /// Whether a pointer can reach the object: active, and no disabled canvas or CanvasGroup
+        /// that blocks no raycasts above it, as Unity's graphic raycaster sees it.
+        static bool Reachable(GameObject target) {
+            if (!target.activeInHierarchy) return false;
+            bool groupsCount = true;
+            for (Transform t = target.transform; t != null; t = t.parent) {
+                Canvas canvas = t.GetComponent<Canvas>();
+                if (canvas != null && !canvas.enabled) return false;
+                CanvasGroup group = t.GetComponent<CanvasGroup>();
+                if (groupsCount && group != null && group.enabled) {
+                    if (!group.blocksRaycasts) return false;
+                    if (group.ignoreParentGroups) groupsCount = false;
+                }
+            }
+            return true;
+        }
+
+        static bool Refuse(GameObject target) {
+            if (Reachable(target)) return false;
+            Console.Out.WriteLine("nothing to touch at " + target.name + " (inactive or not blocking raycasts)");
+            PlayerLoop.Frame();
+            return true;
+        }
+
         /// A tap: down, a frame, up and click, a frame.
         public static void Click(GameObject target) {
+            if (Refuse(target)) return;
             PointerEventData data = Press(target, ScreenPosition(target));
             PlayerLoop.Frame();
             Release(target, data);
@@ -109,6 +134,7 @@ namespace Host {
 
         /// A press held for that many seconds, then released where it began.
         public static void Hold(GameObject target, float seconds) {
+            if (Refuse(target)) return;
             PointerEventData data = Press(target, ScreenPosition(target));
             PlayerLoop.Seconds(seconds);
             Release(target, data);
@@ -125,6 +151,7 @@ namespace Host {
 
         /// Down on the object, begin drag, drag steps to the screen point (a frame each), end drag, up.
         public static void Drag(GameObject target, Vector2 to, float holdSeconds = 0f) {
+            if (Refuse(target)) return;
             Vector2 from = ScreenPosition(target);
             PointerEventData data = Press(target, from);
             PlayerLoop.Frame();

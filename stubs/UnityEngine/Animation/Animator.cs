@@ -168,7 +168,7 @@ namespace UnityEngine {
             foreach (TransitionDef tr in transitions) {
                 layerState.TryGetValue(0, out int current);
                 if ((tr.from != 0 && tr.from != current) || current == tr.to) continue;
-                bool fires = triggers.Contains(tr.parameter) ? tr.value : (bools.TryGetValue(tr.parameter, out bool b) && b == tr.value);
+                bool fires = triggers.Contains(tr.parameter) ? tr.value : GetBool(tr.parameter) == tr.value;
                 if (!fires) continue;
                 triggers.Remove(tr.parameter);
                 Play(tr.to, 0);

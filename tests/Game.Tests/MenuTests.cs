@@ -1,0 +1,216 @@
+using System.IO;
+using System.Reflection;
+using Host;
+using SmartLocalization;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests {
+    /// The Menu scene's jobs (J01-J03, J05-J08) as a player uses them from the Host's Menu scene.
+    public class MenuTests : GameTest {
+        string SaveFile {
+            get { return Path.Combine(dataDir, "CompletePlayerData.json"); }
+        }
+
+        static CompletePlayerData Data {
+            get { return Singleton<DataManager>.Instance.inGamePlayerData; }
+        }
+
+        /// Starts the program anew on the same data folder: nothing survives but the files, and the
+        /// splash has not been shown in this run (SplashScreen keeps that in a static; it is named
+        /// here by name until it is in the game's build).
+        static void Start() {
+            System.Type splash = typeof(DataManager).Assembly.GetType("SplashScreen");
+            if (splash != null) splash.GetField("isSplashShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            PlayerLoop.Reset();
+            Scenes.Register();
+            SceneManager.LoadScene(Scenes.Menu);
+            PlayerLoop.Frames(2);
+        }
+
+        static void Click(string path) {
+            Commands.Click(Commands.Find(path));
+        }
+
+        static void OpenSettings() {
+            Click("Canvas/Panels/Main/Settings");
+            PlayerLoop.Seconds(0.5f);
+        }
+
+        [Fact(Skip = "SplashScreen and MusicManager are not in the game's build until LevelSettings is (issue #7)")]
+        public void J01_FirstStartShowsTheSplashThenTheLanguagePromptThenPlay() {
+            Start();
+            var title = Commands.Find("Title").GetComponent<Animator>();
+            Assert.Equal("Splash", title.CurrentStateName());
+            Assert.True(Commands.Find("Logo").activeSelf);
+
+            PlayerLoop.Seconds(3.1f);
+            Assert.Equal("SelectLanguage", title.CurrentStateName());
+            Click("Language/English");
+            Click("Language/Okay");
+
+            Assert.Equal("ForcePlay", title.CurrentStateName());
+            Assert.True(Commands.Find("Title/Play").activeSelf);
+            Assert.False(Commands.Find("Title/Continue").activeSelf);
+            Assert.True(Commands.Find("Music/Main").GetComponent<AudioSource>().isPlaying);
+            Assert.Equal("en", Data.currentLanguage);
+        }
+
+        [Fact]
+        public void J02_PanelsSlideAndTheSettingsPanelOpensFilledFromTheSave() {
+            Start();
+            Data.powerSavingMode = true;
+
+            Click("Canvas/Panels/Main/LevelSelect");
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(1, Singleton<PanelManager>.Instance.CurrentColumn);
+            Assert.InRange(((RectTransform)Commands.Find("Canvas/Panels").transform).anchoredPosition.x, -Screen.width - 1f, -Screen.width + 1f);
+
+            Click("Canvas/Panels/Levels/Back");
+            OpenSettings();
+            var settings = Commands.Find("Canvas/Settings").GetComponent<CanvasGroup>();
+            Assert.True(settings.blocksRaycasts);
+            Assert.True(Commands.Find("Canvas/Settings").GetComponent<ScalePanel>().IsVisible);
+            Assert.True(Commands.Find("Settings/PowerSaving").GetComponent<Toggle>().isOn);
+            Assert.Equal("OpenWindow", Commands.Find("UIAudio/Interface").GetComponent<AudioSource>().clip.name);
+
+            Click("Settings/Close");
+            Assert.False(settings.blocksRaycasts);
+        }
+
+        [Fact]
+        public void J03_ALockedLevelDoesNothingAndAnUnlockedOneLoadsItsScene() {
+            Start();
+            Assert.False(Commands.Find("Levels/Level2").GetComponent<Button>().interactable);
+
+            Click("Levels/Level2");
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(Scenes.Menu, SceneManager.GetActiveScene().name);
+            Assert.False(Singleton<LoadingScreen>.Instance.IsBlocking);
+
+            Click("Levels/Level1");
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(1, SceneManager.GetActiveScene().buildIndex);
+        }
+
+        [Fact]
+        public void J05_SaveIsReadBackAtTheNextStartAndEraseNeedsTheConfirmPanel() {
+            Start();
+            Assert.False(File.Exists(SaveFile));
+            OpenSettings();
+            Click("Settings/UnlockAll");
+            Click("Settings/Save");
+            Assert.True(File.Exists(SaveFile));
+
+            Start();
+            Assert.Equal(LevelScene.Count, Data.unlockedBasicStages);
+            Assert.Equal(LevelScene.Count, Singleton<DataManager>.Instance.GetMaximumUnlockedLevel());
+
+            OpenSettings();
+            Click("Settings/Erase");
+            Assert.True(Commands.Find("ConfirmErase").GetComponent<CanvasGroup>().blocksRaycasts);
+            Click("ConfirmErase/Yes");
+            PlayerLoop.Seconds(0.5f);
+            Assert.False(File.Exists(SaveFile));
+            Assert.Equal(1, Data.unlockedBasicStages);
+            Assert.False(Commands.Find("ConfirmErase").GetComponent<CanvasGroup>().blocksRaycasts);
+            Assert.True(Commands.Find("DataErased").GetComponent<CanvasGroup>().blocksRaycasts);
+            Assert.False(Commands.Find("Levels/Level5").GetComponent<Button>().interactable);
+        }
+
+        [Fact]
+        public void J06_PowerSavingSetsTheFrameRateAndTheData() {
+            Start();
+            Assert.Equal(60, Application.targetFrameRate);
+            OpenSettings();
+
+            Click("Settings/PowerSaving");
+            Assert.True(Data.powerSavingMode);
+            Assert.Equal(30, Application.targetFrameRate);
+
+            Click("Settings/PowerSaving");
+            Assert.False(Data.powerSavingMode);
+            Assert.Equal(60, Application.targetFrameRate);
+        }
+
+        [Fact]
+        public void J07_TheSavedLanguageIsLoadedAtStart() {
+            File.WriteAllText(SaveFile, "{ \"currentLanguage\": \"es\" }");
+            Start();
+            Assert.Equal("es", Data.currentLanguage);
+            string spanish = null;
+            foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Languages", "es.txt"))) {
+                if (line.StartsWith("COMMERCIAL_SUBTITLE_0=")) spanish = line.Substring(line.IndexOf('=') + 1);
+            }
+            Assert.NotNull(spanish);
+            Assert.Equal(spanish, LanguageManager.Instance.GetTextValue("COMMERCIAL_SUBTITLE_0"));
+        }
+
+        [Fact]
+        public void J08_GameCircleOpensItsOverlayAndLeaderboardsStayInert() {
+            Start();
+            int before = AGSClient.OverlayRequestCount;
+            Click("Main/GameCircle");
+            Click("Main/GameCircle");
+            PlayerLoop.Seconds(0.5f);
+            Assert.Equal(before + 1, AGSClient.OverlayRequestCount);
+
+            Assert.False(Commands.Find("Main/Leaderboards").GetComponent<Button>().interactable);
+            Assert.False(Commands.Find("Main/Leaderboards").GetComponent<CanvasGroup>().blocksRaycasts);
+        }
+
+        [Fact]
+        public void CloudSyncAndDeleteAnswerThatThePlayerIsNotSignedIn() {
+            Start();
+            OpenSettings();
+            Click("Settings/Sync");
+            Click("Settings/DeleteCloud");
+            Assert.Contains("ISN: Player is not signed in to Game Center, cannot fetch saved games", Log);
+            Assert.Contains("ISN: Cannot erase cloud save data, player is not authenticated", Log);
+            Assert.Equal(1, Data.unlockedBasicStages);
+        }
+
+        [Fact]
+        public void ReturningToTheMenuKeepsTheFirstDataManagerAndItsUnsavedData() {
+            Start();
+            Data.currentLevel = 3;
+            DataManager first = Singleton<DataManager>.Instance;
+
+            SceneManager.LoadScene(1);
+            SceneManager.LoadScene(Scenes.Menu);
+            PlayerLoop.Frames(2);
+            Assert.Same(first, Singleton<DataManager>.Instance);
+            Assert.Single(Object.FindObjectsOfType<DataManager>());
+            Assert.Equal(3, Data.currentLevel);
+        }
+
+        [Fact]
+        public void CompletingAStageUnlocksTheNextOnlyOnceAndKeepsTheLowestTime() {
+            Start();
+            DataManager data = Singleton<DataManager>.Instance;
+
+            SceneManager.LoadScene(1);
+            data.UnlockNextLevel();
+            Assert.Equal(2, Data.unlockedBasicStages);
+            Assert.Equal(2, Data.currentLevel);
+            SceneManager.LoadScene(2);
+            data.UnlockNextLevel();
+            SceneManager.LoadScene(1);
+            data.UnlockNextLevel();
+            Assert.Equal(3, Data.unlockedBasicStages);
+            Assert.Equal(3, Data.currentLevel);
+            Assert.Equal(2, Data.completedBasicStages);
+
+            SceneManager.LoadScene(LevelScene.Count);
+            data.UnlockNextLevel();
+            Assert.Equal(LevelScene.Count, Data.unlockedBasicStages);
+
+            data.SetBestTime(1, 40f);
+            data.SetBestTime(1, 55f);
+            data.SetBestTime(1, 0f);
+            Assert.Equal(40f, Data.bestTimes[1]);
+        }
+    }
+}
