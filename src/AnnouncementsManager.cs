@@ -20,6 +20,7 @@ public class AnnouncementsManager : Singleton<AnnouncementsManager> {
 
     private void Awake() {
         CacheSingleton(this);
+        StartCoroutine(PlayRoutine());
     }
 
     private void Update() {

@@ -50,7 +50,15 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 		noName = enemyPrefab.name + " XX";
 	}
 
+	/// <summary>
+	/// The level's enemies take their routes and set off as the level starts; a restart reloads the
+	/// level, so this runs again then.
+	/// </summary>
 	void Start () {
+		InitializeAndFindEnemies();
+		InstantiateEnemiesIfNeeded();
+		ShowRelevantEnemies();
+		EnableRelevantEnemies();
 	}
 	
 	void FindAndCreateWaypoints(){

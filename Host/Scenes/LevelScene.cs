@@ -23,6 +23,14 @@ namespace Host {
         public Canvas hud;
         public Transform root;
         public readonly GameObject[] ninjas = new GameObject[3];
+
+        // Made by LevelCore: the floor, the spawn tube (StartLevel, its handles HandleNinja0..2), the
+        // goal tube (EndLevel, its spots HandleNinja0..2, its Trigger) and the effects pool, to which
+        // an area's builder adds its pooled effects' prefabs.
+        public Transform floor;
+        public Transform spawnTube;
+        public Transform goalTube;
+        public EffectsPool effectsPool;
     }
 
     public static class LevelScene {
@@ -30,9 +38,9 @@ namespace Host {
         static readonly string[] Table = {
             "",
             "",
-            "",
-            "",
-            "",
+            "guards noise doors",
+            "guards",
+            "monument",
             "",
         };
 
@@ -46,10 +54,23 @@ namespace Host {
 
         public static void Build(int index) {
             var level = new Level(index, Table[index]);
+            // AnimatorHash fills the animator parameter ids when it wakes, before anything uses them.
+            Make.Object("AnimatorHash", null, Vector3.zero, typeof(AnimatorHash));
             level.root = Make.Object("Level").transform;
             level.camera = Make.MainCamera(new Vector3(0f, 12f, -10f), new Vector3(50f, 0f, 0f));
             Make.EventSystem();
             // area builders
+            LevelCore.Build(level);
+            Ninjas.Build(level);
+            Wheel.Build(level);
+            Checkpoints.Build(level);
+            Guards.Build(level);
+            Noise.Build(level);
+            Doors.Build(level);
+            MonumentArea.Build(level);
+            Audio.Build(level);
+            Lighting.Build(level);
+            CameraRig.Build(level);
         }
     }
 }

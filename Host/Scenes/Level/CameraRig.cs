@@ -1,0 +1,342 @@
+// The level's camera control, on the main camera the level scene makes (MainCamera and SmoothFollow
+// are the core's): MasterCamera with its move modes (MoveToPosition, MoveToNinja, MoveWithDirection)
+// and its shake clips, LimitPositionCamera with the level's bounds (the main rotatable bounds over the
+// level, the ortho limit points, a partial area by the windmill with its enter and exit triggers),
+// PinchZoom. On the ninjas' way: a focus trigger (the scripted moment: the controls freeze, the camera
+// shows the windmill, the level turns gray and the snow fades, then the camera comes back and the
+// controls thaw), a lookout by the goal that locks only the wheel and the action button, alter-camera
+// triggers (closer and back), an attach-camera trigger and a tunnel whose roof opens while someone is
+// inside. The HUD's size and angle buttons; the freeze managers over the HUD with the dock; an overlay
+// canvas hidden at the start; and the signs that face the camera. Components not yet in the game's
+// build are added by name (MasterCamera, the move modes, the focus and the freeze wait on the
+// tutorial and screenshot types of issue #15), with the same inspector values, once they are built.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host {
+    public static class CameraRig {
+        /// The level's area the camera's view stays in (centre and size on the ground).
+        public static readonly Vector3 BoundsCenter = new Vector3(0f, 0f, 2f);
+        public static readonly Vector3 BoundsSize = new Vector3(44f, 1f, 40f);
+
+        public static readonly Vector3 FocusTriggerPosition = new Vector3(0f, 0f, 0f);
+        public static readonly Vector3 FocusPoint = new Vector3(-10f, 0f, 10f);
+        public static readonly Vector3 AlterTriggerPosition = new Vector3(-5f, 0f, -6f);
+        public static readonly Vector3 AlterBackTriggerPosition = new Vector3(-9f, 0f, -6f);
+        public static readonly Vector3 TunnelPosition = new Vector3(6f, 0f, 4f);
+
+        /// The placement an alter-camera trigger switches the follow camera to: closer and higher.
+        public const float AlterDistance = 6f;
+        public const float AlterHeight = 20f;
+
+        public static void Build(Level level) {
+            if (level.hud == null) level.hud = Make.Canvas("HUD");
+            Rig(level);
+            Bounds(level);
+            Focus(level);
+            Lookout(level);
+            Alter(level);
+            Tunnel(level);
+            Buttons(level);
+            Freeze(level);
+            Overlay();
+            Signs(level);
+        }
+
+        #region Camera
+        /// MasterCamera and its modes on the main camera, all but follow off until asked for; the
+        /// shake clips on the camera's Animation; the wind it switches; a fake camera and the skyline.
+        static void Rig(Level level) {
+            GameObject go = level.camera.gameObject;
+            go.AddComponent<LimitPositionCamera>();
+            go.AddComponent<PinchZoom>();
+            go.AddComponent<BlurControl>().time = 0.5f;
+            go.AddComponent<MoveWithDirection>().speed = 10f;
+            go.GetComponent<MoveWithDirection>().enabled = false;
+
+            var shakes = go.AddComponent<Animation>();
+            shakes.playAutomatically = false;
+            AnimationClip basic = Clip(shakes, "BasicShake", 0.5f, WrapMode.Once);
+            AnimationClip idle = Clip(shakes, "IdleShake", 1f, WrapMode.Loop);
+            AnimationClip big = Clip(shakes, "LoopBigShake", 0.4f, WrapMode.Loop);
+            AnimationClip small = Clip(shakes, "LoopSmallShake", 0.4f, WrapMode.Loop);
+
+            Component move = Add(go, "MoveToPosition");
+            if (move != null) ((Behaviour)move).enabled = false;
+            Component toNinja = Add(go, "MoveToNinja");
+            if (toNinja != null) {
+                Set(toNinja, "fadeSettings", new RetractCameraSettings());
+                ((Behaviour)toNinja).enabled = false;
+            }
+            Component master = Add(go, "MasterCamera");
+            if (master != null) {
+                Set(master, "basicShake", basic);
+                Set(master, "idleShake", idle);
+                Set(master, "loopBigShake", big);
+                Set(master, "loopSmallShake", small);
+                Set(master, "moveToMurderedSettings", new RetractCameraSettings());
+                Set(master, "moveToStartSettings", new RetractCameraSettings());
+                Set(master, "moveToStartAfterDeath", new RetractCameraSettings());
+                Set(master, "automaticClearFlags", true);
+                Set(master, "wind", Make.Object("Wind", level.root));
+            }
+
+            GameObject fake = Make.Object("FakeCamera", go.transform);
+            fake.AddComponent<Camera>().enabled = false;
+            fake.AddComponent<FakeCamera>();
+
+            GameObject skyline = Make.Object("Skyline", null, new Vector3(0f, 20f, 80f));
+            skyline.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("Skyline");
+            skyline.AddComponent<Skyline>();
+        }
+
+        static AnimationClip Clip(Animation clips, string name, float length, WrapMode wrapMode) {
+            var clip = new AnimationClip { name = name, length = length, wrapMode = wrapMode };
+            clips.AddClip(clip, name);
+            return clip;
+        }
+        #endregion
+
+        #region Bounds
+        /// The main bounds: a box over the level, whose scale is the area. The ortho limit points at
+        /// its corners (used when the level's camera is orthographic). A partial area by the windmill
+        /// that the camera may show beyond the main bounds while the leader is in it.
+        static void Bounds(Level level) {
+            GameObject main = Make.Object("CameraBounds", level.root, BoundsCenter);
+            main.transform.localScale = BoundsSize;
+            main.AddComponent<MainRotatableBounds>().boundsType = RotatableBounds.BoundsType.Main;
+
+            for (int i = 0; i < 4; i++) {
+                float x = (i == 0 || i == 3 ? -0.5f : 0.5f) * BoundsSize.x;
+                float z = (i < 2 ? 0.5f : -0.5f) * BoundsSize.z;
+                Make.Object("OrthoLimit" + i, main.transform.parent, BoundsCenter + new Vector3(x, 0f, z), typeof(BoundsCamera));
+            }
+
+            GameObject partial = Make.Object("WindmillBounds", level.root, new Vector3(-10f, 0f, 16f));
+            partial.transform.localScale = new Vector3(48f, 1f, 36f);
+            var partialBounds = partial.AddComponent<PartialRotatableBounds>();
+            partialBounds.boundsType = RotatableBounds.BoundsType.Partial;
+            partialBounds.smoothTime = 0.8f;
+            partialBounds.duration = 2f;
+            Set(Add(Trigger("WindmillBoundsEnter", level.root, new Vector3(-12f, 0f, 8f), new Vector3(4f, 2f, 1f)), "TriggerEnterPerspectivePartialBounds"), "partialBounds", partialBounds);
+            Set(Add(Trigger("WindmillBoundsExit", level.root, new Vector3(-12f, 0f, 6f), new Vector3(4f, 2f, 1f)), "TriggerExitPerspectivePartialBounds"), "partialBounds", partialBounds);
+        }
+        #endregion
+
+        #region Triggers
+        /// The scripted moment on the way to the goal: the leader walking in freezes the controls,
+        /// the camera glides to the windmill (closer, lower, turned), the level turns gray and the
+        /// snow fades; after a while at the windmill the camera retracts to the leader and follows
+        /// again, and the controls thaw. It fires once.
+        static void Focus(Level level) {
+            GameObject go = Trigger("FocusTrigger", level.root, FocusTriggerPosition, new Vector3(6f, 2f, 1f));
+            Transform focusObject = Make.Object("FocusPoint", level.root, FocusPoint).transform;
+            Component focus = Add(go, "FocusCamera");
+            if (focus == null) return;
+            var settings = new MoveCameraSettings();
+            SetSerialized(settings, "fieldOfView", 45f);
+            SetSerialized(settings, "perspectiveDistance", 10f);
+            SetSerialized(settings, "perspectiveHeight", 10f);
+            SetSerialized(settings, "perspectiveAngle", 135f);
+            SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
+            SetSerialized(settings, "smoothTime", 1f);
+            SetSerialized(settings, "useInterpolation", true);
+            SetSerialized(settings, "interpolationType", InterpolationType.EaseInEaseOut);
+            Set(focus, "focusObject", focusObject);
+            Set(focus, "focusSettings", settings);
+            Set(focus, "retractSettings", new RetractCameraSettings());
+            Set(focus, "initialDelay", 0.2f);
+            Set(focus, "timeAtTarget", 1.5f);
+            Set(focus, "interactOnLeaderOnly", true);
+            Set(focus, "enableRetraction", true);
+            Set(focus, "enableOnlyOnce", true);
+            Set(focus, "disableSnow", true);
+            Set(focus, "proximityCollider", go.GetComponent<Collider>());
+            Set(focus, "additionalScripts", new MonoBehaviour[] { GameObject.Find("Grayscale").GetComponent<GrayscaleManager>() });
+            ((Behaviour)focus).enabled = false;
+        }
+
+        /// A second, lighter moment by the goal: the camera shows the goal tube while the leader may
+        /// still walk, but the wheel's heads and the action button are locked (the controls freeze
+        /// as FreezeControlsOnEnable says, not all of them); afterwards all thaw. It fires once.
+        static void Lookout(Level level) {
+            GameObject go = Trigger("LookoutTrigger", level.root, new Vector3(0f, 0f, 7f), new Vector3(6f, 2f, 1f));
+            Component focus = Add(go, "FocusCamera");
+            Component partialFreeze = Add(go, "FreezeControlsOnEnable");
+            if (focus == null) return;
+            Set(partialFreeze, "freezeNinjas", true);
+            Set(partialFreeze, "freezeJoystick", false);
+            Set(partialFreeze, "freezeActionButton", true);
+            ((Behaviour)partialFreeze).enabled = false;
+            var settings = new MoveCameraSettings();
+            SetSerialized(settings, "fieldOfView", 60f);
+            SetSerialized(settings, "perspectiveDistance", 16f);
+            SetSerialized(settings, "perspectiveHeight", 18f);
+            SetSerialized(settings, "perspectiveAngle", 180f);
+            SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
+            SetSerialized(settings, "smoothTime", 0.8f);
+            Set(focus, "focusObject", Make.Object("LookoutPoint", level.root, LevelCore.GoalPosition).transform);
+            Set(focus, "focusSettings", settings);
+            Set(focus, "retractSettings", new RetractCameraSettings());
+            Set(focus, "timeAtTarget", 1f);
+            Set(focus, "interactOnLeaderOnly", true);
+            Set(focus, "enableRetraction", true);
+            Set(focus, "enableOnlyOnce", true);
+            Set(focus, "freezeControlsOnEnable", false);
+            Set(focus, "proximityCollider", go.GetComponent<Collider>());
+            Set(focus, "additionalScripts", new[] { (MonoBehaviour)partialFreeze });
+            ((Behaviour)focus).enabled = false;
+        }
+
+        /// Two alter-camera triggers west of the spawn, for the leader only (the followers crossing
+        /// after it change nothing): the first brings the follow camera closer and higher, the
+        /// second puts it back to the level's placement. Behind them an attach-camera
+        /// trigger brings a camera that is not following back onto the leader.
+        static void Alter(Level level) {
+            Component alter = Add(Trigger("AlterCamera", level.root, AlterTriggerPosition, new Vector3(1f, 2f, 6f)), "AlterCamera");
+            Set(alter, "interactOnLeaderOnly", true);
+            Set(alter, "alterCameraSettings", new AlterCameraProperty { distance = AlterDistance, height = AlterHeight, angle = 180f });
+            Component back = Add(Trigger("AlterCameraBack", level.root, AlterBackTriggerPosition, new Vector3(1f, 2f, 6f)), "AlterCamera");
+            Set(back, "interactOnLeaderOnly", true);
+            Set(back, "alterCameraSettings", new AlterCameraProperty { distance = 12f, height = 14f, angle = 180f });
+
+            Component attach = Add(Trigger("AttachCamera", level.root, new Vector3(-12f, 0f, -6f), new Vector3(1f, 2f, 6f)), "AttachCameraTrigger");
+            Set(attach, "interactOnLeaderOnly", true);
+            Set(attach, "fadeSettings", new RetractCameraSettings());
+        }
+
+        /// A tunnel stretch east of the path: its roof hides while anyone is in its trigger.
+        static void Tunnel(Level level) {
+            Make.Add<TunnelSystem>("TunnelSystem");
+            GameObject go = Make.Object("Tunnel", level.root, TunnelPosition);
+            var tunnel = go.AddComponent<global::Tunnel>();
+            tunnel.groupID = 1;
+            GameObject roof = Make.Object("Roof", go.transform, new Vector3(0f, 3f, 0f));
+            roof.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("TunnelRoof");
+            tunnel.covers = new[] { roof };
+            Trigger("Inside", go.transform, Vector3.zero, new Vector3(3f, 2f, 6f)).AddComponent<TunnelTrigger>();
+        }
+
+        static GameObject Trigger(string name, Transform parent, Vector3 position, Vector3 size) {
+            GameObject go = Make.Object(name, parent, position);
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = size;
+            box.isTrigger = true;
+            return go;
+        }
+        #endregion
+
+        #region HUD
+        /// Zoom in and out (one step of field of view or orthographic size a press) and turn the
+        /// camera left and right (ten degrees a step, repeating while held).
+        static void Buttons(Level level) {
+            Transform hud = level.hud.transform;
+            Make.UI("ZoomIn", hud, new Vector2(880f, 300f), new Vector2(100f, 100f), typeof(Image)).AddComponent<SizeButton>().increment = -1f;
+            Make.UI("ZoomOut", hud, new Vector2(880f, 180f), new Vector2(100f, 100f), typeof(Image)).AddComponent<SizeButton>().increment = 1f;
+            Set(Add(Make.UI("AngleLeft", hud, new Vector2(760f, 60f), new Vector2(100f, 100f), typeof(Image)), "AngleButton"), "increment", -10f);
+            Set(Add(Make.UI("AngleRight", hud, new Vector2(880f, 60f), new Vector2(100f, 100f), typeof(Image)), "AngleButton"), "increment", 10f);
+        }
+
+        /// FreezeManager over the HUD, reaching the wheel's head areas and containers and its panel,
+        /// the dock, and the joysticks and the action button through their managers;
+        /// FreezeManagerExtended on a canvas of its own holding the menu button.
+        static void Freeze(Level level) {
+            Transform hud = level.hud.transform;
+            GameObject top = Make.Canvas("TopHUD").gameObject;
+            Button menuButton = Make.Button("TopMenuButton", top.transform, new Vector2(-880f, 340f));
+            var extended = top.AddComponent<FreezeManagerExtended>();
+            extended.menuButton = menuButton;
+
+            Component freeze = Add(hud.gameObject, "FreezeManager");
+            if (freeze == null) return;
+            // The dock of sticky tutorials, which the freeze hides and shows again: none docked yet.
+            GameObject dock = Make.UI("Dock", hud, new Vector2(0f, 460f), new Vector2(600f, 100f));
+            Component dockManager = Add(dock, "DockManager");
+            Set(dockManager, "dockStickyTutorial", Array.CreateInstance(dockManager.GetType().GetField("dockStickyTutorial").FieldType.GetElementType(), 0));
+            Add(Make.Object("TutorialManager"), "TutorialManager");
+            Set(freeze, "enableArea0", HudImage(hud, "Area0"));
+            Set(freeze, "enableArea1", HudImage(hud, "Area1"));
+            Set(freeze, "enableArea2", HudImage(hud, "Area2"));
+            Set(freeze, "container0", HudImage(hud, "Container0"));
+            Set(freeze, "container1", HudImage(hud, "Container1"));
+            Set(freeze, "menuButton", menuButton);
+            Set(freeze, "rotaterPanel", RotaterPanel(hud));
+            Set(freeze, "graphicRaycaster", hud.GetComponent<GraphicRaycaster>());
+        }
+
+        /// The HUD's image of that name (the wheel's touch areas and containers), or one made here
+        /// if the HUD has none.
+        static Image HudImage(Transform hud, string name) {
+            foreach (Image image in hud.GetComponentsInChildren<Image>(true)) {
+                if (image.name == name) return image;
+            }
+            return Make.UI(name, hud, Vector2.zero, new Vector2(120f, 120f), typeof(Image)).GetComponent<Image>();
+        }
+
+        /// The wheel's panel and its animator: Showing while Enabled, Hiding when frozen (a panel of
+        /// its own if the HUD has no wheel).
+        static Animator RotaterPanel(Transform hud) {
+            Transform wheel = hud.Find("Wheel");
+            GameObject go = wheel != null ? wheel.gameObject : Make.UI("Wheel", hud, new Vector2(640f, -280f), new Vector2(240f, 240f));
+            var panel = go.AddComponent<Animator>();
+            panel.DefineState("Showing", 0.3f);
+            panel.DefineState("Hiding", 0.3f);
+            panel.DefineTransition(null, "Enabled", true, "Showing");
+            panel.DefineTransition(null, "Enabled", false, "Hiding");
+            panel.SetBool("Enabled", true);
+            return panel;
+        }
+
+        /// A canvas over the HUD for scripted moments, hidden when the level starts: its subtitles
+        /// panel faded out and a white flash image made transparent.
+        static void Overlay() {
+            Canvas canvas = Make.Canvas("Overlay");
+            canvas.sortingOrder = 4;
+            canvas.gameObject.AddComponent<HideCanvasAtStart>();
+            GameObject subtitles = Make.UI("Subtitles", canvas.transform, new Vector2(0f, -400f), new Vector2(1200f, 120f), typeof(CanvasGroup));
+            subtitles.AddComponent<FadeAlphaCanvasGroup>().fadeTime = 0.3f;
+            subtitles.AddComponent<HideCanvasGroupAtStart>();
+            Make.Text("Line", subtitles.transform, Vector2.zero);
+            Make.UI("Flash", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height), typeof(Image), typeof(HideImageAtAwake));
+        }
+        #endregion
+
+        #region Signs
+        /// A sign over the goal turning to face the camera, one over the spawn turning away from it,
+        /// and the floor's corners keeping a marker on the floor under the camera's point.
+        static void Signs(Level level) {
+            Make.Object("GoalSign", level.root, new Vector3(0f, 4f, 12f)).AddComponent<LookAtMainCamera>().onlyAlignYAxis = true;
+            Make.Object("SpawnSign", level.root, new Vector3(0f, 4f, -8f)).AddComponent<InverseLookAtMainCamera>();
+
+            GameObject floor = Make.Object("FloorBounds", level.root);
+            var bounds = floor.AddComponent<FloorBounds>();
+            bounds.topLeft = Make.Object("TopLeft", floor.transform, new Vector3(-15f, 0f, 22f)).transform;
+            bounds.topRight = Make.Object("TopRight", floor.transform, new Vector3(15f, 0f, 22f)).transform;
+            bounds.bottomRight = Make.Object("BottomRight", floor.transform, new Vector3(15f, 0f, -18f)).transform;
+            bounds.bottomLeft = Make.Object("BottomLeft", floor.transform, new Vector3(-15f, 0f, -18f)).transform;
+            bounds.closestPoint = Make.Object("ClosestPoint", floor.transform).transform;
+            bounds.corners = new System.Collections.Generic.List<Vector2>();
+            bounds.target = level.camera.transform;
+        }
+        #endregion
+
+        #region Reflection
+        /// A component of a type not yet in the game's build, by its name; null until it is.
+        static Component Add(GameObject go, string typeName) {
+            Type type = typeof(LimitPositionCamera).Assembly.GetType(typeName);
+            return type == null ? null : go.AddComponent(type);
+        }
+
+        static void Set(object target, string field, object value) {
+            if (target != null) target.GetType().GetField(field).SetValue(target, value);
+        }
+
+        static void SetSerialized(object target, string field, object value) {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+        }
+        #endregion
+    }
+}

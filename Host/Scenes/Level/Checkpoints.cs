@@ -1,0 +1,151 @@
+// Death and checkpoints: the CheckpointManager, two checkpoints on the ninjas' way (checkpoint 0
+// just in front of the spawn tube at (0, 0, -5), where every ninja starts mapped, and checkpoint 1
+// at (3, 0, 3) on the way to the goal tube), a toxic pool east at (13, 0, 0) that kills a ninja
+// walking in (KillType.Toxic), and a hole north-east at (12, 0, 16) that a ninja falls into. The ninjas' explosion and the ground
+// stain go to the effects pool as prefabs.
+// AddNinjaParts gives a ninja its death, its individual spawn and the collider other things touch
+// it by, for the ninja builder to call.
+using UnityEngine;
+
+namespace Host {
+    public static class Checkpoints {
+        public static readonly Vector3 FirstCheckpoint = new Vector3(0f, 0f, -5f);
+        public static readonly Vector3 SecondCheckpoint = new Vector3(3f, 0f, 3f);
+        public static readonly Vector3 KillZone = new Vector3(13f, 0f, 0f);
+        public static readonly Vector3 FallArea = new Vector3(12f, 0f, 16f);
+
+        /// Where a checkpoint sets each ninja down when they respawn there, around its middle.
+        static readonly Vector3[] Handles = { new Vector3(0f, 0f, 1f), new Vector3(-1f, 0f, -0.5f), new Vector3(1f, 0f, -0.5f) };
+
+        public static void Build(Level level) {
+            Make.Object("CheckpointManager", null, Vector3.zero, typeof(CheckpointManager));
+            Checkpoint(level, 0, FirstCheckpoint, new Vector3(4f, 2f, 1.5f));
+            Checkpoint(level, 1, SecondCheckpoint, new Vector3(3f, 2f, 2f));
+
+            KillNinjaOnTouch pool = Zone("ToxicPool", level, KillZone);
+            pool.killType = KillType.Toxic;
+            KillNinjaOnTouch hole = Zone("Hole", level, FallArea);
+            hole.fallKill = true;
+            hole.killType = KillType.Fall;
+
+            Prefabs(level);
+        }
+
+        /// A checkpoint: its trigger, the handles the ninjas respawn on, what shows it reached and the
+        /// glyph of each ninja mapped to it. The component is off until a respawn here enables it;
+        /// its animator plays SpawnCheckpoint (1 s here) when Enabled is set, in place of the asset's
+        /// controller.
+        static void Checkpoint(Level level, int id, Vector3 position, Vector3 size) {
+            GameObject go = Make.Object("Checkpoint" + id, level.root, position);
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = size;
+            box.isTrigger = true;
+
+            var animator = go.AddComponent<Animator>();
+            animator.DefineState("SpawnCheckpoint", 1f);
+            animator.DefineTransition(null, "Enabled", true, "SpawnCheckpoint");
+            animator.enabled = false;
+            go.AddComponent<RestartOnEnable>().animator = animator;
+
+            var checkpoint = go.AddComponent<GenericCheckpoint>();
+            checkpoint.id = id;
+            checkpoint.handleNinja0 = Make.Object("HandleNinja0", go.transform, Handles[0]).transform;
+            checkpoint.handleNinja1 = Make.Object("HandleNinja1", go.transform, Handles[1]).transform;
+            checkpoint.handleNinja2 = Make.Object("HandleNinja2", go.transform, Handles[2]).transform;
+            checkpoint.reachedVisual = Make.Object("Reached", go.transform);
+            checkpoint.reachedVisual.AddComponent<MeshRenderer>().material = Make.Material("CheckpointReached");
+            checkpoint.reachedVisual.SetActive(false);
+            checkpoint.glyphs = new GameObject[3];
+            for (int i = 0; i < 3; i++) {
+                checkpoint.glyphs[i] = Make.Object("Glyph" + i, go.transform, Handles[i] + new Vector3(0f, 0.05f, 0f));
+                checkpoint.glyphs[i].AddComponent<SpriteRenderer>().sprite = Make.Sprite("Glyph" + i);
+                checkpoint.glyphs[i].SetActive(false);
+            }
+            checkpoint.enabled = false;
+        }
+
+        /// A trigger box that kills the ninja whose collider enters it.
+        static KillNinjaOnTouch Zone(string name, Level level, Vector3 position) {
+            GameObject go = Make.Object(name, level.root, position);
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(3f, 2f, 3f);
+            box.isTrigger = true;
+            return go.AddComponent<KillNinjaOnTouch>();
+        }
+
+        /// The explosion a ninja dies in (its clip 1 s, with particles) and the stain a laser leaves
+        /// (0.8 s), kept off as prefabs are.
+        static void Prefabs(Level level) {
+            GameObject prefabs = Make.Object("DeathPrefabs");
+            prefabs.SetActive(false);
+
+            GameObject explosion = Make.Object("ExplosionMinion", prefabs.transform);
+            explosion.AddComponent<ParticleSystem>();
+            Clip(explosion, "ExplosionMinion", 1f);
+            var explosionItem = explosion.AddComponent<ExplosionMinion>();
+            explosionItem.enabled = false;
+
+            GameObject stain = Make.Object("Stain", prefabs.transform);
+            Clip(stain, "Stain", 0.8f);
+            Make.Object("Decal", stain.transform).AddComponent<MeshRenderer>().enabled = false;
+            var stainItem = stain.AddComponent<Stain>();
+            stainItem.enabled = false;
+
+            EffectsPool pool = level.effectsPool;
+            var all = new ObjectPoolItem[pool.prefabs.Length + 2];
+            pool.prefabs.CopyTo(all, 0);
+            all[pool.prefabs.Length] = explosionItem;
+            all[pool.prefabs.Length + 1] = stainItem;
+            pool.prefabs = all;
+        }
+
+        static void Clip(GameObject go, string name, float seconds) {
+            var clips = go.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            clips.clip = new AnimationClip { name = name, length = seconds };
+            clips.AddClip(clips.clip, name);
+        }
+
+        #region Ninja parts
+        /// What a ninja needs to die and respawn, for the ninja builder to call with the ninja and
+        /// its id: DeathMinion (off until the ninja dies), a fall-in spawn that stays off unless the
+        /// level gives the ninja an individual checkpoint, and the collider tagged "minion" that kill
+        /// zones, bombs and the other ninjas touch it by (a trigger sphere on a kinematic body, with
+        /// DetectionMinionCollider telling the ninja's pickup whom it met).
+        public static void AddNinjaParts(GameObject ninja, int id) {
+            GameObject collider = Make.Object("MinionCollider", ninja.transform);
+            collider.tag = "minion";
+            var sphere = collider.AddComponent<SphereCollider>();
+            sphere.center = new Vector3(0f, 0.8f, 0f);
+            sphere.radius = 0.4f;
+            sphere.isTrigger = true;
+            collider.AddComponent<Rigidbody>().isKinematic = true;
+            collider.AddComponent<DetectionMinionCollider>();
+
+            var death = ninja.AddComponent<DeathMinion>();
+            death.markerNinja = ninja.GetComponentInChildren<MarkerNinja>();
+            death.timeToDeathRotation = 0.2f;
+            death.fallTime = 1f;
+            death.enabled = false;
+
+            // FallSpawnNinja is not in the game's build until FreezeManager is; it is added by name
+            // once it is built.
+            System.Type fallSpawn = typeof(DeathMinion).Assembly.GetType("FallSpawnNinja");
+            if (fallSpawn != null) ((Behaviour)ninja.AddComponent(fallSpawn)).enabled = false;
+        }
+        #endregion
+
+        /// Stands in for the animator resetting when it is switched off: Unity starts a re-enabled
+        /// Animator from its entry state, while the stand-in keeps the state it had, so a second
+        /// respawn at the same checkpoint would find SpawnCheckpoint complete at once.
+        sealed class RestartOnEnable : MonoBehaviour {
+            public Animator animator;
+
+            void LateUpdate() {
+                if (!animator.enabled) animator.Rebind();
+            }
+        }
+    }
+}

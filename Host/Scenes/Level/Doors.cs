@@ -1,0 +1,275 @@
+// The level's doors, where the table says "doors": the DoorManager, the pooled sparks and
+// indicators, a stepper (ID 1) by the spawn tube whose spark runs to its door and whose gate opens at
+// once, and a lever (ID 2) west of it whose spark runs to its own door; the lever
+// is pulled from its zone with the action button and switched by a missile hit on its target. The
+// number assigners give the doors and activators their IDs as the level's would. Each ninja gets
+// the part that knows the lever zone it stands in, with a small sensor under it that the zone sees.
+// Art is absent: the door's animator is given its states here in place of the controller (Closed,
+// Opening, Opened, Closing, moved by the Open bool), and the open and close clips' events are raised
+// as Opened and Closed are entered; the lever's animator has Off and On.
+using System;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host {
+    public static class Doors {
+        public const int StepperID = 1;
+        public const int LeverID = 2;
+
+        public static readonly Vector3 StepperPosition = new Vector3(4f, 0f, -8f);
+        public static readonly Vector3 StepperDoorPosition = new Vector3(12f, 0f, -8f);
+        public static readonly Vector3 StepperGatePosition = new Vector3(8f, 0f, -12f);
+        public static readonly Vector3 LeverPosition = new Vector3(-4f, 0f, -11f);
+        public static readonly Vector3 LeverDoorPosition = new Vector3(-12f, 0f, -12f);
+
+        public static void Build(Level level) {
+            if (!level.Holds("doors")) return;
+            // Without DoorManager nothing here could open or close (see the end of this file).
+            if (typeof(Door2).Assembly.GetType("DoorManager") == null) return;
+
+            Managers();
+            Pool(level);
+
+            Door(level, "StepperDoor", StepperDoorPosition, StepperID);
+            Gate(level, "StepperGate", StepperGatePosition, StepperID);
+            Stepper(level, StepperPosition, StepperID);
+
+            Door(level, "LeverDoor", LeverDoorPosition, LeverID);
+            Lever(level, LeverPosition, LeverID);
+
+            ActionButton(level);
+            for (int id = 0; id < 3; id++) {
+                if (level.ninjas[id] != null) ZoneSensor(level.ninjas[id]);
+            }
+        }
+
+        /// The IDs' colours are the level's ColorManager's (Lighting makes it). The navigation manager
+        /// refreshes the grid where a door opened or closed.
+        static void Managers() {
+            AddByName(Make.Object("DoorManager"), "DoorManager");
+            if (UnityEngine.Object.FindObjectOfType<NavigationManager>() == null) Make.Object("NavigationManager", null, Vector3.zero, typeof(NavigationManager));
+        }
+
+        /// An ID given the way the level does it: a number assigner on the spot, which DoorManager
+        /// hands to the nearest door or activator.
+        static void Assign(Level level, Vector3 position, int id) {
+            Make.Object("NumberAssigner" + id, level.root, position).AddComponent<NumberAssigner>().id = id;
+        }
+
+        #region Pooled effects
+        /// The spark (its agent draws the line along the path and opens the door at its end, its trail
+        /// runs a light along it) and the indicator the tutorials show over an activator, kept off in
+        /// the scene as prefabs are.
+        static void Pool(Level level) {
+            GameObject prefabs = Make.Object("DoorPrefabs");
+            prefabs.SetActive(false);
+
+            GameObject spark = Make.Object("DoorSpark", prefabs.transform);
+            Make.Object("Line", spark.transform).AddComponent<LineRenderer>().enabled = false;
+            var trail = Make.Object("Trail", spark.transform).AddComponent<TrailRenderer>();
+            trail.enabled = false;
+            GameObject head = Make.Object("Spark", spark.transform);
+            var headRenderer = head.AddComponent<MeshRenderer>();
+            headRenderer.sharedMaterial = Make.Material("Spark");
+            headRenderer.enabled = false;
+            Component agent = AddByName(spark, "SparkAgent");
+            Set(agent, "enableSpeed", 8f);
+            Set(agent, "disableSpeed", 8f);
+            Set(agent, "trailLength", 2f);
+            Set(agent, "floorOffset", 0.05f);
+            Disable(agent);
+            var sparkTrail = spark.AddComponent<SparkTrail>();
+            sparkTrail.sparkTransform = head.transform;
+            sparkTrail.sparkRenderer = headRenderer;
+            sparkTrail.trailRenderer = trail;
+            sparkTrail.enabled = false;
+            var effect = spark.AddComponent<SparkEffectLEGACY>();
+            effect.enabled = false;
+
+            GameObject indicator = Make.Object("Indicator", prefabs.transform);
+            var clips = indicator.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            var indicatorEffect = indicator.AddComponent<Indicator>();
+            indicatorEffect.showIndicator = Clip(clips, "ShowIndicator", 0.3f);
+            indicatorEffect.showingIndicator = Clip(clips, "ShowingIndicator", 1f, WrapMode.Loop);
+            indicatorEffect.hideIndicator = Clip(clips, "HideIndicator", 0.3f);
+            indicatorEffect.hidingIndicator = Clip(clips, "HidingIndicator", 0.1f);
+            indicatorEffect.crossfadeTime = 0.2f;
+            indicatorEffect.enabled = false;
+
+            var all = new ObjectPoolItem[level.effectsPool.prefabs.Length + 2];
+            level.effectsPool.prefabs.CopyTo(all, 0);
+            all[all.Length - 2] = effect;
+            all[all.Length - 1] = indicatorEffect;
+            level.effectsPool.prefabs = all;
+        }
+        #endregion
+
+        #region Doors
+        /// A door that a spark opens: its wall (the collider whose bounds the nav grid is refreshed
+        /// over), the point the spark runs to in front of it, and its sounds.
+        static Door2 Door(Level level, string name, Vector3 position, int id) {
+            GameObject go = Make.Object(name, level.root, position);
+            var animator = go.AddComponent<Animator>();
+            animator.DefineState("Closed", 1f, true);
+            animator.DefineState("Opening", 1f, false, "Opened");
+            animator.DefineState("Opened", 1f, true);
+            animator.DefineState("Closing", 1f, false, "Closed");
+            animator.DefineTransition("Closed", "Open", true, "Opening");
+            animator.DefineTransition("Opening", "Open", false, "Closing");
+            animator.DefineTransition("Opened", "Open", false, "Closing");
+            animator.DefineTransition("Closing", "Open", true, "Opening");
+            animator.Play("Closed");
+
+            GameObject wall = Make.Object("Wall", go.transform, new Vector3(0f, 1f, 0f));
+            wall.layer = Ninjas.WallLayer;
+            wall.AddComponent<BoxCollider>().size = new Vector3(3f, 2f, 0.4f);
+
+            var door = go.AddComponent<Door2>();
+            door.useSpark = true;
+            door.target = new Target(Make.Object("SparkTarget", go.transform, new Vector3(0f, 0f, 1f)).transform);
+            door.openDoor = Make.Source(Make.Object("OpenDoor", go.transform), Make.Clip("OpenDoor", 1f));
+            door.closeDoor = Make.Source(Make.Object("CloseDoor", go.transform), Make.Clip("CloseDoor", 1f));
+
+            ClipEvents.On(animator)
+                .At("Opened", 0f, () => Call(door, "OnOpenAnimationComplete"))
+                .At("Closed", 0f, () => Call(door, "OnCloseAnimationComplete"));
+            Assign(level, position, id);
+            return door;
+        }
+
+        /// A gate that opens with its activator at once, without a spark: off (closed) until then, its
+        /// legacy clips the closed and the open pose.
+        static Jeremy Gate(Level level, string name, Vector3 position, int id) {
+            GameObject go = Make.Object(name, level.root, position);
+            var clips = go.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            go.AddComponent<AudioSource>().clip = Make.Clip("Gate", 0.8f);
+            var gate = go.AddComponent<Jeremy>();
+            gate.animClips = new[] { Clip(clips, "GateClosed", 0.5f), Clip(clips, "GateOpen", 0.5f) };
+            gate.animFadeLength = 0.2f;
+            gate.playAudio = true;
+            gate.hideOnDisable = true;
+            gate.enabled = false;
+            Assign(level, position, id);
+            return gate;
+        }
+        #endregion
+
+        #region Activators
+        /// The stepper: a plate whose trigger switches it on while someone stands on it, glowing in
+        /// its ID's colour; its spark starts at its edge.
+        static void Stepper(Level level, Vector3 position, int id) {
+            GameObject go = Make.Object("Stepper", level.root, position);
+            go.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("StepperGlow");
+            go.AddComponent<GlowMeshStepper>().disabledIlluminance = 0.3f;
+            go.AddComponent<Seeker>();
+            Component stepper = AddByName(go, "Stepper");
+            Set(stepper, "sparkOrigin", Make.Object("SparkOrigin", go.transform, new Vector3(1f, 0f, 0f)).transform);
+            Set(stepper, "enableSound", Make.Source(Make.Object("EnableSound", go.transform), Make.Clip("StepperOn", 0.3f)));
+            Set(stepper, "disableSound", Make.Source(Make.Object("DisableSound", go.transform), Make.Clip("StepperOff", 0.3f)));
+
+            GameObject trigger = Make.Object("Trigger", go.transform, new Vector3(0f, 0.5f, 0f));
+            var box = trigger.AddComponent<BoxCollider>();
+            box.size = new Vector3(1.6f, 1f, 1.6f);
+            box.isTrigger = true;
+            trigger.AddComponent<StepperTrigger>();
+            Assign(level, position, id);
+        }
+
+        /// The lever: its handle's animator (Off, On), the outline lit while a ninja can pull it, the
+        /// zone a ninja pulls it from, and the target a missile switches it with.
+        static void Lever(Level level, Vector3 position, int id) {
+            GameObject go = Make.Object("Lever", level.root, position);
+            var animator = go.AddComponent<Animator>();
+            animator.DefineState("Off", 1f, true);
+            animator.DefineState("On", 1f, true);
+            animator.DefineTransition("Off", "Enabled", true, "On");
+            animator.DefineTransition("On", "Enabled", false, "Off");
+            animator.Play("Off");
+
+            var handle = Make.Object("Handle", go.transform, new Vector3(0f, 0.8f, 0f)).AddComponent<MeshRenderer>();
+            handle.sharedMaterial = Make.Material("LeverOutline");
+            var outline = go.AddComponent<OutlineLever>();
+            outline.leverRenderers = new Renderer[] { handle };
+            outline.fadeTime = 0.2f;
+            outline.hideOutline = 0f;
+            outline.showOutline = 0.1f;
+
+            go.AddComponent<Seeker>();
+            Component lever = AddByName(go, "Lever");
+            Set(lever, "sparkOrigin", Make.Object("SparkOrigin", go.transform, new Vector3(-1f, 0f, 0f)).transform);
+            Set(lever, "enableSound", Make.Source(Make.Object("PullSound", go.transform), Make.Clip("LeverPull", 0.5f)));
+            Set(lever, "disableSound", Make.Source(Make.Object("PushSound", go.transform), Make.Clip("LeverPush", 0.5f)));
+
+            GameObject zone = Make.Object("Zone", go.transform, new Vector3(0f, 1f, 0f));
+            var box = zone.AddComponent<BoxCollider>();
+            box.size = new Vector3(3f, 2f, 3f);
+            box.isTrigger = true;
+            zone.AddComponent<ZoneTriggerDoorActivator>().doorActivator = go.transform;
+
+            GameObject target = Make.Object("MissileTarget", go.transform, new Vector3(0f, 1f, 0f));
+            target.AddComponent<SphereCollider>().radius = 0.4f;
+            var onHit = target.AddComponent<OnMissileHitDoorActivator>();
+            onHit.doorActivator = go.transform;
+            onHit.actionOnHit = DoorActivatorAction.Toggle;
+            Assign(level, position, id);
+        }
+        #endregion
+
+        #region Action button and zone sensors
+        /// The HUD's action button, bottom right, with the lever symbol it shows while a lever is in
+        /// reach.
+        static void ActionButton(Level level) {
+            if (UnityEngine.Object.FindObjectOfType<ActionButtonManager>() != null) return;
+            Transform hud = (level.hud != null ? level.hud : level.hud = Make.Canvas("HUD")).transform;
+            GameObject button = Make.UI("ActionButton", hud, new Vector2(750f, -330f), new Vector2(220f, 220f), typeof(Image));
+            var manager = button.AddComponent<ActionButtonManager>();
+            manager.leverSymbol = Make.UI("LeverSymbol", button.transform, Vector2.zero, new Vector2(120f, 120f), typeof(Image));
+        }
+
+        /// The ninja's lever-zone part, and the small trigger under the ninja (on a kinematic body of
+        /// its own) that the zone's trigger meets: the zone looks for the part on the sensor's parent.
+        static void ZoneSensor(GameObject ninja) {
+            ninja.AddComponent<ZoneNinja>();
+            GameObject sensor = Make.Object("ZoneSensor", ninja.transform, new Vector3(0f, 0.5f, 0f));
+            sensor.layer = ninja.layer;
+            var sphere = sensor.AddComponent<SphereCollider>();
+            sphere.radius = 0.3f;
+            sphere.isTrigger = true;
+            sensor.AddComponent<Rigidbody>().isKinematic = true;
+        }
+        #endregion
+
+        static AnimationClip Clip(Animation clips, string name, float seconds, WrapMode wrapMode = WrapMode.Default) {
+            var clip = new AnimationClip { name = name, length = seconds, wrapMode = wrapMode };
+            clips.AddClip(clip, name);
+            return clip;
+        }
+
+        /// Raises an animation event: the event methods are private, as Unity allows.
+        static void Call(Component component, string method) {
+            component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(component, null);
+        }
+
+        #region Not yet in the game's build
+        // DoorManager is not in the game's build until PushNinjaOnTrigger is (through LevelSettings and
+        // MasterCamera, which wait on issue #15's ScreenshotSequence and TutorialManager), nor are the
+        // activators and the spark agent that call it. Until then they are added by name, so this
+        // scene builds now and holds them, with the same inspector values, as soon as they are built.
+        static Component AddByName(GameObject go, string typeName) {
+            Type type = typeof(Door2).Assembly.GetType(typeName);
+            return type == null ? null : go.AddComponent(type);
+        }
+
+        static void Set(Component component, string field, object value) {
+            if (component != null) component.GetType().GetField(field).SetValue(component, value);
+        }
+
+        static void Disable(Component component) {
+            if (component != null) ((Behaviour)component).enabled = false;
+        }
+        #endregion
+    }
+}

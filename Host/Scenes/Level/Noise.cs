@@ -1,0 +1,137 @@
+// The level's noise makers: the pooled noise rings (NoiseLampEffect for things that ring, and
+// NoiseMinionEffect for a running ninja's steps, which every level needs), and, where the table says
+// "noise", a gong struck from its north or south side (the hit plays that side's clip and the gong's
+// sound, and its ring sends the guards inside it to the gong's walk positions) and a shrub that
+// rustles when hit. The rings' animators are given their states here in place of the controllers:
+// a ring plays MakingNoise (or NoiseMinion) while it grows, then rests.
+using UnityEngine;
+
+namespace Host {
+    public static class Noise {
+        public static readonly Vector3 GongPosition = new Vector3(-10f, 0f, 2f);
+        public static readonly Vector3 ShrubPosition = new Vector3(-6f, 0f, 8f);
+
+        /// How far a gong's ring reaches (the ring's scale; its collider grows to radius 1).
+        public const float GongNoiseSize = 8f;
+        public const float ShrubNoiseSize = 4f;
+
+        public static void Build(Level level) {
+            Rings(level);
+            if (!level.Holds("noise")) return;
+            Gong(level);
+            Shrub(level);
+        }
+
+        #region Pooled rings
+        /// The rings' prefabs, kept off in the scene as prefabs are; the pool copies one when all its
+        /// rings are in use.
+        static void Rings(Level level) {
+            GameObject prefabs = Make.Object("NoisePrefabs");
+            prefabs.SetActive(false);
+
+            GameObject lamp = Ring("NoiseLampEffect", prefabs.transform);
+            var lampAnimator = lamp.GetComponent<Animator>();
+            lampAnimator.DefineState("IdleNoise", 1f, true);
+            lampAnimator.DefineState("MakingNoise", 1.5f);
+            lampAnimator.DefineTransition(null, "Enabled", true, "MakingNoise");
+            lampAnimator.DefineTransition("MakingNoise", "Enabled", false, "IdleNoise");
+            var lampEffect = lamp.AddComponent<NoiseLampEffect>();
+            lampEffect.colliderGrowTime = 1f;
+            lampEffect.colliderMaxRadius = 1f;
+            lampEffect.enabled = false;
+
+            GameObject minion = Ring("NoiseMinionEffect", prefabs.transform);
+            var minionAnimator = minion.GetComponent<Animator>();
+            minionAnimator.DefineState("IdleNoiseMinion", 1f, true);
+            minionAnimator.DefineState("NoiseMinion", 1f);
+            minionAnimator.DefineTransition(null, "Enabled", true, "NoiseMinion");
+            minionAnimator.DefineTransition("NoiseMinion", "Enabled", false, "IdleNoiseMinion");
+            var minionEffect = minion.AddComponent<NoiseMinionEffect>();
+            minionEffect.colliderGrowTime = 0.5f;
+            minionEffect.colliderMaxRadius = 1f;
+            minionEffect.enabled = false;
+
+            AddPrefabs(level.effectsPool, lampEffect, minionEffect);
+        }
+
+        /// A ring: its flat renderer, its animator, and a growing trigger sphere. It has no body of its
+        /// own: the guards' bodies meet it, and the level's other triggers (a stepper's plate) do not.
+        static GameObject Ring(string name, Transform parent) {
+            GameObject go = Make.Object(name, parent);
+            go.AddComponent<MeshRenderer>().sharedMaterial = Make.Material(name);
+            go.AddComponent<Animator>();
+            var sphere = go.AddComponent<SphereCollider>();
+            sphere.isTrigger = true;
+            sphere.radius = 0f;
+            return go;
+        }
+
+        static void AddPrefabs(EffectsPool pool, params ObjectPoolItem[] items) {
+            var all = new ObjectPoolItem[pool.prefabs.Length + items.Length];
+            pool.prefabs.CopyTo(all, 0);
+            items.CopyTo(all, pool.prefabs.Length);
+            pool.prefabs = all;
+        }
+        #endregion
+
+        #region Gong and shrub
+        /// The gong: its sound, the point its ring starts from, and three spots around it that the
+        /// guards it calls walk to, one each; a fourth guard goes to the ring's point. Its north and
+        /// south sides are the triggers a shuriken or a pacify pulse hits.
+        static void Gong(Level level) {
+            GameObject go = Make.Object("Gong", level.root, GongPosition);
+            var gong = go.AddComponent<Gong>();
+            gong.audioSource = Make.Source(Make.Object("GongSound", go.transform), Make.Clip("Gong", 3f));
+            gong.noisePosition = Make.Object("NoisePosition", go.transform).transform;
+            gong.noiseSize = GongNoiseSize;
+            gong.walkPositions = new[] {
+                Make.Object("WalkPosition0", go.transform, new Vector3(0f, 0f, -2f)).transform,
+                Make.Object("WalkPosition1", go.transform, new Vector3(2f, 0f, 0f)).transform,
+                Make.Object("WalkPosition2", go.transform, new Vector3(0f, 0f, 2f)).transform,
+            };
+            var body = Make.Object("Body", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<BoxCollider>();
+            body.size = new Vector3(1.5f, 2f, 0.3f);
+
+            TriggerSide<NorthTriggerGong>("NorthTriggerGong", go.transform, 0.5f, gong, "NorthHitGong");
+            TriggerSide<SouthTriggerGong>("SouthTriggerGong", go.transform, -0.5f, gong, "SouthHitGong");
+        }
+
+        static T TriggerSide<T>(string name, Transform gong, float z, Gong target, string hitClip) where T : TriggerGong {
+            GameObject go = Make.Object(name, gong, new Vector3(0f, 1f, z));
+            var box = go.AddComponent<BoxCollider>();
+            box.size = new Vector3(1.5f, 2f, 0.6f);
+            box.isTrigger = true;
+            var clips = go.AddComponent<Animation>();
+            var idle = new AnimationClip { name = "IdleGong", length = 1f, wrapMode = WrapMode.Loop };
+            var hit = new AnimationClip { name = hitClip, length = 1f };
+            clips.AddClip(idle, idle.name);
+            clips.AddClip(hit, hit.name);
+            clips.clip = idle;
+            var side = go.AddComponent<T>();
+            side.legacyAnimation = clips;
+            side.idleAnim = idle;
+            side.hitAnim = hit;
+            side.gong = target;
+            return side;
+        }
+
+        /// The shrub: off until hit; a hit plays its rustle once, rings and sounds.
+        static void Shrub(Level level) {
+            GameObject go = Make.Object("Shrub", level.root, ShrubPosition);
+            var body = go.AddComponent<SphereCollider>();
+            body.radius = 1f;
+            body.isTrigger = true;
+            var clips = go.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            clips.clip = new AnimationClip { name = "RustleShrub", length = 1f };
+            clips.AddClip(clips.clip, clips.clip.name);
+            var shrub = go.AddComponent<Shrub>();
+            shrub.animationLegacy = clips;
+            shrub.audioSource = Make.Source(Make.Object("ShrubSound", go.transform), Make.Clip("Shrub", 1f));
+            shrub.noisePosition = Make.Object("NoisePosition", go.transform).transform;
+            shrub.noiseSize = ShrubNoiseSize;
+            shrub.enabled = false;
+        }
+        #endregion
+    }
+}

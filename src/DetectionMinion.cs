@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Whether enemies can detect this ninja. Skills and death switch IsDetectable; disabling the
+/// component, as at the end of a level, makes the ninja undetectable whatever the flag says.
+/// </summary>
+public class DetectionMinion : MonoBehaviour, IDetectable
+{
+	[SerializeField, ShowOnly] private bool isDetectable = true;
+
+	public bool IsDetectable {
+		get { return enabled && isDetectable; }
+		set { isDetectable = value; }
+	}
+}

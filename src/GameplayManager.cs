@@ -1,0 +1,233 @@
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+/// <summary>
+/// Runs a level from its start to its end. It begins with the intro shot, the camera zooming in
+/// toward the spawn tube, then the camera moves onto the tube while it drops the ninjas and play
+/// starts, following the current ninja. While playing, the level time counts in game time. The end
+/// comes once: the progress is saved, the ninjas walk to their spots in the goal tube, the tube
+/// takes them, and the times panel shows. A restart reloads the level.
+/// </summary>
+public class GameplayManager : Singleton<GameplayManager> {
+	/// <summary>
+	/// Raised when a restart begins, before the level goes; static, so subscribers from an earlier
+	/// load stay subscribed and must check they still exist.
+	/// </summary>
+	public static event MonoAction OnRestartingLevel;
+
+	/// <summary>
+	/// Real seconds the intro shot zooms in before the ninjas drop in.
+	/// </summary>
+	[Header("Level begin")]
+	public float introTime = 2f;
+	/// <summary>
+	/// Set to cut the intro shot short.
+	/// </summary>
+	public bool skipCameraRequest;
+
+	/// <summary>
+	/// Real seconds the death shows before the level reloads, unless the restart is instant.
+	/// </summary>
+	[Header("Restart")]
+	public float restartDelay = 1.5f;
+
+	/// <summary>
+	/// Whether a ninja left behind joins the group when walked into; tutorials turn it off while
+	/// they teach leaving ninjas behind.
+	/// </summary>
+	public bool useMinionPickup = true;
+
+	[Header("Times")]
+	public float levelTime;
+	/// <summary>
+	/// The saved best time of this level, 0 when it has none; a faster end replaces it.
+	/// </summary>
+	public float bestLevelTime;
+
+	private bool isPlaying;
+	private bool isEndingLevel;
+	private bool isRestarting;
+	private bool isNewBestTime;
+
+	public bool IsPlaying {
+		get { return isPlaying; }
+		set { isPlaying = value; }
+	}
+
+	public bool IsEndingLevel {
+		get { return isEndingLevel; }
+	}
+
+	void Awake() {
+		CacheSingleton(this);
+	}
+
+	void Start() {
+		levelTime = 0f;
+		bestLevelTime = Singleton<DataManager>.Instance.inGamePlayerData.bestTimes[SceneManager.GetActiveScene().buildIndex];
+		StartCoroutine(LevelBeginRoutine());
+	}
+
+	void Update() {
+		if (isPlaying) {
+			levelTime += Time.deltaTime;
+		}
+	}
+
+	#region Level begin
+	private IEnumerator LevelBeginRoutine() {
+		// INTRO SHOT: the camera stays where the level placed it and zooms in toward the spawn tube.
+		Singleton<ZoomIn>.Instance.Enable(ZoomAction.ZoomIn, Singleton<StartLevel>.Instance.Tf);
+		float introTimeCnt = 0f;
+		while (introTimeCnt < introTime && !skipCameraRequest) {
+			introTimeCnt += Time.unscaledDeltaTime;
+			yield return null;
+		}
+		Singleton<ZoomIn>.Instance.enabled = false;
+		skipCameraRequest = false;
+
+		// SPAWN: the camera moves onto the tube while it drops the ninjas; StartLevel turns itself
+		// off once its animation is complete.
+		Singleton<SmoothFollow>.Instance.Follow(GetSpawnPosition);
+		Singleton<StartLevel>.Instance.enabled = true;
+		while (Singleton<StartLevel>.Instance.enabled) {
+			yield return null;
+		}
+
+		// PLAY
+		Singleton<SmoothFollow>.Instance.Follow(GetNinjaPosition);
+		isPlaying = true;
+	}
+
+	private Vector3 GetSpawnPosition() {
+		return Singleton<StartLevel>.Instance.Tf.position;
+	}
+
+	/// <summary>
+	/// Falls back to the world origin when there is no current ninja, so the camera always has a
+	/// target.
+	/// </summary>
+	private Vector3 GetNinjaPosition() {
+		if (Singleton<MinionManager>.Instance.CurrentMinionTransform != null) {
+			return Singleton<MinionManager>.Instance.CurrentMinionTransform.position;
+		}
+		return Vector3.zero;
+	}
+	#endregion
+
+	#region Level end
+	/// <summary>
+	/// Only the first call ends the level; the time stops and the progress is saved at once.
+	/// </summary>
+	public void End() {
+		if (isEndingLevel) {
+			return;
+		}
+		isEndingLevel = true;
+		isPlaying = false;
+
+		isNewBestTime = bestLevelTime <= 0f || levelTime < bestLevelTime;
+		if (isNewBestTime) {
+			bestLevelTime = levelTime;
+		}
+
+		Singleton<DataManager>.Instance.UnlockNextLevel();
+		Singleton<DataManager>.Instance.SetBestTime(SceneManager.GetActiveScene().buildIndex, bestLevelTime);
+		Singleton<DataManager>.Instance.Save();
+
+		StartCoroutine(LevelCompleteRoutine());
+	}
+
+	private IEnumerator LevelCompleteRoutine() {
+		// WALK NINJAS TO THEIR SPOTS IN THE GOAL TUBE
+		Singleton<SmoothFollow>.Instance.Follow(GetGoalPosition);
+		Singleton<MinionManager>.Instance.EndLevelNinjas(true);
+		while (!AreNinjasInPosition()) {
+			yield return null;
+		}
+
+		// THE TUBE TAKES THEM: EndLevel turns itself off once its descent has played.
+		Singleton<EndLevel>.Instance.enabled = true;
+		while (Singleton<EndLevel>.Instance.enabled) {
+			yield return null;
+		}
+
+		// TIMES AND REWARD
+		Singleton<InGameEndLevelControlLEGACY>.Instance.enabled = true;
+		if (isNewBestTime) {
+			Singleton<RewardElementUI>.Instance.Show();
+		}
+	}
+
+	private Vector3 GetGoalPosition() {
+		return Singleton<EndLevel>.Instance.Tf.position;
+	}
+
+	private bool AreNinjasInPosition() {
+		for (int i = 0; i < Singleton<MinionManager>.Instance.minionsAll.Count; i++) {
+			IPositionAchived iPositionAchived = Singleton<MinionManager>.Instance.minionsAll[i].GetComponent<IPositionAchived>();
+			if (iPositionAchived != null && !iPositionAchived.IsPositionAchived) {
+				return false;
+			}
+		}
+		return true;
+	}
+	#endregion
+
+	#region Restart
+	/// <summary>
+	/// Only the first call restarts; a kill that takes the other ninjas along asks again for each.
+	/// showMurderedPosition turns the camera to the killed ninja when it was not the one followed;
+	/// instant reloads without showing the death.
+	/// </summary>
+	public void Restart(bool showMurderedPosition, bool instant, KillType killType, IIdentificable murdererIdentificable) {
+		if (isRestarting || isEndingLevel) {
+			return;
+		}
+		isRestarting = true;
+		isPlaying = false;
+
+		if (OnRestartingLevel != null) {
+			OnRestartingLevel();
+		}
+
+		if (showMurderedPosition) {
+			Singleton<SmoothFollow>.Instance.Follow(GetMurderedMinionPosition);
+		}
+
+		StartCoroutine(RestartRoutine(instant));
+	}
+
+	private IEnumerator RestartRoutine(bool instant) {
+		if (!instant) {
+			yield return Yielders.GetRealTime(restartDelay);
+		}
+		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+	}
+
+	private Vector3 GetMurderedMinionPosition() {
+		return Singleton<MinionManager>.Instance.MurderedMinionPosition;
+	}
+	#endregion
+
+	#region Loading
+	public void LoadLevel(string sceneName) {
+		isPlaying = false;
+		SceneManager.LoadScene(sceneName);
+	}
+
+	/// <summary>
+	/// After the last level in the build the menu loads.
+	/// </summary>
+	public void LoadNextLevel() {
+		isPlaying = false;
+		int nextLevel = SceneManager.GetActiveScene().buildIndex + 1;
+		if (nextLevel < SceneManager.sceneCountInBuildSettings) {
+			SceneManager.LoadScene(nextLevel);
+		} else {
+			SceneManager.LoadScene(ValueHash.menuString);
+		}
+	}
+	#endregion
+}

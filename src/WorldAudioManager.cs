@@ -1,0 +1,39 @@
+using UnityEngine;
+
+/// <summary>
+/// Plays the sounds of the level's world: a ninja falling in the dark, a ninja picked up again and
+/// a ninja traversing the goal tube. Each sound puts its clip on its own source and plays it, so a
+/// repeat cuts the one before.
+/// </summary>
+public class WorldAudioManager : Singleton<WorldAudioManager> {
+	[Header("Sources")]
+	public AudioSource darkFallNinjaSource;
+	public AudioSource pickupNinjaSource;
+	public AudioSource traverseGoalTubeSource;
+
+	[Header("Clips")]
+	public AudioClip darkFallNinja;
+	public AudioClip pickupNinja;
+	public AudioClip traverseGoalTube;
+
+	void Awake() {
+		CacheSingleton(this);
+	}
+
+	static void Play(AudioSource source, AudioClip clip) {
+		source.clip = clip;
+		source.Play();
+	}
+
+	public void PlayDarkFallNinja() {
+		Play(darkFallNinjaSource, darkFallNinja);
+	}
+
+	public void PlayPickupNinja() {
+		Play(pickupNinjaSource, pickupNinja);
+	}
+
+	public void PlayTraverseGoalTube() {
+		Play(traverseGoalTubeSource, traverseGoalTube);
+	}
+}

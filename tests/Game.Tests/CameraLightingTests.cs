@@ -1,0 +1,261 @@
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests {
+    /// Camera control (J31), frozen controls in scripted moments (J34), lighting and visual effects
+    /// (J35) and the animation helpers (J36), as the Host's level scene holds them.
+    public class CameraLightingTests : GameTest {
+        /// The follow camera's view at rest (12 back, 14 up, field of view 60, 16:9) is 37.85 wide
+        /// and 28.04 deep on the ground, so over the level's 44 by 40 bounds centred at z 2 the
+        /// looked-at point may go 3.07 either way in x and from -3.98 to 7.98 in z.
+        const float LimitX = 3.074f;
+        const float LimitNorth = 7.979f;
+
+        static void LoadLevel() {
+            SceneManager.LoadScene(LevelScene.Name(1));
+            PlayerLoop.Frames(2);
+        }
+
+        static void Click(string path) {
+            Commands.Click(Commands.Find(path));
+        }
+
+        #region J31 camera
+        /// The size buttons step the field of view by one a press within its limits and keep the
+        /// result in GlobalSettings, for the next levels.
+        [Fact]
+        public void J31_SizeButtonsZoomTheCameraAndTheGlobalSettingsKeepIt() {
+            LoadLevel();
+            Camera cam = Camera.main;
+            Assert.Equal(60f, cam.fieldOfView);
+
+            Click("ZoomIn");
+            Click("ZoomIn");
+            Assert.Equal(58f, cam.fieldOfView);
+            Assert.Equal(58f, Singleton<GlobalSettings>.Instance.Size);
+
+            Click("ZoomOut");
+            Assert.Equal(59f, cam.fieldOfView);
+            Assert.Equal(59f, Singleton<GlobalSettings>.Instance.Size);
+        }
+
+        /// Following the leader east past the level's bounds, the camera stops where its view
+        /// reaches the bounds' edge, and comes back with the leader.
+        [Fact(Skip = "SmoothFollow (issue #7) does not yet ask LimitPositionCamera for the followed point")]
+        public void J31_TheFollowCameraStaysInsideTheLevelsBounds() {
+            LoadLevel();
+            PlayerLoop.Seconds(6f);
+            GameObject joystick = Commands.Find("Joystick");
+            Transform leader = Commands.Find("Ninja0").transform;
+            Transform cam = Camera.main.transform;
+
+            Commands.Drag(joystick, new Vector2(360f, 240f), 2f);
+            PlayerLoop.Seconds(1f);
+            Assert.True(leader.position.x > LimitX + 3f);
+            Assert.Equal(LimitX, cam.position.x, 2);
+
+            Commands.Drag(joystick, new Vector2(160f, 240f), 2f);
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(Mathf.Max(leader.position.x, -LimitX), cam.position.x, 2);
+        }
+
+        /// The leader crossing the first alter-camera trigger brings the follow camera closer and
+        /// higher; crossing the second puts it back to the level's placement.
+        [Fact(Skip = "AlterCamera waits on MasterCamera, which waits on TutorialManager and ScreenshotSequence (issue #15)")]
+        public void AlterCameraTriggersChangeTheFollowPlacementAndBack() {
+            LoadLevel();
+            PlayerLoop.Seconds(6f);
+            GameObject joystick = Commands.Find("Joystick");
+            Transform cam = Camera.main.transform;
+
+            Commands.Drag(joystick, new Vector2(160f, 240f), 1f);
+            PlayerLoop.Seconds(3f);
+            Assert.Equal(CameraRig.AlterHeight, cam.position.y, 0);
+
+            Commands.Drag(joystick, new Vector2(160f, 240f), 1f);
+            PlayerLoop.Seconds(3f);
+            Assert.Equal(14f, cam.position.y, 0);
+        }
+
+        /// The main bounds keep the whole view inside the level: a point inside the corrected area
+        /// is kept, one beyond a side is brought onto that side, one beyond a corner to the corner.
+        [Fact]
+        public void LimitedDestinationKeepsTheViewInsideTheMainBounds() {
+            LoadLevel();
+            LimitPositionCamera limit = Singleton<LimitPositionCamera>.Instance;
+
+            Assert.Equal(new Vector3(1f, 0f, 2f), limit.GetLimitedDestination(new Vector3(1f, 0f, 2f)));
+            AssertNear(new Vector3(LimitX, 0f, 2f), limit.GetLimitedDestination(new Vector3(10f, 0f, 2f)));
+            AssertNear(new Vector3(LimitX, 0f, LimitNorth), limit.GetLimitedDestination(new Vector3(20f, 0f, 30f)));
+        }
+
+        /// A jump to a point inside a partial area uses that area's limits, one outside goes back to
+        /// the main bounds; an axis-aligned override clamps the point itself until normal bounds.
+        [Fact]
+        public void PartialAndOverrideBoundsTakeOverAndGiveBack() {
+            LoadLevel();
+            LimitPositionCamera limit = Singleton<LimitPositionCamera>.Instance;
+            var partial = Commands.Find("WindmillBounds").GetComponent<PartialRotatableBounds>();
+            var far = new Vector3(-30f, 0f, 30f);
+
+            limit.AnalyzeAndSetForPartialBounds(new Vector3(-10f, 0f, 20f));
+            Assert.True(limit.IsUsingOverrideBounds(partial));
+            AssertNear(new Vector3(-15.074f, 0f, 19.979f), limit.GetLimitedDestination(far));
+
+            limit.AnalyzeAndSetForPartialBounds(new Vector3(10f, 0f, -10f));
+            Assert.False(limit.IsUsingOverrideBounds(partial));
+            AssertNear(new Vector3(-LimitX, 0f, LimitNorth), limit.GetLimitedDestination(far));
+
+            limit.OverrideBounds(new Bounds(new Vector3(0f, 0f, 0f), new Vector3(4f, 2f, 4f)));
+            Assert.Equal(new Vector3(-2f, 0f, 2f), limit.GetLimitedDestination(far));
+            limit.UseNormalBounds();
+            AssertNear(new Vector3(-LimitX, 0f, LimitNorth), limit.GetLimitedDestination(far));
+        }
+
+        /// A tunnel group opens while something is reported inside and closes when it leaves;
+        /// another group's reports leave it alone, and a repeated report changes nothing.
+        [Fact]
+        public void TunnelGroupOpensWhileInsideAndClosesWhenLeft() {
+            LoadLevel();
+            TunnelSystem system = Singleton<TunnelSystem>.Instance;
+            GameObject roof = Commands.Find("Tunnel/Roof");
+
+            system.InsideTunnel(2);
+            Assert.True(roof.activeSelf);
+            system.InsideTunnel(1);
+            system.InsideTunnel(1);
+            Assert.False(roof.activeSelf);
+
+            system.ExitedTunnel(2);
+            Assert.False(roof.activeSelf);
+            system.ExitedTunnel(1);
+            Assert.True(roof.activeSelf);
+        }
+        #endregion
+
+        #region J34 scripted moment
+        /// Walking the leader into the focus trigger is a scripted moment: the controls freeze (the
+        /// wheel's touch areas stop taking touches and its panel hides, a joystick drag moves no
+        /// one), the camera glides to the windmill and the level turns gray; then the camera comes
+        /// back to follow the leader at the level's field of view and the controls work again.
+        /// Only the game's commands are used, as FocusCamera, MasterCamera and FreezeManager are not
+        /// in the game's build until TutorialManager and ScreenshotSequence are (issue #15).
+        [Fact(Skip = "FocusCamera, MasterCamera and FreezeManager wait on TutorialManager and ScreenshotSequence (issue #15)")]
+        public void J34_ControlsFrozenDuringTheFocusIgnoreADragAndWorkAfter() {
+            LoadLevel();
+            PlayerLoop.Seconds(6f);
+            GameObject joystick = Commands.Find("Joystick");
+            Transform leader = Commands.Find("Ninja0").transform;
+            Transform cam = Camera.main.transform;
+            var area = Commands.Find("Wheel/Area0").GetComponent<UnityEngine.UI.Image>();
+
+            Commands.Drag(joystick, new Vector2(260f, 340f), 1.2f);
+            PlayerLoop.Frames(40);
+            Assert.False(area.raycastTarget);
+            Vector3 frozenAt = leader.position;
+            Commands.Drag(joystick, new Vector2(260f, 340f), 0.5f);
+            Assert.Equal(frozenAt, leader.position);
+
+            PlayerLoop.Seconds(1.2f);
+            AssertNear(new Vector3(-2.93f, 10f, 2.93f), cam.position);
+            Assert.Equal(45f, Camera.main.fieldOfView, 1);
+            float gray = (0.55f + 0.42f + 0.3f) / 3f;
+            Assert.Equal(new Color(gray, gray, gray, 1f), RenderSettings.ambientSkyColor);
+
+            PlayerLoop.Seconds(4f);
+            Assert.True(area.raycastTarget);
+            Assert.Equal(60f, Camera.main.fieldOfView, 1);
+            AssertNear(leader.position + new Vector3(0f, 14f, -12f), cam.position);
+            Commands.Drag(joystick, new Vector2(260f, 340f), 0.5f);
+            Assert.True(leader.position.z > frozenAt.z + 1f);
+        }
+        #endregion
+
+        #region J35 lighting
+        /// The level opens with its lighting preset in the render settings; the grayscale look (what
+        /// the focus trigger turns on) grays the sky ambient and the lamps by their channels' mean,
+        /// and turning it off gives the colours back.
+        [Fact]
+        public void J35_LightingPresetAndGrayscaleChangeTheAmbientColour() {
+            LoadLevel();
+            Assert.Equal(Lighting.SkyColor, RenderSettings.ambientSkyColor);
+            Assert.Equal(Lighting.EquatorColor, RenderSettings.ambientEquatorColor);
+            var lamp = Commands.Find("Lamp0").GetComponent<Light>();
+            Color lampColor = lamp.color;
+
+            Commands.Find("Grayscale").GetComponent<GrayscaleManager>().enabled = true;
+            float sky = (0.55f + 0.42f + 0.3f) / 3f;
+            Assert.Equal(new Color(sky, sky, sky, 1f), RenderSettings.ambientSkyColor);
+            float lampGray = (1f + 0.6f + 0.2f) / 3f;
+            Assert.Equal(new Color(lampGray, lampGray, lampGray, 1f), lamp.color);
+
+            Commands.Find("Grayscale").GetComponent<GrayscaleManager>().enabled = false;
+            Assert.Equal(Lighting.SkyColor, RenderSettings.ambientSkyColor);
+            Assert.Equal(lampColor, lamp.color);
+        }
+
+        /// The projector's rays all land on the ground, and the light's mesh has a vertex for each,
+        /// just above it (pulled back along its slanted ray by the 0.05 normal offset).
+        [Fact]
+        public void ProjectedLightLiesOnTheGround() {
+            LoadLevel();
+            var projector = Commands.Find("Projector").GetComponent<MeshProjector>();
+            Assert.All(projector.isVisible, Assert.True);
+
+            Vector3[] vertices = Commands.Find("MeshLight(Clone)").GetComponent<MeshFilter>().mesh.vertices;
+            Assert.Equal(9, vertices.Length);
+            Assert.All(vertices, v => Assert.InRange(v.y, 0.04f, 0.0501f));
+        }
+
+        /// A fade crosses the whole span between its limits in fadeTime, stops at the limit, and a
+        /// change of limits moves it from where it is.
+        [Fact]
+        public void FadeableValueMovesAtItsRateAndStopsAtTheLimit() {
+            var fade = new FadeableGraphicsFloatLEGACY { fadeTime = 0.5f };
+            fade.SetLimits(1f, 0f);
+            fade.CurrentValue = 0f;
+
+            fade.FadeIn(0.25f);
+            Assert.Equal(0.5f, fade.CurrentValue, 4);
+            fade.FadeIn(1f);
+            Assert.Equal(1f, fade.CurrentValue);
+
+            fade.SetLimits(0.5f, 0f);
+            fade.FadeOut(0.25f);
+            Assert.Equal(0.75f, fade.CurrentValue, 4);
+        }
+        #endregion
+
+        #region J36 animation
+        /// PauseWorld stops every animator under STATIC and DYNAMIC where it is; ResumeWorld lets
+        /// them run on.
+        [Fact]
+        public void J36_PausingTheWorldStopsTheAnimatorsUnderStaticAndDynamic() {
+            LoadLevel();
+            PlayerLoop.Seconds(1f);
+            var windmill = Commands.Find("STATIC/Windmill").GetComponent<Animator>();
+            var flag = Commands.Find("DYNAMIC/Flag").GetComponent<Animator>();
+            Assert.True(flag.enabled);
+
+            Click("PauseWorld");
+            float windmillTime = windmill.GetCurrentAnimatorStateInfo(0).normalizedTime;
+            PlayerLoop.Seconds(1f);
+            Assert.False(windmill.enabled);
+            Assert.False(flag.enabled);
+            Assert.Equal(windmillTime, windmill.GetCurrentAnimatorStateInfo(0).normalizedTime);
+
+            Click("ResumeWorld");
+            PlayerLoop.Seconds(1f);
+            Assert.True(windmill.enabled);
+            Assert.True(flag.enabled);
+            Assert.True(windmill.GetCurrentAnimatorStateInfo(0).normalizedTime > windmillTime);
+        }
+        #endregion
+
+        static void AssertNear(Vector3 expected, Vector3 actual) {
+            Assert.True((expected - actual).magnitude < 0.01f, "expected " + expected + " but was " + actual);
+        }
+    }
+}

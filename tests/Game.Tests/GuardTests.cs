@@ -1,0 +1,267 @@
+using System.Collections.Generic;
+using System.Reflection;
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests {
+    /// The guards' jobs (J23 patrol, J24 sight and noise, J25 the laser) in the Host's level scene,
+    /// and the rules they rest on: a route walked in order with each waypoint's own wait, and sight
+    /// that a wall blocks.
+    public class GuardTests : GameTest {
+        const string NotBuilt = "GuardManager (EnemyManager) is not in the game's build until LevelSettings is, and LevelSettings waits on MasterCamera, which waits on TutorialManager and ScreenshotSequence (issue #15)";
+
+        /// Loads the level with the guards and runs it until play starts.
+        static void StartLevel() {
+            SceneManager.LoadScene(LevelScene.Name(2));
+            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
+        }
+
+        /// Runs frames until the condition holds, at most that many seconds; whether it held.
+        static bool RunUntil(System.Func<bool> condition, float seconds) {
+            for (int i = 0; i < seconds * 60f; i++) {
+                if (condition()) return true;
+                PlayerLoop.Frame();
+            }
+            return condition();
+        }
+
+        static float DistanceXZ(Vector3 a, Vector3 b) {
+            a.y = 0f;
+            b.y = 0f;
+            return Vector3.Distance(a, b);
+        }
+
+        #region A stand-in ninja
+        /// What a guard's light looks for on the collider that enters it: something detectable with a
+        /// point to aim at.
+        sealed class Detectable : MonoBehaviour, IDetectable, ITargetable {
+            public bool isDetectable = true;
+            public bool IsDetectable { get { return isDetectable; } set { isDetectable = value; } }
+            public Target GetTarget() { return new Target(transform); }
+        }
+
+        /// What a laser's core kills, on the parent of the collider it touches; it keeps the last kill.
+        sealed class Killable : MonoBehaviour, IKillable {
+            public Transform murderer;
+            public KillType killType;
+            public int kills;
+            public bool Enabled { get { return kills > 0; } }
+            public Transform Murderer { get { return murderer; } }
+
+            public void Kill(Transform murderer, KillType killType, IIdentificable murdererIdentificable) {
+                this.murderer = murderer;
+                this.killType = killType;
+                kills++;
+            }
+
+            public void KillWithFall(Transform murderer) {
+                Kill(murderer, KillType.Fall, null);
+            }
+        }
+
+        /// A ninja the guards can see and kill, without the parts the ninja of issue #7 still lacks
+        /// for them (a target on its detectable collider): its body is a character controller.
+        static Detectable Ninja(Vector3 position) {
+            GameObject root = new GameObject("TestNinja");
+            root.transform.position = position;
+            root.AddComponent<Killable>();
+            GameObject body = new GameObject("Body");
+            body.transform.SetParent(root.transform, false);
+            var controller = body.AddComponent<CharacterController>();
+            controller.center = new Vector3(0f, 0.8f, 0f);
+            controller.radius = 0.3f;
+            controller.height = 1.6f;
+            return body.AddComponent<Detectable>();
+        }
+        #endregion
+
+        [Fact(Skip = NotBuilt)]
+        public void J23_TheGuardWalksItsWaypointsInOrderAndWaitsAtEachForItsTime() {
+            SceneManager.LoadScene(LevelScene.Name(2));
+            PlayerLoop.Frame();
+
+            MonoBehaviour manager = System.Array.Find(Commands.Find("GuardManager").GetComponents<MonoBehaviour>(), c => c.GetType().Name == "GuardManager");
+            Assert.Equal(2, Call(manager, "GetEnemyCount"));
+            Assert.Equal(2, Call(manager, "GetRegisteredEnemyCount"));
+
+            PatrolGuard patrol = Commands.Find("Guard0").GetComponent<PatrolGuard>();
+            var stops = new List<int>();
+            var waits = new List<float>();
+            float since = -1f;
+            RunUntil(() => {
+                if (patrol.isWaiting && since < 0f) {
+                    since = Time.time;
+                    stops.Add(patrol.currentWaypointId);
+                    Assert.InRange(DistanceXZ(patrol.transform.position, Guards.Route0[patrol.currentWaypointId]), 0f, 0.1f);
+                }
+                else if (!patrol.isWaiting && since >= 0f) {
+                    waits.Add(Time.time - since);
+                    since = -1f;
+                }
+                return stops.Count == 4;
+            }, 30f);
+
+            Assert.Equal(new[] { 0, 1, 2, 0 }, stops);
+            for (int i = 0; i < 3; i++) Assert.InRange(waits[i], Guards.Waits0[i] - 0.05f, Guards.Waits0[i] + 0.05f);
+        }
+
+        [Fact(Skip = NotBuilt)]
+        public void J24_ANinjaInTheLightIsNoticedOneBehindTheWallIsNotAndANoiseIsInvestigated() {
+            StartLevel();
+            GameObject guard = Commands.Find("Guard1");
+            var notice = guard.GetComponent<NoticeGuard>();
+            var spot = guard.GetComponent<SpotGuard>();
+            var patrol = guard.GetComponent<PatrolGuard>();
+
+            // Just west of the wall the ninja is in the halo the guard notices in, wherever it is on
+            // its way, but out of its sight: a whole round passes unnoticed.
+            Detectable ninja = Ninja(new Vector3(5f, 0f, 4.5f));
+            Assert.False(RunUntil(() => notice.enabled || spot.enabled, 15f));
+
+            // Out in the open, to the side of the light cone but in the halo, it is noticed.
+            ninja.transform.parent.position = guard.transform.position + guard.transform.forward * 6f + guard.transform.right * 2.5f;
+            Assert.True(RunUntil(() => notice.enabled, 0.2f));
+            Assert.Contains(Object.FindObjectsOfType<QuestionMark>(), mark => mark.enabled);
+
+            // Once the ninja is gone, the guard looks where it was, searches and walks its route again.
+            ninja.transform.parent.position = new Vector3(-14f, 0f, 20f);
+            Assert.True(RunUntil(() => patrol.enabled, 15f));
+            Assert.False(notice.enabled);
+
+            // A running step's noise behind the guard lures it there, and it goes back to its route.
+            Vector3 noise = guard.transform.position - guard.transform.forward * 3f;
+            NoiseMinionEffect ring = Singleton<EffectsPool>.Instance.Claim<NoiseMinionEffect>();
+            ring.SetPosition(noise);
+            ring.SetSize(5f);
+            ring.enabled = true;
+            Assert.True(RunUntil(() => notice.enabled, 1f));
+            Assert.False(patrol.enabled);
+            Assert.True(RunUntil(() => guard.GetComponentInChildren<SearchGuard2>().enabled, 10f));
+            Assert.InRange(DistanceXZ(guard.transform.position, noise), 0f, 1.5f);
+            Assert.True(RunUntil(() => patrol.enabled, 10f));
+            Assert.True(RunUntil(() => patrol.isWaiting, 15f));
+            Assert.InRange(DistanceXZ(guard.transform.position, patrol.currentWaypoint.position), 0f, 0.1f);
+        }
+
+        [Fact(Skip = NotBuilt)]
+        public void J25_AGuardThatSpotsANinjaChargesFiresAndItsLasersCoreKillsIt() {
+            StartLevel();
+            GameObject guard = Commands.Find("Guard1");
+            var spot = guard.GetComponent<SpotGuard>();
+            var laser = guard.GetComponent<LaserGuard>();
+
+            Detectable ninja = Ninja(guard.transform.position + guard.transform.forward * 3f);
+            var killable = ninja.transform.parent.GetComponent<Killable>();
+            Assert.True(RunUntil(() => spot.enabled, 0.2f));
+            Assert.True(RunUntil(() => laser.IsCharging, 3f));
+            Assert.True(RunUntil(() => killable.kills > 0, 4f));
+
+            Assert.Equal(1, laser.Count);
+            Assert.Equal("Core", killable.murderer.name);
+            Assert.Equal(KillType.Guardbot, killable.killType);
+            Assert.True(killable.murderer.GetComponentInParent<LaserCoreGuardEffect>().CanKill);
+        }
+
+        /// PatrolGuard as EnemyManager hands it a route: waypoint 0 first (where it stands), each
+        /// next one in order, back to 0 after the last, and at each the wait of that waypoint.
+        [Fact]
+        public void APatrolVisitsItsWaypointsInOrderLoopingBackAndWaitsEachOnesOwnTime() {
+            PatrolGuard patrol = null;
+            var points = new[] { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 4f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 0f) };
+            var delays = new List<float> { 0.5f, 1f, 0.25f, 0.75f };
+            PlayerLoop.Build(() => {
+                Make.Object("AnimatorHash", null, Vector3.zero, typeof(AnimatorHash));
+                var level = new Level(2, "guards");
+                level.effectsPool = Make.Add<EffectsPool>("EffectsPool");
+                Guards.Pool(level);
+                var waypoints = new List<Transform>();
+                foreach (Vector3 point in points) waypoints.Add(Make.Object("Waypoint", null, point).transform);
+                GameObject guard = Guards.Guard("Guard", null, points[0]);
+                var route = new GuardRoute();
+                route.SetParameters(7, waypoints, delays);
+                patrol = guard.GetComponent<PatrolGuard>();
+                patrol.Route = route;
+            });
+            patrol.GetComponent<ControlGuard>().Enabled = true;
+
+            var stops = new List<int>();
+            var waits = new List<float>();
+            float since = -1f;
+            RunUntil(() => {
+                if (patrol.isWaiting && since < 0f) {
+                    since = Time.time;
+                    stops.Add(patrol.currentWaypointId);
+                    Assert.InRange(DistanceXZ(patrol.transform.position, points[patrol.currentWaypointId]), 0f, 0.1f);
+                }
+                else if (!patrol.isWaiting && since >= 0f) {
+                    waits.Add(Time.time - since);
+                    since = -1f;
+                }
+                return stops.Count == 5;
+            }, 20f);
+
+            Assert.Equal(new[] { 0, 1, 2, 3, 0 }, stops);
+            for (int i = 0; i < 4; i++) Assert.InRange(waits[i], delays[i] - 0.05f, delays[i] + 0.05f);
+        }
+
+        /// A light cone passes on only a detectable ninja that its start point sees: one behind a
+        /// wall, or one that cannot be detected, is not reported.
+        [Fact]
+        public void ALightConeReportsANinjaOnlyWithAClearLineOfSight() {
+            Spotter spotter = null;
+            Detectable hidden = null, open = null, ghost = null;
+            PlayerLoop.Build(() => {
+                GameObject root = Make.Object("Guard");
+                spotter = root.AddComponent<Spotter>();
+                Transform head = Make.Object("Head", root.transform, new Vector3(0f, 1.9f, 0f)).transform;
+                GameObject cone = Make.Object("LightCone", root.transform);
+                var box = cone.AddComponent<BoxCollider>();
+                box.isTrigger = true;
+                box.center = new Vector3(0f, 1f, 4f);
+                box.size = new Vector3(4f, 2f, 6f);
+                var light = cone.AddComponent<VolumetricLightCollider>();
+                light.root = root.transform;
+                light.raycastStart = head;
+                light.blockingMask = 1 << Ninjas.WallLayer;
+                light.detectionType = VolumetricLightCollider.DetectionType.Spot;
+
+                GameObject wall = Make.Object("Wall", null, new Vector3(-1.2f, 1f, 3f));
+                wall.layer = Ninjas.WallLayer;
+                wall.AddComponent<BoxCollider>().size = new Vector3(1.2f, 2f, 0.2f);
+            });
+            hidden = Ninja(new Vector3(-1.2f, 0f, 20f));
+            open = Ninja(new Vector3(1.2f, 0f, 20f));
+            ghost = Ninja(new Vector3(1.2f, 0f, 30f));
+            ghost.isDetectable = false;
+            PlayerLoop.Frame();
+
+            hidden.transform.parent.position = new Vector3(-1.2f, 0f, 5f);
+            ghost.transform.parent.position = new Vector3(1.2f, 0f, 3f);
+            PlayerLoop.Frames(3);
+            Assert.Empty(spotter.targets);
+
+            open.transform.parent.position = new Vector3(1.2f, 0f, 5f);
+            PlayerLoop.Frames(3);
+            Assert.Equal(new[] { open.transform }, spotter.targets);
+        }
+
+        /// The spot side of a guard, keeping what its light reports.
+        sealed class Spotter : MonoBehaviour, ISpot, INotice {
+            public readonly List<Transform> targets = new List<Transform>();
+            public bool Enabled { get; set; }
+            public void AddTarget(Transform target) { targets.Add(target); }
+            public void ForceAddTarget(Transform target) { targets.Add(target); }
+            public bool AddPosition(Transform owner, Vector3 position, bool perfectPlacement, INoiseOwner iNoiseOwner = null, Transform walkPosition = null, bool stopOnCall = true, bool useJuice = false) {
+                targets.Add(owner);
+                return true;
+            }
+        }
+
+        static int Call(object target, string method) {
+            return (int)target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public).Invoke(target, null);
+        }
+    }
+}

@@ -1,0 +1,210 @@
+using System.Collections.Generic;
+using Host;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests {
+    /// The ninja wheel (J09), the dash (J12), death (J15) and checkpoints (J16) as a player uses them
+    /// in the Host's level scene, and the rules of the wheel's containers and of respawning at the
+    /// checkpoints the ninjas passed.
+    public class WheelDeathTests : GameTest {
+        static DragManager Wheel {
+            get { return Singleton<DragManager>.Instance; }
+        }
+
+        static CheckpointManager Checkpoints {
+            get { return Singleton<CheckpointManager>.Instance; }
+        }
+
+        /// Level 1 from its start until the ninjas are out of the spawn tube and play has begun.
+        static void StartLevel() {
+            SceneManager.LoadScene(LevelScene.Name(1));
+            PlayerLoop.Seconds(8f);
+            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
+        }
+
+        static Vector3 Position(string path) {
+            return Commands.Find(path).transform.position;
+        }
+
+        static void Drag(string path, float x, float y, float holdSeconds = 0f) {
+            Commands.Drag(Commands.Find(path), new Vector2(x, y), holdSeconds);
+        }
+
+        /// Steers the current ninja with the joystick (its base at (260, 240) on screen) toward a
+        /// screen direction, for that many seconds.
+        static void Walk(float dx, float dy, float seconds) {
+            Drag("Joystick", 260f + dx, 240f + dy, seconds);
+            PlayerLoop.Seconds(0.5f);
+        }
+
+        [Fact]
+        public void J09_DraggingAHeadOffTheWheelLeavesItsNinjaBehindAndDraggingItBackRegroups() {
+            StartLevel();
+            Assert.Equal(0, Wheel.CurrentNinja);
+
+            // Dragged off the wheel, the pink head goes to container 0 and turquoise leads.
+            Drag("Area0", 1250f, 650f);
+            PlayerLoop.Frames(30);
+            Assert.Equal(new List<int> { 1, 2 }, Wheel.ActiveNinjas);
+            Assert.Equal(1, Wheel.FirstContainerNinjasCount);
+            Assert.Equal(Position("Container0/Slot0"), Position("Head0"));
+            Assert.True(Commands.Find("Ninja1").GetComponent<LogicMinion>().IsActivated);
+
+            // The group walks on and pink stays where it was left.
+            Vector3 pink = Position("Ninja0");
+            Walk(0f, 100f, 1f);
+            Assert.True(Vector3.Distance(pink, Position("Ninja0")) < 0.5f);
+            Assert.True(Position("Ninja1").z > pink.z + 2f);
+
+            // Dragged back onto its spot, the head rejoins the wheel behind the current ninja.
+            Drag("Head0", 1560f, 330f);
+            PlayerLoop.Frames(30);
+            Assert.True(Wheel.AreAllNinjasInGroup);
+            Assert.Equal(new List<int> { 1, 2, 0 }, Wheel.ActiveNinjas);
+            Assert.Equal(Position("Area0"), Position("Head0"));
+        }
+
+        [Fact(Skip = "DashMinion is not in the game's build until MusicManager is (LevelSettings, MasterCamera), and the ninja builder does not call Wheel.AddNinjaParts yet")]
+        public void J12_HoldingTheActionButtonSlowsTimeAndReleasingDashesTheGroupForward() {
+            StartLevel();
+            GameObject button = Commands.Find("ActionButton");
+            var press = new PointerEventData(EventSystem.current) { position = new Vector2(1780f, 520f) };
+            Vector3 pink = Position("Ninja0");
+            Vector3 turquoise = Position("Ninja1");
+
+            ExecuteEvents.Execute(button, press, ExecuteEvents.pointerDownHandler);
+            PlayerLoop.Seconds(0.3f);
+            Assert.Equal(0.3f, Time.timeScale, 2);
+            Assert.True(Singleton<InputEventManager>.Instance.isClickingActionButton);
+
+            ExecuteEvents.Execute(button, press, ExecuteEvents.pointerUpHandler);
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(1f, Time.timeScale);
+            Vector3 forward = Commands.Find("Ninja0").transform.forward;
+            Assert.True(Vector3.Dot(Position("Ninja0") - pink, forward) >= 1.5f);
+            Assert.True(Vector3.Distance(Position("Ninja1"), turquoise) > 1f);
+        }
+
+        [Fact(Skip = "DeathMinion's kill turns off the ninja's skill: pink's DashMinion is not in the game's build until MusicManager is, and the ninja builder does not call Checkpoints.AddNinjaParts yet")]
+        public void J15_WalkingIntoTheToxicPoolKillsTheNinjaAndRestartsTheLevel() {
+            StartLevel();
+            var death = Commands.Find("Ninja0").GetComponent<DeathMinion>();
+
+            // East from the spawn to the pool at (13, 0, 0).
+            Walk(100f, 45f, 3f);
+            Assert.True(death.enabled);
+            Assert.Equal("DeathNinja0", Commands.Find("UIAudio/Ninja").GetComponent<AudioSource>().clip.name);
+            PlayerLoop.Frames(10);
+            Assert.False(Singleton<GameplayManager>.Instance.IsPlaying);
+            Assert.True(Commands.Find("Ninja1").GetComponent<DeathMinion>().enabled);
+        }
+
+        [Fact]
+        public void J16_TheCurrentNinjaReachingACheckpointMapsTheWheelsNinjasToIt() {
+            StartLevel();
+            var first = Commands.Find("Checkpoint0").GetComponent<GenericCheckpoint>();
+            var second = Commands.Find("Checkpoint1").GetComponent<GenericCheckpoint>();
+            Assert.Same(first, Checkpoints.CheckpointMap[2]);
+
+            // Yellow is left behind; pink leads turquoise through checkpoint 1 at (3, 0, 3).
+            Drag("Area2", 1250f, 650f);
+            Walk(30f, 100f, 2.2f);
+            Assert.Same(second, Checkpoints.CheckpointMap[0]);
+            Assert.Same(second, Checkpoints.CheckpointMap[1]);
+            Assert.Same(first, Checkpoints.CheckpointMap[2]);
+            Assert.True(Commands.Find("Checkpoint1/Glyph0").activeSelf);
+            Assert.False(Commands.Find("Checkpoint0/Glyph0").activeSelf);
+            Assert.True(Commands.Find("Checkpoint0/Glyph2").activeSelf);
+            Assert.True(second.IsActivated);
+        }
+
+        /// Both containers taken leaves one head on the wheel: a drag off it is refused and the head
+        /// goes back to its spot, still leading. A tap on a container swaps its group with the wheel's.
+        [Fact]
+        public void TheLastHeadStaysOnTheWheelAndAContainerTapSwapsTheGroups() {
+            StartLevel();
+            Drag("Area0", 1250f, 650f);
+            Drag("Area1", 1250f, 650f);
+            Assert.Equal(1, Wheel.FirstContainerNinjasCount);
+            Assert.Equal(1, Wheel.SecondContainerNinjasCount);
+
+            Drag("Area2", 1250f, 650f);
+            PlayerLoop.Frames(30);
+            Assert.Equal(new List<int> { 2 }, Wheel.ActiveNinjas);
+            Assert.False(Wheel.IsOperating);
+            Assert.Equal(Position("Area2"), Position("Head2"));
+
+            Commands.Click(Commands.Find("Container1"));
+            Assert.Equal(new List<int> { 1 }, Wheel.ActiveNinjas);
+            Assert.True(Wheel.HasContainerNinja(1, 2));
+            Assert.True(Commands.Find("Ninja1").GetComponent<LogicMinion>().IsActivated);
+            Assert.False(Commands.Find("Ninja2").GetComponent<LogicMinion>().IsActivated);
+        }
+
+        /// A second tap on the same head within the double-tap time keeps that ninja alone on the
+        /// wheel and sends all the others together into one container; a tap after the time only
+        /// selects.
+        [Fact]
+        public void ADoubleTapSendsTheOthersIntoOneContainerOnlyWithinItsTime() {
+            StartLevel();
+            Commands.Click(Commands.Find("Area1"));
+            PlayerLoop.Seconds(0.5f);
+            Commands.Click(Commands.Find("Area1"));
+            Assert.Equal(1, Wheel.CurrentNinja);
+            Assert.True(Wheel.AreAllNinjasInGroup);
+
+            Commands.Click(Commands.Find("Area1"));
+            Assert.Equal(new List<int> { 1 }, Wheel.ActiveNinjas);
+            Assert.Equal(2, Wheel.FirstContainerNinjasCount);
+            Assert.True(Wheel.HasContainerNinja(0, 0));
+            Assert.True(Wheel.HasContainerNinja(0, 2));
+        }
+
+        /// The current ninja walking into a ninja left behind picks up that ninja's whole container.
+        [Fact(Skip = "The ninja builder does not call Wheel.AddNinjaParts and Checkpoints.AddNinjaParts yet")]
+        public void WalkingIntoANinjaLeftBehindPicksItsGroupUp() {
+            StartLevel();
+            Commands.Click(Commands.Find("Area0"));
+            PlayerLoop.Seconds(0.2f);
+            Commands.Click(Commands.Find("Area0"));
+            Assert.Equal(2, Wheel.FirstContainerNinjasCount);
+
+            Walk(0f, 100f, 0.8f);
+            Vector3 turquoise = Position("Ninja1");
+            Vector3 away = Position("Ninja0");
+            Assert.True(Vector3.Distance(away, turquoise) > 2f);
+
+            // Back south-west to turquoise.
+            Walk((turquoise.x - away.x) * 20f, (turquoise.z - away.z) * 20f, Vector3.Distance(away, turquoise) / 5f);
+            Assert.True(Wheel.AreAllNinjasInGroup);
+            Assert.Equal(0, Wheel.CurrentNinja);
+        }
+
+        /// The respawn the checkpoints offer: each ninja is put back at the checkpoint it is mapped
+        /// to, and the wheel splits the ninjas that respawn apart (two at checkpoint 1, one at 0).
+        [Fact]
+        public void RespawningPutsEachNinjaAtItsOwnCheckpointAndSplitsTheWheelByThem() {
+            StartLevel();
+            Drag("Area2", 1250f, 650f);
+            Walk(30f, 100f, 2.2f);
+            Drag("Head2", 1625f, 220f);
+            Assert.True(Wheel.AreAllNinjasInGroup);
+
+            Wheel.Reset();
+            Assert.Equal(new List<int> { 0, 1 }, Wheel.ActiveNinjas);
+            Assert.True(Wheel.HasContainerNinja(0, 2));
+
+            Checkpoints.SpawnWithCurrentCheckpoints();
+            Assert.True(Checkpoints.IsSpawning());
+            PlayerLoop.Seconds(0.5f);
+            Assert.Equal(Position("Checkpoint1/HandleNinja0"), Position("Ninja0"));
+            Assert.Equal(Position("Checkpoint1/HandleNinja1"), Position("Ninja1"));
+            Assert.Equal(Position("Checkpoint0/HandleNinja2"), Position("Ninja2"));
+            PlayerLoop.Seconds(1f);
+            Assert.False(Checkpoints.IsSpawning());
+        }
+    }
+}
