@@ -189,14 +189,17 @@ namespace Host {
         #endregion
 
         #region Keys
-        /// A key press, or several held together as "G+D": down for a frame, then released.
+        /// A key press, or a chord as "G+D": the first keys go down and are held, the last goes down a
+        /// frame later; then all are released.
         public static void Key(string names) {
             var keys = new List<KeyCode>();
             foreach (string name in names.Split('+')) {
                 string n = name.Length == 1 && char.IsDigit(name[0]) ? "Alpha" + name : name;
                 keys.Add((KeyCode)Enum.Parse(typeof(KeyCode), n, true));
             }
-            foreach (KeyCode k in keys) Input.PressKey(k);
+            for (int i = 0; i < keys.Count - 1; i++) Input.PressKey(keys[i]);
+            if (keys.Count > 1) PlayerLoop.Frame();
+            Input.PressKey(keys[keys.Count - 1]);
             PlayerLoop.Frame();
             foreach (KeyCode k in keys) Input.ReleaseKey(k);
             PlayerLoop.Frame();

@@ -8,6 +8,7 @@ namespace Host {
 
         public static void Register() {
             SceneManager.Register(Menu, 0, MenuScene.Build);
+            SceneManager.Register(EditorScene.Name, -1, EditorScene.Build);
             for (int i = 1; i <= LevelScene.Count; i++) {
                 int index = i;
                 SceneManager.Register(LevelScene.Name(index), index, () => LevelScene.Build(index));

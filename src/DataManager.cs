@@ -49,6 +49,15 @@ public class DataManager : Singleton<DataManager>
 		Load();
 	}
 
+	/// <summary>
+	/// What was set since the last save, such as a finished game, is kept when the player quits.
+	/// </summary>
+	private void OnApplicationQuit()
+	{
+		if (instance == this)
+			Save();
+	}
+
 	#region Local file
 	/// <summary>
 	/// Writes the local file, and the cloud copy too while the player is signed in to Game Center.

@@ -9,8 +9,17 @@ using UnityEngine.EventSystems;
 public class FloatingJoystick : Singleton<FloatingJoystick>, IFreezeable {
     RectTransform imageTransform, parentTransform;
 
-    public PointerEventData eventData;
+    PointerEventData eventData;
     Vector3 direction;
+
+    /// <summary>
+    /// The pointer holding the joystick, null while nobody does.
+    /// </summary>
+    public PointerEventData EventData {
+        get {
+            return eventData;
+        }
+    }
 
     public float moveScale;
 

@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 
@@ -196,15 +197,35 @@ public class GameplayManager : Singleton<GameplayManager> {
 			Singleton<SmoothFollow>.Instance.Follow(GetMurderedMinionPosition);
 		}
 
-		StartCoroutine(RestartRoutine(instant));
+		StartCoroutine(RestartRoutine(instant, killType));
 	}
 
-	private IEnumerator RestartRoutine(bool instant) {
+	/// <summary>
+	/// A manual restart starts the level over; a death respawns the ninjas in place, each at the
+	/// checkpoint it last passed, and play goes on once the checkpoints have spawned them.
+	/// </summary>
+	private IEnumerator RestartRoutine(bool instant, KillType killType) {
 		if (!instant) {
 			yield return Yielders.GetRealTime(restartDelay);
 		}
-		SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+		if (killType == KillType.ManualRestart || !CheckpointManager.Exists) {
+			SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
+			yield break;
+		}
+		List<GameObject> ninjas = Singleton<MinionManager>.Instance.minionsAll;
+		for (int i = 0; i < ninjas.Count; i++) {
+			ninjas[i].GetComponent<DeathMinion>().Resurrect();
+		}
+		Singleton<DragManager>.Instance.Reset();
+		Singleton<CheckpointManager>.Instance.SpawnWithCurrentCheckpoints();
+		while (Singleton<CheckpointManager>.Instance.IsSpawning()) {
+			yield return null;
+		}
+		Singleton<SmoothFollow>.Instance.Follow(GetNinjaPosition);
+		isRestarting = false;
+		isPlaying = true;
 	}
+
 
 	private Vector3 GetMurderedMinionPosition() {
 		return Singleton<MinionManager>.Instance.MurderedMinionPosition;

@@ -45,8 +45,8 @@ public class JoystickManager : Singleton<JoystickManager>
 		AimJoystick aimJoystick = Singleton<AimJoystick>.Instance;
 		if (isEnabled)
 		{
-			if (Singleton<FloatingJoystick>.Exists && Singleton<FloatingJoystick>.Instance.eventData != null)
-				aimJoystick.Initialize(Singleton<FloatingJoystick>.Instance.eventData);
+			if (Singleton<FloatingJoystick>.Exists && Singleton<FloatingJoystick>.Instance.EventData != null)
+				aimJoystick.Initialize(Singleton<FloatingJoystick>.Instance.EventData);
 			aimJoystick.Enable();
 		}
 		else

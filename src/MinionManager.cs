@@ -52,8 +52,7 @@ public class MinionManager : Singleton<MinionManager>
 		for (int i = 0; i < minionsAll.Count; i++)
 		{
 			Singleton<NinjaCache>.Instance.Register(minionsAll[i]);
-			if (Singleton<DragManager>.Exists)
-				Singleton<DragManager>.Instance.RegisterMinion(thisLevelNinjas[i]);
+			Singleton<DragManager>.Instance.RegisterMinion(thisLevelNinjas[i]);
 		}
 		AssignMinionControlState();
 	}
@@ -84,16 +83,12 @@ public class MinionManager : Singleton<MinionManager>
 
 	/// <summary>
 	/// Reads the group from the wheel: its first ninja becomes current and the rest follow it in
-	/// wheel order. Without a wheel in the scene the level's ninjas are one group in ID order, as
-	/// the wheel lists them when they register.
+	/// wheel order. The wheel calls this whenever its order changes.
 	/// </summary>
 	public void AssignMinionControlState()
 	{
 		groupIDs.Clear();
-		if (Singleton<DragManager>.Exists)
-			groupIDs.AddRange(Singleton<DragManager>.Instance.ActiveNinjas);
-		else
-			groupIDs.AddRange(thisLevelNinjas);
+		groupIDs.AddRange(Singleton<DragManager>.Instance.ActiveNinjas);
 
 		followerIDs.Clear();
 		for (int i = 0; i < thisLevelNinjas.Count; i++)

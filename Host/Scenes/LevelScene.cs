@@ -38,10 +38,10 @@ namespace Host {
         static readonly string[] Table = {
             "",
             "",
-            "guards noise doors",
-            "guards",
+            "guards noise doors tutorial",
+            "guards story robots",
             "monument",
-            "",
+            "final",
         };
 
         public static int Count {
@@ -65,12 +65,18 @@ namespace Host {
             Wheel.Build(level);
             Checkpoints.Build(level);
             Guards.Build(level);
+            Robots.Build(level);
             Noise.Build(level);
             Doors.Build(level);
             MonumentArea.Build(level);
             Audio.Build(level);
             Lighting.Build(level);
+            Skills.Build(level);
             CameraRig.Build(level);
+            DebugTools.Build(level);
+            Tutorial.Build(level);
+            Story.Build(level);
+            Final.Build(level);
         }
     }
 }

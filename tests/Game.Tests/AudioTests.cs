@@ -1,6 +1,8 @@
 using System.Collections.Generic;
+using System.Reflection;
 using Host;
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.SceneManagement;
 using Xunit;
 
@@ -13,9 +15,77 @@ namespace Game.Tests {
             return Commands.Find(path).GetComponent<AudioSource>();
         }
 
-        /// Listens to sources: each time one starts, the pitch it starts at.
+        static string Snapshot() {
+            return Commands.Find("Mixer").GetComponent<Audio.MixerOutput>().snapshot;
+        }
+
+        /// J32: each scene plays its own music. The menu plays its main and ambient clips; a level
+        /// plays its own main, ambient and atmosphere clips, fading in, on the normal mix; slow time
+        /// (the dash's charge) moves the mix to the damped snapshot and back; walking the current
+        /// ninja through the level's fade trigger ramps the ambience down (0.4 a second) to
+        /// silence; back in the menu, the menu's clips play again.
+        [Fact]
+        public void J32_EachScenePlaysItsOwnMusicAndATriggerFadesTheAmbienceOut() {
+            System.Type splash = typeof(AudioManager).Assembly.GetType("SplashScreen");
+            splash.GetField("isSplashShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            SceneManager.LoadScene(Scenes.Menu);
+            PlayerLoop.Seconds(3.5f);
+            Commands.Click(Commands.Find("Language/English"));
+            Commands.Click(Commands.Find("Language/Okay"));
+            PlayerLoop.Seconds(1f);
+            Assert.Equal("MenuMain", Source("Music/Main").clip.name);
+            Assert.True(Source("Music/Main").isPlaying);
+            Assert.Equal("MenuAmbient", Source("Music/Ambient").clip.name);
+            Assert.True(Source("Music/Ambient").isPlaying);
+
+            SceneManager.LoadScene(LevelScene.Name(1));
+            PlayerLoop.Seconds(1f);
+            AudioSource main = Source("Music/Main");
+            AudioSource ambient = Source("Music/Ambient");
+            Assert.Equal("Level1Main", main.clip.name);
+            Assert.True(main.isPlaying);
+            Assert.Equal(0.5f, main.volume, 1);
+            Assert.Equal("Level1Ambient", ambient.clip.name);
+            Assert.Equal("Level1Atmosphere", Source("Music/Atmosphere").clip.name);
+            Assert.Equal("Normal", Snapshot());
+
+            PlayerLoop.Seconds(5f);
+            Assert.Equal(0.8f, ambient.volume, 3);
+
+            // Holding the action button charges pink's dash in slow time: the mix moves to the
+            // damped snapshot with the time-warp sound, and back when the dash is done.
+            GameObject button = Commands.Find("ActionButton");
+            var press = new PointerEventData(EventSystem.current) { position = button.transform.position };
+            ExecuteEvents.Execute(button, press, ExecuteEvents.pointerDownHandler);
+            PlayerLoop.Seconds(0.3f);
+            Assert.Equal("Damped", Snapshot());
+            Assert.True(Source("UIAudio/TimeWarp").isPlaying);
+            ExecuteEvents.Execute(button, press, ExecuteEvents.pointerUpHandler);
+            PlayerLoop.Seconds(1f);
+            Assert.Equal("Normal", Snapshot());
+            Assert.False(Source("UIAudio/TimeWarp").isPlaying);
+
+            Walk(120f, 1.5f);
+            Assert.True(Commands.Find("Ninja0").transform.position.z > 0f);
+            float volume = ambient.volume;
+            Assert.InRange(volume, 0.2f, 0.75f);
+            PlayerLoop.Seconds(0.5f);
+            Assert.Equal(volume - 0.2f, ambient.volume, 2);
+            PlayerLoop.Seconds(2f);
+            Assert.False(ambient.isPlaying);
+            Assert.True(main.isPlaying);
+
+            SceneManager.LoadScene(Scenes.Menu);
+            PlayerLoop.Seconds(1f);
+            Assert.Equal("MenuMain", Source("Music/Main").clip.name);
+            Assert.True(Source("Music/Main").isPlaying);
+        }
+
+        /// Listens to sources: each time one starts, the pitch it starts at, and which started in
+        /// turn.
         sealed class Ears : MonoBehaviour {
             public readonly Dictionary<AudioSource, List<float>> starts = new Dictionary<AudioSource, List<float>>();
+            public readonly List<AudioSource> order = new List<AudioSource>();
             readonly Dictionary<AudioSource, float> lastTime = new Dictionary<AudioSource, float>();
 
             public Ears Listen(params AudioSource[] sources) {
@@ -28,7 +98,10 @@ namespace Game.Tests {
 
             void LateUpdate() {
                 foreach (AudioSource source in starts.Keys) {
-                    if (source.isPlaying && source.time < lastTime[source]) starts[source].Add(source.pitch);
+                    if (source.isPlaying && source.time < lastTime[source]) {
+                        starts[source].Add(source.pitch);
+                        order.Add(source);
+                    }
                     lastTime[source] = source.isPlaying ? source.time : float.MaxValue;
                 }
             }
@@ -76,6 +149,47 @@ namespace Game.Tests {
             Assert.True(NoiseRings() > 0);
             Assert.Empty(ears.starts[Source("Ninja1/RunFootstep")]);
             Assert.Empty(ears.starts[Source("Ninja2/RunFootstep")]);
+        }
+
+        /// J33: a guard alerted by a ninja running up to it (its steps' noise rings, its halo) plays
+        /// its question sound.
+        [Fact(Skip = "The guards take no routes until the engine stand-in's Object.FindObjectsOfType(Type) returns an array of that type, as Unity's does (EnemyManager casts it with 'as Twaypoint[]'); see GuardTests")]
+        public void J33_AGuardAlertedByARunningNinjaPlaysItsQuestion() {
+            SceneManager.LoadScene(LevelScene.Name(2));
+            PlayerLoop.Seconds(6f);
+            AudioSource question = Source("Guard0/Audio/Question");
+            AudioSource bounce = Source("Guard0/Audio/QuestionBounce");
+            Ears ears = Listen(question, bounce);
+            Assert.False(question.isPlaying);
+
+            // Up and to the left, toward guard 0's corner of its route.
+            GameObject joystick = Commands.Find("MinionControl/JoystickBase/Joystick");
+            Commands.Drag(joystick, (Vector2)joystick.transform.position + new Vector2(-67f, 100f), 3f);
+            Assert.NotEmpty(ears.order);
+        }
+
+        /// A guard's steps sound twice per walk cycle while its animator walks (one cycle a second
+        /// here), each on one of its three step sources picked at random, never the one before, at
+        /// a random pitch between 0.9 and 1.1; standing, it makes none.
+        [Fact]
+        public void GuardStepsSoundTwicePerWalkCycleAtRandomPitch() {
+            SceneManager.LoadScene(LevelScene.Name(2));
+            PlayerLoop.Frames(2);
+            var steps = new[] { Source("Guard0/Audio/GuardStep1"), Source("Guard0/Audio/GuardStep2"), Source("Guard0/Audio/GuardStep3") };
+            Ears ears = Listen(steps);
+            var animator = Commands.Find("Guard0/Model").GetComponent<Animator>();
+
+            PlayerLoop.Seconds(1f);
+            var pitches = new List<float>();
+            foreach (AudioSource step in steps) pitches.AddRange(ears.starts[step]);
+            Assert.Empty(pitches);
+
+            animator.SetBool("Walk", true);
+            PlayerLoop.Seconds(3f);
+            foreach (AudioSource step in steps) pitches.AddRange(ears.starts[step]);
+            Assert.InRange(pitches.Count, 5, 6);
+            foreach (float pitch in pitches) Assert.InRange(pitch, 0.9f, 1.1f);
+            for (int i = 1; i < ears.order.Count; i++) Assert.NotSame(ears.order[i - 1], ears.order[i]);
         }
 
         /// A smart source fades on real time, so a paused game (time scale 0) still fades; fading out

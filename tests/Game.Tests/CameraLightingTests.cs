@@ -23,10 +23,11 @@ namespace Game.Tests {
         }
 
         #region J31 camera
-        /// The size buttons step the field of view by one a press within its limits and keep the
-        /// result in GlobalSettings, for the next levels.
+        /// The size buttons step the field of view by one a press within its limits, and the angle
+        /// buttons turn the follow camera (a tap steps twice: on the press and at the next frame);
+        /// GlobalSettings keeps both for the next levels.
         [Fact]
-        public void J31_SizeButtonsZoomTheCameraAndTheGlobalSettingsKeepIt() {
+        public void J31_SizeAndAngleButtonsChangeTheCameraAndTheGlobalSettings() {
             LoadLevel();
             Camera cam = Camera.main;
             Assert.Equal(60f, cam.fieldOfView);
@@ -39,6 +40,11 @@ namespace Game.Tests {
             Click("ZoomOut");
             Assert.Equal(59f, cam.fieldOfView);
             Assert.Equal(59f, Singleton<GlobalSettings>.Instance.Size);
+
+            Click("AngleRight");
+            Assert.Equal(200f, Singleton<SmoothFollow>.Instance.Angle);
+            Assert.Equal(200f, Singleton<GlobalSettings>.Instance.Angle);
+            Assert.Equal(200f, Singleton<LevelSettings>.Instance.playerSettings.Angle);
         }
 
         /// Following the leader east past the level's bounds, the camera stops where its view
@@ -63,7 +69,7 @@ namespace Game.Tests {
 
         /// The leader crossing the first alter-camera trigger brings the follow camera closer and
         /// higher; crossing the second puts it back to the level's placement.
-        [Fact(Skip = "AlterCamera waits on MasterCamera, which waits on TutorialManager and ScreenshotSequence (issue #15)")]
+        [Fact]
         public void AlterCameraTriggersChangeTheFollowPlacementAndBack() {
             LoadLevel();
             PlayerLoop.Seconds(6f);
@@ -77,6 +83,30 @@ namespace Game.Tests {
             Commands.Drag(joystick, new Vector2(160f, 240f), 1f);
             PlayerLoop.Seconds(3f);
             Assert.Equal(14f, cam.position.y, 0);
+        }
+
+        /// A camera move with interpolation takes exactly its smooth time in real seconds, so it
+        /// arrives while the game's time is stopped; it stays its owner's until another asks.
+        [Fact]
+        public void CameraMoveTakesItsSmoothTimeInRealTimeAndBelongsToItsOwner() {
+            LoadLevel();
+            PlayerLoop.Seconds(6f);
+            var settings = new RetractCameraSettings();
+            settings.CopyPropertiesFrom((ICameraFullProperties)Singleton<LevelSettings>.Instance.playerSettings);
+            Transform owner = Commands.Find("FocusPoint").transform;
+            Time.timeScale = 0f;
+
+            Singleton<MasterCamera>.Instance.MoveToPosition(new Vector3(5f, 0f, 5f), settings, owner);
+            PlayerLoop.Seconds(1.2f);
+            Assert.False(Singleton<MasterCamera>.Instance.IsCameraAtPosition);
+            PlayerLoop.Seconds(0.15f);
+            Assert.True(Singleton<MasterCamera>.Instance.IsCameraAtPosition);
+            AssertNear(new Vector3(5f, 14f, -7f), Camera.main.transform.position);
+            Assert.True(Singleton<MasterCamera>.Instance.AmICurrentlyMoving(owner));
+
+            Singleton<MasterCamera>.Instance.MoveToPosition(Vector3.zero, settings, Camera.main.transform);
+            Assert.False(Singleton<MasterCamera>.Instance.AmICurrentlyMoving(owner));
+            Time.timeScale = 1f;
         }
 
         /// The main bounds keep the whole view inside the level: a point inside the corrected area
@@ -140,9 +170,7 @@ namespace Game.Tests {
         /// wheel's touch areas stop taking touches and its panel hides, a joystick drag moves no
         /// one), the camera glides to the windmill and the level turns gray; then the camera comes
         /// back to follow the leader at the level's field of view and the controls work again.
-        /// Only the game's commands are used, as FocusCamera, MasterCamera and FreezeManager are not
-        /// in the game's build until TutorialManager and ScreenshotSequence are (issue #15).
-        [Fact(Skip = "FocusCamera, MasterCamera and FreezeManager wait on TutorialManager and ScreenshotSequence (issue #15)")]
+        [Fact]
         public void J34_ControlsFrozenDuringTheFocusIgnoreADragAndWorkAfter() {
             LoadLevel();
             PlayerLoop.Seconds(6f);
@@ -229,8 +257,8 @@ namespace Game.Tests {
         #endregion
 
         #region J36 animation
-        /// PauseWorld stops every animator under STATIC and DYNAMIC where it is; ResumeWorld lets
-        /// them run on.
+        /// PauseWorld stops every animator under STATIC and DYNAMIC where it is; ResumeWorld turns
+        /// them on again, and, as a re-enabled animator does, each starts over from its entry state.
         [Fact]
         public void J36_PausingTheWorldStopsTheAnimatorsUnderStaticAndDynamic() {
             LoadLevel();
@@ -238,19 +266,19 @@ namespace Game.Tests {
             var windmill = Commands.Find("STATIC/Windmill").GetComponent<Animator>();
             var flag = Commands.Find("DYNAMIC/Flag").GetComponent<Animator>();
             Assert.True(flag.enabled);
+            Assert.True(windmill.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.25f);
 
             Click("PauseWorld");
-            float windmillTime = windmill.GetCurrentAnimatorStateInfo(0).normalizedTime;
             PlayerLoop.Seconds(1f);
             Assert.False(windmill.enabled);
             Assert.False(flag.enabled);
-            Assert.Equal(windmillTime, windmill.GetCurrentAnimatorStateInfo(0).normalizedTime);
 
             Click("ResumeWorld");
             PlayerLoop.Seconds(1f);
             Assert.True(windmill.enabled);
             Assert.True(flag.enabled);
-            Assert.True(windmill.GetCurrentAnimatorStateInfo(0).normalizedTime > windmillTime);
+            Assert.True(windmill.GetCurrentAnimatorStateInfo(0).IsName("Spin"));
+            Assert.InRange(windmill.GetCurrentAnimatorStateInfo(0).normalizedTime, 0.25f, 0.26f);
         }
         #endregion
 

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using Host;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -10,7 +9,7 @@ namespace Game.Tests {
     /// and the rules they rest on: a route walked in order with each waypoint's own wait, and sight
     /// that a wall blocks.
     public class GuardTests : GameTest {
-        const string NotBuilt = "GuardManager (EnemyManager) is not in the game's build until LevelSettings is, and LevelSettings waits on MasterCamera, which waits on TutorialManager and ScreenshotSequence (issue #15)";
+        const string Blocked = "The guards take no routes until the engine stand-in's Object.FindObjectsOfType(Type) returns an array of that type, as Unity's does (EnemyManager casts it with 'as Twaypoint[]')";
 
         /// Loads the level with the guards and runs it until play starts.
         static void StartLevel() {
@@ -78,14 +77,13 @@ namespace Game.Tests {
         }
         #endregion
 
-        [Fact(Skip = NotBuilt)]
+        [Fact(Skip = Blocked)]
         public void J23_TheGuardWalksItsWaypointsInOrderAndWaitsAtEachForItsTime() {
             SceneManager.LoadScene(LevelScene.Name(2));
             PlayerLoop.Frame();
 
-            MonoBehaviour manager = System.Array.Find(Commands.Find("GuardManager").GetComponents<MonoBehaviour>(), c => c.GetType().Name == "GuardManager");
-            Assert.Equal(2, Call(manager, "GetEnemyCount"));
-            Assert.Equal(2, Call(manager, "GetRegisteredEnemyCount"));
+            Assert.Equal(2, Singleton<GuardManager>.Instance.GetEnemyCount());
+            Assert.Equal(2, Singleton<GuardManager>.Instance.GetRegisteredEnemyCount());
 
             PatrolGuard patrol = Commands.Find("Guard0").GetComponent<PatrolGuard>();
             var stops = new List<int>();
@@ -108,7 +106,7 @@ namespace Game.Tests {
             for (int i = 0; i < 3; i++) Assert.InRange(waits[i], Guards.Waits0[i] - 0.05f, Guards.Waits0[i] + 0.05f);
         }
 
-        [Fact(Skip = NotBuilt)]
+        [Fact(Skip = Blocked)]
         public void J24_ANinjaInTheLightIsNoticedOneBehindTheWallIsNotAndANoiseIsInvestigated() {
             StartLevel();
             GameObject guard = Commands.Find("Guard1");
@@ -146,7 +144,7 @@ namespace Game.Tests {
             Assert.InRange(DistanceXZ(guard.transform.position, patrol.currentWaypoint.position), 0f, 0.1f);
         }
 
-        [Fact(Skip = NotBuilt)]
+        [Fact(Skip = Blocked)]
         public void J25_AGuardThatSpotsANinjaChargesFiresAndItsLasersCoreKillsIt() {
             StartLevel();
             GameObject guard = Commands.Find("Guard1");
@@ -258,10 +256,6 @@ namespace Game.Tests {
                 targets.Add(owner);
                 return true;
             }
-        }
-
-        static int Call(object target, string method) {
-            return (int)target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public).Invoke(target, null);
         }
     }
 }

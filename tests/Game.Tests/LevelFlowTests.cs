@@ -148,7 +148,7 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void ARestartAskedForEachKilledNinjaRaisesOnceAndReloadsAfterTheDeathShows() {
+        public void ARestartAskedForEachKilledNinjaRaisesOnceAndRespawnsInPlaceWhileAManualOneReloads() {
             StartLevel("Level1");
             int raised = 0;
             MonoAction onRestart = () => raised++;
@@ -159,9 +159,12 @@ namespace Game.Tests {
                 Gameplay.Restart(true, false, KillType.Guardbot, null);
                 Assert.Equal(1, raised);
                 Assert.False(Gameplay.IsPlaying);
-                PlayerLoop.Seconds(1f);
+                PlayerLoop.Seconds(4f);
                 Assert.Same(before, Gameplay);
-                PlayerLoop.Seconds(1f);
+                Assert.True(Gameplay.IsPlaying);
+
+                Gameplay.Restart(false, true, KillType.ManualRestart, null);
+                PlayerLoop.Frames(2);
                 Assert.NotSame(before, Gameplay);
                 Assert.Equal("Level1", SceneManager.GetActiveScene().name);
             }

@@ -97,18 +97,18 @@ namespace Host {
             SmartAudioSource atmosphere = Music<SmartAudioSource>("Atmosphere", go.transform, clips.atmosphere, 0.6f);
             main.fadeInSpeed = 0.5f;
             ambient.fadeOutSpeed = 0.4f;
-            Component music = AddByName(go, "MusicManager");
-            Set(music, "isDebugable", true);
-            Set(music, "musicType", MusicType.OneFile);
-            Set(music, "mainMusic", main);
-            Set(music, "ambientMusic", ambient);
-            Set(music, "atmosphereMusic", atmosphere);
-            Set(music, "normalSnapshot", new AudioMixerSnapshot { name = "Normal", audioMixer = mixer });
-            Set(music, "dampedSnapshot", new AudioMixerSnapshot { name = "Damped", audioMixer = mixer });
-            Set(music, "fadeDownTime", 0.5f);
-            Set(music, "fadeUpTime", 0.5f);
-            Set(music, "gameCompletedMenuClip", GameCompletedMenuClip());
-            Set(music, "musicClips", MusicClips());
+            var music = go.AddComponent<MusicManager>();
+            music.isDebugable = true;
+            music.musicType = MusicType.OneFile;
+            music.mainMusic = main;
+            music.ambientMusic = ambient;
+            music.atmosphereMusic = atmosphere;
+            music.normalSnapshot = new AudioMixerSnapshot { name = "Normal", audioMixer = mixer };
+            music.dampedSnapshot = new AudioMixerSnapshot { name = "Damped", audioMixer = mixer };
+            music.fadeDownTime = 0.5f;
+            music.fadeUpTime = 0.5f;
+            music.gameCompletedMenuClip = GameCompletedMenuClip();
+            music.musicClips = MusicClips();
         }
 
         static T Music<T>(string name, Transform parent, AudioClip clip, float volume) where T : SmartAudioSource {
@@ -123,14 +123,12 @@ namespace Host {
         /// of the guards' routes: the first fades the ambience out, the second fades in the level's
         /// finale as the main music. Only the current ninja sets them off.
         static void FadeTriggers(Level level) {
-            GameObject fadeOut = Trigger("FadeOutAmbient", level.root, new Vector3(0f, 1f, 0f));
-            Component outTrigger = AddByName(fadeOut, "FadeOutMusicTrigger");
-            Set(outTrigger, "musicTrack", MusicTrack.Ambient);
-            Set(outTrigger, "enableOnlyOnce", true);
-            GameObject fadeIn = Trigger("FadeInFinale", level.root, new Vector3(0f, 1f, 6f));
-            Component inTrigger = AddByName(fadeIn, "FadeInMusicTrigger");
-            Set(inTrigger, "musicClip", Make.Clip(LevelScene.Name(level.index) + "Finale", 60f));
-            Set(inTrigger, "enableOnlyOnce", true);
+            var fadeOut = Trigger("FadeOutAmbient", level.root, new Vector3(0f, 1f, 0f)).AddComponent<FadeOutMusicTrigger>();
+            fadeOut.musicTrack = MusicTrack.Ambient;
+            fadeOut.enableOnlyOnce = true;
+            var fadeIn = Trigger("FadeInFinale", level.root, new Vector3(0f, 1f, 6f)).AddComponent<FadeInMusicTrigger>();
+            fadeIn.musicClip = Make.Clip(LevelScene.Name(level.index) + "Finale", 60f);
+            fadeIn.enableOnlyOnce = true;
         }
 
         static GameObject Trigger(string name, Transform parent, Vector3 position) {
@@ -204,7 +202,7 @@ namespace Host {
             animator.DefineState(SneakState, 0.8f, true);
             animator.DefineState(RestState, 1f, true);
             animator.gameObject.AddComponent<BodyStrides>().runSpeed = noise.runSpeed;
-            if (animator.transform != tf) AddByName(animator.gameObject, "AnimationFunctionsMinion");
+            if (animator.transform != tf) animator.gameObject.AddComponent<AnimationFunctionsMinion>();
         }
 
         /// The ninja body's stride states: a run cycle (two steps in 0.5 s) and a sneak cycle (two
@@ -315,29 +313,17 @@ namespace Host {
         }
         #endregion
 
-        #region Not yet in the game's build
-        // MusicManager (it reads LevelSettings), the fade triggers (MusicManager and MinionManager)
-        // and AnimationFunctionsMinion (MasterCamera) are not in the game's build until the types
-        // they use are. Until then they are added by name,
-        // with the same inspector values, so this file builds now and holds them once they build.
-        static Component AddByName(GameObject go, string typeName) {
-            Type type = typeof(AudioManager).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            if (component != null) component.GetType().GetField(field).SetValue(component, value);
-        }
-        #endregion
-
-        /// Stands in for listening to the mix: shows the snapshot the mixer was last moved to.
-        sealed class MixerOutput : MonoBehaviour {
+        /// Stands in for listening to the mix: shows the snapshot the mixer was last moved to, and
+        /// the snapshots it went through, frame by frame.
+        internal sealed class MixerOutput : MonoBehaviour {
             public AudioMixer mixer;
             public string snapshot;
+            public List<string> heard = new List<string>();
 
             void LateUpdate() {
                 AudioMixerSnapshot current = mixer.CurrentSnapshot;
                 snapshot = current == null ? "" : current.name;
+                if (heard.Count == 0 || heard[heard.Count - 1] != snapshot) heard.Add(snapshot);
             }
         }
     }

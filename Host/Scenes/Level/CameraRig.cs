@@ -177,6 +177,8 @@ namespace Host {
             SetSerialized(settings, "perspectiveAngle", 180f);
             SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
             SetSerialized(settings, "smoothTime", 0.8f);
+            SetSerialized(settings, "useInterpolation", true);
+            SetSerialized(settings, "interpolationType", InterpolationType.Sinerp);
             Set(focus, "focusObject", Make.Object("LookoutPoint", level.root, LevelCore.GoalPosition).transform);
             Set(focus, "focusSettings", settings);
             Set(focus, "retractSettings", new RetractCameraSettings());
@@ -252,11 +254,15 @@ namespace Host {
 
             Component freeze = Add(hud.gameObject, "FreezeManager");
             if (freeze == null) return;
-            // The dock of sticky tutorials, which the freeze hides and shows again: none docked yet.
-            GameObject dock = Make.UI("Dock", hud, new Vector2(0f, 460f), new Vector2(600f, 100f));
-            Component dockManager = Add(dock, "DockManager");
-            Set(dockManager, "dockStickyTutorial", Array.CreateInstance(dockManager.GetType().GetField("dockStickyTutorial").FieldType.GetElementType(), 0));
-            Add(Make.Object("TutorialManager"), "TutorialManager");
+            // The dock of sticky tutorials, which the freeze hides and shows again, and the tutorial
+            // manager counting what is docked: made here, empty, when the level has no tutorials.
+            Type dockType = typeof(LimitPositionCamera).Assembly.GetType("DockManager");
+            if (UnityEngine.Object.FindObjectOfType(dockType) == null) {
+                Component dock = Add(Make.UI("Dock", hud, new Vector2(0f, 460f), new Vector2(600f, 100f)), "DockManager");
+                Set(dock, "dockStickyTutorial", Array.CreateInstance(dockType.GetField("dockStickyTutorial").FieldType.GetElementType(), 0));
+            }
+            Type tutorialType = typeof(LimitPositionCamera).Assembly.GetType("TutorialManager");
+            if (UnityEngine.Object.FindObjectOfType(tutorialType) == null) Make.Object("TutorialManager", null, Vector3.zero, tutorialType);
             Set(freeze, "enableArea0", HudImage(hud, "Area0"));
             Set(freeze, "enableArea1", HudImage(hud, "Area1"));
             Set(freeze, "enableArea2", HudImage(hud, "Area2"));

@@ -214,6 +214,7 @@ namespace Host {
             var onHit = target.AddComponent<OnMissileHitDoorActivator>();
             onHit.doorActivator = go.transform;
             onHit.actionOnHit = DoorActivatorAction.Toggle;
+            target.AddComponent<Aimable>();
             Assign(level, position, id);
         }
         #endregion

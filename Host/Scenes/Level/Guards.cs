@@ -9,6 +9,7 @@
 // place of the controller (idle, walking, the turns and the laser shot, each entered while its bool is
 // set), and the laser clip's Fire event is raised at 0.6 of the shot.
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
@@ -19,8 +20,8 @@ namespace Host {
         public const int GuardLayer = 10;
 
         /// Guard 0 walks a triangle in the west, guard 1 back and forth in the east, each starting at
-        /// its waypoint 0.
-        public static readonly Vector3[] Route0 = { new Vector3(-8f, 0f, -2f), new Vector3(-8f, 0f, 6f), new Vector3(-12f, 0f, 6f) };
+        /// its waypoint 0; neither sees the spawn tube where the ninjas wait.
+        public static readonly Vector3[] Route0 = { new Vector3(-8f, 0f, 2f), new Vector3(-8f, 0f, 8f), new Vector3(-12f, 0f, 8f) };
         public static readonly float[] Waits0 = { 1f, 2f, 1.5f };
         public static readonly Vector3[] Route1 = { new Vector3(8f, 0f, 2f), new Vector3(8f, 0f, 9f) };
         public static readonly float[] Waits1 = { 2f, 2f };
@@ -43,17 +44,15 @@ namespace Host {
             GameObject prefab = Guard("Guard", prefabs.transform, Vector3.zero);
             prefabs.SetActive(false);
 
-            GameObject go = Make.Object("GuardManager", level.root);
-            Component manager = AddByName(go, "GuardManager");
-            Set(manager, "enemyPrefab", prefab);
-            Set(manager, "initialEnemyCount", 2);
-            Set(manager, "restPosition", new Vector3(0f, -20f, 0f));
-            Set(manager, "isDebugable", false);
-            var placed = new System.Collections.Generic.List<GameObject> {
-                Guard("Guard0", go.transform, Route0[0]),
-                Guard("Guard1", go.transform, Route1[0]),
-            };
-            SetInherited(manager, "enemiesAll", placed);
+            var manager = Make.Add<GuardManager>("GuardManager", level.root);
+            manager.enemyPrefab = prefab;
+            manager.initialEnemyCount = 2;
+            manager.restPosition = new Vector3(0f, -20f, 0f);
+            // The guards placed in the scene are the manager's pool, which gives them their routes.
+            SetSerialized(manager, "enemiesAll", new List<GameObject> {
+                Guard("Guard0", manager.transform, Route0[0]),
+                Guard("Guard1", manager.transform, Route1[0]),
+            });
             Make.Object("PriorityManager", null, Vector3.zero, typeof(PriorityManager));
 
             Transform routes = Make.Object("GuardRoutes", level.root).transform;
@@ -264,12 +263,12 @@ namespace Host {
             GameObject sprite = Make.Object("SpotlightSprite", go.transform);
             var renderer = sprite.AddComponent<SpriteRenderer>();
             renderer.sprite = Make.Sprite("GuardSpotlight");
-            Component spotlight = AddByName(Make.Object("Spotlight", go.transform), "SpotlightGuard");
-            Set(spotlight, "spriteRenderer", renderer);
-            Set(spotlight, "spriteTransform", sprite.transform);
-            Set(spotlight, "headReference", head);
-            Set(spotlight, "floorOffset", 0.05f);
-            Set(spotlight, "forwardOffset", 3f);
+            var spotlight = Make.Add<SpotlightGuard>("Spotlight", go.transform);
+            spotlight.spriteRenderer = renderer;
+            spotlight.spriteTransform = sprite.transform;
+            spotlight.headReference = head;
+            spotlight.floorOffset = 0.05f;
+            spotlight.forwardOffset = 3f;
         }
         #endregion
 
@@ -380,30 +379,15 @@ namespace Host {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
         }
 
-        #region Not yet in the game's build
-        // GuardManager and SpotlightGuard read LevelSettings, which is not in the game's build until
-        // MasterCamera is. Until then they are added by name, with the same inspector values, so
-        // this file builds now and holds them once they do.
-        static Component AddByName(GameObject go, string typeName) {
-            Type type = typeof(ControlGuard).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            if (component != null) component.GetType().GetField(field).SetValue(component, value);
-        }
-
-        /// A private [SerializeField] field declared on a base class (EnemyManager's pool).
-        static void SetInherited(Component component, string field, object value) {
-            if (component == null) return;
-            for (Type t = component.GetType(); t != null; t = t.BaseType) {
+        /// A private [SerializeField] field, declared on the class itself or a base (EnemyManager's pool).
+        static void SetSerialized(object target, string field, object value) {
+            for (Type t = target.GetType(); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
                 if (f != null) {
-                    f.SetValue(component, value);
+                    f.SetValue(target, value);
                     return;
                 }
             }
         }
-        #endregion
     }
 }

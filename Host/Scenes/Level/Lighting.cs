@@ -84,6 +84,7 @@ namespace Host {
             var animator = template.AddComponent<Animator>();
             animator.DefineState("Off", 1f, true);
             animator.DefineState("On", 1f, true);
+            animator.DefineEntry("Off");
             animator.DefineTransition(null, "Enabled", true, "On");
             animator.DefineTransition(null, "Enabled", false, "Off");
             template.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("ProjectedLight");
@@ -148,7 +149,7 @@ namespace Host {
         static Animator Looping(string name, Transform parent, Vector3 position, string state, float length) {
             var animator = Make.Add<Animator>(name, parent, position);
             animator.DefineState(state, length, true);
-            animator.Play(state);
+            animator.DefineEntry(state);
             return animator;
         }
         #endregion

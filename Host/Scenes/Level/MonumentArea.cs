@@ -12,8 +12,8 @@ using UnityEngine;
 namespace Host {
     public static class MonumentArea {
         public static readonly Vector3 Position = new Vector3(-8f, 0f, 6f);
-        public static readonly Vector3 ShowNextTargetPosition = new Vector3(-4f, 0f, 2f);
-        public static readonly Vector3 RotateTargetPosition = new Vector3(-12f, 0f, 2f);
+        public static readonly Vector3 ShowNextTargetPosition = new Vector3(-3f, 0f, 0f);
+        public static readonly Vector3 RotateTargetPosition = new Vector3(-10f, 0f, 0f);
 
         public static void Build(Level level) {
             if (!level.Holds("monument")) return;
@@ -78,13 +78,15 @@ namespace Host {
             Target(level, "MonumentRotate", RotateTargetPosition, monument, "Rotate");
         }
 
-        /// A target a missile hits: a post with its collider, telling the monument what to do.
+        /// A target a missile hits: a post with its collider, telling the monument what to do; a
+        /// shuriken can be aimed at it.
         static void Target(Level level, string name, Vector3 position, Component monument, string action) {
             GameObject go = Make.Object(name, level.root, position);
             go.AddComponent<SphereCollider>().radius = 0.5f;
             Component receiver = AddByName(go, "MissileReceiverMonument");
             Set(receiver, "monument", monument);
             Set(receiver, "monumentAction", Enum.Parse(typeof(MonumentAction), action));
+            go.AddComponent<Aimable>();
         }
 
         static AnimationClip Clip(Animation clips, string name, float seconds) {

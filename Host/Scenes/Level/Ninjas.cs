@@ -105,6 +105,7 @@ namespace Host {
             Wheel.AddNinjaParts(go, id);
             Checkpoints.AddNinjaParts(go, id);
             Lighting.AddNinjaVisuals(go, id);
+            Skills.AddNinjaSkills(go, id);
             return go;
         }
 
@@ -177,9 +178,6 @@ namespace Host {
             GameObject knobBase = Make.UI("JoystickBase", panel.transform, new Vector2(-700f, -300f), new Vector2(300f, 300f), typeof(Image));
             GameObject knob = Make.UI("Joystick", knobBase.transform, Vector2.zero, new Vector2(120f, 120f), typeof(Image));
             var joystick = knob.AddComponent<FixedJoystick>();
-            // Unity does not serialize a PointerEventData field, so no press is held at the start;
-            // the stand-in fills every public field of an engine type, so it is cleared here.
-            joystick.eventData = null;
             joystick.sensitivitySpeed = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             joystick.maxRadius = 0.8f;
             joystick.returnSpeed = 2000f;

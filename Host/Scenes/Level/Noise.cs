@@ -1,9 +1,10 @@
 // The level's noise makers: the pooled noise rings (NoiseLampEffect for things that ring, and
 // NoiseMinionEffect for a running ninja's steps, which every level needs), and, where the table says
 // "noise", a gong struck from its north or south side (the hit plays that side's clip and the gong's
-// sound, and its ring sends the guards inside it to the gong's walk positions) and a shrub that
-// rustles when hit. The rings' animators are given their states here in place of the controllers:
-// a ring plays MakingNoise (or NoiseMinion) while it grows, then rests.
+// sound, and a pacify pulse's ring sends the guards inside it to the gong's walk positions) and a
+// shrub that rustles and rings when hit; a shuriken can be aimed at each (Aimable). The rings'
+// animators are given their states here in place of the controllers: a ring plays MakingNoise (or
+// NoiseMinion) while it grows, then rests.
 using UnityEngine;
 
 namespace Host {
@@ -85,8 +86,8 @@ namespace Host {
             gong.noisePosition = Make.Object("NoisePosition", go.transform).transform;
             gong.noiseSize = GongNoiseSize;
             gong.walkPositions = new[] {
-                Make.Object("WalkPosition0", go.transform, new Vector3(0f, 0f, -2f)).transform,
-                Make.Object("WalkPosition1", go.transform, new Vector3(2f, 0f, 0f)).transform,
+                Make.Object("WalkPosition0", go.transform, new Vector3(1.5f, 0f, -1.5f)).transform,
+                Make.Object("WalkPosition1", go.transform, new Vector3(-1.5f, 0f, -1.5f)).transform,
                 Make.Object("WalkPosition2", go.transform, new Vector3(0f, 0f, 2f)).transform,
             };
             var body = Make.Object("Body", go.transform, new Vector3(0f, 1f, 0f)).AddComponent<BoxCollider>();
@@ -112,6 +113,7 @@ namespace Host {
             side.idleAnim = idle;
             side.hitAnim = hit;
             side.gong = target;
+            go.AddComponent<Aimable>();
             return side;
         }
 
@@ -131,6 +133,7 @@ namespace Host {
             shrub.noisePosition = Make.Object("NoisePosition", go.transform).transform;
             shrub.noiseSize = ShrubNoiseSize;
             shrub.enabled = false;
+            go.AddComponent<Aimable>();
         }
         #endregion
     }

@@ -47,6 +47,7 @@ namespace UnityEngine {
         [NonSerialized] readonly Dictionary<int, float> layerTime = new Dictionary<int, float>();
         Dictionary<int, StateDef> states = new Dictionary<int, StateDef>();
         List<TransitionDef> transitions = new List<TransitionDef>();
+        int entry;
         public float speed = 1f;
         public bool applyRootMotion;
 
@@ -76,6 +77,11 @@ namespace UnityEngine {
         /// From a state (null for any), when a bool parameter has that value or a trigger is set, go to a state.
         internal void DefineTransition(string from, string parameter, bool value, string to) {
             transitions.Add(new TransitionDef { from = from == null ? 0 : StringToHash(from), parameter = StringToHash(parameter), value = value, to = StringToHash(to) });
+        }
+
+        /// The state the animator enters when it is enabled, as a controller's default state.
+        internal void DefineEntry(string state) {
+            entry = StringToHash(state);
         }
 
         internal string CurrentStateName(int layer = 0) {
@@ -152,6 +158,20 @@ namespace UnityEngine {
         public void Rebind() {
             layerState.Clear();
             layerTime.Clear();
+        }
+
+        /// As Unity's, a disabled animator forgets its state and parameters; enabled, it starts again
+        /// from its entry state.
+        internal override void EngineDisable() {
+            Rebind();
+            floats.Clear();
+            ints.Clear();
+            bools.Clear();
+            triggers.Clear();
+        }
+
+        internal override void EngineEnable() {
+            if (entry != 0 && !layerState.ContainsKey(0)) Play(entry, 0);
         }
 
         void IEngineUpdate.EngineUpdate() {

@@ -93,8 +93,12 @@ namespace UnityEngine {
             return found.ToArray();
         }
 
+        /// The array is of the type asked for, as Unity's is.
         public static Object[] FindObjectsOfType(Type type) {
-            return new List<Object>(PlayerLoop.FindActive(type)).ToArray();
+            var found = new List<Object>(PlayerLoop.FindActive(type));
+            var typed = (Object[])Array.CreateInstance(type, found.Count);
+            found.CopyTo(typed);
+            return typed;
         }
         #endregion
 
@@ -233,7 +237,6 @@ namespace UnityEngine {
             if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>)) return IsSerializable(type.GetGenericArguments()[0]);
             if (type.IsPrimitive || type.IsEnum || type == typeof(string) || typeof(Object).IsAssignableFrom(type)) return true;
             if (typeof(Delegate).IsAssignableFrom(type) || type.IsInterface || type.IsGenericType) return false;
-            if (type.Assembly == typeof(Object).Assembly) return true;
             return type.Assembly != typeof(object).Assembly && (type.IsValueType || type.GetCustomAttribute<SerializableAttribute>() != null);
         }
 

@@ -1,0 +1,43 @@
+// The developer's tools in a level: the DebugManager (hold one key and press another, see
+// DebugManager.Update; useDebug on, so its "<time> [<id>] <text>" log lines print), the FPS canvas with
+// its Update and FixedUpdate counters, the debug overlay that shows and hides them with the in-game
+// debug controls (a button that opens the level editor), the level editor's helper objects, which
+// hide in play, and a sample RVO obstacle registered with the scene's RVOSimulator.
+using Pathfinding.RVO;
+using UnityEngine;
+
+namespace Host {
+    public static class DebugTools {
+        public static void Build(Level level) {
+            var debugManager = Make.Add<DebugManager>("DebugManager");
+            debugManager.useDebug = true;
+            debugManager.gameObject.AddComponent<SwitchOn>().debugManager = debugManager;
+
+            Canvas fps = Make.Canvas("CanvasFPS");
+            fps.gameObject.AddComponent<CanvasFPS>();
+            Make.Text("FPSUpdate", fps.transform, new Vector2(-860f, 500f)).gameObject.AddComponent<FPSUpdateCounter>();
+            Make.Text("FPSFixedUpdate", fps.transform, new Vector2(-860f, 440f)).gameObject.AddComponent<FPSFixedUpdateCounter>();
+
+            Make.Object("DebugOverlay", null, Vector3.zero, typeof(DebugOverlay));
+
+            Canvas controls = Make.Canvas("InGameDebugControl");
+            controls.gameObject.AddComponent<InGameDebugControl>();
+            Make.UI("LoadProTile", controls.transform, new Vector2(860f, 500f), new Vector2(160f, 80f), typeof(UnityEngine.UI.Image), typeof(LoadProTileButton));
+
+            EditorScene.HelperObjects(level.root);
+
+            Make.Object("RVOSimulator", null, Vector3.zero, typeof(RVOSimulator));
+            Make.Object("RVOObstacle", level.root, Vector3.zero, typeof(SimpleRVOObstacle));
+        }
+
+        /// Stands in for the developer ticking the DebugManager on in the inspector once the level
+        /// plays: its Awake switches it off, and nothing in the game turns it back on.
+        sealed class SwitchOn : MonoBehaviour {
+            public DebugManager debugManager;
+
+            void Start() {
+                debugManager.enabled = true;
+            }
+        }
+    }
+}

@@ -1,0 +1,156 @@
+// The ending, where the table says "final": two final vats just ahead of the spawn tube, within the
+// yellow ninja's pacify pulse from the spawn spot (a missile hit breaks one;
+// the second broken vat starts the FinalLevelSequence), the sequence's two focus cameras (the
+// exterior shot and the credits shot), the spots the ninjas walk to in two legs, the credits (a
+// handle shown while their clip plays) and, as a level has none of its own, the loading block the
+// sequence covers the screen with before the next level loads, and the stores' managers it submits the
+// score through. Art is absent: the legacy clips only
+// have lengths.
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace Host {
+    public static class Final {
+        public static readonly Vector3 VatPosition0 = LevelCore.SpawnPosition + new Vector3(-1.5f, 0f, 1.5f);
+        public static readonly Vector3 VatPosition1 = LevelCore.SpawnPosition + new Vector3(1.5f, 0f, 1.5f);
+        public static readonly Vector3 WalkPosition = new Vector3(6f, 0f, 12f);
+
+        public static void Build(Level level) {
+            if (!level.Holds("final")) return;
+
+            Vat(level, "FinalVat0", VatPosition0);
+            Vat(level, "FinalVat1", VatPosition1);
+
+            GameObject go = Make.Object("FinalLevelSequence", level.root);
+            var clips = go.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            clips.clip = new AnimationClip { name = "FinalLevel", length = 2f };
+            clips.AddClip(clips.clip, clips.clip.name);
+            var sequence = go.AddComponent<FinalLevelSequence>();
+            sequence.firstFocusCamera = Focus(level, "FirstFocus", VatPosition0);
+            sequence.creditsFocusCamera = Focus(level, "CreditsFocus", WalkPosition);
+            sequence.musicClip = Make.Clip("FinalMusic", 30f);
+            sequence.ninjaPositions0 = Spots(level, "WalkSpots0", WalkPosition);
+            sequence.ninjaPositions1 = Spots(level, "WalkSpots1", WalkPosition + new Vector3(0f, 0f, 4f));
+            sequence.animationStartDelay = 0.5f;
+            sequence.ninjaWalkStartDelay0 = 0.5f;
+            sequence.ninjaWalkStartDelay1 = 2f;
+            sequence.showCreditsDelay = 3f;
+            sequence.moveCameraCreditsDelay = 2.5f;
+            sequence.emoticon = Make.Sprite("Happy");
+            sequence.emoticonStartDelay = 1f;
+            sequence.emoticonHideDelay = 2.5f;
+            sequence.delayBetweenEmoticons = 0.5f;
+            // The vat enables the sequence; it starts on enable.
+            sequence.enabled = false;
+
+            Credits(level);
+            // The sequence submits the score through both stores' managers, which only the menu makes.
+            if (Object.FindObjectOfType<AndroidManager>() == null) Make.Object("AndroidManager", null, Vector3.zero, typeof(AndroidManager)).GetComponent<AndroidManager>().isAmazonBuild = true;
+            if (Object.FindObjectOfType<IOSManager>() == null) Make.Object("IOSManager", null, Vector3.zero, typeof(IOSManager));
+            if (Object.FindObjectOfType<LoadingScreen>() == null) Loading();
+        }
+
+        /// A vat a missile breaks: its break clip, glass sound, the collider missiles hit and the
+        /// Aimable a shuriken is aimed at.
+        static void Vat(Level level, string name, Vector3 position) {
+            GameObject go = Make.Object(name, level.root, position);
+            go.AddComponent<SphereCollider>().radius = 0.8f;
+            go.AddComponent<Aimable>();
+            var vat = go.AddComponent<FinalVat>();
+            vat.legacyAnimation = go.AddComponent<Animation>();
+            vat.legacyAnimation.playAutomatically = false;
+            vat.breakFinalVAT = new AnimationClip { name = "BreakFinalVAT", length = 1f };
+            vat.legacyAnimation.AddClip(vat.breakFinalVAT, vat.breakFinalVAT.name);
+            vat.crossFadeLength = 0.2f;
+            vat.breakGlass = Make.Source(Make.Object("BreakGlass", go.transform), Make.Clip("BreakGlass", 1f));
+        }
+
+        /// A focus camera the sequence enables: it glides to its point and stays there.
+        static FocusCamera Focus(Level level, string name, Vector3 point) {
+            GameObject go = Make.Object(name, level.root, point);
+            var focus = go.AddComponent<FocusCamera>();
+            focus.focusObject = Make.Object(name + "Point", go.transform, point).transform;
+            focus.focusSettings = new MoveCameraSettings();
+            focus.retractSettings = new RetractCameraSettings();
+            focus.stayForever = true;
+            focus.freezeControlsOnEnable = false;
+            focus.enabled = false;
+            return focus;
+        }
+
+        static Transform[] Spots(Level level, string name, Vector3 center) {
+            Transform parent = Make.Object(name, level.root, center).transform;
+            var spots = new Transform[3];
+            for (int id = 0; id < 3; id++) spots[id] = Make.Object("Spot" + id, parent, center + new Vector3(id - 1f, 0f, 0f)).transform;
+            return spots;
+        }
+
+        /// The credits: a canvas whose handle shows while the credits clip plays.
+        static void Credits(Level level) {
+            Canvas canvas = Make.Canvas("Credits");
+            canvas.sortingOrder = 5;
+            GameObject handle = Make.UI("Handle", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height));
+            Make.Text("Roll", handle.transform, Vector2.zero).text = "Credits";
+            handle.SetActive(false);
+            var credits = canvas.gameObject.AddComponent<CreditsManager>();
+            credits.handle = handle;
+            credits.legacyAnimation = canvas.gameObject.AddComponent<Animation>();
+            credits.legacyAnimation.playAutomatically = false;
+            credits.legacyAnimation.clip = new AnimationClip { name = "Credits", length = 4f };
+            credits.legacyAnimation.AddClip(credits.legacyAnimation.clip, "Credits");
+            credits.enabled = false;
+        }
+
+        /// The loading block as the menu makes it: its clips fade it in and out.
+        internal static void Loading() {
+            Canvas canvas = Make.Canvas("Loading");
+            canvas.sortingOrder = 10;
+            var loading = canvas.gameObject.AddComponent<LoadingScreen>();
+            loading.block = Make.UI("Block", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height), typeof(Image)).GetComponent<Image>();
+            loading.block.color = new Color(0f, 0f, 0f, 0f);
+            loading.blockAnimation = loading.block.gameObject.AddComponent<Animation>();
+            loading.blockAnimation.playAutomatically = false;
+            loading.showLoadingNinja = new AnimationClip { name = "ShowLoadingNinja", length = 0.5f };
+            loading.hideLoadingNinja = new AnimationClip { name = "HideLoadingNinja", length = 0.5f };
+            loading.blockAnimation.AddClip(loading.showLoadingNinja, loading.showLoadingNinja.name);
+            loading.blockAnimation.AddClip(loading.hideLoadingNinja, loading.hideLoadingNinja.name);
+            loading.block.gameObject.AddComponent<LoadingCurves>();
+            loading.loadCamera = Make.Object("LoadCamera", canvas.transform).AddComponent<Camera>();
+            loading.loadCamera.enabled = false;
+
+            var tips = canvas.gameObject.AddComponent<TipManager>();
+            tips.tipText = Make.Text("Tip", canvas.transform, new Vector2(0f, -300f));
+            tips.tipImage = Make.UI("TipImage", canvas.transform, new Vector2(0f, -150f), new Vector2(200f, 200f), typeof(Image)).GetComponent<Image>();
+            tips.showTime = 2f;
+            tips.tips = new Tip[0];
+            tips.tipText.enabled = false;
+            tips.tipImage.enabled = false;
+        }
+
+        /// Stands in for the loading block's show and hide clips, whose curves fade the block's alpha:
+        /// up over the show clip, down over the hide clip, and held where the last clip left it.
+        sealed class LoadingCurves : MonoBehaviour {
+            Animation clips;
+            Image block;
+
+            void Awake() {
+                clips = GetComponent<Animation>();
+                block = GetComponent<Image>();
+            }
+
+            void LateUpdate() {
+                LoadingScreen loading = GetComponentInParent<LoadingScreen>();
+                AnimationState show = clips[loading.showLoadingNinja.name];
+                AnimationState hide = clips[loading.hideLoadingNinja.name];
+                float alpha;
+                if (show.enabled) alpha = show.normalizedTime;
+                else if (hide.enabled) alpha = 1f - hide.normalizedTime;
+                else alpha = clips.clip == loading.showLoadingNinja ? 1f : 0f;
+                Color c = block.color;
+                c.a = alpha;
+                block.color = c;
+            }
+        }
+    }
+}

@@ -1,0 +1,375 @@
+// The level's bombs (and robots), where the table says "robots": a weak bomb rolling back and forth
+// south of the goal, across the way the ninjas take from the spawn tube, and a strong bomb on a short
+// beat beside its lane, near enough for a weak bomb's blast to set it off. Their route markers are
+// WaypointWeakBomb and WaypointStrongBomb; no manager of the game's hands bombs their routes, so the
+// routes are made from the markers here the way the enemy managers make them (waypoint 0 is the
+// spawnpoint). A bomb carries control, the agent that rolls it, patrol, detection, explosion (its
+// blast collider on a child), respawn, and its sounds. Art is absent: the body is a blank mesh.
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.AI;
+
+namespace Host {
+    public static class Robots {
+        /// The bombs' layer.
+        public const int EnemyLayer = 11;
+
+        public static readonly Vector3[] WeakRoute = { new Vector3(-6f, 0f, -4f), new Vector3(6f, 0f, -4f) };
+        public static readonly Vector3[] StrongRoute = { new Vector3(2f, 0f, -2.5f), new Vector3(2f, 0f, -1.5f) };
+
+        /// The robot walks east and west north of the middle, waiting at each end.
+        public static readonly Vector3[] RobotRoute = { new Vector3(-4f, 0f, 6f), new Vector3(4f, 0f, 6f) };
+        public const float RobotWait = 1f;
+        /// How long a stunned robot stays in its cocoon.
+        public const float StunTime = 3f;
+
+        /// How far a blast reaches, and how long a bomb stays blown up before it rebuilds.
+        public const float BlastSize = 3f;
+        public const float RespawnTime = 3f;
+
+        public static void Build(Level level) {
+            if (!level.Holds("robots")) return;
+
+            // The blast leaves the steppers it stood on; the level holds the DoorManager that keeps
+            // them only where it has doors.
+            if (Object.FindObjectOfType<DoorManager>() == null) Make.Object("DoorManager", null, Vector3.zero, typeof(DoorManager));
+
+            Transform routes = Make.Object("BombRoutes", level.root).transform;
+            BaseRoute weak = Route<WaypointWeakBomb>(routes, 0, WeakRoute);
+            BaseRoute strong = Route<WaypointStrongBomb>(routes, 1, StrongRoute);
+
+            Pool(level);
+            Transform robotRoute = Make.Object("RobotRoute", level.root).transform;
+            BaseRoute patrol = Route<WaypointRobot>(robotRoute, 0, RobotRoute);
+
+            var switchOn = Make.Object("EnemySwitch", level.root).AddComponent<SwitchOn>();
+            // Built but not yet switched on: unverified (see issue #11's report).
+            Robot("Robot", level.root, patrol);
+            switchOn.bombs = new[] {
+                Bomb("WeakBomb", level.root, weak, KillType.WeakBomb, false),
+                Bomb("StrongBomb", level.root, strong, KillType.StrongBomb, true),
+            };
+        }
+
+        /// A route's markers, and the route made from them as the enemy managers make it: waypoint
+        /// 0, the spawnpoint, first; no waits.
+        static BaseRoute Route<T>(Transform parent, int enemyID, Vector3[] points) where T : WaypointEnemy {
+            var waypoints = new List<Transform>();
+            var waits = new List<float>();
+            for (int i = 0; i < points.Length; i++) {
+                GameObject go = Make.Object(typeof(T).Name + enemyID + "_" + i, parent, points[i]);
+                var waypoint = go.AddComponent<T>();
+                waypoint.enemyID = enemyID;
+                waypoint.waypointID = i;
+                go.transform.rotation = Quaternion.LookRotation(points[(i + 1) % points.Length] - points[i]);
+                waypoints.Add(go.transform);
+                waits.Add(typeof(T) == typeof(WaypointRobot) ? RobotWait : 0f);
+            }
+            var route = new BaseRoute();
+            route.SetParameters(enemyID, waypoints, waits);
+            return route;
+        }
+
+        #region Robot
+        /// A robot: its walker and patrol, feet and head that turn to the way and sweep, the three
+        /// lasers and the planes between them that it scans with, the sight trigger ahead of its head
+        /// and the touch trigger around it, spot and shoot, notice, the cocoon it stuns into, and its
+        /// sounds. Art is absent: the animator is given the cocoon states here (Cocooning while its bool
+        /// is set, OffCocoon on the way out, back to Idle).
+        internal static ControlRobot Robot(string name, Transform parent, BaseRoute route) {
+            GameObject go = Make.Object(name, parent, route.GetSpawnpoint().position);
+            go.tag = "enemy";
+            go.layer = EnemyLayer;
+
+            var agent = go.AddComponent<NavMeshAgent>();
+            agent.speed = 1.5f;
+            agent.stoppingDistance = 0.1f;
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            var body = go.AddComponent<BoxCollider>();
+            body.center = new Vector3(0f, 1f, 0f);
+            body.size = new Vector3(1f, 2f, 1f);
+
+            GameObject model = Make.Object("Model", go.transform);
+            var modelRenderer = model.AddComponent<MeshRenderer>();
+            modelRenderer.sharedMaterial = Make.Material("Robot");
+            Animator animator = model.AddComponent<Animator>();
+            States(animator);
+            var feet = Make.Object("Feet", go.transform).AddComponent<PathologicalGames.SmoothLookAtConstraint>();
+            feet.enabled = false;
+            var head = Make.Object("Head", go.transform, new Vector3(0f, 1.6f, 0f)).AddComponent<PathologicalGames.SmoothLookAtConstraint>();
+            head.enabled = false;
+            Transform headTf = head.transform;
+            var aim = Make.Object("Aim", headTf).AddComponent<PathologicalGames.LookAtConstraint>();
+            aim.enabled = false;
+            var euler = aim.gameObject.AddComponent<PathologicalGames.ConstrainLocalEulerBase>();
+            euler.enabled = false;
+            Transform elementPosition = Make.Object("ElementPosition", go.transform, new Vector3(0f, 2.6f, 0f)).transform;
+            var muzzle = Make.Object("Muzzle", headTf, new Vector3(0f, 0f, 0.4f)).AddComponent<ParticleSystem>();
+            muzzle.playOnAwake = false;
+
+            var control = Disabled(go.AddComponent<ControlRobot>());
+            control.ID = route.ID;
+            Disabled(go.AddComponent<NavMeshAgentRobot>());
+            var patrol = Disabled(go.AddComponent<PatrolRobot>());
+            patrol.movementSettings = new MovementSettingsEnemy { moveSpeeds = new[] { 1.5f }, timeBetweenSpeedSwitches = 1f };
+            patrol.Route = route;
+            var feetLook = Disabled(go.AddComponent<LookAtWaypointsFeetRobot>());
+            feetLook.feet = feet;
+            feetLook.speed = 6f;
+            var headLook = Disabled(go.AddComponent<LookAtWaypointsHeadRobot>());
+            headLook.feet = feet.transform;
+            headLook.head = head;
+            headLook.speed = 3f;
+            headLook.forceFlipSide = true;
+            headLook.updateFrequencyRange = new MinMax { min = 1f, max = 2f };
+            // Each retarget plays one of the robot's two servo clicks, and the clicks never repeat the
+            // last one nor cut one still playing: the first retarget waits its interval like the rest.
+            headLook.frameSkip = new FrameSkip { updateFrequency = 1f };
+            headLook.targetLength = -5f;
+            headLook.targetOffset = new MinMax { min = 1f, max = 3f };
+
+            var visual = Disabled(go.AddComponent<LaserVisualRobot>());
+            visual.animator = animator;
+            visual.head = head;
+            visual.laser0 = PointLaser(headTf, 0, new Vector3(-0.2f, 0f, 0.3f), -15f);
+            visual.laser1 = PointLaser(headTf, 1, new Vector3(0f, 0f, 0.3f), 0f);
+            visual.laser2 = PointLaser(headTf, 2, new Vector3(0.2f, 0f, 0.3f), 15f);
+            visual.laser0to1 = PlaneLaser(headTf, visual.laser0.start, 0);
+            visual.laser1to2 = PlaneLaser(headTf, visual.laser1.start, 1);
+            visual.laser2to0 = PlaneLaser(headTf, visual.laser2.start, 2);
+            visual.rayCastStart = headTf;
+            visual.renderers = new MeshRenderer[] { modelRenderer };
+            visual.lookAtSpeed = 8f;
+            visual.fadeAlphaSpeed = 2f;
+            visual.hideAtTimeToShoot = 0.1f;
+            visual.rayCastMask = 1 << Ninjas.WallLayer;
+            visual.startBaseColor = new Color(1f, 0.2f, 0.2f, 0.6f);
+            visual.endBaseColor = new Color(1f, 0.2f, 0.2f, 0.2f);
+
+            var weapon = Disabled(go.AddComponent<LaserWeaponRobot>());
+            weapon.animator = animator;
+            weapon.range = 6f;
+            weapon.duration = 0.4f;
+            weapon.blockingMask = 1 << Ninjas.WallLayer;
+            weapon.screenParticleSystem = muzzle;
+
+            var detection = Disabled(go.AddComponent<DetectionRobot>());
+            detection.obstacleMask = 1 << Ninjas.WallLayer;
+            detection.rayCastStart = headTf;
+
+            var spot = Disabled(go.AddComponent<SpotRobot>());
+            spot.headAnimator = animator;
+            spot.elementPosition = elementPosition;
+            spot.lookAtConstraint = aim;
+            spot.constrainLocalEuler = euler;
+            spot.finalLaserColor = Color.white;
+            spot.timeUntilShoot = 1.5f;
+            spot.standingModifier = 1f;
+            spot.movingModifier = 1.5f;
+            spot.touchModifier = 3f;
+            spot.shots = 1;
+            spot.pitch = new MinMax { min = 1f, max = 1.5f };
+
+            var notice = Disabled(go.AddComponent<NoticeRobot>());
+            notice.elementPosition = elementPosition;
+            notice.head = head;
+            notice.color = Color.yellow;
+            notice.beepCount = 2;
+            notice.timeBetweenBeeps = 0.3f;
+            notice.timeBetweenDegrees = 0.2f;
+            notice.revolutions = 1;
+            notice.degreesPerSequence = 45;
+
+            var cocoon = Disabled(go.AddComponent<CocoonRobot>());
+            cocoon.animator = animator;
+            cocoon.aimable = Disabled(go.AddComponent<Aimable>());
+            cocoon.duration = StunTime;
+            cocoon.cocoonParticles = Particles(Make.Object("CocoonParticles", go.transform), 1f);
+
+            // The sight ahead of the head, turning with it, and the touch all round the robot.
+            GameObject sight = Make.Object("Sight", headTf);
+            var sightBox = sight.AddComponent<BoxCollider>();
+            sightBox.isTrigger = true;
+            sightBox.center = new Vector3(0f, -0.6f, 3f);
+            sightBox.size = new Vector3(3f, 2f, 6f);
+            Disabled(sight.AddComponent<TriggerLaserRobot>()).detectionRobot = detection;
+            GameObject touch = Make.Object("Touch", go.transform);
+            var touchSphere = touch.AddComponent<SphereCollider>();
+            touchSphere.isTrigger = true;
+            touchSphere.radius = 1f;
+            touch.AddComponent<TriggerProximityRobot>().detectionRobot = detection;
+
+            Audio.AddRobotSounds(go);
+            return control;
+        }
+
+        static LaserVisualRobot.PointLaser PointLaser(Transform head, int id, Vector3 position, float yaw) {
+            GameObject go = Make.Object("Laser" + id, head, position);
+            go.transform.localRotation = Quaternion.Euler(20f, yaw, 0f);
+            var line = go.AddComponent<LineRenderer>();
+            line.positionCount = 2;
+            return new LaserVisualRobot.PointLaser { enabled = true, lineRenderer = line, start = go.transform, id = id };
+        }
+
+        static LaserVisualRobot.PlaneLaser PlaneLaser(Transform head, Transform start, int id) {
+            GameObject go = Make.Object("Plane" + id, head);
+            var line = go.AddComponent<LineRenderer>();
+            line.positionCount = 2;
+            return new LaserVisualRobot.PlaneLaser { enabled = true, lineRenderer = line, start = start, id = id };
+        }
+
+        /// The animator's states in place of the controller: the cocoon is entered while its bool is
+        /// set and left through OffCocoon.
+        static void States(Animator animator) {
+            animator.DefineState("Idle", 1f, true);
+            animator.DefineState(Audio.RobotStepState, 1f, true);
+            animator.DefineState("Cocooning", 1f, true);
+            animator.DefineState("OffCocoon", 0.5f, false, "Idle");
+            animator.DefineTransition(null, "IsCocooning", true, "Cocooning");
+            animator.DefineTransition("Cocooning", "IsCocooning", false, "OffCocoon");
+            animator.Play("Idle");
+        }
+
+        /// The pooled effects a robot claims: the exclamation mark over a robot that spotted, and
+        /// the blast where its laser lands (the laser's core is the guards').
+        static void Pool(Level level) {
+            GameObject prefabs = Make.Object("RobotEffectPrefabs");
+            prefabs.SetActive(false);
+            var mark = Disabled(Make.Object("ExclamationMark", prefabs.transform).AddComponent<ExclamationMark>());
+            mark.markRenderer = mark.gameObject.AddComponent<SpriteRenderer>();
+
+            var blast = Disabled(Make.Object("LaserExplosionRobot", prefabs.transform).AddComponent<LaserExplosionRobot>());
+            blast.particles = Particles(blast.gameObject, 0.8f);
+            GameObject blastCollider = Make.Object("Blast", blast.transform);
+            var sphere = blastCollider.AddComponent<SphereCollider>();
+            sphere.isTrigger = true;
+            sphere.radius = 0f;
+            sphere.enabled = false;
+            var explosion = Disabled(blastCollider.AddComponent<ExplosionCollider>());
+            explosion.size = 0.8f;
+            explosion.growTime = 0.2f;
+            explosion.killType = KillType.Droid;
+            blast.explosionCollider = explosion;
+
+            var all = new ObjectPoolItem[level.effectsPool.prefabs.Length + 2];
+            level.effectsPool.prefabs.CopyTo(all, 0);
+            all[all.Length - 2] = mark;
+            all[all.Length - 1] = blast;
+            level.effectsPool.prefabs = all;
+        }
+        #endregion
+
+        #region Bomb
+        internal static ControlBomb Bomb(string name, Transform parent, BaseRoute route, KillType killType, bool strong) {
+            GameObject go = Make.Object(name, parent, route.GetSpawnpoint().position);
+            go.tag = "enemy";
+            go.layer = EnemyLayer;
+
+            var agent = go.AddComponent<NavMeshAgent>();
+            agent.speed = strong ? 1f : 2f;
+            agent.stoppingDistance = 0.1f;
+            go.AddComponent<Rigidbody>().isKinematic = true;
+            var body = go.AddComponent<SphereCollider>();
+            body.isTrigger = true;
+            body.center = new Vector3(0f, 0.5f, 0f);
+            body.radius = 0.6f;
+
+            GameObject model = Make.Object("Model", go.transform);
+            model.AddComponent<MeshRenderer>().sharedMaterial = Make.Material(name);
+            model.AddComponent<Animator>();
+            var look = model.AddComponent<PathologicalGames.LookAtConstraint>();
+            look.enabled = false;
+
+            // The blast: a sphere that grows to BlastSize and kills, chains and stuns what it meets.
+            GameObject blast = Make.Object("Blast", go.transform);
+            var sphere = blast.AddComponent<SphereCollider>();
+            sphere.isTrigger = true;
+            sphere.radius = 0f;
+            sphere.enabled = false;
+            var explosionCollider = Disabled(blast.AddComponent<ExplosionCollider>());
+            explosionCollider.size = BlastSize;
+            explosionCollider.growTime = 0.3f;
+            explosionCollider.killType = killType;
+
+            Audio.AddRobotSounds(go);
+            AudioBomb audioBomb = Sounds(go.transform);
+
+            var control = Disabled(go.AddComponent<ControlBomb>());
+            control.respawnTime = RespawnTime;
+            control.ID = route.ID;
+
+            Disabled(go.AddComponent<NavMeshAgentBomb>()).lookAtConstraint = look;
+            go.GetComponent<NavMeshAgentBomb>().updateRotation = true;
+            var patrol = Disabled(go.AddComponent<PatrolBomb>());
+            patrol.movementSettings = new MovementSettingsEnemy { moveSpeeds = strong ? new[] { 1f } : new[] { 2f, 2.5f }, timeBetweenSpeedSwitches = 1f };
+            patrol.Route = route;
+
+            var explosion = Disabled(go.AddComponent<ExplosionBomb>());
+            explosion.parSystem = Particles(go, 1f);
+            explosion.colliders = new Collider[] { body };
+
+            var detection = Disabled(go.AddComponent<DetectionBomb>());
+            detection.killType = killType;
+            detection.explodeOnShuriken = !strong;
+            // The noise ring of a blast is the noise area's pooled lamp, which this level need not
+            // hold.
+            detection.visualNoiseOnExplosion = false;
+            detection.visualNoiseOnShuriken = false;
+            detection.isDebugable = true;
+            // The game's log sink names the bomb by its ID, as it does a guard.
+            go.AddComponent<DebugGuard>();
+
+            go.AddComponent<RespawnBomb>();
+            if (strong) ForceField(go.transform, audioBomb);
+            return control;
+        }
+
+        /// A strong bomb's force field, which a shuriken only ripples: its clip plays on a hit.
+        static void ForceField(Transform parent, AudioBomb audioBomb) {
+            GameObject go = Make.Object("ForceField", parent);
+            var clips = go.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            clips.clip = new AnimationClip { name = "ForceField", length = 0.5f };
+            clips.AddClip(clips.clip, clips.clip.name);
+            go.AddComponent<MissileTriggerStrongBomb>().audioBomb = audioBomb;
+        }
+
+        /// The bomb's own sounds beside the robot sounds its agent and patrol play.
+        static AudioBomb Sounds(Transform parent) {
+            GameObject go = Make.Object("AudioBomb", parent);
+            var audio = go.AddComponent<AudioBomb>();
+            audio.explosion = Make.Source(Make.Object("Explosion", go.transform), Make.Clip("BombExplosion", 1.5f));
+            audio.forceField = Make.Source(Make.Object("ForceField", go.transform), Make.Clip("BombForceField", 0.8f));
+            GameObject movement = Make.Object("Movement", go.transform);
+            Make.Source(movement, Make.Clip("BombRoll", 2f)).loop = true;
+            audio.movement = movement.AddComponent<SmartAudioSource>();
+            return audio;
+        }
+        #endregion
+
+        /// Stands in for the bomb manager the game lacks: switches the bombs on as the level starts,
+        /// as EnemyManager.Start does its enemies.
+        sealed class SwitchOn : MonoBehaviour {
+            public ControlBomb[] bombs;
+            public ControlRobot robot;
+
+            void Start() {
+                if (robot != null) robot.Enabled = true;
+                foreach (ControlBomb bomb in bombs) bomb.Enabled = true;
+            }
+        }
+
+        static ParticleSystem Particles(GameObject go, float duration) {
+            var particles = go.AddComponent<ParticleSystem>();
+            particles.playOnAwake = false;
+            particles.duration = duration;
+            particles.startLifetime = 0.3f;
+            return particles;
+        }
+
+        static T Disabled<T>(T behaviour) where T : Behaviour {
+            behaviour.enabled = false;
+            return behaviour;
+        }
+    }
+}

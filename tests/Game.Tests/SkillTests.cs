@@ -1,0 +1,93 @@
+using Host;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+namespace Game.Tests {
+    /// The turquoise ninja's shuriken (J13) and the yellow ninja's pacify pulse, with ghost mode and
+    /// stop time (J14), as a player uses them in the Host's level scene.
+    public class SkillTests : GameTest {
+        static void StartLevel() {
+            SceneManager.LoadScene(LevelScene.Name(1));
+            PlayerLoop.Seconds(8f);
+            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
+        }
+
+        static GameObject Ninja(int id) {
+            return Commands.Find("Ninja" + id);
+        }
+
+        /// Makes a ninja the current one by dragging the heads ahead of it off the wheel.
+        static GameObject Lead(int id) {
+            for (int other = 0; other < id; other++) {
+                Commands.Drag(Commands.Find("Area" + other), new Vector2(1250f, 650f), 0f);
+                PlayerLoop.Frames(30);
+            }
+            Assert.Equal(id, Singleton<DragManager>.Instance.CurrentNinja);
+            return Ninja(id);
+        }
+
+        static void Press(bool down) {
+            GameObject button = Commands.Find("ActionButton");
+            var data = new PointerEventData(EventSystem.current) { position = new Vector2(1780f, 520f) };
+            if (down) ExecuteEvents.Execute(button, data, ExecuteEvents.pointerDownHandler);
+            else ExecuteEvents.Execute(button, data, ExecuteEvents.pointerUpHandler);
+        }
+
+        static bool Hit(string target) {
+            return Commands.Find(target).GetComponent<Shrub>().enabled;
+        }
+
+        [Fact]
+        public void J13_AimingLocksTheNearestTargetAndTheThrowHitsIt() {
+            StartLevel();
+            GameObject ninja = Lead(1);
+            // A short step forward (up on screen) turns it toward the targets.
+            Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 340f), 0.2f);
+            PlayerLoop.Seconds(0.5f);
+
+            Press(true);
+            PlayerLoop.Frames(10);
+            var aim = ninja.GetComponentInChildren<AimShuriken>();
+            Assert.True(aim.enabled);
+            Assert.Same(Commands.Find("TargetNear").transform, aim.target);
+
+            Press(false);
+            PlayerLoop.Frames(2);
+            Assert.False(aim.enabled);
+            PlayerLoop.Seconds(0.5f);
+            Assert.True(Hit("TargetNear"));
+            Assert.False(Hit("TargetFar"));
+        }
+
+        [Fact]
+        public void J14_PacifyHitsReceiversInItsRadiusAndGhostAndStopTimeWearOff() {
+            StartLevel();
+            GameObject yellow = Lead(2);
+
+            Press(true);
+            PlayerLoop.Frames(2);
+            Press(false);
+            PlayerLoop.Frames(5);
+            Assert.True(Hit("TargetNear"));
+            Assert.False(Hit("TargetFar"));
+
+            // Stop time slows the guards' time, then gives it back.
+            yellow.GetComponent<StopTimeMinion>().Activate();
+            PlayerLoop.Seconds(1f);
+            Assert.True(GuardTime.deltaTime < 0.2f * Time.unscaledDeltaTime);
+            PlayerLoop.Seconds(3f);
+            Assert.Equal(Time.unscaledDeltaTime, GuardTime.deltaTime, 4);
+
+            // Ghost mode hides the turquoise ninja from detection for its time.
+            GameObject turquoise = Ninja(1);
+            var detectable = turquoise.GetComponentInChildren<IDetectable>();
+            turquoise.GetComponent<InvicibleMinion>().Activate();
+            PlayerLoop.Seconds(1f);
+            Assert.False(detectable.IsDetectable);
+            PlayerLoop.Seconds(3f);
+            Assert.True(detectable.IsDetectable);
+        }
+    }
+}

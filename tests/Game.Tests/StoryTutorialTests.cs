@@ -1,0 +1,84 @@
+using Host;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+
+namespace Game.Tests {
+    /// The final level with the credits (J19), the story with hold to skip (J20) and the release
+    /// tutorial (J21), as the Host's level scene holds them.
+    public class StoryTutorialTests : GameTest {
+        /// J19: a missile breaking one final vat starts nothing; breaking the second starts the
+        /// ending: the level counts as done (next level unlocked, best time kept), the credits roll
+        /// and, once the screen is blocked, the game is marked completed and the next level loads.
+        [Fact]
+        public void J19_TwoBrokenVatsStartTheEndingAndTheCreditsAndCompleteTheGame() {
+            SceneManager.LoadScene(LevelScene.Name(5));
+            PlayerLoop.Seconds(8f);
+            var sequence = Object.FindObjectOfType<FinalLevelSequence>();
+            Singleton<GameplayManager>.Instance.bestLevelTime = 42f;
+
+            ((IMissileReceiver)Commands.Find("Level/FinalVat0").GetComponent<FinalVat>()).GetHit();
+            PlayerLoop.Seconds(0.5f);
+            Assert.False(sequence.enabled);
+
+            ((IMissileReceiver)Commands.Find("Level/FinalVat1").GetComponent<FinalVat>()).GetHit();
+            PlayerLoop.Seconds(0.5f);
+            Assert.True(sequence.enabled);
+            Assert.Equal(42f, Singleton<DataManager>.Instance.inGamePlayerData.bestTimes[5]);
+            Assert.False(Singleton<GameplayManager>.Instance.IsPlaying);
+
+            PlayerLoop.Seconds(3f);
+            Assert.True(Commands.Find("Credits/Handle").activeSelf);
+            Assert.False(Singleton<DataManager>.Instance.inGamePlayerData.gameCompleted);
+
+            PlayerLoop.Seconds(6f);
+            Assert.True(Singleton<DataManager>.Instance.inGamePlayerData.gameCompleted);
+        }
+
+        /// J20: the story plays the comic, then the commercial with its subtitles in turn; a hold on
+        /// skip shorter than its fill does nothing, a full one skips the story behind the loading
+        /// block.
+        [Fact]
+        public void J20_TheStoryStepsThroughItsSequenceAndAFullHoldSkipsIt() {
+            SceneManager.LoadScene(LevelScene.Name(3));
+            PlayerLoop.Seconds(1f);
+            var story = Object.FindObjectOfType<StoryScene>();
+            Assert.True(Object.FindObjectOfType<Comic>().enabled);
+            PlayerLoop.Seconds(2.5f);
+            Assert.True(Object.FindObjectOfType<Commercial>().enabled);
+            PlayerLoop.Seconds(1.2f);
+            Assert.Equal("They see everything that moves.", Commands.Find("Story/Subtitle").GetComponent<Text>().text);
+
+            Commands.Hold(Commands.Find("Story/Skip"), 1f);
+            PlayerLoop.Seconds(1f);
+            Assert.True(story.enabled);
+
+            Commands.Hold(Commands.Find("Story/Skip"), 4.5f);
+            PlayerLoop.Seconds(1.5f);
+            Assert.False(story.enabled);
+            Assert.False(story.IsPlayingAnimation);
+            Assert.True(Singleton<LoadingScreen>.Instance.IsCompletelyBlocking);
+        }
+
+        /// J21: once the leader has walked past the first checkpoint with no ninja released and the
+        /// lever off, the turquoise ninja's bubble asks, in the player's language, to drag a ninja
+        /// away; releasing one from the wheel hides it.
+        [Fact]
+        public void J21_TheReleaseBubbleShowsItsTextUntilANinjaIsReleased() {
+            SceneManager.LoadScene(LevelScene.Name(2));
+            PlayerLoop.Seconds(8f);
+            var bubble = Singleton<SpeechBubbleTurcusNinja>.Instance;
+            Assert.False(bubble.IsVisible);
+
+            Commands.Drag(Commands.Find("HUD/MinionControl/JoystickBase/Joystick"), new Vector2(260f, 340f), 1f);
+            PlayerLoop.Frames(20);
+            Assert.True(bubble.IsVisible);
+            Assert.Equal("Drag me away to release me", Commands.Find("Tutorial/BubbleTurcusNinja/Text").GetComponent<Text>().text);
+
+            Commands.Drag(Commands.Find("Area0"), new Vector2(1250f, 650f), 0f);
+            PlayerLoop.Seconds(1f);
+            Assert.False(bubble.IsVisible);
+        }
+    }
+}
