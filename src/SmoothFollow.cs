@@ -97,6 +97,9 @@ public class SmoothFollow : Singleton<SmoothFollow> {
 		angle = Mathf.SmoothDampAngle(angle, targetAngle, ref angleVelocity, propertySmoothTime);
 
 		Vector3 targetPosition = getTargetPosition();
+		if (Singleton<LimitPositionCamera>.ExistsNoSearch) {
+			targetPosition = Singleton<LimitPositionCamera>.Instance.GetLimitedDestination(targetPosition);
+		}
 		Vector3 direction = Quaternion.AngleAxis(angle, Vector3.up) * Vector3.forward;
 		Vector3 destination;
 		destination.x = targetPosition.x + direction.x * distance;

@@ -26,8 +26,8 @@ namespace Game.Tests {
         /// silence; back in the menu, the menu's clips play again.
         [Fact]
         public void J32_EachScenePlaysItsOwnMusicAndATriggerFadesTheAmbienceOut() {
-            System.Type splash = typeof(AudioManager).Assembly.GetType("SplashScreen");
-            splash.GetField("isSplashShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            // A first start in this run: the splash has not been shown (a static of SplashScreen).
+            typeof(SplashScreen).GetField("isSplashShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             SceneManager.LoadScene(Scenes.Menu);
             PlayerLoop.Seconds(3.5f);
             Commands.Click(Commands.Find("Language/English"));

@@ -47,6 +47,28 @@ namespace Game.Tests {
             Assert.Equal(200f, Singleton<LevelSettings>.Instance.playerSettings.Angle);
         }
 
+        /// Two fingers moving apart zoom in by the change of their distance (a screen height for
+        /// zoomSpeed), and the size is kept in GlobalSettings; while a scripted moment forbids it,
+        /// a pinch changes nothing.
+        [Fact]
+        public void PinchZoomsOnlyWhileAllowed() {
+            LoadLevel();
+            Touch[] apart = {
+                new Touch { fingerId = 0, position = new Vector2(846f, 540f), deltaPosition = new Vector2(-54f, 0f), phase = TouchPhase.Moved },
+                new Touch { fingerId = 1, position = new Vector2(1074f, 540f), deltaPosition = new Vector2(54f, 0f), phase = TouchPhase.Moved },
+            };
+
+            Input.SetTouches(apart);
+            PlayerLoop.Frame();
+            Assert.Equal(59f, Camera.main.fieldOfView, 3);
+            Assert.Equal(59f, Singleton<GlobalSettings>.Instance.Size, 3);
+
+            Singleton<PinchZoom>.Instance.CanPinchZoom = false;
+            PlayerLoop.Frame();
+            Assert.Equal(59f, Camera.main.fieldOfView, 3);
+            Input.SetTouches(new Touch[0]);
+        }
+
         /// Following the leader east past the level's bounds, the camera stops where its view
         /// reaches the bounds' edge, and comes back with the leader.
         [Fact(Skip = "SmoothFollow (issue #7) does not yet ask LimitPositionCamera for the followed point")]

@@ -11,6 +11,12 @@ namespace Game.Tests {
     public class GuardTests : GameTest {
         const string Blocked = "The guards take no routes until the engine stand-in's Object.FindObjectsOfType(Type) returns an array of that type, as Unity's does (EnemyManager casts it with 'as Twaypoint[]')";
 
+        /// The guards' time scale is static, so it outlives a test that slowed it (stop time); the
+        /// guards here start at normal time as a fresh run does.
+        public GuardTests() {
+            GuardTime.SetTimeScale(1f, 0f);
+        }
+
         /// Loads the level with the guards and runs it until play starts.
         static void StartLevel() {
             SceneManager.LoadScene(LevelScene.Name(2));

@@ -23,6 +23,8 @@ namespace UnityEngine {
         static readonly List<KeyValuePair<Object, float>> pendingDestroy = new List<KeyValuePair<Object, float>>();
         static readonly Dictionary<Type, Messages> messageCache = new Dictionary<Type, Messages>();
         static int buildDepth;
+        static readonly List<GameObject> built = new List<GameObject>();
+        static readonly List<Component> builtParts = new List<Component>();
 
         /// Set while a frame runs: a scene load asked for then happens when the frame ends.
         public static bool InFrame { get; private set; }
@@ -84,6 +86,7 @@ namespace UnityEngine {
         #region Registry
         internal static void Register(GameObject go) {
             gameObjects.Add(go);
+            if (buildDepth > 0) built.Add(go);
         }
 
         internal static IEnumerable<GameObject> AllGameObjects() {
@@ -113,9 +116,19 @@ namespace UnityEngine {
             buildDepth++;
         }
 
+        /// Wakes what the build made (a clone's own objects, not the rest of the scene, whose
+        /// components may still be inside their Awake).
         public static void EndBuild() {
             if (--buildDepth > 0) return;
-            foreach (GameObject root in RootObjects()) Refresh(root);
+            GameObject[] made = built.ToArray();
+            built.Clear();
+            foreach (GameObject go in made) {
+                Transform parent = go.transform.parent;
+                if (parent == null || !Array.Exists(made, m => m == parent.gameObject)) Refresh(go);
+            }
+            Component[] parts = builtParts.ToArray();
+            builtParts.Clear();
+            foreach (Component c in parts) Refresh(c);
         }
 
         public static void Build(Action build) {
@@ -132,7 +145,11 @@ namespace UnityEngine {
 
         /// Brings a component's Awake/OnEnable/OnDisable state in line with its object and flag.
         internal static void Refresh(Component c) {
-            if (buildDepth > 0 || c.isDestroyed) return;
+            if (buildDepth > 0) {
+                builtParts.Add(c);
+                return;
+            }
+            if (c.isDestroyed) return;
             var script = c as MonoBehaviour;
             Messages m = script != null ? MessagesOf(c.GetType()) : null;
             if (!c.gameObject.activeInHierarchy) {
@@ -399,6 +416,8 @@ namespace UnityEngine {
             pendingStart.Clear();
             coroutines.Clear();
             pendingDestroy.Clear();
+            built.Clear();
+            builtParts.Clear();
             buildDepth = 0;
             Time.ResetClock();
             Physics.ResetContacts();
