@@ -51,8 +51,7 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 	}
 
 	/// <summary>
-	/// The level's enemies take their routes and set off as the level starts; a restart reloads the
-	/// level, so this runs again then.
+	/// The level's enemies take their routes and set off as the level starts.
 	/// </summary>
 	void Start () {
 		InitializeAndFindEnemies();

@@ -48,6 +48,7 @@ public class SpotGuard : BaseBehaviour, ISpot, IDebugable {
 	private DebugGuard debugGuard;
 
 	private Transform currentTarget;
+	private IDetectable currentDetectable;
 	private Target lookTarget = new Target();
 	private Vector3 lastSeenPosition;
 	private float timeOutOfSight;
@@ -172,6 +173,7 @@ public class SpotGuard : BaseBehaviour, ISpot, IDebugable {
 
 		lookTarget.Reset();
 		currentTarget = null;
+		currentDetectable = null;
 
 		// A guard being switched off or stunned does nothing more; otherwise it goes to look where
 		// it last saw the ninja, or back to its patrol when it cannot notice that.
@@ -184,11 +186,18 @@ public class SpotGuard : BaseBehaviour, ISpot, IDebugable {
 	}
 
 	/// <summary>
-	/// Anything on raycastMask between the head and the ninja blocks the sight.
+	/// Anything on raycastMask between the head and the ninja blocks the sight, and a ninja that
+	/// cannot be detected any more (dead, or in ghost mode) is not seen either.
 	/// </summary>
 	private bool IsNinjaVisible() {
 		return currentTarget != null && currentTarget.gameObject.activeInHierarchy &&
+			(currentDetectable == null || currentDetectable.IsDetectable) &&
 			!Physics.Linecast(head.position, currentTarget.position, (int)raycastMask);
+	}
+
+	private void SetTarget(Transform target) {
+		currentTarget = target;
+		currentDetectable = target.GetComponentInParent<IDetectable>();
 	}
 
 	#region ISpot
@@ -200,7 +209,7 @@ public class SpotGuard : BaseBehaviour, ISpot, IDebugable {
 		if (!iActivatable.Enabled || iStun.IsStunned || enabled)
 			return;
 
-		currentTarget = target;
+		SetTarget(target);
 		enabled = true;
 	}
 
@@ -211,7 +220,7 @@ public class SpotGuard : BaseBehaviour, ISpot, IDebugable {
 		if (!iActivatable.Enabled || iStun.IsStunned)
 			return;
 
-		currentTarget = target;
+		SetTarget(target);
 		lastSeenPosition = target.position;
 		timeOutOfSight = 0f;
 		if (enabled) {

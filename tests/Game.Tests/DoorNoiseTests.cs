@@ -1,4 +1,3 @@
-using System;
 using System.Reflection;
 using Host;
 using UnityEngine;
@@ -8,25 +7,9 @@ using Xunit;
 
 namespace Game.Tests {
     /// Noise makers (J28), doors with their levers, steppers and sparks (J29) and the monument puzzle
-    /// (J30) in the Host's level scenes, and the rules they rest on. DoorManager, the activators, the
-    /// monument and the guards' manager are not in the game's build until issue #15's types are (see
-    /// Host's Doors.cs), so these tests reach them through the game's interfaces and by name, and are
-    /// skipped, saying so, until they are built.
+    /// (J30) in the Host's level scenes, and the rules they rest on.
     public class DoorNoiseTests : GameTest {
         const string Knob = "HUD/MinionControl/JoystickBase/Joystick";
-
-        /// A test that needs a game type which is not in the build yet is skipped, saying which.
-        sealed class FactWhenBuiltAttribute : FactAttribute {
-            public FactWhenBuiltAttribute(params string[] typeNames) {
-                foreach (string name in typeNames) {
-                    if (GameType(name) == null) Skip = name + " is not in the game's build yet";
-                }
-            }
-        }
-
-        static Type GameType(string name) {
-            return typeof(Door2).Assembly.GetType(name);
-        }
 
         /// Loads the level and runs it until the spawn tube has dropped the ninjas and play starts.
         static void StartLevel(int index) {
@@ -44,17 +27,36 @@ namespace Game.Tests {
             Commands.Drag(Find(Knob), to, seconds);
         }
 
-        /// A hit on a target as the pacify pulse deals it (PacifyTrigger): the receiver gets the hit,
-        /// and a noise maker sounds and rings.
-        static void Hit(GameObject target) {
-            IMissileReceiver receiver = target.GetComponent<IMissileReceiver>();
-            if (receiver != null) receiver.GetHit();
-            IAudibleNoiseMaker audible = target.GetComponent<IAudibleNoiseMaker>();
-            if (audible != null) audible.MakeAudioNoise();
-            foreach (MonoBehaviour behaviour in target.GetComponents<MonoBehaviour>()) {
-                MethodInfo visual = behaviour.GetType().GetMethod("MakeVisualNoise");
-                if (visual != null) visual.Invoke(behaviour, null);
+        static Transform Ninja(int id) {
+            return Find("Ninja" + id).transform;
+        }
+
+        /// Walks the current ninja to a point with the joystick: north is up on the screen and east
+        /// right, the knob pushed further the further the point is, in short pushes until it is there.
+        static void WalkTo(int id, Vector3 point) {
+            for (int i = 0; i < 60; i++) {
+                Vector3 way = point - Ninja(id).position;
+                way.y = 0f;
+                if (way.magnitude < 0.3f) return;
+                Vector3 push = way.normalized * 120f * Mathf.Clamp(way.magnitude / 3f, 0.25f, 1f);
+                Steer(new Vector2(260f + push.x, 240f + push.z), 0.15f);
+                PlayerLoop.Seconds(0.2f);
             }
+        }
+
+        /// Makes the yellow ninja (2), whose action is the pacify pulse, the current one by dragging
+        /// the two heads before it off the wheel.
+        static void LeadYellow() {
+            for (int other = 0; other < 2; other++) {
+                Commands.Drag(Find("Area" + other), new Vector2(1250f, 650f), 0f);
+                PlayerLoop.Frames(30);
+            }
+            Assert.True(Singleton<MinionManager>.Instance.AmICurrent(2));
+        }
+
+        /// A hit on a target as a shuriken deals it: the receiver gets the hit.
+        static void Hit(string target) {
+            Find(target).GetComponent<IMissileReceiver>().GetHit();
         }
 
         static IDoorActivator Activator(string path) {
@@ -65,25 +67,27 @@ namespace Game.Tests {
             return Find(path).GetComponent<ISmartDoor>();
         }
 
-        static Component Monument() {
-            return Find("Monument").GetComponent(GameType("Monument"));
-        }
-
-        static MonumentState State(Component monument) {
+        static MonumentState State(Monument monument) {
             return (MonumentState)monument.GetType().GetField("state", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(monument);
         }
 
         #region J28 Noise makers
-        [FactWhenBuilt("GuardManager")]
-        public void J28_AStruckGongRingsAndOnlyTheGuardsInsideTheRingWalkToIt() {
+        [Fact]
+        public void J28_APulseOnTheGongRingsAndOnlyTheGuardsInsideTheRingWalkToIt() {
             StartLevel(2);
             Gong gong = Find("Gong").GetComponent<Gong>();
             NavMeshAgent inside = Find("GuardManager/Guard0").GetComponent<NavMeshAgent>();
             NavMeshAgent outside = Find("GuardManager/Guard1").GetComponent<NavMeshAgent>();
+
+            // The yellow ninja stands by the gong's south side and pulses while guard 0 walks north,
+            // away from it.
+            LeadYellow();
+            WalkTo(2, gong.transform.position + new Vector3(0f, 0f, -2f));
+            for (int i = 0; i < 1200 && !(inside.destination.z > 7f && inside.transform.position.z > 3f); i++) PlayerLoop.Frame();
             Vector3 insideStart = inside.transform.position;
             float outsideStart = Vector3.Distance(outside.transform.position, gong.transform.position);
+            Commands.Click(Find("ActionButton"));
 
-            Hit(Find("Gong/NorthTriggerGong"));
             Assert.True(gong.audioSource.isPlaying);
             NoiseLampEffect ring = UnityEngine.Object.FindObjectOfType<NoiseLampEffect>();
             Assert.True(ring.enabled);
@@ -121,16 +125,16 @@ namespace Game.Tests {
         #endregion
 
         #region J29 Doors, levers, steppers, sparks
-        [Fact(Skip = "The level's layout changed under it at the end of a session: rerun, mend and remove this skip")]
+        [Fact]
         public void J29_ALeverPulledInItsZoneAndAStepperStoodOnOpenTheirDoors() {
             StartLevel(2);
             IDoorActivator lever = Activator("Lever");
             IDoorActivator stepper = Activator("Stepper");
 
             // The lever: walk into its zone, where the action button pulls it; its spark opens the door.
-            Steer(new Vector2(150f, 115f), 0.8f);
-            Assert.True(Find("HUD/ActionButton/LeverSymbol").activeSelf);
-            Commands.Click(Find("HUD/ActionButton"));
+            WalkTo(0, Doors.LeverPosition + new Vector3(1f, 0f, 1f));
+            Assert.True(Find("ActionButton/LeverSymbol").activeSelf);
+            Commands.Click(Find("ActionButton"));
             Assert.True(lever.Enabled);
             Assert.True(lever.IsEnabling);
             Assert.False(Door("LeverDoor").IsOpen);
@@ -139,12 +143,12 @@ namespace Game.Tests {
             Assert.False(lever.IsTransitioning);
 
             // The stepper: its gate opens at once, its door when the spark arrives; stepping off closes both.
-            Steer(new Vector2(402f, 290f), 1.2f);
+            WalkTo(0, Doors.StepperPosition);
             Assert.True(stepper.Enabled);
             Assert.True(Door("StepperGate").IsOpen);
             PlayerLoop.Seconds(3f);
             Assert.True(Door("StepperDoor").IsOpen);
-            Steer(new Vector2(420f, 240f), 1f);
+            WalkTo(0, Doors.StepperPosition + new Vector3(5f, 0f, 0f));
             PlayerLoop.Seconds(2f);
             Assert.False(stepper.Enabled);
             Assert.False(Door("StepperGate").IsOpen);
@@ -152,9 +156,9 @@ namespace Game.Tests {
             Assert.True(Door("LeverDoor").IsOpen);
         }
 
-        /// A missile hit on the lever's target flips it: off, its door closes; on again, its spark
+        /// A shuriken hit on the lever's target flips it: off, its door closes; on again, its spark
         /// runs again and the door opens.
-        [FactWhenBuilt("DoorManager")]
+        [Fact]
         public void AMissileHitOnTheLeversTargetTogglesItAndItsDoorFollows() {
             StartLevel(2);
             IDoorActivator lever = Activator("Lever");
@@ -162,12 +166,12 @@ namespace Game.Tests {
             PlayerLoop.Seconds(3f);
             Assert.True(Door("LeverDoor").IsOpen);
 
-            Hit(Find("Lever/MissileTarget"));
+            Hit("Lever/MissileTarget");
             Assert.False(lever.Enabled);
             PlayerLoop.Seconds(1.5f);
             Assert.False(Door("LeverDoor").IsOpen);
 
-            Hit(Find("Lever/MissileTarget"));
+            Hit("Lever/MissileTarget");
             Assert.True(lever.Enabled);
             PlayerLoop.Seconds(3f);
             Assert.True(Door("LeverDoor").IsOpen);
@@ -175,37 +179,37 @@ namespace Game.Tests {
 
         /// Stepping off before the spark has arrived puts the spark back unspent: the door never
         /// opens, and the pool hands the same spark out again.
-        [FactWhenBuilt("DoorManager")]
+        [Fact]
         public void AStepperLeftBeforeItsSparkArrivesLeavesTheDoorShut() {
             StartLevel(2);
             IDoorActivator stepper = Activator("Stepper");
             stepper.Enabled = true;
             PlayerLoop.Seconds(0.3f);
             SparkEffectLEGACY spark = UnityEngine.Object.FindObjectOfType<SparkEffectLEGACY>();
-            Assert.True(((Behaviour)spark.GetComponent(GameType("SparkAgent"))).enabled);
+            Assert.True(spark.GetComponent<SparkAgent>().enabled);
 
             stepper.Enabled = false;
-            Assert.False(((Behaviour)spark.GetComponent(GameType("SparkAgent"))).enabled);
+            Assert.False(spark.GetComponent<SparkAgent>().enabled);
             PlayerLoop.Seconds(3f);
             Assert.False(Door("StepperDoor").IsOpen);
             Assert.Same(spark, Singleton<EffectsPool>.Instance.Claim<SparkEffectLEGACY>());
         }
 
         /// A lever already on is out of reach: a press in its zone goes to the ninja's skill.
-        [FactWhenBuilt("DoorManager")]
+        [Fact]
         public void TheActionButtonLeavesAPulledLeverAloneAndPressesTheSkill() {
             StartLevel(2);
-            Steer(new Vector2(150f, 115f), 0.8f);
-            Commands.Click(Find("HUD/ActionButton"));
-            Assert.False(Find("HUD/ActionButton/LeverSymbol").activeSelf);
+            WalkTo(0, Doors.LeverPosition + new Vector3(1f, 0f, 1f));
+            Commands.Click(Find("ActionButton"));
+            Assert.False(Find("ActionButton/LeverSymbol").activeSelf);
 
-            Commands.Find("HUD/ActionButton").GetComponent<ActionButtonManager>().OnPointerDown(null);
+            Find("ActionButton").GetComponent<ActionButtonManager>().OnPointerDown(null);
             Assert.True(Singleton<InputEventManager>.Instance.isClickingActionButton);
             Assert.True(Activator("Lever").Enabled);
         }
 
         /// A door asked to open twice sounds once; a forced close counts as closed at once.
-        [FactWhenBuilt("DoorManager")]
+        [Fact]
         public void ADoorOpensOnceAndAForcedCloseIsImmediate() {
             StartLevel(2);
             Door2 door = Find("StepperDoor").GetComponent<Door2>();
@@ -224,23 +228,27 @@ namespace Game.Tests {
         #endregion
 
         #region J30 Monument
-        [FactWhenBuilt("Monument")]
-        public void J30_HitsMakeTheMonumentEmergeThenTurnItsRevolverAQuarter() {
+        [Fact]
+        public void J30_PulsesMakeTheMonumentEmergeThenTurnItsRevolverAQuarter() {
             StartLevel(4);
-            Component monument = Monument();
+            Monument monument = Find("Monument").GetComponent<Monument>();
             Transform revolver = Find("Monument/Revolver").transform;
             Assert.Equal(MonumentState.Hidden, State(monument));
 
-            Hit(Find("MonumentShowNext"));
-            PlayerLoop.Frame();
+            // The yellow ninja pulses by the first target: the monument rises, opening its path.
+            LeadYellow();
+            WalkTo(2, MonumentArea.ShowNextTargetPosition + new Vector3(0f, 0f, -1.5f));
+            Commands.Click(Find("ActionButton"));
             Assert.Equal(MonumentState.Emerging, State(monument));
             Assert.True(Find("MonumentPath").activeSelf);
             Assert.False(Find("MonumentCover").activeSelf);
-            PlayerLoop.Seconds(3f);
+            PlayerLoop.Seconds(4f);
             Assert.Equal(MonumentState.Active, State(monument));
 
-            Hit(Find("MonumentRotate"));
-            PlayerLoop.Frame();
+            // By the second target a pulse turns the revolver a quarter.
+            PlayerLoop.Seconds(2f);
+            WalkTo(2, MonumentArea.RotateTargetPosition + new Vector3(0f, 0f, -1.5f));
+            Commands.Click(Find("ActionButton"));
             Assert.Equal(MonumentState.Rotating, State(monument));
             PlayerLoop.Seconds(2.5f);
             Assert.Equal(MonumentState.Active, State(monument));
@@ -249,23 +257,23 @@ namespace Game.Tests {
 
         /// Hits while the monument emerges are dropped, not kept for later; a reset turns a turned
         /// revolver back to the start.
-        [FactWhenBuilt("Monument")]
+        [Fact]
         public void TheMonumentDropsHitsWhileEmergingAndResetTurnsItBack() {
             StartLevel(4);
-            Component monument = Monument();
+            Monument monument = Find("Monument").GetComponent<Monument>();
             Transform revolver = Find("Monument/Revolver").transform;
-            Hit(Find("MonumentShowNext"));
+            Hit("MonumentShowNext");
             PlayerLoop.Frame();
-            Hit(Find("MonumentShowNext"));
+            Hit("MonumentShowNext");
             for (int i = 0; i < 300 && State(monument) != MonumentState.Active; i++) PlayerLoop.Frame();
             PlayerLoop.Frame();
             Assert.Equal(MonumentState.Active, State(monument));
             Assert.Equal("ShowMonumentFirst", Find("Monument").GetComponent<Animation>().clip.name);
 
-            Hit(Find("MonumentRotate"));
+            Hit("MonumentRotate");
             PlayerLoop.Seconds(2.5f);
             Assert.Equal(90f, revolver.localEulerAngles.y, 1);
-            ((IResetable)monument).Reset();
+            monument.Reset();
             PlayerLoop.Seconds(2.5f);
             Assert.Equal(MonumentState.Active, State(monument));
             Assert.Equal(0f, revolver.localEulerAngles.y, 1);

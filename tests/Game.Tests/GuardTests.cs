@@ -9,8 +9,6 @@ namespace Game.Tests {
     /// and the rules they rest on: a route walked in order with each waypoint's own wait, and sight
     /// that a wall blocks.
     public class GuardTests : GameTest {
-        const string Blocked = "The guards take no routes until the engine stand-in's Object.FindObjectsOfType(Type) returns an array of that type, as Unity's does (EnemyManager casts it with 'as Twaypoint[]')";
-
         /// The guards' time scale is static, so it outlives a test that slowed it (stop time); the
         /// guards here start at normal time as a fresh run does.
         public GuardTests() {
@@ -83,7 +81,7 @@ namespace Game.Tests {
         }
         #endregion
 
-        [Fact(Skip = Blocked)]
+        [Fact]
         public void J23_TheGuardWalksItsWaypointsInOrderAndWaitsAtEachForItsTime() {
             SceneManager.LoadScene(LevelScene.Name(2));
             PlayerLoop.Frame();
@@ -112,7 +110,7 @@ namespace Game.Tests {
             for (int i = 0; i < 3; i++) Assert.InRange(waits[i], Guards.Waits0[i] - 0.05f, Guards.Waits0[i] + 0.05f);
         }
 
-        [Fact(Skip = Blocked)]
+        [Fact]
         public void J24_ANinjaInTheLightIsNoticedOneBehindTheWallIsNotAndANoiseIsInvestigated() {
             StartLevel();
             GameObject guard = Commands.Find("Guard1");
@@ -150,7 +148,7 @@ namespace Game.Tests {
             Assert.InRange(DistanceXZ(guard.transform.position, patrol.currentWaypoint.position), 0f, 0.1f);
         }
 
-        [Fact(Skip = Blocked)]
+        [Fact]
         public void J25_AGuardThatSpotsANinjaChargesFiresAndItsLasersCoreKillsIt() {
             StartLevel();
             GameObject guard = Commands.Find("Guard1");

@@ -7,7 +7,6 @@
 // Art is absent: the door's animator is given its states here in place of the controller (Closed,
 // Opening, Opened, Closing, moved by the Open bool), and the open and close clips' events are raised
 // as Opened and Closed are entered; the lever's animator has Off and On.
-using System;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -25,8 +24,6 @@ namespace Host {
 
         public static void Build(Level level) {
             if (!level.Holds("doors")) return;
-            // Without DoorManager nothing here could open or close (see the end of this file).
-            if (typeof(Door2).Assembly.GetType("DoorManager") == null) return;
 
             Managers();
             Pool(level);
@@ -47,7 +44,7 @@ namespace Host {
         /// The IDs' colours are the level's ColorManager's (Lighting makes it). The navigation manager
         /// refreshes the grid where a door opened or closed.
         static void Managers() {
-            AddByName(Make.Object("DoorManager"), "DoorManager");
+            Make.Object("DoorManager", null, Vector3.zero, typeof(DoorManager));
             if (UnityEngine.Object.FindObjectOfType<NavigationManager>() == null) Make.Object("NavigationManager", null, Vector3.zero, typeof(NavigationManager));
         }
 
@@ -73,12 +70,12 @@ namespace Host {
             var headRenderer = head.AddComponent<MeshRenderer>();
             headRenderer.sharedMaterial = Make.Material("Spark");
             headRenderer.enabled = false;
-            Component agent = AddByName(spark, "SparkAgent");
-            Set(agent, "enableSpeed", 8f);
-            Set(agent, "disableSpeed", 8f);
-            Set(agent, "trailLength", 2f);
-            Set(agent, "floorOffset", 0.05f);
-            Disable(agent);
+            var agent = spark.AddComponent<SparkAgent>();
+            agent.enableSpeed = 8f;
+            agent.disableSpeed = 8f;
+            agent.trailLength = 2f;
+            agent.floorOffset = 0.05f;
+            agent.enabled = false;
             var sparkTrail = spark.AddComponent<SparkTrail>();
             sparkTrail.sparkTransform = head.transform;
             sparkTrail.sparkRenderer = headRenderer;
@@ -165,10 +162,10 @@ namespace Host {
             go.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("StepperGlow");
             go.AddComponent<GlowMeshStepper>().disabledIlluminance = 0.3f;
             go.AddComponent<Seeker>();
-            Component stepper = AddByName(go, "Stepper");
-            Set(stepper, "sparkOrigin", Make.Object("SparkOrigin", go.transform, new Vector3(1f, 0f, 0f)).transform);
-            Set(stepper, "enableSound", Make.Source(Make.Object("EnableSound", go.transform), Make.Clip("StepperOn", 0.3f)));
-            Set(stepper, "disableSound", Make.Source(Make.Object("DisableSound", go.transform), Make.Clip("StepperOff", 0.3f)));
+            var stepper = go.AddComponent<Stepper>();
+            stepper.sparkOrigin = Make.Object("SparkOrigin", go.transform, new Vector3(1f, 0f, 0f)).transform;
+            stepper.enableSound = Make.Source(Make.Object("EnableSound", go.transform), Make.Clip("StepperOn", 0.3f));
+            stepper.disableSound = Make.Source(Make.Object("DisableSound", go.transform), Make.Clip("StepperOff", 0.3f));
 
             GameObject trigger = Make.Object("Trigger", go.transform, new Vector3(0f, 0.5f, 0f));
             var box = trigger.AddComponent<BoxCollider>();
@@ -198,10 +195,10 @@ namespace Host {
             outline.showOutline = 0.1f;
 
             go.AddComponent<Seeker>();
-            Component lever = AddByName(go, "Lever");
-            Set(lever, "sparkOrigin", Make.Object("SparkOrigin", go.transform, new Vector3(-1f, 0f, 0f)).transform);
-            Set(lever, "enableSound", Make.Source(Make.Object("PullSound", go.transform), Make.Clip("LeverPull", 0.5f)));
-            Set(lever, "disableSound", Make.Source(Make.Object("PushSound", go.transform), Make.Clip("LeverPush", 0.5f)));
+            var lever = go.AddComponent<Lever>();
+            lever.sparkOrigin = Make.Object("SparkOrigin", go.transform, new Vector3(-1f, 0f, 0f)).transform;
+            lever.enableSound = Make.Source(Make.Object("PullSound", go.transform), Make.Clip("LeverPull", 0.5f));
+            lever.disableSound = Make.Source(Make.Object("PushSound", go.transform), Make.Clip("LeverPush", 0.5f));
 
             GameObject zone = Make.Object("Zone", go.transform, new Vector3(0f, 1f, 0f));
             var box = zone.AddComponent<BoxCollider>();
@@ -253,24 +250,5 @@ namespace Host {
         static void Call(Component component, string method) {
             component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(component, null);
         }
-
-        #region Not yet in the game's build
-        // DoorManager is not in the game's build until PushNinjaOnTrigger is (through LevelSettings and
-        // MasterCamera, which wait on issue #15's ScreenshotSequence and TutorialManager), nor are the
-        // activators and the spark agent that call it. Until then they are added by name, so this
-        // scene builds now and holds them, with the same inspector values, as soon as they are built.
-        static Component AddByName(GameObject go, string typeName) {
-            Type type = typeof(Door2).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            if (component != null) component.GetType().GetField(field).SetValue(component, value);
-        }
-
-        static void Disable(Component component) {
-            if (component != null) ((Behaviour)component).enabled = false;
-        }
-        #endregion
     }
 }

@@ -44,7 +44,9 @@ namespace Host {
             GameObject prefab = Guard("Guard", prefabs.transform, Vector3.zero);
             prefabs.SetActive(false);
 
-            var manager = Make.Add<GuardManager>("GuardManager", level.root);
+            // At the root, made after the effects pool, so the pool's ready items wake before the
+            // guards that claim them.
+            var manager = Make.Add<GuardManager>("GuardManager");
             manager.enemyPrefab = prefab;
             manager.initialEnemyCount = 2;
             manager.restPosition = new Vector3(0f, -20f, 0f);
@@ -289,8 +291,11 @@ namespace Host {
             crosshair.legacyAnimation.playAutomatically = false;
             crosshair.legacyAnimation.clip = new AnimationClip { name = "CrosshairGuard", length = ShotLength };
 
-            var spark = Effect<SparkEffect>("SparkEffect", parent);
-            spark.lineRenderer = spark.gameObject.AddComponent<LineRenderer>();
+            var spark = Spark(parent);
+            // Each guard claims its path spark as it wakes, so the scene holds one for each ready
+            // in the pool: a copy made from the prefab then would wake the other guard early
+            // (the stand-in wakes the whole scene when it copies), which would take it first.
+            for (int i = 0; i < 2; i++) Spark(level.effectsPool.transform);
 
             var heart = Effect<Heart>("Heart", parent);
             heart.hearts = Particles(heart.gameObject, 1.5f);
@@ -341,6 +346,12 @@ namespace Host {
                 items[items.Length - 1] = stain;
             }
             AddPrefabs(level.effectsPool, items);
+        }
+
+        static SparkEffect Spark(Transform parent) {
+            var spark = Effect<SparkEffect>("SparkEffect", parent);
+            spark.lineRenderer = spark.gameObject.AddComponent<LineRenderer>();
+            return spark;
         }
 
         static T Effect<T>(string name, Transform parent) where T : ObjectPoolItem {

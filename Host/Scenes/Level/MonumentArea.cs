@@ -3,10 +3,7 @@
 // are stuck to while it turns, the bounds of that floor, its sounds and clips, the path it opens on
 // its first emergence and the cover it takes away; and its two targets: a hit on one makes it emerge
 // (or emerge further), a hit on the other turns the revolver a quarter. Art is absent: its legacy
-// clips only have lengths. Monument and its targets are not in the game's build until the camera,
-// freeze and wheel managers they call are, so they are added by name, with the same inspector values,
-// as soon as they are built.
-using System;
+// clips only have lengths.
 using UnityEngine;
 
 namespace Host {
@@ -17,7 +14,6 @@ namespace Host {
 
         public static void Build(Level level) {
             if (!level.Holds("monument")) return;
-            if (typeof(MonumentAction).Assembly.GetType("Monument") == null) return;
 
             // The navigation manager refreshes the grid over the monument when it has risen or turned.
             if (UnityEngine.Object.FindObjectOfType<NavigationManager>() == null) Make.Object("NavigationManager", null, Vector3.zero, typeof(NavigationManager));
@@ -48,44 +44,44 @@ namespace Host {
             path.SetActive(false);
             GameObject cover = Make.Object("MonumentCover", level.root, Position);
 
-            Component monument = AddByName(go, "Monument");
-            Set(monument, "monumentAnimation", clips);
-            Set(monument, "obeliskAnimation", obeliskClips);
-            Set(monument, "boundsCollider", box);
-            Set(monument, "revolver", revolver);
-            Set(monument, "bottomObelisk", bottom);
-            Set(monument, "topObelisk", top);
-            Set(monument, "stickObjects", sticks);
-            Set(monument, "rotationSpeed", 0.5f);
-            Set(monument, "interpolationType", InterpolationType.SmoothStep);
-            Set(monument, "focusCameraOnEmerge", true);
-            Set(monument, "waitForCameraAtEmerge", false);
-            Set(monument, "focusCameraSettings", new MoveCameraSettings());
-            Set(monument, "retractCameraSettings", new RetractCameraSettings());
-            Set(monument, "waitTimeBeforeMonument", 0.5f);
-            Set(monument, "waitTimeAtMonument", 1f);
-            Set(monument, "hideMonument", hide);
-            Set(monument, "showMonumentFirst", showFirst);
-            Set(monument, "showMonumentSecond", showSecond);
-            Set(monument, "rotateSFX", Make.Source(Make.Object("RotateSound", go.transform), Make.Clip("RotateMonument", 2f)));
-            Set(monument, "firstEmergeSFX", Make.Source(Make.Object("FirstEmergeSound", go.transform), Make.Clip("FirstEmerge", 2f)));
-            Set(monument, "secondEmergeSFX", Make.Source(Make.Object("SecondEmergeSound", go.transform), Make.Clip("SecondEmerge", 2f)));
-            Set(monument, "freezeControls", true);
-            Set(monument, "enableOnFirstEmerge", new[] { path });
-            Set(monument, "disableOnFirstEmerge", new[] { cover });
+            var monument = go.AddComponent<Monument>();
+            monument.monumentAnimation = clips;
+            monument.obeliskAnimation = obeliskClips;
+            monument.boundsCollider = box;
+            monument.revolver = revolver;
+            monument.bottomObelisk = bottom;
+            monument.topObelisk = top;
+            monument.stickObjects = sticks;
+            monument.rotationSpeed = 0.5f;
+            monument.interpolationType = InterpolationType.SmoothStep;
+            monument.focusCameraOnEmerge = true;
+            monument.waitForCameraAtEmerge = false;
+            monument.focusCameraSettings = new MoveCameraSettings();
+            monument.retractCameraSettings = new RetractCameraSettings();
+            monument.waitTimeBeforeMonument = 0.5f;
+            monument.waitTimeAtMonument = 1f;
+            monument.hideMonument = hide;
+            monument.showMonumentFirst = showFirst;
+            monument.showMonumentSecond = showSecond;
+            monument.rotateSFX = Make.Source(Make.Object("RotateSound", go.transform), Make.Clip("RotateMonument", 2f));
+            monument.firstEmergeSFX = Make.Source(Make.Object("FirstEmergeSound", go.transform), Make.Clip("FirstEmerge", 2f));
+            monument.secondEmergeSFX = Make.Source(Make.Object("SecondEmergeSound", go.transform), Make.Clip("SecondEmerge", 2f));
+            monument.freezeControls = true;
+            monument.enableOnFirstEmerge = new[] { path };
+            monument.disableOnFirstEmerge = new[] { cover };
 
-            Target(level, "MonumentShowNext", ShowNextTargetPosition, monument, "ShowNext");
-            Target(level, "MonumentRotate", RotateTargetPosition, monument, "Rotate");
+            Target(level, "MonumentShowNext", ShowNextTargetPosition, monument, MonumentAction.ShowNext);
+            Target(level, "MonumentRotate", RotateTargetPosition, monument, MonumentAction.Rotate);
         }
 
         /// A target a missile hits: a post with its collider, telling the monument what to do; a
         /// shuriken can be aimed at it.
-        static void Target(Level level, string name, Vector3 position, Component monument, string action) {
+        static void Target(Level level, string name, Vector3 position, Monument monument, MonumentAction action) {
             GameObject go = Make.Object(name, level.root, position);
             go.AddComponent<SphereCollider>().radius = 0.5f;
-            Component receiver = AddByName(go, "MissileReceiverMonument");
-            Set(receiver, "monument", monument);
-            Set(receiver, "monumentAction", Enum.Parse(typeof(MonumentAction), action));
+            var receiver = go.AddComponent<MissileReceiverMonument>();
+            receiver.monument = monument;
+            receiver.monumentAction = action;
             go.AddComponent<Aimable>();
         }
 
@@ -94,16 +90,5 @@ namespace Host {
             clips.AddClip(clip, name);
             return clip;
         }
-
-        #region Not yet in the game's build
-        static Component AddByName(GameObject go, string typeName) {
-            Type type = typeof(MonumentAction).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            if (component != null) component.GetType().GetField(field).SetValue(component, value);
-        }
-        #endregion
     }
 }
