@@ -15,7 +15,7 @@ namespace Host {
             // AnimatorHash fills the animator parameter ids when it wakes, before anything uses them.
             Make.Object("AnimatorHash", null, Vector3.zero, typeof(AnimatorHash));
             Make.Object("DataManager", null, Vector3.zero, typeof(DataManager), typeof(DontDestroyOnLoad));
-            UIAudio();
+            Audio.UIAudio();
             Music();
             Make.MainCamera(new Vector3(0f, 1f, -10f), Vector3.zero);
             Make.EventSystem();
@@ -40,32 +40,6 @@ namespace Host {
         }
 
         #region Audio
-        static void UIAudio() {
-            GameObject go = Make.Object("UIAudio");
-            var audio = go.AddComponent<UIAudioManager>();
-            audio.interfaceSource = Make.Source(Make.Object("Interface", go.transform));
-            audio.ninjaSource = Make.Source(Make.Object("Ninja", go.transform));
-            audio.timeWarpSource = Make.Source(Make.Object("TimeWarp", go.transform));
-            audio.userInterfaceButton = Make.Clip("UserInterfaceButton", 0.2f);
-            audio.userInterfaceSelect = Make.Clip("UserInterfaceSelect", 0.2f);
-            audio.levelButton = Make.Clip("LevelButton", 0.3f);
-            audio.openWindow = Make.Clip("OpenWindow", 0.3f);
-            audio.closeWindow = Make.Clip("CloseWindow", 0.3f);
-            audio.selectContainer = Make.Clip("SelectContainer", 0.2f);
-            audio.actionButtonDown = Make.Clip("ActionButtonDown", 0.2f);
-            audio.lockAim = Make.Clip("LockAim", 0.2f);
-            audio.loseAim = Make.Clip("LoseAim", 0.2f);
-            audio.timeWarp = Make.Clip("TimeWarp", 2f);
-            audio.leaveNinjaBehind = Make.Clip("LeaveNinjaBehind", 0.4f);
-            for (int id = 0; id < 3; id++) {
-                audio.headButton[id] = Make.Clip("HeadButton" + id, 0.2f);
-                audio.headButtonUp[id] = Make.Clip("HeadButtonUp" + id, 0.2f);
-                audio.skillNinja[id] = Make.Clip("SkillNinja" + id, 0.5f);
-                audio.deathNinja[id] = Make.Clip("DeathNinja" + id, 1f);
-                audio.fallNinja[id] = Make.Clip("FallNinja" + id, 1f);
-            }
-        }
-
         /// The menu's own MusicManager (one-file music): the menu clip on the main source, the menu
         /// ambience on the ambient one, and a StringClips entry per scene.
         static void Music() {
