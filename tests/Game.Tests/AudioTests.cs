@@ -153,7 +153,7 @@ namespace Game.Tests {
 
         /// J33: a guard alerted by a ninja running up to it (its steps' noise rings, its halo) plays
         /// its question sound.
-        [Fact(Skip = "The guards take no routes until the engine stand-in's Object.FindObjectsOfType(Type) returns an array of that type, as Unity's does (EnemyManager casts it with 'as Twaypoint[]'); see GuardTests")]
+        [Fact]
         public void J33_AGuardAlertedByARunningNinjaPlaysItsQuestion() {
             SceneManager.LoadScene(LevelScene.Name(2));
             PlayerLoop.Seconds(6f);

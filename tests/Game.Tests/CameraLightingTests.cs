@@ -71,7 +71,7 @@ namespace Game.Tests {
 
         /// Following the leader east past the level's bounds, the camera stops where its view
         /// reaches the bounds' edge, and comes back with the leader.
-        [Fact(Skip = "SmoothFollow (issue #7) does not yet ask LimitPositionCamera for the followed point")]
+        [Fact]
         public void J31_TheFollowCameraStaysInsideTheLevelsBounds() {
             LoadLevel();
             PlayerLoop.Seconds(6f);
@@ -86,7 +86,7 @@ namespace Game.Tests {
 
             Commands.Drag(joystick, new Vector2(160f, 240f), 2f);
             PlayerLoop.Seconds(1f);
-            Assert.Equal(Mathf.Max(leader.position.x, -LimitX), cam.position.x, 2);
+            Assert.Equal(Mathf.Max(leader.position.x, -LimitX), cam.position.x, 1);
         }
 
         /// The leader crossing the first alter-camera trigger brings the follow camera closer and

@@ -39,7 +39,7 @@ namespace Game.Tests {
             PlayerLoop.Seconds(0.5f);
         }
 
-        [Fact(Skip = "SplashScreen and MusicManager are not in the game's build until LevelSettings is (issue #7)")]
+        [Fact]
         public void J01_FirstStartShowsTheSplashThenTheLanguagePromptThenPlay() {
             Start();
             var title = Commands.Find("Title").GetComponent<Animator>();

@@ -67,7 +67,7 @@ namespace Game.Tests {
             Assert.Equal(Position("Area0"), Position("Head0"));
         }
 
-        [Fact(Skip = "DashMinion is not in the game's build until MusicManager is (LevelSettings, MasterCamera), and the ninja builder does not call Wheel.AddNinjaParts yet")]
+        [Fact]
         public void J12_HoldingTheActionButtonSlowsTimeAndReleasingDashesTheGroupForward() {
             StartLevel();
             GameObject button = Commands.Find("ActionButton");
@@ -88,7 +88,7 @@ namespace Game.Tests {
             Assert.True(Vector3.Distance(Position("Ninja1"), turquoise) > 1f);
         }
 
-        [Fact(Skip = "DeathMinion's kill turns off the ninja's skill: pink's DashMinion is not in the game's build until MusicManager is, and the ninja builder does not call Checkpoints.AddNinjaParts yet")]
+        [Fact]
         public void J15_WalkingIntoTheToxicPoolKillsTheNinjaAndRestartsTheLevel() {
             StartLevel();
             var death = Commands.Find("Ninja0").GetComponent<DeathMinion>();
@@ -164,7 +164,7 @@ namespace Game.Tests {
         }
 
         /// The current ninja walking into a ninja left behind picks up that ninja's whole container.
-        [Fact(Skip = "The ninja builder does not call Wheel.AddNinjaParts and Checkpoints.AddNinjaParts yet")]
+        [Fact]
         public void WalkingIntoANinjaLeftBehindPicksItsGroupUp() {
             StartLevel();
             Commands.Click(Commands.Find("Area0"));
