@@ -250,6 +250,7 @@ public class DeathMinion : BaseBehaviour, IKillable, IDebugable
     public void Kill(Transform murderer, KillType killType, IIdentificable murdererIdentificable)
     {
         this.murdererIdentificable = murdererIdentificable;
+        this.murderer = murderer;
         Singleton<MinionManager>.Instance.HidePickupMarkers();
 
         killWithFall = false;

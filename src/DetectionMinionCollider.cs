@@ -1,9 +1,14 @@
 using UnityEngine;
 using System.Collections.Generic;
 
-public class DetectionMinionCollider : BaseBehaviour
+/// <summary>
+/// The ninja's collider that others meet it by. Robots also look for the ninja's detectable and
+/// target on it, so it answers for the ninja's DetectionMinion.
+/// </summary>
+public class DetectionMinionCollider : BaseBehaviour, IDetectable, ITargetable
 {
     private IDetectingIdentificable iDetecting;
+    private DetectionMinion detectionMinion;
     private List<Collider> colliders = new List<Collider>(3);
     private List<IIdentificable> iIdentificables = new List<IIdentificable>(3);
     private List<IGroupable> iGroupables = new List<IGroupable>(3);
@@ -13,6 +18,18 @@ public class DetectionMinionCollider : BaseBehaviour
     void Awake()
     {
         iDetecting = GetComponentInParent<IDetectingIdentificable>();
+        detectionMinion = GetComponentInParent<DetectionMinion>();
+    }
+
+    public bool IsDetectable
+    {
+        get { return detectionMinion.IsDetectable; }
+        set { detectionMinion.IsDetectable = value; }
+    }
+
+    public Target GetTarget()
+    {
+        return detectionMinion.GetTarget();
     }
 
     /// <summary>

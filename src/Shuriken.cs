@@ -3,7 +3,8 @@ using UnityEngine;
 /// <summary>
 /// Pooled thrown star. Fired at a target it homes onto that target and hits it on arrival; fired
 /// without one it flies straight along the given direction and hits the first collider on
-/// hitMask in its way, up to maxDistance. A hit calls GetHit on the collider's IMissileReceiver.
+/// hitMask in its way, up to maxDistance. A hit calls GetHit on the collider's IMissileReceiver,
+/// and stuns what it hit that can be stunned (a robot into its cocoon).
 /// The component is enabled while in flight and returns itself to the pool when disabled.
 /// </summary>
 public class Shuriken : ObjectPoolItem, ITargetingMissile {
@@ -93,6 +94,10 @@ public class Shuriken : ObjectPoolItem, ITargetingMissile {
 		IMissileReceiver receiver = hitTransform.GetComponent<IMissileReceiver>();
 		if (receiver != null) {
 			receiver.GetHit();
+		}
+		IStun stun = hitTransform.GetComponentInParent<IStun>();
+		if (stun != null) {
+			stun.Stun();
 		}
 		enabled = false;
 	}

@@ -38,8 +38,8 @@ namespace Host {
         static readonly string[] Table = {
             "",
             "",
-            "guards noise doors tutorial",
-            "guards story robots",
+            "guards noise doors tutorial ghost",
+            "guards story robots stoptime",
             "monument",
             "final",
         };

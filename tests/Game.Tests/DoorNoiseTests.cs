@@ -80,13 +80,17 @@ namespace Game.Tests {
             NavMeshAgent outside = Find("GuardManager/Guard1").GetComponent<NavMeshAgent>();
 
             // The yellow ninja stands by the gong's south side and pulses while guard 0 walks north,
-            // away from it.
+            // away from it. The guards are to hear the gong, not to see the ninja: the ninjas are
+            // made undetectable, as the debug tools do.
+            Singleton<MinionManager>.Instance.SetDetectable(false);
             LeadYellow();
             WalkTo(2, gong.transform.position + new Vector3(0f, 0f, -2f));
             for (int i = 0; i < 1200 && !(inside.destination.z > 7f && inside.transform.position.z > 3f); i++) PlayerLoop.Frame();
             Vector3 insideStart = inside.transform.position;
             float outsideStart = Vector3.Distance(outside.transform.position, gong.transform.position);
             Commands.Click(Find("ActionButton"));
+            // The pulse meets the gong at the next physics step.
+            PlayerLoop.Frames(2);
 
             Assert.True(gong.audioSource.isPlaying);
             NoiseLampEffect ring = UnityEngine.Object.FindObjectOfType<NoiseLampEffect>();

@@ -46,31 +46,11 @@ namespace Game.Tests {
             public Target GetTarget() { return new Target(transform); }
         }
 
-        /// What a laser's core kills, on the parent of the collider it touches; it keeps the last kill.
-        sealed class Killable : MonoBehaviour, IKillable {
-            public Transform murderer;
-            public KillType killType;
-            public int kills;
-            public bool Enabled { get { return kills > 0; } }
-            public Transform Murderer { get { return murderer; } }
-
-            public void Kill(Transform murderer, KillType killType, IIdentificable murdererIdentificable) {
-                this.murderer = murderer;
-                this.killType = killType;
-                kills++;
-            }
-
-            public void KillWithFall(Transform murderer) {
-                Kill(murderer, KillType.Fall, null);
-            }
-        }
-
-        /// A ninja the guards can see and kill, without the parts the ninja of issue #7 still lacks
-        /// for them (a target on its detectable collider): its body is a character controller.
+        /// A bare ninja a light cone can see, for the cone's own rules without a level around it: its
+        /// body is a character controller.
         static Detectable Ninja(Vector3 position) {
             GameObject root = new GameObject("TestNinja");
             root.transform.position = position;
-            root.AddComponent<Killable>();
             GameObject body = new GameObject("Body");
             body.transform.SetParent(root.transform, false);
             var controller = body.AddComponent<CharacterController>();
@@ -120,16 +100,18 @@ namespace Game.Tests {
 
             // Just west of the wall the ninja is in the halo the guard notices in, wherever it is on
             // its way, but out of its sight: a whole round passes unnoticed.
-            Detectable ninja = Ninja(new Vector3(5f, 0f, 4.5f));
+            Singleton<MinionManager>.Instance.MakeAllNinjaIndependent();
+            Transform ninja = Commands.Find("Ninja0").transform;
+            ninja.position = new Vector3(5f, 0f, 4.5f);
             Assert.False(RunUntil(() => notice.enabled || spot.enabled, 15f));
 
             // Out in the open, to the side of the light cone but in the halo, it is noticed.
-            ninja.transform.parent.position = guard.transform.position + guard.transform.forward * 6f + guard.transform.right * 2.5f;
+            ninja.position = guard.transform.position + guard.transform.forward * 6f + guard.transform.right * 2.5f;
             Assert.True(RunUntil(() => notice.enabled, 0.2f));
             Assert.Contains(Object.FindObjectsOfType<QuestionMark>(), mark => mark.enabled);
 
             // Once the ninja is gone, the guard looks where it was, searches and walks its route again.
-            ninja.transform.parent.position = new Vector3(-14f, 0f, 20f);
+            ninja.position = new Vector3(-14f, 0f, 20f);
             Assert.True(RunUntil(() => patrol.enabled, 15f));
             Assert.False(notice.enabled);
 
@@ -155,16 +137,17 @@ namespace Game.Tests {
             var spot = guard.GetComponent<SpotGuard>();
             var laser = guard.GetComponent<LaserGuard>();
 
-            Detectable ninja = Ninja(guard.transform.position + guard.transform.forward * 3f);
-            var killable = ninja.transform.parent.GetComponent<Killable>();
+            Transform ninja = Commands.Find("Ninja0").transform;
+            ninja.position = guard.transform.position + guard.transform.forward * 3f;
+            var death = ninja.GetComponent<DeathMinion>();
             Assert.True(RunUntil(() => spot.enabled, 0.2f));
             Assert.True(RunUntil(() => laser.IsCharging, 3f));
-            Assert.True(RunUntil(() => killable.kills > 0, 4f));
+            Assert.True(RunUntil(() => death.enabled, 4f));
 
             Assert.Equal(1, laser.Count);
-            Assert.Equal("Core", killable.murderer.name);
-            Assert.Equal(KillType.Guardbot, killable.killType);
-            Assert.True(killable.murderer.GetComponentInParent<LaserCoreGuardEffect>().CanKill);
+            Assert.Equal("Core", death.Murderer.name);
+            Assert.True(RunUntil(() => !Singleton<GameplayManager>.Instance.IsPlaying, 1f));
+            Assert.True(death.Murderer.GetComponentInParent<LaserCoreGuardEffect>().CanKill);
         }
 
         /// PatrolGuard as EnemyManager hands it a route: waypoint 0 first (where it stands), each

@@ -4,13 +4,55 @@ using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests {
-    /// The bombs' job (J27 roam, explode, respawn) in the Host's level scene.
+    /// The robot's job (J26 patrol, spot, shoot, cocoon stun) and the bombs' (J27 roam, explode,
+    /// respawn) in the Host's level scene.
     public class RobotBombTests : GameTest {
         /// Loads the level with the bombs and runs it until play starts.
         static void StartLevel() {
             SceneManager.LoadScene(LevelScene.Name(3));
             for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
             Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
+        }
+
+        /// The robot walks its route; a ninja put in its sight is spotted (the exclamation mark) and
+        /// shot dead. After the restart, turquoise's shuriken thrown at its back stuns it into its
+        /// cocoon for its time, and it walks on.
+        [Fact]
+        public void J26_TheRobotPatrolsSpotsAndShootsANinjaAndAShurikenStunsIt() {
+            StartLevel();
+            Transform robot = Commands.Find("Robot0").transform;
+            Vector3 from = robot.position;
+            PlayerLoop.Seconds(1f);
+            Assert.True(robot.position.x > from.x + 1f);
+
+            // The others stay by the spawn tube rather than follow the leader across the level.
+            Singleton<MinionManager>.Instance.MakeAllNinjaIndependent();
+            Transform ninja = Commands.Find("Ninja0").transform;
+            // Half a step south of the robot's line, clear of the goal tube north of it.
+            Vector3 south = new Vector3(0f, 0f, -0.5f);
+            ninja.position = robot.position + robot.forward * 3f + south;
+            var death = ninja.GetComponent<DeathMinion>();
+            for (int i = 0; i < 300 && !death.enabled; i++) PlayerLoop.Frame();
+            Assert.True(death.enabled);
+            Assert.True(robot.GetComponent<SpotRobot>().enabled);
+            Assert.Contains(Object.FindObjectsOfType<ExclamationMark>(), mark => mark.enabled);
+
+            for (int i = 0; i < 900 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            GameObject thrower = SkillTests.Lead(1);
+            thrower.transform.position = robot.position - robot.forward * 3f + south;
+            thrower.transform.rotation = robot.rotation;
+            PlayerLoop.Seconds(0.5f);
+            SkillTests.Press(true);
+            PlayerLoop.Frames(10);
+            SkillTests.Press(false);
+            var cocoon = robot.GetComponent<CocoonRobot>();
+            for (int i = 0; i < 60 && !cocoon.enabled; i++) PlayerLoop.Frame();
+            Assert.True(cocoon.enabled);
+            Assert.False(robot.GetComponent<PatrolRobot>().enabled);
+
+            PlayerLoop.Seconds(Robots.StunTime + 1f);
+            Assert.False(cocoon.enabled);
+            Assert.True(robot.GetComponent<PatrolRobot>().enabled);
         }
 
         /// The leader walks into the weak bomb's lane: the bomb rolling along it explodes on the

@@ -8,8 +8,8 @@ namespace Game.Tests {
     /// The turquoise ninja's shuriken (J13) and the yellow ninja's pacify pulse, with ghost mode and
     /// stop time (J14), as a player uses them in the Host's level scene.
     public class SkillTests : GameTest {
-        static void StartLevel() {
-            SceneManager.LoadScene(LevelScene.Name(1));
+        static void StartLevel(int index = 1) {
+            SceneManager.LoadScene(LevelScene.Name(index));
             PlayerLoop.Seconds(8f);
             Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
         }
@@ -19,7 +19,7 @@ namespace Game.Tests {
         }
 
         /// Makes a ninja the current one by dragging the heads ahead of it off the wheel.
-        static GameObject Lead(int id) {
+        internal static GameObject Lead(int id) {
             for (int other = 0; other < id; other++) {
                 Commands.Drag(Commands.Find("Area" + other), new Vector2(1250f, 650f), 0f);
                 PlayerLoop.Frames(30);
@@ -28,11 +28,18 @@ namespace Game.Tests {
             return Ninja(id);
         }
 
-        static void Press(bool down) {
+        internal static void Press(bool down) {
             GameObject button = Commands.Find("ActionButton");
             var data = new PointerEventData(EventSystem.current) { position = new Vector2(1780f, 520f) };
             if (down) ExecuteEvents.Execute(button, data, ExecuteEvents.pointerDownHandler);
             else ExecuteEvents.Execute(button, data, ExecuteEvents.pointerUpHandler);
+        }
+
+        /// A short tap on the action button: the current ninja's skill fires at once.
+        static void Tap() {
+            Press(true);
+            PlayerLoop.Frames(2);
+            Press(false);
         }
 
         static bool Hit(string target) {
@@ -64,26 +71,26 @@ namespace Game.Tests {
         [Fact]
         public void J14_PacifyHitsReceiversInItsRadiusAndGhostAndStopTimeWearOff() {
             StartLevel();
-            GameObject yellow = Lead(2);
+            Lead(2);
 
-            Press(true);
-            PlayerLoop.Frames(2);
-            Press(false);
+            Tap();
             PlayerLoop.Frames(5);
             Assert.True(Hit("TargetNear"));
             Assert.False(Hit("TargetFar"));
 
-            // Stop time slows the guards' time, then gives it back.
-            yellow.GetComponent<StopTimeMinion>().Activate();
+            // Where yellow's button stops time, it slows the guards' time, then gives it back.
+            StartLevel(3);
+            Lead(2);
+            Tap();
             PlayerLoop.Seconds(1f);
             Assert.True(GuardTime.deltaTime < 0.2f * Time.unscaledDeltaTime);
             PlayerLoop.Seconds(3f);
             Assert.Equal(Time.unscaledDeltaTime, GuardTime.deltaTime, 4);
 
-            // Ghost mode hides the turquoise ninja from detection for its time.
-            GameObject turquoise = Ninja(1);
-            var detectable = turquoise.GetComponentInChildren<IDetectable>();
-            turquoise.GetComponent<InvicibleMinion>().Activate();
+            // Where turquoise's button is ghost mode, it hides the ninja from detection for its time.
+            StartLevel(2);
+            var detectable = Lead(1).GetComponentInChildren<IDetectable>();
+            Tap();
             PlayerLoop.Seconds(1f);
             Assert.False(detectable.IsDetectable);
             PlayerLoop.Seconds(3f);

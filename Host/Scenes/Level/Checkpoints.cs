@@ -117,6 +117,7 @@ namespace Host {
         public static void AddNinjaParts(GameObject ninja, int id) {
             GameObject collider = Make.Object("MinionCollider", ninja.transform);
             collider.tag = "minion";
+            collider.layer = Ninjas.MinionLayer;
             var sphere = collider.AddComponent<SphereCollider>();
             sphere.center = new Vector3(0f, 0.8f, 0f);
             sphere.radius = 0.4f;

@@ -391,7 +391,7 @@ namespace Host {
         }
 
         /// A private [SerializeField] field, declared on the class itself or a base (EnemyManager's pool).
-        static void SetSerialized(object target, string field, object value) {
+        internal static void SetSerialized(object target, string field, object value) {
             for (Type t = target.GetType(); t != null; t = t.BaseType) {
                 FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
                 if (f != null) {

@@ -11,6 +11,8 @@ namespace Host {
         /// The ninjas' layer, and the walls' layer, the only one the followers' probes look for.
         public const int PlayerLayer = 8;
         public const int WallLayer = 9;
+        /// The layer of the ninjas' minion colliders, the only one a robot's sight and touch meet.
+        public const int MinionLayer = 12;
 
         static readonly string[] Colours = { "Pink", "Turquoise", "Yellow" };
         /// Where each ninja waits by the spawn tube before it drops in.
@@ -105,7 +107,7 @@ namespace Host {
             Wheel.AddNinjaParts(go, id);
             Checkpoints.AddNinjaParts(go, id);
             Lighting.AddNinjaVisuals(go, id);
-            Skills.AddNinjaSkills(go, id);
+            Skills.AddNinjaSkills(level, go, id);
             return go;
         }
 

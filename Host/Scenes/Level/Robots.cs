@@ -1,4 +1,5 @@
-// The level's bombs (and robots), where the table says "robots": a weak bomb rolling back and forth
+// The level's robot and bombs, where the table says "robots": the RobotManager with a robot walking
+// east and west between the lookout and the goal (WaypointRobot markers with waits), a weak bomb rolling back and forth
 // south of the goal, across the way the ninjas take from the spawn tube, and a strong bomb on a short
 // beat beside its lane, near enough for a weak bomb's blast to set it off. Their route markers are
 // WaypointWeakBomb and WaypointStrongBomb; no manager of the game's hands bombs their routes, so the
@@ -13,12 +14,16 @@ namespace Host {
     public static class Robots {
         /// The bombs' layer.
         public const int EnemyLayer = 11;
+        /// The layer of a robot's sight and touch triggers.
+        public const int SensorLayer = 13;
 
         public static readonly Vector3[] WeakRoute = { new Vector3(-6f, 0f, -4f), new Vector3(6f, 0f, -4f) };
         public static readonly Vector3[] StrongRoute = { new Vector3(2f, 0f, -2.5f), new Vector3(2f, 0f, -1.5f) };
 
-        /// The robot walks east and west north of the middle, waiting at each end.
-        public static readonly Vector3[] RobotRoute = { new Vector3(-4f, 0f, 6f), new Vector3(4f, 0f, 6f) };
+        /// The robot walks east and west between the lookout and the goal tube, clear of both
+        /// triggers (it is identified like a ninja, so the ones that ask the leader's ID would take it
+        /// for one), waiting at each end.
+        public static readonly Vector3[] RobotRoute = { new Vector3(-4f, 0f, 9.5f), new Vector3(4f, 0f, 9.5f) };
         public const float RobotWait = 1f;
         /// How long a stunned robot stays in its cocoon.
         public const float StunTime = 3f;
@@ -39,12 +44,11 @@ namespace Host {
             BaseRoute strong = Route<WaypointStrongBomb>(routes, 1, StrongRoute);
 
             Pool(level);
-            Transform robotRoute = Make.Object("RobotRoute", level.root).transform;
-            BaseRoute patrol = Route<WaypointRobot>(robotRoute, 0, RobotRoute);
+            // The project's collision matrix: a robot's sight and touch meet only the ninjas.
+            for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(SensorLayer, layer, layer != Ninjas.MinionLayer);
+            RobotManager(level);
 
             var switchOn = Make.Object("EnemySwitch", level.root).AddComponent<SwitchOn>();
-            // Built but not yet switched on: unverified (see issue #11's report).
-            Robot("Robot", level.root, patrol);
             switchOn.bombs = new[] {
                 Bomb("WeakBomb", level.root, weak, KillType.WeakBomb, false),
                 Bomb("StrongBomb", level.root, strong, KillType.StrongBomb, true),
@@ -61,9 +65,10 @@ namespace Host {
                 var waypoint = go.AddComponent<T>();
                 waypoint.enemyID = enemyID;
                 waypoint.waypointID = i;
+                waypoint.waitForSeconds = typeof(T) == typeof(WaypointRobot) ? RobotWait : 0f;
                 go.transform.rotation = Quaternion.LookRotation(points[(i + 1) % points.Length] - points[i]);
                 waypoints.Add(go.transform);
-                waits.Add(typeof(T) == typeof(WaypointRobot) ? RobotWait : 0f);
+                waits.Add(waypoint.waitForSeconds);
             }
             var route = new BaseRoute();
             route.SetParameters(enemyID, waypoints, waits);
@@ -71,13 +76,28 @@ namespace Host {
         }
 
         #region Robot
+        /// The RobotManager with the level's robot as its pool, which gives it its route from the
+        /// WaypointRobot markers and switches it on as the level starts, as GuardManager does guards.
+        static void RobotManager(Level level) {
+            GameObject prefabs = Make.Object("RobotPrefabs");
+            GameObject prefab = Robot("Robot", prefabs.transform, Vector3.zero).gameObject;
+            prefabs.SetActive(false);
+
+            var manager = Make.Add<RobotManager>("RobotManager");
+            manager.enemyPrefab = prefab;
+            manager.initialEnemyCount = 1;
+            manager.restPosition = new Vector3(0f, -20f, 0f);
+            Guards.SetSerialized(manager, "enemiesAll", new List<GameObject> { Robot("Robot", manager.transform, RobotRoute[0]).gameObject });
+            Route<WaypointRobot>(Make.Object("RobotRoute", level.root).transform, 0, RobotRoute);
+        }
+
         /// A robot: its walker and patrol, feet and head that turn to the way and sweep, the three
         /// lasers and the planes between them that it scans with, the sight trigger ahead of its head
         /// and the touch trigger around it, spot and shoot, notice, the cocoon it stuns into, and its
         /// sounds. Art is absent: the animator is given the cocoon states here (Cocooning while its bool
         /// is set, OffCocoon on the way out, back to Idle).
-        internal static ControlRobot Robot(string name, Transform parent, BaseRoute route) {
-            GameObject go = Make.Object(name, parent, route.GetSpawnpoint().position);
+        internal static ControlRobot Robot(string name, Transform parent, Vector3 position) {
+            GameObject go = Make.Object(name, parent, position);
             go.tag = "enemy";
             go.layer = EnemyLayer;
 
@@ -108,11 +128,9 @@ namespace Host {
             muzzle.playOnAwake = false;
 
             var control = Disabled(go.AddComponent<ControlRobot>());
-            control.ID = route.ID;
             Disabled(go.AddComponent<NavMeshAgentRobot>());
             var patrol = Disabled(go.AddComponent<PatrolRobot>());
             patrol.movementSettings = new MovementSettingsEnemy { moveSpeeds = new[] { 1.5f }, timeBetweenSpeedSwitches = 1f };
-            patrol.Route = route;
             var feetLook = Disabled(go.AddComponent<LookAtWaypointsFeetRobot>());
             feetLook.feet = feet;
             feetLook.speed = 6f;
@@ -188,16 +206,26 @@ namespace Host {
 
             // The sight ahead of the head, turning with it, and the touch all round the robot.
             GameObject sight = Make.Object("Sight", headTf);
+            sight.layer = SensorLayer;
             var sightBox = sight.AddComponent<BoxCollider>();
             sightBox.isTrigger = true;
             sightBox.center = new Vector3(0f, -0.6f, 3f);
             sightBox.size = new Vector3(3f, 2f, 6f);
             Disabled(sight.AddComponent<TriggerLaserRobot>()).detectionRobot = detection;
             GameObject touch = Make.Object("Touch", go.transform);
+            touch.layer = SensorLayer;
             var touchSphere = touch.AddComponent<SphereCollider>();
             touchSphere.isTrigger = true;
             touchSphere.radius = 1f;
             touch.AddComponent<TriggerProximityRobot>().detectionRobot = detection;
+
+            var show = go.AddComponent<VisualEnemy>();
+            show.particlePosition = elementPosition;
+            show.hideRendererAfterSeconds = 0.3f;
+            show.showRendererAfterSeconds = 0.3f;
+            show.baseCollider = body;
+            show.hideMeshRenderers = true;
+            show.alterColliderState = true;
 
             Audio.AddRobotSounds(go);
             return control;
@@ -351,10 +379,8 @@ namespace Host {
         /// as EnemyManager.Start does its enemies.
         sealed class SwitchOn : MonoBehaviour {
             public ControlBomb[] bombs;
-            public ControlRobot robot;
 
             void Start() {
-                if (robot != null) robot.Enabled = true;
                 foreach (ControlBomb bomb in bombs) bomb.Enabled = true;
             }
         }

@@ -5,8 +5,8 @@
 // yellow). Two shrub-like targets stand ahead of the spawn tube, TargetNear 2.5 m and TargetFar 6 m
 // out, each an Aimable and an IMissileReceiver; the pulse from the spawn spot reaches the near one
 // only. Ghost mode (InvicibleMinion) and stop time (StopTimeMinion) are given to turquoise and
-// yellow as well but added after their main skill, so the action button (which takes the first
-// ISkill) keeps the shuriken and the pulse; they stay off until something activates them.
+// yellow as well, after their main skill, so the action button (which takes the first ISkill) keeps
+// the shuriken and the pulse, except in the levels whose table asks for ghost mode or stop time.
 // The aim and throw animations only exist as legacy clip lengths; the body's Animator has no throw
 // state, so a throw ends on the frame after it starts, as ShurikenNinja ends it once no throw plays.
 using UnityEngine;
@@ -44,7 +44,7 @@ namespace Host {
             var shuriken = star.AddComponent<Shuriken>();
             shuriken.speed = 20f;
             shuriken.maxDistance = 12f;
-            shuriken.hitMask = ~(1 << Ninjas.PlayerLayer);
+            shuriken.hitMask = ~(1 << Ninjas.PlayerLayer | 1 << Ninjas.MinionLayer);
             shuriken.enabled = false;
 
             var pool = level.effectsPool;
@@ -79,16 +79,20 @@ namespace Host {
 
         #region Ninja parts
         /// The skill parts of a ninja, for the ninja builder to call with the ninja and its id once
-        /// its markers, movement and identity are on it: turquoise (1) gets the shuriken, yellow (2)
-        /// the pacify pulse, and both ghost mode and stop time behind them.
-        public static void AddNinjaSkills(GameObject ninja, int id) {
+        /// its markers, movement and identity are on it: turquoise (1) gets the shuriken and ghost
+        /// mode, yellow (2) the pacify pulse and stop time. The action button takes the first: the
+        /// shuriken and the pulse, but ghost mode where the level's table says "ghost" and stop time
+        /// where it says "stoptime".
+        public static void AddNinjaSkills(Level level, GameObject ninja, int id) {
             if (id == 1) {
+                if (level.Holds("ghost")) Ghost(ninja);
                 ShurikenSkill(ninja);
-                Ghost(ninja);
+                if (!level.Holds("ghost")) Ghost(ninja);
             }
             if (id == 2) {
+                if (level.Holds("stoptime")) StopTime(ninja);
                 PacifySkill(ninja);
-                StopTime(ninja);
+                if (!level.Holds("stoptime")) StopTime(ninja);
             }
         }
 

@@ -122,12 +122,12 @@ namespace UnityEngine {
             if (--buildDepth > 0) return;
             GameObject[] made = built.ToArray();
             built.Clear();
+            Component[] parts = builtParts.ToArray();
+            builtParts.Clear();
             foreach (GameObject go in made) {
                 Transform parent = go.transform.parent;
                 if (parent == null || !Array.Exists(made, m => m == parent.gameObject)) Refresh(go);
             }
-            Component[] parts = builtParts.ToArray();
-            builtParts.Clear();
             foreach (Component c in parts) Refresh(c);
         }
 

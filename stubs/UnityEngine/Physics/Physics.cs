@@ -30,6 +30,13 @@ namespace UnityEngine {
         public static bool queriesHitTriggers = true;
 
         static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();
+        /// The project's layer collision matrix: pairs of layers whose colliders never meet.
+        static readonly bool[,] ignoredLayers = new bool[32, 32];
+
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true) {
+            ignoredLayers[layer1, layer2] = ignore;
+            ignoredLayers[layer2, layer1] = ignore;
+        }
 
         static List<Collider> LiveColliders() {
             var list = new List<Collider>();
@@ -168,6 +175,7 @@ namespace UnityEngine {
                     Collider a = live[i], b = live[j];
                     if (!a.isTrigger && !b.isTrigger) continue;
                     if (!IsBody(a) && !IsBody(b)) continue;
+                    if (ignoredLayers[a.gameObject.layer, b.gameObject.layer]) continue;
                     if (a.transform.root == b.transform.root && a.attachedRigidbody == b.attachedRigidbody && a.attachedRigidbody != null) continue;
                     if (a.Overlaps(b)) now.Add(a.GetInstanceID() < b.GetInstanceID() ? (a, b) : (b, a));
                 }
