@@ -260,7 +260,7 @@ namespace Host {
             settings.powerSavingMode = Make.UI("PowerSaving", go.transform, new Vector2(0f, 200f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
             var powerSaving = settings.powerSavingMode.gameObject.AddComponent<TogglePowerSaving>();
             settings.powerSavingMode.onValueChanged.AddListener(powerSaving.OnValueChanged);
-            // The floating-joystick choice is made in a level's pause panel, where the joysticks are;
+            // The floating-joystick choice is made in a level's settings panel, where the joysticks are;
             // here the toggle shows the saved choice.
             settings.visibleJoystick = Make.UI("VisibleJoystick", go.transform, new Vector2(0f, 120f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
 

@@ -135,6 +135,33 @@ namespace Game.Tests {
             Assert.Equal(60, Application.targetFrameRate);
         }
 
+        /// The level's settings: the floating joystick instead of the free-form one, kept in the
+        /// save, which walks the leader from where the finger lands; and aiming by joystick or by
+        /// the action button, one toggle on at a time.
+        [Fact]
+        public void J06_InALevelTheSettingsPickTheJoystickAndTheAim() {
+            SceneManager.LoadScene(LevelScene.Name(1));
+            PlayerLoop.Seconds(8f);
+            GameObject floating = Commands.Find("HUD/MinionControl/FloatingArea");
+            GameObject freeForm = Commands.Find("HUD/MinionControl/FreeFormArea");
+            Assert.False(floating.activeSelf);
+            Assert.True(freeForm.activeSelf);
+
+            Commands.Click(Commands.Find("HUD/Settings/VisibleJoystick"));
+            Assert.True(floating.activeSelf);
+            Assert.False(freeForm.activeSelf);
+            Assert.True(Data.visibleJoystick);
+            Vector3 start = Commands.Find("Ninja0").transform.position;
+            Commands.Drag(floating, new Vector2(1440f, 740f), 1f);
+            Assert.True(Commands.Find("Ninja0").transform.position.z > start.z + 3f);
+
+            Commands.Click(Commands.Find("HUD/Settings/AimJoystick"));
+            Assert.Equal(AimJoystickType.Joystick, Singleton<AimManager>.Instance.aimJoystickType);
+            Commands.Click(Commands.Find("HUD/Settings/AimActionButton"));
+            Assert.Equal(AimJoystickType.ActionButton, Singleton<AimManager>.Instance.aimJoystickType);
+            Assert.False(Commands.Find("HUD/Settings/AimJoystick").GetComponent<Toggle>().isOn);
+        }
+
         [Fact]
         public void J07_TheSavedLanguageIsLoadedAtStart() {
             File.WriteAllText(SaveFile, "{ \"currentLanguage\": \"es\" }");

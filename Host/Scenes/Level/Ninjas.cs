@@ -183,6 +183,63 @@ namespace Host {
             joystick.sensitivitySpeed = AnimationCurve.Linear(0f, 0f, 1f, 1f);
             joystick.maxRadius = 0.8f;
             joystick.returnSpeed = 2000f;
+
+            Touch(level, panel.transform);
+            Settings(level.hud.transform);
+        }
+
+        /// The other two joysticks over the right half of the screen, one of them on as the saved
+        /// choice says: the floating one, put where the finger lands (its knob within 0.8 of half
+        /// its base's height), and the free-form one, steering by the finger's way from where it
+        /// landed (within 0.1 of the screen's height). The aim joystick takes over the floating
+        /// one's finger while a skill is aimed by joystick.
+        static void Touch(Level level, Transform panel) {
+            var area = new Vector2(Screen.width / 2f, Screen.height);
+            GameObject floatingArea = Make.UI("FloatingArea", panel, new Vector2(Screen.width / 4f, 0f), area, typeof(Image), typeof(CanvasGroup));
+            GameObject floatingBase = Make.UI("FloatingBase", floatingArea.transform, Vector2.zero, new Vector2(300f, 300f), typeof(Image));
+            var floating = Make.UI("FloatingKnob", floatingBase.transform, Vector2.zero, new Vector2(120f, 120f), typeof(Image)).AddComponent<FloatingJoystick>();
+            floating.sensitivitySpeed = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            floating.maxRadius = 0.8f;
+            var position = floatingArea.AddComponent<PositionFloatingJoystick>();
+            position.joystickParent = floatingBase.GetComponent<RectTransform>();
+            position.offAlpha = 0.3f;
+            position.onAlpha = 1f;
+
+            GameObject freeFormArea = Make.UI("FreeFormArea", panel, new Vector2(Screen.width / 4f, 0f), area, typeof(Image));
+            var freeForm = freeFormArea.AddComponent<FreeFormJoystick>();
+            freeForm.sensitivitySpeed = AnimationCurve.Linear(0f, 0f, 1f, 1f);
+            freeForm.maxRadius = 0.1f;
+
+            var manager = Object.FindObjectOfType<JoystickManager>();
+            manager.floatingJoystick = floatingArea;
+            manager.freeFormJoystick = freeFormArea;
+
+            GameObject aimBase = Make.UI("AimJoystick", panel, Vector2.zero, new Vector2(300f, 300f), typeof(Image));
+            var aim = aimBase.AddComponent<AimJoystick>();
+            aim.backgroundImage = aimBase.GetComponent<Image>();
+            aim.background = aimBase.GetComponent<RectTransform>();
+            GameObject handle = Make.UI("Handle", aimBase.transform, Vector2.zero, new Vector2(300f, 60f), typeof(Image));
+            aim.handleImage = handle.GetComponent<Image>();
+            aim.handle = handle.GetComponent<RectTransform>();
+            aim.rotationRadius = new MinMax { min = 0.1f, max = 0.5f };
+            aim.joystickSpeed = new MinMax { min = 90f, max = 720f };
+            aim.movementSpeed = new MinMax { min = 0f, max = 0.3f };
+            aim.enabled = false;
+        }
+
+        /// The level's settings panel, where the joystick and the aim are chosen: a toggle for the
+        /// floating joystick (off: the free-form one) kept in the save, and the aim selector's two
+        /// toggles, aim with the joystick or with the action button.
+        static void Settings(Transform hud) {
+            GameObject panel = Make.UI("Settings", hud, new Vector2(600f, 300f), new Vector2(400f, 300f), typeof(Image));
+            Toggle visible = Make.UI("VisibleJoystick", panel.transform, new Vector2(0f, 100f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+            visible.onValueChanged.AddListener(visible.gameObject.AddComponent<ToggleVisibleJoystick>().OnValueChanged);
+
+            var selector = panel.AddComponent<AimSelector>();
+            selector.joystickToggle = Make.UI("AimJoystick", panel.transform, new Vector2(-80f, -50f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+            selector.actionButtonToggle = Make.UI("AimActionButton", panel.transform, new Vector2(80f, -50f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+            selector.joystickToggle.onValueChanged.AddListener(on => { if (on) { selector.UseJoystick(); selector.SetJoystickCheckMarks(); } });
+            selector.actionButtonToggle.onValueChanged.AddListener(on => { if (on) { selector.UseActionButton(); selector.SetActionButtonCheckMarks(); } });
         }
         #endregion
 
