@@ -56,18 +56,17 @@ namespace Host {
                 string scene = LevelScene.Name(i);
                 clips.Add(new StringClips { sceneName = scene, main = Make.Clip(scene + "Main", 120f), ambient = Make.Clip(scene + "Ambient", 60f), atmosphere = Make.Clip(scene + "Atmosphere", 60f) });
             }
-            Component music = AddByName(go, "MusicManager");
-            if (music == null) return;
-            Set(music, "musicType", MusicType.OneFile);
-            Set(music, "mainMusic", main);
-            Set(music, "ambientMusic", ambient);
-            Set(music, "atmosphereMusic", atmosphere);
-            Set(music, "normalSnapshot", new AudioMixerSnapshot { name = "Normal" });
-            Set(music, "dampedSnapshot", new AudioMixerSnapshot { name = "Damped" });
-            Set(music, "fadeDownTime", 0.5f);
-            Set(music, "fadeUpTime", 0.5f);
-            Set(music, "gameCompletedMenuClip", Make.Clip("GameCompletedMenu", 120f));
-            Set(music, "musicClips", clips.ToArray());
+            var music = go.AddComponent<MusicManager>();
+            music.musicType = MusicType.OneFile;
+            music.mainMusic = main;
+            music.ambientMusic = ambient;
+            music.atmosphereMusic = atmosphere;
+            music.normalSnapshot = new AudioMixerSnapshot { name = "Normal" };
+            music.dampedSnapshot = new AudioMixerSnapshot { name = "Damped" };
+            music.fadeDownTime = 0.5f;
+            music.fadeUpTime = 0.5f;
+            music.gameCompletedMenuClip = Make.Clip("GameCompletedMenu", 120f);
+            music.musicClips = clips.ToArray();
         }
 
         static SmartAudioSource MusicSource(string name, Transform parent, AudioClip clip) {
@@ -149,11 +148,9 @@ namespace Host {
             foreach (string parameter in new[] { "UseSplash", "SelectLanguage", "UseContinue", "FirstTime" }) animator.SetBool(parameter, false);
             animator.Play("Idle");
 
-            Component splash = AddByName(go, "SplashScreen");
-            if (splash != null) {
-                Set(splash, "animator", animator);
-                Set(splash, "showLanguageScreen", true);
-            }
+            var splash = go.AddComponent<SplashScreen>();
+            splash.animator = animator;
+            splash.showLanguageScreen = true;
 
             GameObject logo = Make.UI("Logo", go.transform, Vector2.zero, new Vector2(600f, 300f), typeof(Image));
             GameObject language = Make.UI("Language", go.transform, Vector2.zero, new Vector2(800f, 600f));
@@ -317,20 +314,6 @@ namespace Host {
         static void SetSerialized(object target, string field, object value) {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
-
-        #region Not yet in the game's build
-        // SplashScreen and MusicManager are not in the game's build until LevelSettings is (MusicManager
-        // reads it, SplashScreen calls MusicManager). Until then they are added by name, so this scene
-        // builds now and holds them, with the same inspector values, as soon as they are built.
-        static Component AddByName(GameObject go, string typeName) {
-            Type type = typeof(DataManager).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            component.GetType().GetField(field).SetValue(component, value);
-        }
-        #endregion
 
         /// Stands in for the clips' curves that switch a panel's parts on and off: each listed object
         /// is active only while the animator is in one of its states.

@@ -7,10 +7,7 @@
 // controls thaw), a lookout by the goal that locks only the wheel and the action button, alter-camera
 // triggers (closer and back), an attach-camera trigger and a tunnel whose roof opens while someone is
 // inside. The HUD's size and angle buttons; the freeze managers over the HUD with the dock; an overlay
-// canvas hidden at the start; and the signs that face the camera. Components not yet in the game's
-// build are added by name (MasterCamera, the move modes, the focus and the freeze wait on the
-// tutorial and screenshot types of issue #15), with the same inspector values, once they are built.
-using System;
+// canvas hidden at the start; and the signs that face the camera.
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -63,25 +60,20 @@ namespace Host {
             AnimationClip big = Clip(shakes, "LoopBigShake", 0.4f, WrapMode.Loop);
             AnimationClip small = Clip(shakes, "LoopSmallShake", 0.4f, WrapMode.Loop);
 
-            Component move = Add(go, "MoveToPosition");
-            if (move != null) ((Behaviour)move).enabled = false;
-            Component toNinja = Add(go, "MoveToNinja");
-            if (toNinja != null) {
-                Set(toNinja, "fadeSettings", new RetractCameraSettings());
-                ((Behaviour)toNinja).enabled = false;
-            }
-            Component master = Add(go, "MasterCamera");
-            if (master != null) {
-                Set(master, "basicShake", basic);
-                Set(master, "idleShake", idle);
-                Set(master, "loopBigShake", big);
-                Set(master, "loopSmallShake", small);
-                Set(master, "moveToMurderedSettings", new RetractCameraSettings());
-                Set(master, "moveToStartSettings", new RetractCameraSettings());
-                Set(master, "moveToStartAfterDeath", new RetractCameraSettings());
-                Set(master, "automaticClearFlags", true);
-                Set(master, "wind", Make.Object("Wind", level.root));
-            }
+            go.AddComponent<MoveToPosition>().enabled = false;
+            var toNinja = go.AddComponent<MoveToNinja>();
+            toNinja.fadeSettings = new RetractCameraSettings();
+            toNinja.enabled = false;
+            var master = go.AddComponent<MasterCamera>();
+            master.basicShake = basic;
+            master.idleShake = idle;
+            master.loopBigShake = big;
+            master.loopSmallShake = small;
+            master.moveToMurderedSettings = new RetractCameraSettings();
+            master.moveToStartSettings = new RetractCameraSettings();
+            master.moveToStartAfterDeath = new RetractCameraSettings();
+            master.automaticClearFlags = true;
+            master.wind = Make.Object("Wind", level.root);
 
             GameObject fake = Make.Object("FakeCamera", go.transform);
             fake.AddComponent<Camera>().enabled = false;
@@ -120,8 +112,8 @@ namespace Host {
             partialBounds.boundsType = RotatableBounds.BoundsType.Partial;
             partialBounds.smoothTime = 0.8f;
             partialBounds.duration = 2f;
-            Set(Add(Trigger("WindmillBoundsEnter", level.root, new Vector3(-12f, 0f, 8f), new Vector3(4f, 2f, 1f)), "TriggerEnterPerspectivePartialBounds"), "partialBounds", partialBounds);
-            Set(Add(Trigger("WindmillBoundsExit", level.root, new Vector3(-12f, 0f, 6f), new Vector3(4f, 2f, 1f)), "TriggerExitPerspectivePartialBounds"), "partialBounds", partialBounds);
+            Trigger("WindmillBoundsEnter", level.root, new Vector3(-12f, 0f, 8f), new Vector3(4f, 2f, 1f)).AddComponent<TriggerEnterPerspectivePartialBounds>().partialBounds = partialBounds;
+            Trigger("WindmillBoundsExit", level.root, new Vector3(-12f, 0f, 6f), new Vector3(4f, 2f, 1f)).AddComponent<TriggerExitPerspectivePartialBounds>().partialBounds = partialBounds;
         }
         #endregion
 
@@ -133,8 +125,7 @@ namespace Host {
         static void Focus(Level level) {
             GameObject go = Trigger("FocusTrigger", level.root, FocusTriggerPosition, new Vector3(6f, 2f, 1f));
             Transform focusObject = Make.Object("FocusPoint", level.root, FocusPoint).transform;
-            Component focus = Add(go, "FocusCamera");
-            if (focus == null) return;
+            var focus = go.AddComponent<FocusCamera>();
             var settings = new MoveCameraSettings();
             SetSerialized(settings, "fieldOfView", 45f);
             SetSerialized(settings, "perspectiveDistance", 10f);
@@ -144,18 +135,18 @@ namespace Host {
             SetSerialized(settings, "smoothTime", 1f);
             SetSerialized(settings, "useInterpolation", true);
             SetSerialized(settings, "interpolationType", InterpolationType.EaseInEaseOut);
-            Set(focus, "focusObject", focusObject);
-            Set(focus, "focusSettings", settings);
-            Set(focus, "retractSettings", new RetractCameraSettings());
-            Set(focus, "initialDelay", 0.2f);
-            Set(focus, "timeAtTarget", 1.5f);
-            Set(focus, "interactOnLeaderOnly", true);
-            Set(focus, "enableRetraction", true);
-            Set(focus, "enableOnlyOnce", true);
-            Set(focus, "disableSnow", true);
-            Set(focus, "proximityCollider", go.GetComponent<Collider>());
-            Set(focus, "additionalScripts", new MonoBehaviour[] { GameObject.Find("Grayscale").GetComponent<GrayscaleManager>() });
-            ((Behaviour)focus).enabled = false;
+            focus.focusObject = focusObject;
+            focus.focusSettings = settings;
+            focus.retractSettings = new RetractCameraSettings();
+            focus.initialDelay = 0.2f;
+            focus.timeAtTarget = 1.5f;
+            focus.interactOnLeaderOnly = true;
+            focus.enableRetraction = true;
+            focus.enableOnlyOnce = true;
+            focus.disableSnow = true;
+            focus.proximityCollider = go.GetComponent<Collider>();
+            focus.additionalScripts = new MonoBehaviour[] { GameObject.Find("Grayscale").GetComponent<GrayscaleManager>() };
+            focus.enabled = false;
         }
 
         /// A second, lighter moment by the goal: the camera shows the goal tube while the leader may
@@ -163,13 +154,12 @@ namespace Host {
         /// as FreezeControlsOnEnable says, not all of them); afterwards all thaw. It fires once.
         static void Lookout(Level level) {
             GameObject go = Trigger("LookoutTrigger", level.root, new Vector3(0f, 0f, 7f), new Vector3(6f, 2f, 1f));
-            Component focus = Add(go, "FocusCamera");
-            Component partialFreeze = Add(go, "FreezeControlsOnEnable");
-            if (focus == null) return;
-            Set(partialFreeze, "freezeNinjas", true);
-            Set(partialFreeze, "freezeJoystick", false);
-            Set(partialFreeze, "freezeActionButton", true);
-            ((Behaviour)partialFreeze).enabled = false;
+            var focus = go.AddComponent<FocusCamera>();
+            var partialFreeze = go.AddComponent<FreezeControlsOnEnable>();
+            partialFreeze.freezeNinjas = true;
+            partialFreeze.freezeJoystick = false;
+            partialFreeze.freezeActionButton = true;
+            partialFreeze.enabled = false;
             var settings = new MoveCameraSettings();
             SetSerialized(settings, "fieldOfView", 60f);
             SetSerialized(settings, "perspectiveDistance", 16f);
@@ -179,17 +169,17 @@ namespace Host {
             SetSerialized(settings, "smoothTime", 0.8f);
             SetSerialized(settings, "useInterpolation", true);
             SetSerialized(settings, "interpolationType", InterpolationType.Sinerp);
-            Set(focus, "focusObject", Make.Object("LookoutPoint", level.root, LevelCore.GoalPosition).transform);
-            Set(focus, "focusSettings", settings);
-            Set(focus, "retractSettings", new RetractCameraSettings());
-            Set(focus, "timeAtTarget", 1f);
-            Set(focus, "interactOnLeaderOnly", true);
-            Set(focus, "enableRetraction", true);
-            Set(focus, "enableOnlyOnce", true);
-            Set(focus, "freezeControlsOnEnable", false);
-            Set(focus, "proximityCollider", go.GetComponent<Collider>());
-            Set(focus, "additionalScripts", new[] { (MonoBehaviour)partialFreeze });
-            ((Behaviour)focus).enabled = false;
+            focus.focusObject = Make.Object("LookoutPoint", level.root, LevelCore.GoalPosition).transform;
+            focus.focusSettings = settings;
+            focus.retractSettings = new RetractCameraSettings();
+            focus.timeAtTarget = 1f;
+            focus.interactOnLeaderOnly = true;
+            focus.enableRetraction = true;
+            focus.enableOnlyOnce = true;
+            focus.freezeControlsOnEnable = false;
+            focus.proximityCollider = go.GetComponent<Collider>();
+            focus.additionalScripts = new MonoBehaviour[] { partialFreeze };
+            focus.enabled = false;
         }
 
         /// Two alter-camera triggers west of the spawn, for the leader only (the followers crossing
@@ -197,16 +187,16 @@ namespace Host {
         /// second puts it back to the level's placement. Behind them an attach-camera
         /// trigger brings a camera that is not following back onto the leader.
         static void Alter(Level level) {
-            Component alter = Add(Trigger("AlterCamera", level.root, AlterTriggerPosition, new Vector3(1f, 2f, 6f)), "AlterCamera");
-            Set(alter, "interactOnLeaderOnly", true);
-            Set(alter, "alterCameraSettings", new AlterCameraProperty { distance = AlterDistance, height = AlterHeight, angle = 180f });
-            Component back = Add(Trigger("AlterCameraBack", level.root, AlterBackTriggerPosition, new Vector3(1f, 2f, 6f)), "AlterCamera");
-            Set(back, "interactOnLeaderOnly", true);
-            Set(back, "alterCameraSettings", new AlterCameraProperty { distance = 12f, height = 14f, angle = 180f });
+            var alter = Trigger("AlterCamera", level.root, AlterTriggerPosition, new Vector3(1f, 2f, 6f)).AddComponent<AlterCamera>();
+            alter.interactOnLeaderOnly = true;
+            alter.alterCameraSettings = new AlterCameraProperty { distance = AlterDistance, height = AlterHeight, angle = 180f };
+            var back = Trigger("AlterCameraBack", level.root, AlterBackTriggerPosition, new Vector3(1f, 2f, 6f)).AddComponent<AlterCamera>();
+            back.interactOnLeaderOnly = true;
+            back.alterCameraSettings = new AlterCameraProperty { distance = 12f, height = 14f, angle = 180f };
 
-            Component attach = Add(Trigger("AttachCamera", level.root, new Vector3(-12f, 0f, -6f), new Vector3(1f, 2f, 6f)), "AttachCameraTrigger");
-            Set(attach, "interactOnLeaderOnly", true);
-            Set(attach, "fadeSettings", new RetractCameraSettings());
+            var attach = Trigger("AttachCamera", level.root, new Vector3(-12f, 0f, -6f), new Vector3(1f, 2f, 6f)).AddComponent<AttachCameraTrigger>();
+            attach.interactOnLeaderOnly = true;
+            attach.fadeSettings = new RetractCameraSettings();
         }
 
         /// A tunnel stretch east of the path: its roof hides while anyone is in its trigger.
@@ -238,8 +228,8 @@ namespace Host {
             Transform hud = level.hud.transform;
             Make.UI("ZoomIn", hud, new Vector2(880f, 300f), new Vector2(100f, 100f), typeof(Image)).AddComponent<SizeButton>().increment = -1f;
             Make.UI("ZoomOut", hud, new Vector2(880f, 180f), new Vector2(100f, 100f), typeof(Image)).AddComponent<SizeButton>().increment = 1f;
-            Set(Add(Make.UI("AngleLeft", hud, new Vector2(760f, 60f), new Vector2(100f, 100f), typeof(Image)), "AngleButton"), "increment", -10f);
-            Set(Add(Make.UI("AngleRight", hud, new Vector2(880f, 60f), new Vector2(100f, 100f), typeof(Image)), "AngleButton"), "increment", 10f);
+            Make.UI("AngleLeft", hud, new Vector2(760f, 60f), new Vector2(100f, 100f), typeof(Image)).AddComponent<AngleButton>().increment = -10f;
+            Make.UI("AngleRight", hud, new Vector2(880f, 60f), new Vector2(100f, 100f), typeof(Image)).AddComponent<AngleButton>().increment = 10f;
         }
 
         /// FreezeManager over the HUD, reaching the wheel's head areas and containers and its panel,
@@ -252,25 +242,21 @@ namespace Host {
             var extended = top.AddComponent<FreezeManagerExtended>();
             extended.menuButton = menuButton;
 
-            Component freeze = Add(hud.gameObject, "FreezeManager");
-            if (freeze == null) return;
+            var freeze = hud.gameObject.AddComponent<FreezeManager>();
             // The dock of sticky tutorials, which the freeze hides and shows again, and the tutorial
             // manager counting what is docked: made here, empty, when the level has no tutorials.
-            Type dockType = typeof(LimitPositionCamera).Assembly.GetType("DockManager");
-            if (UnityEngine.Object.FindObjectOfType(dockType) == null) {
-                Component dock = Add(Make.UI("Dock", hud, new Vector2(0f, 460f), new Vector2(600f, 100f)), "DockManager");
-                Set(dock, "dockStickyTutorial", Array.CreateInstance(dockType.GetField("dockStickyTutorial").FieldType.GetElementType(), 0));
+            if (UnityEngine.Object.FindObjectOfType<DockManager>() == null) {
+                Make.UI("Dock", hud, new Vector2(0f, 460f), new Vector2(600f, 100f)).AddComponent<DockManager>().dockStickyTutorial = new DockStickyTutorial[0];
             }
-            Type tutorialType = typeof(LimitPositionCamera).Assembly.GetType("TutorialManager");
-            if (UnityEngine.Object.FindObjectOfType(tutorialType) == null) Make.Object("TutorialManager", null, Vector3.zero, tutorialType);
-            Set(freeze, "enableArea0", HudImage(hud, "Area0"));
-            Set(freeze, "enableArea1", HudImage(hud, "Area1"));
-            Set(freeze, "enableArea2", HudImage(hud, "Area2"));
-            Set(freeze, "container0", HudImage(hud, "Container0"));
-            Set(freeze, "container1", HudImage(hud, "Container1"));
-            Set(freeze, "menuButton", menuButton);
-            Set(freeze, "rotaterPanel", RotaterPanel(hud));
-            Set(freeze, "graphicRaycaster", hud.GetComponent<GraphicRaycaster>());
+            if (UnityEngine.Object.FindObjectOfType<TutorialManager>() == null) Make.Object("TutorialManager", null, Vector3.zero, typeof(TutorialManager));
+            freeze.enableArea0 = HudImage(hud, "Area0");
+            freeze.enableArea1 = HudImage(hud, "Area1");
+            freeze.enableArea2 = HudImage(hud, "Area2");
+            freeze.container0 = HudImage(hud, "Container0");
+            freeze.container1 = HudImage(hud, "Container1");
+            freeze.menuButton = menuButton;
+            freeze.rotaterPanel = RotaterPanel(hud);
+            freeze.graphicRaycaster = hud.GetComponent<GraphicRaycaster>();
         }
 
         /// The HUD's image of that name (the wheel's touch areas and containers), or one made here
@@ -330,16 +316,7 @@ namespace Host {
         #endregion
 
         #region Reflection
-        /// A component of a type not yet in the game's build, by its name; null until it is.
-        static Component Add(GameObject go, string typeName) {
-            Type type = typeof(LimitPositionCamera).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(object target, string field, object value) {
-            if (target != null) target.GetType().GetField(field).SetValue(target, value);
-        }
-
+        /// Sets a private serialized field (the camera settings' placement), as the inspector does.
         static void SetSerialized(object target, string field, object value) {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }

@@ -291,11 +291,8 @@ namespace Host {
             crosshair.legacyAnimation.playAutomatically = false;
             crosshair.legacyAnimation.clip = new AnimationClip { name = "CrosshairGuard", length = ShotLength };
 
-            var spark = Spark(parent);
-            // Each guard claims its path spark as it wakes, so the scene holds one for each ready
-            // in the pool: a copy made from the prefab then would wake the other guard early
-            // (the stand-in wakes the whole scene when it copies), which would take it first.
-            for (int i = 0; i < 2; i++) Spark(level.effectsPool.transform);
+            var spark = Effect<SparkEffect>("SparkEffect", parent);
+            spark.lineRenderer = spark.gameObject.AddComponent<LineRenderer>();
 
             var heart = Effect<Heart>("Heart", parent);
             heart.hearts = Particles(heart.gameObject, 1.5f);
@@ -308,7 +305,7 @@ namespace Host {
             // The laser's core: its line, and the thin box between its ends that kills a ninja it
             // touches.
             GameObject coreObject = Make.Object("LaserCoreGuardEffect", parent);
-            coreObject.AddComponent<LineRenderer>().positionCount = 2;
+            coreObject.AddComponent<LineRenderer>();
             GameObject coreCollider = Make.Object("Core", coreObject.transform);
             var coreBox = coreCollider.AddComponent<BoxCollider>();
             coreBox.isTrigger = true;
@@ -346,12 +343,6 @@ namespace Host {
                 items[items.Length - 1] = stain;
             }
             AddPrefabs(level.effectsPool, items);
-        }
-
-        static SparkEffect Spark(Transform parent) {
-            var spark = Effect<SparkEffect>("SparkEffect", parent);
-            spark.lineRenderer = spark.gameObject.AddComponent<LineRenderer>();
-            return spark;
         }
 
         static T Effect<T>(string name, Transform parent) where T : ObjectPoolItem {

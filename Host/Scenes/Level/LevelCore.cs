@@ -5,7 +5,6 @@
 // stopper, the end-of-level panel and the reward popup. Art is absent: the spawn tube's animator is
 // given its states here, and small stand-ins below do what the tubes' clips would (move the spawn
 // handles, raise the goal tube's animation events).
-using System;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
@@ -171,18 +170,18 @@ namespace Host {
         /// the intro's overview, the end and goal shots over the goal tube, the begin and end events
         /// and the intro zoom.
         static void Settings(Level level) {
-            Component settings = AddByName(Make.Object("LevelSettings", level.root), "LevelSettings");
-            Set(settings, "onLevelBeginAction", OnLevelBeginEvent.ShowLevel);
-            Set(settings, "onLevelCompleteAction", OnLevelCompleteEvent.ShowLevel);
-            Set(settings, "zoomAction", ZoomAction.ZoomIn);
-            Set(settings, "zoomSpeed", 7f);
-            Set(settings, "cameraViewType", CameraType.Perspective);
-            Set(settings, "originalSettings", StillCamera(60f, 12f, 14f, 180f));
-            Set(settings, "showLevelSettingsStart", StillCamera(60f, 30f, 30f, 180f));
-            Set(settings, "playerSettings", StillCamera(60f, 12f, 14f, 180f));
-            Set(settings, "showLevelSettingsFinished", MovingCamera(60f, 16f, 18f, 180f));
-            Set(settings, "showGoalSettings", MovingCamera(60f, 16f, 18f, 180f));
-            Set(settings, "screenShotSettings", MovingCamera(60f, 30f, 30f, 180f));
+            var settings = Make.Object("LevelSettings", level.root).AddComponent<LevelSettings>();
+            settings.onLevelBeginAction = OnLevelBeginEvent.ShowLevel;
+            settings.onLevelCompleteAction = OnLevelCompleteEvent.ShowLevel;
+            settings.zoomAction = ZoomAction.ZoomIn;
+            settings.zoomSpeed = 7f;
+            settings.cameraViewType = CameraType.Perspective;
+            settings.originalSettings = StillCamera(60f, 12f, 14f, 180f);
+            settings.showLevelSettingsStart = StillCamera(60f, 30f, 30f, 180f);
+            settings.playerSettings = StillCamera(60f, 12f, 14f, 180f);
+            settings.showLevelSettingsFinished = MovingCamera(60f, 16f, 18f, 180f);
+            settings.showGoalSettings = MovingCamera(60f, 16f, 18f, 180f);
+            settings.screenShotSettings = MovingCamera(60f, 30f, 30f, 180f);
         }
 
         /// A still camera placement for the perspective camera: field of view, distance, height, angle.
@@ -283,20 +282,6 @@ namespace Host {
         static void SetSerialized(object target, string field, object value) {
             target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
-
-        #region Not yet in the game's build
-        // LevelSettings is not in the game's build until MasterCamera is (it sets the wind there; the
-        // camera waits on the focus and screenshot types). Until then it is added by name, so this
-        // scene builds now and holds it, with the same inspector values, as soon as it is built.
-        static Component AddByName(GameObject go, string typeName) {
-            Type type = typeof(DataManager).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            if (component != null) component.GetType().GetField(field).SetValue(component, value);
-        }
-        #endregion
 
         /// Stands in for the spawn clip's curves: while the tube's animator plays SpawnCheckpoint,
         /// each handle drops from inside the tube to its ninja's spot, one after the other.

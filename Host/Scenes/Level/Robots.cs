@@ -235,14 +235,12 @@ namespace Host {
             GameObject go = Make.Object("Laser" + id, head, position);
             go.transform.localRotation = Quaternion.Euler(20f, yaw, 0f);
             var line = go.AddComponent<LineRenderer>();
-            line.positionCount = 2;
             return new LaserVisualRobot.PointLaser { enabled = true, lineRenderer = line, start = go.transform, id = id };
         }
 
         static LaserVisualRobot.PlaneLaser PlaneLaser(Transform head, Transform start, int id) {
             GameObject go = Make.Object("Plane" + id, head);
             var line = go.AddComponent<LineRenderer>();
-            line.positionCount = 2;
             return new LaserVisualRobot.PlaneLaser { enabled = true, lineRenderer = line, start = start, id = id };
         }
 

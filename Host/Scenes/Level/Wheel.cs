@@ -159,39 +159,25 @@ namespace Host {
             target.revolverHandle.SetActive(false);
             target.enabled = false;
 
-            Component dash = AddByName(ninja, "DashMinion");
-            if (dash == null) return;
-            Set(dash, "effectPosition", Make.Object("DashEffect", ninja.transform, new Vector3(0f, 0.5f, 0f)).transform);
-            Set(dash, "timeScale", 0.3f);
-            Set(dash, "fadeTime", 0.2f);
-            Set(dash, "chargeInterpolationType", InterpolationType.Linear);
-            Set(dash, "chargeTime", 0.5f);
-            Set(dash, "pingPongDelay", 0.2f);
-            Set(dash, "pingPongSpeed", 1f);
-            Set(dash, "pingPongInterpolationType", InterpolationType.Linear);
-            Set(dash, "overrideRotationProperties", new RotationPropertiesNinja { rotationType = RotationType.Towards, angularSpeed = 180f });
-            Set(dash, "coolDownTime", 0.5f);
-            Set(dash, "travelDistance", new MinMax { min = 2f, max = 6f });
-            Set(dash, "maxDuration", 0.2f);
-            Set(dash, "dashMask", (LayerMask)(1 << Ninjas.WallLayer));
-            Set(dash, "raycastGroundOffset", 0.5f);
-            Set(dash, "followerSpeedResetTime", 0.3f);
-            Set(dash, "normalizedSpeedLimit", 0.3f);
-            Set(dash, "chargeParticleSystem", Make.Object("ChargeParticles", ninja.transform).AddComponent<ParticleSystem>());
-            ((Behaviour)dash).enabled = false;
-        }
-        #endregion
-
-        #region Not yet in the game's build
-        // DashMinion is not in the game's build until MusicManager is (it lowers the music's pitch
-        // while charging), so it is added by name, with the same inspector values, once it is built.
-        static Component AddByName(GameObject go, string typeName) {
-            System.Type type = typeof(DragManager).Assembly.GetType(typeName);
-            return type == null ? null : go.AddComponent(type);
-        }
-
-        static void Set(Component component, string field, object value) {
-            component.GetType().GetField(field).SetValue(component, value);
+            var dash = ninja.AddComponent<DashMinion>();
+            dash.effectPosition = Make.Object("DashEffect", ninja.transform, new Vector3(0f, 0.5f, 0f)).transform;
+            dash.timeScale = 0.3f;
+            dash.fadeTime = 0.2f;
+            dash.chargeInterpolationType = InterpolationType.Linear;
+            dash.chargeTime = 0.5f;
+            dash.pingPongDelay = 0.2f;
+            dash.pingPongSpeed = 1f;
+            dash.pingPongInterpolationType = InterpolationType.Linear;
+            dash.overrideRotationProperties = new RotationPropertiesNinja { rotationType = RotationType.Towards, angularSpeed = 180f };
+            dash.coolDownTime = 0.5f;
+            dash.travelDistance = new MinMax { min = 2f, max = 6f };
+            dash.maxDuration = 0.2f;
+            dash.dashMask = 1 << Ninjas.WallLayer;
+            dash.raycastGroundOffset = 0.5f;
+            dash.followerSpeedResetTime = 0.3f;
+            dash.normalizedSpeedLimit = 0.3f;
+            dash.chargeParticleSystem = Make.Object("ChargeParticles", ninja.transform).AddComponent<ParticleSystem>();
+            dash.enabled = false;
         }
         #endregion
     }

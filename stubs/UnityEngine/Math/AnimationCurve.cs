@@ -55,13 +55,9 @@ namespace UnityEngine
 
         public Keyframe this[int index] { get { return m_Keys[index]; } }
 
-        public int length { get { return m_Keys.Count; } }
-
         // Before the first key: Loop and PingPong repeat the curve, anything else holds the first value.
-        public WrapMode preWrapMode { get { return m_PreWrapMode; } set { m_PreWrapMode = value; } }
 
         // After the last key: Loop and PingPong repeat the curve, anything else holds the last value.
-        public WrapMode postWrapMode { get { return m_PostWrapMode; } set { m_PostWrapMode = value; } }
 
         private void SetKeys(Keyframe[] keys) {
             m_Keys.Clear();
@@ -84,58 +80,12 @@ namespace UnityEngine
         }
 
         // Index of the new key, or -1 when a key already sits at that time.
-        public int AddKey(Keyframe key) {
-            int index = 0;
-            while (index < m_Keys.Count && m_Keys[index].time < key.time) index++;
-            if (index < m_Keys.Count && m_Keys[index].time == key.time) return -1;
-            m_Keys.Insert(index, key);
-            return index;
-        }
 
         // Adds a key whose tangents are made smooth from its neighbours.
-        public int AddKey(float time, float value) {
-            int index = AddKey(new Keyframe(time, value));
-            if (index >= 0) {
-                float slope = AutoSlope(index);
-                m_Keys[index] = new Keyframe(time, value, slope, slope);
-            }
-            return index;
-        }
-
-        private float AutoSlope(int index) {
-            int count = m_Keys.Count;
-            if (count < 2) return 0f;
-            Keyframe prev = m_Keys[index > 0 ? index - 1 : index];
-            Keyframe next = m_Keys[index < count - 1 ? index + 1 : index];
-            float dt = next.time - prev.time;
-            if (dt == 0f) return 0f;
-            return (next.value - prev.value) / dt;
-        }
 
         // Replaces the key at index; returns its new index after re-sorting (-1 if its time clashes).
-        public int MoveKey(int index, Keyframe key) {
-            Keyframe old = m_Keys[index];
-            m_Keys.RemoveAt(index);
-            int newIndex = AddKey(key);
-            if (newIndex < 0) {
-                m_Keys.Insert(index, old);
-                return -1;
-            }
-            return newIndex;
-        }
-
-        public void RemoveKey(int index) {
-            m_Keys.RemoveAt(index);
-        }
 
         // Makes the key's in and out tangents equal (the average slope), as a smooth key.
-        public void SmoothTangents(int index, float weight) {
-            Keyframe k = m_Keys[index];
-            float slope = AutoSlope(index);
-            k.inTangent = slope;
-            k.outTangent = slope;
-            m_Keys[index] = k;
-        }
 
         public float Evaluate(float time) {
             int count = m_Keys.Count;

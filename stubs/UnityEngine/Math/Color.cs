@@ -39,31 +39,6 @@ namespace UnityEngine
         public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
         public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
-        public float grayscale { get { return 0.299f * r + 0.587f * g + 0.114f * b; } }
-
-        public float maxColorComponent { get { return Mathf.Max(Mathf.Max(r, g), b); } }
-
-        public float this[int index] {
-            get {
-                switch (index) {
-                    case 0: return r;
-                    case 1: return g;
-                    case 2: return b;
-                    case 3: return a;
-                    default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
-            set {
-                switch (index) {
-                    case 0: r = value; break;
-                    case 1: g = value; break;
-                    case 2: b = value; break;
-                    case 3: a = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Color index(" + index + ")!");
-                }
-            }
-        }
-
         public static Color Lerp(Color a, Color b, float t) {
             t = Mathf.Clamp01(t);
             return LerpUnclamped(a, b, t);
@@ -86,25 +61,6 @@ namespace UnityEngine
 
         public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
         public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
-
-        public static void RGBToHSV(Color rgbColor, out float H, out float S, out float V) {
-            float max = Mathf.Max(rgbColor.r, Mathf.Max(rgbColor.g, rgbColor.b));
-            float min = Mathf.Min(rgbColor.r, Mathf.Min(rgbColor.g, rgbColor.b));
-            float delta = max - min;
-            V = max;
-            S = max > 0f ? delta / max : 0f;
-            if (delta <= 0f) {
-                H = 0f;
-                return;
-            }
-            float h;
-            if (max == rgbColor.r) h = (rgbColor.g - rgbColor.b) / delta;
-            else if (max == rgbColor.g) h = 2f + (rgbColor.b - rgbColor.r) / delta;
-            else h = 4f + (rgbColor.r - rgbColor.g) / delta;
-            h /= 6f;
-            if (h < 0f) h += 1f;
-            H = h;
-        }
 
         public static Color HSVToRGB(float H, float S, float V) { return HSVToRGB(H, S, V, true); }
 

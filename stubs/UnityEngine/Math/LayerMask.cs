@@ -19,11 +19,6 @@ namespace UnityEngine
             { 5, "UI" },
         };
 
-        public int value {
-            get { return m_Mask; }
-            set { m_Mask = value; }
-        }
-
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 
         public static implicit operator LayerMask(int intVal) {
@@ -33,30 +28,9 @@ namespace UnityEngine
         }
 
         // "" for an unnamed or out-of-range layer.
-        public static string LayerToName(int layer) {
-            string name;
-            if (layerNames.TryGetValue(layer, out name) && name != null) return name;
-            return "";
-        }
 
         // -1 when no layer has that name.
-        public static int NameToLayer(string layerName) {
-            if (string.IsNullOrEmpty(layerName)) return -1;
-            foreach (KeyValuePair<int, string> pair in layerNames) {
-                if (pair.Value == layerName && pair.Key >= 0 && pair.Key < 32) return pair.Key;
-            }
-            return -1;
-        }
 
         // Bit mask of the named layers; unknown names are skipped.
-        public static int GetMask(params string[] layerNames) {
-            if (layerNames == null) throw new ArgumentNullException("layerNames");
-            int mask = 0;
-            foreach (string name in layerNames) {
-                int layer = NameToLayer(name);
-                if (layer != -1) mask |= 1 << layer;
-            }
-            return mask;
-        }
     }
 }

@@ -7,7 +7,6 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
         public const float Infinity = float.PositiveInfinity;
-        public const float NegativeInfinity = float.NegativeInfinity;
         public const float Deg2Rad = PI * 2f / 360f;
         public const float Rad2Deg = 1f / Deg2Rad;
         public static readonly float Epsilon = float.Epsilon;
@@ -15,9 +14,7 @@ namespace UnityEngine
         public static float Sin(float f) { return (float)Math.Sin(f); }
         public static float Cos(float f) { return (float)Math.Cos(f); }
         public static float Tan(float f) { return (float)Math.Tan(f); }
-        public static float Asin(float f) { return (float)Math.Asin(f); }
         public static float Acos(float f) { return (float)Math.Acos(f); }
-        public static float Atan(float f) { return (float)Math.Atan(f); }
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
@@ -66,11 +63,7 @@ namespace UnityEngine
         }
 
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
-        public static float Exp(float power) { return (float)Math.Exp(power); }
-        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
-        public static float Log(float f) { return (float)Math.Log(f); }
         public static float Log10(float f) { return (float)Math.Log10(f); }
-        public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
         // Like Unity (System.Math.Round): halves round to the even neighbour.
         public static float Round(float f) { return (float)Math.Round(f); }
@@ -116,20 +109,6 @@ namespace UnityEngine
             if (-maxDelta < deltaAngle && deltaAngle < maxDelta) return target;
             target = current + deltaAngle;
             return MoveTowards(current, target, maxDelta);
-        }
-
-        public static float SmoothStep(float from, float to, float t) {
-            t = Clamp01(t);
-            t = -2f * t * t * t + 3f * t * t;
-            return to * t + from * (1f - t);
-        }
-
-        public static float Gamma(float value, float absmax, float gamma) {
-            bool negative = value < 0f;
-            float absval = Abs(value);
-            if (absval > absmax) return negative ? -absval : absval;
-            float result = Pow(absval / absmax, gamma) * absmax;
-            return negative ? -result : result;
         }
 
         public static bool Approximately(float a, float b) {
@@ -217,28 +196,6 @@ namespace UnityEngine
                 if (allZero) text = text.Substring(1);
             }
             return text;
-        }
-
-        public static bool IsPowerOfTwo(int value) {
-            return value > 0 && (value & (value - 1)) == 0;
-        }
-
-        public static int NextPowerOfTwo(int value) {
-            if (value <= 0) return 0;
-            value--;
-            value |= value >> 1;
-            value |= value >> 2;
-            value |= value >> 4;
-            value |= value >> 8;
-            value |= value >> 16;
-            return value + 1;
-        }
-
-        public static int ClosestPowerOfTwo(int value) {
-            if (value <= 0) return 0;
-            int next = NextPowerOfTwo(value);
-            int prev = next >> 1;
-            return (value - prev) < (next - value) ? prev : next;
         }
     }
 }

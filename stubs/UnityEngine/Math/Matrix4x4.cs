@@ -97,8 +97,6 @@ namespace UnityEngine
             }
         }
 
-        public bool isIdentity { get { return this == identity; } }
-
         public Vector4 GetColumn(int index) {
             switch (index) {
                 case 0: return new Vector4(m00, m10, m20, m30);
@@ -108,32 +106,6 @@ namespace UnityEngine
                 default: throw new IndexOutOfRangeException("Invalid column index!");
             }
         }
-
-        public Vector4 GetRow(int index) {
-            switch (index) {
-                case 0: return new Vector4(m00, m01, m02, m03);
-                case 1: return new Vector4(m10, m11, m12, m13);
-                case 2: return new Vector4(m20, m21, m22, m23);
-                case 3: return new Vector4(m30, m31, m32, m33);
-                default: throw new IndexOutOfRangeException("Invalid row index!");
-            }
-        }
-
-        public void SetColumn(int index, Vector4 column) {
-            this[0, index] = column.x;
-            this[1, index] = column.y;
-            this[2, index] = column.z;
-            this[3, index] = column.w;
-        }
-
-        public void SetRow(int index, Vector4 row) {
-            this[index, 0] = row.x;
-            this[index, 1] = row.y;
-            this[index, 2] = row.z;
-            this[index, 3] = row.w;
-        }
-
-        public Vector3 GetPosition() { return new Vector3(m03, m13, m23); }
 
         public static Matrix4x4 operator *(Matrix4x4 lhs, Matrix4x4 rhs) {
             Matrix4x4 res;
@@ -200,23 +172,6 @@ namespace UnityEngine
         }
 
         // Transforms a direction (no translation).
-        public Vector3 MultiplyVector(Vector3 vector) {
-            Vector3 res;
-            res.x = m00 * vector.x + m01 * vector.y + m02 * vector.z;
-            res.y = m10 * vector.x + m11 * vector.y + m12 * vector.z;
-            res.z = m20 * vector.x + m21 * vector.y + m22 * vector.z;
-            return res;
-        }
-
-        public Plane TransformPlane(Plane plane) {
-            Matrix4x4 ittrans = inverse;
-            float x = plane.normal.x, y = plane.normal.y, z = plane.normal.z, w = plane.distance;
-            float xx = ittrans.m00 * x + ittrans.m10 * y + ittrans.m20 * z + ittrans.m30 * w;
-            float yy = ittrans.m01 * x + ittrans.m11 * y + ittrans.m21 * z + ittrans.m31 * w;
-            float zz = ittrans.m02 * x + ittrans.m12 * y + ittrans.m22 * z + ittrans.m32 * w;
-            float ww = ittrans.m03 * x + ittrans.m13 * y + ittrans.m23 * z + ittrans.m33 * w;
-            return new Plane(new Vector3(xx, yy, zz), ww);
-        }
 
         public static Matrix4x4 Scale(Vector3 vector) {
             Matrix4x4 m = zero;
@@ -224,14 +179,6 @@ namespace UnityEngine
             m.m11 = vector.y;
             m.m22 = vector.z;
             m.m33 = 1f;
-            return m;
-        }
-
-        public static Matrix4x4 Translate(Vector3 vector) {
-            Matrix4x4 m = identity;
-            m.m03 = vector.x;
-            m.m13 = vector.y;
-            m.m23 = vector.z;
             return m;
         }
 
@@ -261,57 +208,9 @@ namespace UnityEngine
             return m;
         }
 
-        public void SetTRS(Vector3 pos, Quaternion q, Vector3 s) { this = TRS(pos, q, s); }
-
-        public bool ValidTRS() {
-            if (m30 != 0f || m31 != 0f || m32 != 0f || m33 != 1f) return false;
-            Vector3 c0 = new Vector3(m00, m10, m20), c1 = new Vector3(m01, m11, m21), c2 = new Vector3(m02, m12, m22);
-            if (c0.sqrMagnitude < 1e-12f || c1.sqrMagnitude < 1e-12f || c2.sqrMagnitude < 1e-12f) return false;
-            c0.Normalize(); c1.Normalize(); c2.Normalize();
-            return Math.Abs(Vector3.Dot(c0, c1)) < 1e-4f && Math.Abs(Vector3.Dot(c0, c2)) < 1e-4f && Math.Abs(Vector3.Dot(c1, c2)) < 1e-4f;
-        }
-
-        private double Det3() {
-            return (double)m00 * ((double)m11 * m22 - (double)m12 * m21)
-                 - (double)m01 * ((double)m10 * m22 - (double)m12 * m20)
-                 + (double)m02 * ((double)m10 * m21 - (double)m11 * m20);
-        }
-
         // Rotation part of a TRS matrix (columns normalised; a mirrored X is taken into the scale).
-        public Quaternion rotation {
-            get {
-                Vector3 c0 = new Vector3(m00, m10, m20).normalized;
-                Vector3 c1 = new Vector3(m01, m11, m21).normalized;
-                Vector3 c2 = new Vector3(m02, m12, m22).normalized;
-                if (Det3() < 0) c0 = -c0;
-                return Quaternion.FromRotationColumns(c0, c1, c2);
-            }
-        }
 
         // Column lengths of the 3x3 part (X negated when the matrix mirrors).
-        public Vector3 lossyScale {
-            get {
-                float sx = new Vector3(m00, m10, m20).magnitude;
-                float sy = new Vector3(m01, m11, m21).magnitude;
-                float sz = new Vector3(m02, m12, m22).magnitude;
-                if (Det3() < 0) sx = -sx;
-                return new Vector3(sx, sy, sz);
-            }
-        }
-
-        public Matrix4x4 transpose { get { return Transpose(this); } }
-
-        public static Matrix4x4 Transpose(Matrix4x4 m) {
-            return new Matrix4x4(m.GetRow(0), m.GetRow(1), m.GetRow(2), m.GetRow(3));
-        }
-
-        public float determinant { get { return Determinant(this); } }
-
-        public static float Determinant(Matrix4x4 m) {
-            double[] a = m.ToArray();
-            double[] inv = new double[16];
-            return (float)Cofactors(a, inv);
-        }
 
         public Matrix4x4 inverse { get { return Inverse(this); } }
 
@@ -325,16 +224,6 @@ namespace UnityEngine
             double invDet = 1.0 / det;
             for (int i = 0; i < 16; i++) res[i] = (float)(inv[i] * invDet);
             return res;
-        }
-
-        public static bool Inverse3DAffine(Matrix4x4 input, ref Matrix4x4 result) {
-            double det = input.Det3();
-            if (det == 0) {
-                result = zero;
-                return false;
-            }
-            result = Inverse(input);
-            return true;
         }
 
         // Column-major copy in double precision.
@@ -389,21 +278,6 @@ namespace UnityEngine
             m.m13 = -(top + bottom) / deltay;
             m.m22 = -2.0f / deltaz;
             m.m23 = -(zFar + zNear) / deltaz;
-            return m;
-        }
-
-        public static Matrix4x4 Frustum(float left, float right, float bottom, float top, float zNear, float zFar) {
-            Matrix4x4 m = zero;
-            float x = 2.0f * zNear / (right - left);
-            float y = 2.0f * zNear / (top - bottom);
-            float a = (right + left) / (right - left);
-            float b = (top + bottom) / (top - bottom);
-            float c = -(zFar + zNear) / (zFar - zNear);
-            float d = -(2.0f * zFar * zNear) / (zFar - zNear);
-            m.m00 = x; m.m02 = a;
-            m.m11 = y; m.m12 = b;
-            m.m22 = c; m.m23 = d;
-            m.m32 = -1.0f;
             return m;
         }
 

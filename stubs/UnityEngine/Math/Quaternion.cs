@@ -21,34 +21,6 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public float this[int index] {
-            get {
-                switch (index) {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-            set {
-                switch (index) {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Quaternion index!");
-                }
-            }
-        }
-
-        public void Set(float newX, float newY, float newZ, float newW) {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
         public static Quaternion identity { get { return new Quaternion(0f, 0f, 0f, 1f); } }
 
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs) {
@@ -98,15 +70,6 @@ namespace UnityEngine
             double half = angle * Mathf.Deg2Rad * 0.5;
             float s = (float)Math.Sin(half) / mag;
             return new Quaternion(axis.x * s, axis.y * s, axis.z * s, (float)Math.Cos(half));
-        }
-
-        public void ToAngleAxis(out float angle, out Vector3 axis) {
-            Quaternion q = Normalize(this);
-            if (q.w < 0f) q = new Quaternion(-q.x, -q.y, -q.z, -q.w);
-            angle = 2f * (float)Math.Acos(Math.Min(q.w, 1f)) * Mathf.Rad2Deg;
-            float s = (float)Math.Sqrt(Math.Max(0.0, 1.0 - q.w * q.w));
-            if (s < 0.00001f) axis = new Vector3(1f, 0f, 0f);
-            else axis = new Vector3(q.x / s, q.y / s, q.z / s);
         }
 
         // Rotation by z degrees around Z, then x around X, then y around Y.
@@ -184,8 +147,6 @@ namespace UnityEngine
             return new Quaternion(q.x / mag, q.y / mag, q.z / mag, q.w / mag);
         }
 
-        public void Normalize() { this = Normalize(this); }
-
         public Quaternion normalized { get { return Normalize(this); } }
 
         // Builds a rotation from an orthonormal basis given as columns (right, up, forward).
@@ -247,9 +208,6 @@ namespace UnityEngine
 
         public static Quaternion LookRotation(Vector3 forward) { return LookRotation(forward, Vector3.up); }
 
-        public void SetLookRotation(Vector3 view) { this = LookRotation(view); }
-        public void SetLookRotation(Vector3 view, Vector3 up) { this = LookRotation(view, up); }
-
         // Shortest rotation that turns fromDirection onto toDirection.
         public static Quaternion FromToRotation(Vector3 fromDirection, Vector3 toDirection) {
             Vector3 a = fromDirection.normalized;
@@ -266,10 +224,6 @@ namespace UnityEngine
             }
             Vector3 c = Vector3.Cross(a, b);
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + d));
-        }
-
-        public void SetFromToRotation(Vector3 fromDirection, Vector3 toDirection) {
-            this = FromToRotation(fromDirection, toDirection);
         }
 
         public static Quaternion Slerp(Quaternion a, Quaternion b, float t) {

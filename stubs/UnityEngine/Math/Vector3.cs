@@ -59,8 +59,6 @@ namespace UnityEngine
         public static Vector3 right { get { return new Vector3(1f, 0f, 0f); } }
         public static Vector3 forward { get { return new Vector3(0f, 0f, 1f); } }
         public static Vector3 back { get { return new Vector3(0f, 0f, -1f); } }
-        public static Vector3 positiveInfinity { get { return new Vector3(float.PositiveInfinity, float.PositiveInfinity, float.PositiveInfinity); } }
-        public static Vector3 negativeInfinity { get { return new Vector3(float.NegativeInfinity, float.NegativeInfinity, float.NegativeInfinity); } }
 
         public float magnitude { get { return (float)Math.Sqrt(x * x + y * y + z * z); } }
         public float sqrMagnitude { get { return x * x + y * y + z * z; } }
@@ -122,15 +120,6 @@ namespace UnityEngine
             return new Vector3(onNormal.x * dot / sqrMag, onNormal.y * dot / sqrMag, onNormal.z * dot / sqrMag);
         }
 
-        public static Vector3 ProjectOnPlane(Vector3 vector, Vector3 planeNormal) {
-            float sqrMag = Dot(planeNormal, planeNormal);
-            if (sqrMag < Mathf.Epsilon) return vector;
-            float dot = Dot(vector, planeNormal);
-            return new Vector3(vector.x - planeNormal.x * dot / sqrMag,
-                               vector.y - planeNormal.y * dot / sqrMag,
-                               vector.z - planeNormal.z * dot / sqrMag);
-        }
-
         // Unsigned angle in degrees, 0..180.
         public static float Angle(Vector3 from, Vector3 to) {
             float denominator = (float)Math.Sqrt(from.sqrMagnitude * to.sqrMagnitude);
@@ -140,14 +129,6 @@ namespace UnityEngine
         }
 
         // Angle in degrees, signed by the side of axis that the rotation from->to turns around.
-        public static float SignedAngle(Vector3 from, Vector3 to, Vector3 axis) {
-            float unsignedAngle = Angle(from, to);
-            float crossX = from.y * to.z - from.z * to.y;
-            float crossY = from.z * to.x - from.x * to.z;
-            float crossZ = from.x * to.y - from.y * to.x;
-            float sign = Mathf.Sign(axis.x * crossX + axis.y * crossY + axis.z * crossZ);
-            return unsignedAngle * sign;
-        }
 
         public static Vector3 Scale(Vector3 a, Vector3 b) { return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z); }
 
@@ -172,13 +153,6 @@ namespace UnityEngine
 
         public static Vector3 Max(Vector3 lhs, Vector3 rhs) {
             return new Vector3(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z));
-        }
-
-        public static Vector3 Reflect(Vector3 inDirection, Vector3 inNormal) {
-            float factor = -2f * Dot(inNormal, inDirection);
-            return new Vector3(factor * inNormal.x + inDirection.x,
-                               factor * inNormal.y + inDirection.y,
-                               factor * inNormal.z + inDirection.z);
         }
 
         public static Vector3 SmoothDamp(Vector3 current, Vector3 target, ref Vector3 currentVelocity, float smoothTime) {

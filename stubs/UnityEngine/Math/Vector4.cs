@@ -35,43 +35,12 @@ namespace UnityEngine
             this.w = 0f;
         }
 
-        public float this[int index] {
-            get {
-                switch (index) {
-                    case 0: return x;
-                    case 1: return y;
-                    case 2: return z;
-                    case 3: return w;
-                    default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-                }
-            }
-            set {
-                switch (index) {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    case 2: z = value; break;
-                    case 3: w = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector4 index!");
-                }
-            }
-        }
-
-        public void Set(float newX, float newY, float newZ, float newW) {
-            x = newX;
-            y = newY;
-            z = newZ;
-            w = newW;
-        }
-
         public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
         public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
 
         public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
-        public float sqrMagnitude { get { return Dot(this, this); } }
 
         public Vector4 normalized { get { return Normalize(this); } }
-
-        public void Normalize() { this = Normalize(this); }
 
         public static Vector4 Normalize(Vector4 a) {
             float mag = a.magnitude;
@@ -80,7 +49,6 @@ namespace UnityEngine
         }
 
         public static float Dot(Vector4 a, Vector4 b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-        public static float Distance(Vector4 a, Vector4 b) { return (a - b).magnitude; }
         public static Vector4 Scale(Vector4 a, Vector4 b) { return new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w); }
 
         public static Vector4 Lerp(Vector4 a, Vector4 b, float t) {

@@ -79,7 +79,8 @@ namespace UnityEngine {
     }
 
     public sealed class LineRenderer : Renderer {
-        [SerializeField] List<Vector3> positions = new List<Vector3>();
+        /// A new line has two points, as Unity's does: the origin and one unit forward.
+        [SerializeField] List<Vector3> positions = new List<Vector3> { Vector3.zero, Vector3.forward };
         public Color startColor = Color.white;
         public Color endColor = Color.white;
         public float startWidth = 1f;
