@@ -7,14 +7,5 @@ namespace Pathfinding {
 	/// The result of a graph linecast: where it stopped and on which node.
 	/// </summary>
 	public struct GraphHitInfo {
-		/// <summary>
-		/// The point where the line left the walkable area, in world space.
-		/// </summary>
-		public Vector3 point;
-
-		/// <summary>
-		/// The last node the line went through.
-		/// </summary>
-		public GraphNode node;
 	}
 }

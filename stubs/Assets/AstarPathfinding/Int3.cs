@@ -5,8 +5,5 @@ namespace Pathfinding {
 	/// A point with integer x, y and z.
 	/// </summary>
 	public struct Int3 {
-		public int x;
-		public int y;
-		public int z;
 	}
 }

@@ -7,10 +7,5 @@ namespace Pathfinding {
 	public struct Progress {
 		public readonly float progress;
 		public readonly string description;
-
-		public Progress (float progress, string description) {
-			this.progress = progress;
-			this.description = description;
-		}
 	}
 }

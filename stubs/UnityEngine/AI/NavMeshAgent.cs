@@ -21,10 +21,6 @@ namespace UnityEngine.AI {
     }
 
     public struct OffMeshLinkData {
-        public bool valid { get { return false; } }
-        public bool activated { get { return false; } }
-        public Vector3 startPos { get { return Vector3.zero; } }
-        public Vector3 endPos { get { return Vector3.zero; } }
     }
 
     public sealed class NavMeshPath {
@@ -32,7 +28,6 @@ namespace UnityEngine.AI {
         internal NavMeshPathStatus pathStatus = NavMeshPathStatus.PathInvalid;
 
         public Vector3[] corners { get { return (Vector3[])cornerPoints.Clone(); } }
-        public NavMeshPathStatus status { get { return pathStatus; } }
         public void ClearCorners() { cornerPoints = new Vector3[0]; }
     }
 
@@ -42,11 +37,6 @@ namespace UnityEngine.AI {
         public static bool SamplePosition(Vector3 sourcePosition, out NavMeshHit hit, float maxDistance, int areaMask) {
             hit = new NavMeshHit { position = sourcePosition, normal = Vector3.up, hit = true, mask = areaMask };
             return true;
-        }
-
-        public static bool Raycast(Vector3 sourcePosition, Vector3 targetPosition, out NavMeshHit hit, int areaMask) {
-            hit = new NavMeshHit { position = targetPosition, distance = (targetPosition - sourcePosition).magnitude, mask = areaMask };
-            return false;
         }
 
         public static bool CalculatePath(Vector3 sourcePosition, Vector3 targetPosition, int areaMask, NavMeshPath path) {
@@ -102,7 +92,6 @@ namespace UnityEngine.AI {
         public bool hasPath { get { return pathSet; } }
         public bool pathPending { get { return false; } }
         public bool isPathStale { get { return false; } }
-        public bool isOnNavMesh { get { return true; } }
         public bool isOnOffMeshLink { get { return false; } }
         public OffMeshLinkData currentOffMeshLinkData { get { return default(OffMeshLinkData); } }
         public OffMeshLinkData nextOffMeshLinkData { get { return default(OffMeshLinkData); } }
@@ -159,11 +148,6 @@ namespace UnityEngine.AI {
             nextPosition = newPosition;
             ResetPath();
             return true;
-        }
-
-        public void Move(Vector3 offset) {
-            if (updatePosition) transform.position += offset;
-            nextPosition = Position + offset;
         }
 
         static Vector3 Flat(Vector3 v) {

@@ -10,9 +10,7 @@ namespace UnityEngine {
 
     public sealed class AnimationClip : Object {
         public float length = 1f;
-        public float frameRate = 60f;
         public WrapMode wrapMode;
-        public bool legacy = true;
 
         public void SampleAnimation(GameObject go, float time) {
         }
@@ -78,15 +76,6 @@ namespace UnityEngine {
             clips.Add(clip);
             clipNames.Add(newName);
             AddState(clip, newName);
-        }
-
-        public AnimationClip GetClip(string name) {
-            AnimationState s = this[name];
-            return s != null ? s.clip : null;
-        }
-
-        public int GetClipCount() {
-            return States.Count;
         }
 
         public bool isPlaying {
@@ -164,9 +153,6 @@ namespace UnityEngine {
         public void Stop(string name) {
             AnimationState s = this[name];
             if (s != null) { s.enabled = false; s.time = 0f; }
-        }
-
-        public void Sample() {
         }
 
         public IEnumerator GetEnumerator() {

@@ -14,12 +14,9 @@ namespace UnityEngine {
         internal bool looping;
 
         public int shortNameHash { get { return hash; } }
-        public int fullPathHash { get { return hash; } }
-        public int nameHash { get { return hash; } }
         public float normalizedTime { get { return normalized; } }
         public float length { get { return stateLength; } }
         public bool loop { get { return looping; } }
-        public float speed { get { return 1f; } }
         public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
     }
 
@@ -49,7 +46,6 @@ namespace UnityEngine {
         List<TransitionDef> transitions = new List<TransitionDef>();
         int entry;
         public float speed = 1f;
-        public bool applyRootMotion;
 
         public bool isInitialized {
             get { return awakeCalled && gameObject.activeInHierarchy; }
@@ -98,7 +94,6 @@ namespace UnityEngine {
         public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
         public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
         public float GetFloat(int id) { return floats.TryGetValue(id, out float v) ? v : 0f; }
-        public float GetFloat(string name) { return GetFloat(StringToHash(name)); }
         public void SetInteger(int id, int value) { ints[id] = value; }
         public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : 0; }
@@ -124,18 +119,6 @@ namespace UnityEngine {
             Play(StringToHash(stateName), layer, normalizedTime);
         }
 
-        public void CrossFade(int stateNameHash, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) {
-            Play(stateNameHash, layer, normalizedTimeOffset);
-        }
-
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity) {
-            Play(StringToHash(stateName), layer, normalizedTimeOffset);
-        }
-
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1) {
-            Play(StringToHash(stateName), layer);
-        }
-
         StateDef Def(int hash) {
             return states.TryGetValue(hash, out StateDef d) ? d : new StateDef();
         }
@@ -145,10 +128,6 @@ namespace UnityEngine {
             layerTime.TryGetValue(layerIndex, out float t);
             StateDef def = Def(hash);
             return new AnimatorStateInfo { hash = hash, normalized = def.length > 0f ? t / def.length : 1f, stateLength = def.length, looping = def.loop };
-        }
-
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex) {
-            return default(AnimatorStateInfo);
         }
 
         public bool IsInTransition(int layerIndex) {

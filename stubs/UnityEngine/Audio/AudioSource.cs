@@ -31,10 +31,7 @@ namespace UnityEngine {
         public float pitch = 1f;
         public bool loop;
         public bool playOnAwake = true;
-        public bool mute;
         public float spread;
-        public float spatialBlend;
-        public Audio.AudioMixerGroup outputAudioMixerGroup;
         [NonSerialized] bool playing;
         [NonSerialized] bool paused;
         [NonSerialized] float playTime;
@@ -47,11 +44,6 @@ namespace UnityEngine {
         public float time {
             get { return playTime; }
             set { playTime = value; }
-        }
-
-        public int timeSamples {
-            get { return clip == null ? 0 : (int)(playTime * clip.frequency); }
-            set { if (clip != null) playTime = (float)value / clip.frequency; }
         }
 
         internal override void EngineEnable() {
@@ -70,19 +62,9 @@ namespace UnityEngine {
             playTime = 0f;
         }
 
-        public void PlayDelayed(float delay) {
-            PlayScheduled(AudioSettings.dspTime + delay);
-        }
-
         public void PlayScheduled(double time) {
             Play();
             scheduledAt = time;
-        }
-
-        public void PlayOneShot(AudioClip clip) {
-        }
-
-        public void PlayOneShot(AudioClip clip, float volumeScale) {
         }
 
         public void Stop() {
@@ -94,10 +76,6 @@ namespace UnityEngine {
 
         public void Pause() {
             paused = true;
-        }
-
-        public void UnPause() {
-            paused = false;
         }
 
         void IEngineUpdate.EngineUpdate() {

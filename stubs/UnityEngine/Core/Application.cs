@@ -23,10 +23,6 @@ namespace UnityEngine {
                 return dir;
             }
         }
-
-        public static void Quit() {
-            PlayerLoop.Quit();
-        }
     }
 
     public static class Screen {

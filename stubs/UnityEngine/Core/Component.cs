@@ -17,11 +17,6 @@ namespace UnityEngine {
             get { return gameObjectValue.transform; }
         }
 
-        public string tag {
-            get { return gameObjectValue.tag; }
-            set { gameObjectValue.tag = value; }
-        }
-
         public override string name {
             get { return gameObjectValue != null ? gameObjectValue.name : base.name; }
             set { if (gameObjectValue != null) gameObjectValue.name = value; else base.name = value; }
@@ -52,10 +47,6 @@ namespace UnityEngine {
 
         public Component GetComponent(Type type) {
             return gameObjectValue.GetComponent(type);
-        }
-
-        public bool TryGetComponent<T>(out T component) {
-            return gameObjectValue.TryGetComponent(out component);
         }
 
         public T[] GetComponents<T>() {
@@ -92,10 +83,6 @@ namespace UnityEngine {
 
         public T GetComponentInParent<T>() {
             return gameObjectValue.GetComponentInParent<T>();
-        }
-
-        public T[] GetComponentsInParent<T>() {
-            return gameObjectValue.GetComponentsInParent<T>();
         }
     }
 }

@@ -6,9 +6,6 @@ namespace UnityEngine {
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Debug {
-        public static bool isDebugBuild {
-            get { return true; }
-        }
 
         internal static void Write(LogType type, object message) {
             string text = (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace("\n", " ");
@@ -17,13 +14,10 @@ namespace UnityEngine {
 
         public static void Log(object message) { Write(LogType.Log, message); }
         public static void Log(object message, Object context) { Write(LogType.Log, message); }
-        public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
         public static void LogWarning(object message) { Write(LogType.Warning, message); }
         public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
-        public static void LogWarningFormat(string format, params object[] args) { Write(LogType.Warning, string.Format(format, args)); }
         public static void LogError(object message) { Write(LogType.Error, message); }
         public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-        public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 
         public static void LogException(Exception exception) {
             string where = exception.StackTrace == null ? "" : " at " + exception.StackTrace.Split('\n')[0].Trim();
@@ -36,9 +30,5 @@ namespace UnityEngine {
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration, bool depthTest) { }
-        public static void DrawRay(Vector3 start, Vector3 dir) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-        public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-        public static void Break() { }
     }
 }

@@ -56,16 +56,10 @@ namespace UnityEngine {
             }
         }
 
-        public bool isStatic { get; set; }
-
         public void SetActive(bool value) {
             if (activeSelfValue == value) return;
             activeSelfValue = value;
             PlayerLoop.Refresh(this);
-        }
-
-        public bool CompareTag(string tag) {
-            return this.tag == tag;
         }
 
         internal void Attach(Component c) {

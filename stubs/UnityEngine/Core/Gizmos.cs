@@ -2,12 +2,9 @@
 namespace UnityEngine {
     public static class Gizmos {
         public static Color color { get; set; }
-        public static Matrix4x4 matrix { get; set; }
         public static void DrawCube(Vector3 center, Vector3 size) { }
         public static void DrawWireCube(Vector3 center, Vector3 size) { }
         public static void DrawSphere(Vector3 center, float radius) { }
-        public static void DrawWireSphere(Vector3 center, float radius) { }
         public static void DrawLine(Vector3 from, Vector3 to) { }
-        public static void DrawRay(Vector3 from, Vector3 direction) { }
     }
 }

@@ -24,9 +24,5 @@ namespace UnityEngine {
         public void StopAllCoroutines() {
             PlayerLoop.StopAllCoroutines(this);
         }
-
-        public static void print(object message) {
-            Debug.Log(message);
-        }
     }
 }

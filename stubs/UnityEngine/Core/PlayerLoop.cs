@@ -33,10 +33,6 @@ namespace UnityEngine {
         internal sealed class Messages {
             public MethodInfo Awake, OnEnable, Start, Update, FixedUpdate, LateUpdate, OnDisable, OnDestroy, OnApplicationQuit;
             public MethodInfo OnTriggerEnter, OnTriggerStay, OnTriggerExit;
-
-            public bool HasTriggers {
-                get { return OnTriggerEnter != null || OnTriggerStay != null || OnTriggerExit != null; }
-            }
         }
 
         internal static Messages MessagesOf(Type type) {

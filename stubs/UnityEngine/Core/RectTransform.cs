@@ -11,8 +11,6 @@ namespace UnityEngine {
         [NonSerialized] Vector2 pivotValue = new Vector2(0.5f, 0.5f);
         [NonSerialized] Vector2 sizeDeltaValue = new Vector2(100f, 100f);
 
-        public Vector2 anchorMin { get { return anchorMinValue; } set { anchorMinValue = value; } }
-        public Vector2 anchorMax { get { return anchorMaxValue; } set { anchorMaxValue = value; } }
         public Vector2 pivot { get { return pivotValue; } set { pivotValue = value; } }
         public Vector2 sizeDelta { get { return sizeDeltaValue; } set { sizeDeltaValue = value; } }
 
@@ -39,32 +37,11 @@ namespace UnityEngine {
             set { Vector2 p = value + AnchorReference; localPosition = new Vector3(p.x, p.y, localPosition.z); }
         }
 
-        public Vector3 anchoredPosition3D {
-            get { Vector2 a = anchoredPosition; return new Vector3(a.x, a.y, localPosition.z); }
-            set { anchoredPosition = new Vector2(value.x, value.y); localPosition = new Vector3(localPosition.x, localPosition.y, value.z); }
-        }
-
         public Rect rect {
             get {
                 Vector2 size = sizeDeltaValue + Vector2.Scale(anchorMaxValue - anchorMinValue, ParentSize);
                 return new Rect(-pivotValue.x * size.x, -pivotValue.y * size.y, size.x, size.y);
             }
-        }
-
-        public Vector2 offsetMin {
-            get { return anchoredPosition - Vector2.Scale(sizeDeltaValue, pivotValue); }
-        }
-
-        public Vector2 offsetMax {
-            get { return anchoredPosition + Vector2.Scale(sizeDeltaValue, Vector2.one - pivotValue); }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size) {
-            Vector2 parentSize = ParentSize;
-            int i = (int)axis;
-            Vector2 delta = sizeDeltaValue;
-            delta[i] = size - parentSize[i] * (anchorMaxValue[i] - anchorMinValue[i]);
-            sizeDeltaValue = delta;
         }
 
         public void GetLocalCorners(Vector3[] fourCornersArray) {

@@ -78,14 +78,6 @@ namespace UnityEngine {
             }
         }
 
-        public Matrix4x4 worldToLocalMatrix {
-            get { return localToWorldMatrix.inverse; }
-        }
-
-        public void SetPositionAndRotation(Vector3 position, Quaternion rotation) {
-            this.position = position;
-            this.rotation = rotation;
-        }
         #endregion
 
         #region Conversions
@@ -109,10 +101,6 @@ namespace UnityEngine {
 
         public Vector3 TransformDirection(Vector3 direction) {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction) {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         public Vector3 TransformVector(Vector3 vector) {
@@ -154,32 +142,10 @@ namespace UnityEngine {
             else rotation = q * rotation;
         }
 
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo = Space.Self) {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo = Space.Self) {
-            if (relativeTo == Space.Self) localRotation = localRotationValue * Quaternion.AngleAxis(angle, axis);
-            else rotation = Quaternion.AngleAxis(angle, axis) * rotation;
-        }
-
-        public void RotateAround(Vector3 point, Vector3 axis, float angle) {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
-
         public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
             position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
         }
 
-        public void Translate(float x, float y, float z, Space relativeTo = Space.Self) {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo) {
-            position += relativeTo != null ? relativeTo.TransformDirection(translation) : translation;
-        }
         #endregion
 
         #region Hierarchy
@@ -194,14 +160,6 @@ namespace UnityEngine {
                 while (t.parentTransform != null) t = t.parentTransform;
                 return t;
             }
-        }
-
-        public int childCount {
-            get { return children.Count; }
-        }
-
-        public Transform GetChild(int index) {
-            return children[index];
         }
 
         public void SetParent(Transform parent) {
@@ -277,10 +235,6 @@ namespace UnityEngine {
             return false;
         }
 
-        public int GetSiblingIndex() {
-            return parentTransform == null ? 0 : parentTransform.children.IndexOf(this);
-        }
-
         public void SetSiblingIndex(int index) {
             if (parentTransform == null) return;
             List<Transform> siblings = parentTransform.children;
@@ -288,16 +242,8 @@ namespace UnityEngine {
             siblings.Insert(Mathf.Clamp(index, 0, siblings.Count), this);
         }
 
-        public void SetAsFirstSibling() {
-            SetSiblingIndex(0);
-        }
-
         public void SetAsLastSibling() {
             if (parentTransform != null) SetSiblingIndex(parentTransform.children.Count);
-        }
-
-        public void DetachChildren() {
-            foreach (Transform child in ChildList()) child.SetParent(null, true);
         }
 
         public IEnumerator GetEnumerator() {

@@ -5,20 +5,9 @@ namespace UnityEngine {
         public Vector3 center;
         public float radius = 0.5f;
         public float height = 2f;
-        public float slopeLimit = 45f;
-        public float stepOffset = 0.3f;
         public float skinWidth = 0.08f;
-        public bool detectCollisions = true;
         [System.NonSerialized] Vector3 lastVelocity;
         [System.NonSerialized] bool grounded;
-
-        public Vector3 velocity {
-            get { return lastVelocity; }
-        }
-
-        public bool isGrounded {
-            get { return grounded; }
-        }
 
         public CollisionFlags Move(Vector3 motion) {
             transform.position += motion;
@@ -26,11 +15,6 @@ namespace UnityEngine {
             lastVelocity = dt > 0f ? motion / dt : Vector3.zero;
             grounded = motion.y <= 0f && Physics.Raycast(WorldCenter, Vector3.down, HalfSegment + WorldRadius + skinWidth + 0.01f, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore);
             return grounded ? CollisionFlags.Below : CollisionFlags.None;
-        }
-
-        public bool SimpleMove(Vector3 speed) {
-            Move(new Vector3(speed.x, 0f, speed.z) * Time.deltaTime);
-            return grounded;
         }
 
         internal override Vector3 WorldCenter {

@@ -60,10 +60,6 @@ namespace UnityEngine {
             return -1f;
         }
 
-        public Vector3 ClosestPoint(Vector3 position) {
-            return ClosestPointTo(position);
-        }
-
         public bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
             hitInfo = default(RaycastHit);
             Vector3 normal = Vector3.zero;

@@ -20,13 +20,11 @@ namespace UnityEngine {
         public float distance { get; set; }
         public Collider collider { get { return hitCollider; } }
         public Transform transform { get { return hitCollider == null ? null : hitCollider.transform; } }
-        public Rigidbody rigidbody { get { return hitCollider == null ? null : hitCollider.attachedRigidbody; } }
     }
 
     public static class Physics {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
         public static bool queriesHitTriggers = true;
 
         static readonly HashSet<(Collider, Collider)> contacts = new HashSet<(Collider, Collider)>();

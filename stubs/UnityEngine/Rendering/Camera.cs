@@ -11,7 +11,6 @@ namespace UnityEngine {
         public float orthographicSize = 5f;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
         public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
-        public int cullingMask = -1;
         public float depth;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 
@@ -76,16 +75,8 @@ namespace UnityEngine {
             return Vector3.LerpUnclamped(near, far, t);
         }
 
-        public Vector3 ScreenToWorldPoint(Vector3 position) {
-            return ViewportToWorldPoint(ScreenToViewportPoint(position));
-        }
-
         public Vector3 ScreenToViewportPoint(Vector3 position) {
             return new Vector3(position.x / pixelWidth, position.y / pixelHeight, position.z);
-        }
-
-        public Vector3 ViewportToScreenPoint(Vector3 position) {
-            return new Vector3(position.x * pixelWidth, position.y * pixelHeight, position.z);
         }
 
         public Ray ViewportPointToRay(Vector3 position) {

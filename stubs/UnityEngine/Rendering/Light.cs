@@ -9,9 +9,7 @@ namespace UnityEngine {
     public sealed class Light : Behaviour {
         public LightType type = LightType.Point;
         public Color color = Color.white;
-        public float intensity = 1f;
         public float range = 10f;
-        public float spotAngle = 30f;
     }
 
     public static class RenderSettings {
@@ -19,9 +17,6 @@ namespace UnityEngine {
         public static Color ambientSkyColor { get; set; } = new Color(0.212f, 0.227f, 0.259f, 1f);
         public static Color ambientEquatorColor { get; set; } = new Color(0.114f, 0.125f, 0.133f, 1f);
         public static Color ambientGroundColor { get; set; } = new Color(0.047f, 0.043f, 0.035f, 1f);
-        public static Color ambientLight { get { return ambientSkyColor; } set { ambientSkyColor = value; } }
         public static float ambientIntensity { get; set; } = 1f;
-        public static bool fog { get; set; }
-        public static Color fogColor { get; set; } = Color.gray;
     }
 }

@@ -6,10 +6,6 @@ namespace UnityEngine {
         public static Shader Find(string name) {
             return new Shader { name = name };
         }
-
-        public static int PropertyToID(string name) {
-            return Animator.StringToHash(name);
-        }
     }
 
     public class Texture : Object {
@@ -18,10 +14,6 @@ namespace UnityEngine {
     }
 
     public class Texture2D : Texture {
-        public Texture2D(int width, int height) {
-            this.width = width;
-            this.height = height;
-        }
     }
 
     public sealed class Sprite : Object {
@@ -62,11 +54,6 @@ namespace UnityEngine {
             set { SetColor("_Color", value); }
         }
 
-        public Texture mainTexture {
-            get { return GetTexture("_MainTex"); }
-            set { SetTexture("_MainTex", value); }
-        }
-
         public Vector2 mainTextureOffset {
             get { return GetTextureOffset("_MainTex"); }
             set { SetTextureOffset("_MainTex", value); }
@@ -75,10 +62,6 @@ namespace UnityEngine {
         public Vector2 mainTextureScale {
             get { return GetTextureScale("_MainTex"); }
             set { SetTextureScale("_MainTex", value); }
-        }
-
-        public bool HasProperty(string name) {
-            return colors.ContainsKey(name) || floats.ContainsKey(name) || textures.ContainsKey(name);
         }
 
         public Color GetColor(string name) { return colors.TryGetValue(name, out Color c) ? c : Color.white; }

@@ -31,20 +31,6 @@ namespace UnityEngine {
             foreach (Vector3 v in verticesValue) b.Encapsulate(v);
             bounds = b;
         }
-
-        public void RecalculateNormals() {
-            var n = new Vector3[verticesValue.Length];
-            for (int i = 0; i + 2 < triangles.Length; i += 3) {
-                Vector3 a = verticesValue[triangles[i]], b = verticesValue[triangles[i + 1]], c = verticesValue[triangles[i + 2]];
-                Vector3 face = Vector3.Cross(b - a, c - a);
-                n[triangles[i]] += face; n[triangles[i + 1]] += face; n[triangles[i + 2]] += face;
-            }
-            for (int i = 0; i < n.Length; i++) n[i] = n[i].normalized;
-            normals = n;
-        }
-
-        public void MarkDynamic() {
-        }
     }
 
     public sealed class MeshFilter : Component {

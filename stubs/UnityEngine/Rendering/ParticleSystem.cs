@@ -6,15 +6,11 @@ namespace UnityEngine {
             readonly ParticleSystem system;
             internal MainModule(ParticleSystem system) { this.system = system; }
             public float duration { get { return system.duration; } set { system.duration = value; } }
-            public bool loop { get { return system.loop; } set { system.loop = value; } }
-            public float startLifetimeMultiplier { get { return system.startLifetime; } set { system.startLifetime = value; } }
-            public Color startColor { get { return system.startColor; } set { system.startColor = value; } }
         }
 
         public struct EmissionModule {
             readonly ParticleSystem system;
             internal EmissionModule(ParticleSystem system) { this.system = system; }
-            public bool enabled { get { return system.emitting; } set { system.emitting = value; } }
         }
 
         public float duration = 1f;
@@ -27,11 +23,7 @@ namespace UnityEngine {
         [System.NonSerialized] float playTime;
         [System.NonSerialized] float stoppedAt = -1f;
 
-        public MainModule main { get { return new MainModule(this); } }
-        public EmissionModule emission { get { return new EmissionModule(this); } }
         public bool isPlaying { get { return playing; } }
-        public bool isStopped { get { return !playing; } }
-        public float time { get { return playTime; } set { playTime = value; } }
 
         internal override void EngineAwake() {
             if (playOnAwake) Play();
@@ -51,10 +43,6 @@ namespace UnityEngine {
             if (playing) stoppedAt = Time.time;
             playing = false;
             if (withChildren) foreach (ParticleSystem child in Children()) child.Stop(false);
-        }
-
-        public void Pause() {
-            playing = false;
         }
 
         public void Clear() { Clear(true); }

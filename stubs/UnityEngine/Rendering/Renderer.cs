@@ -9,15 +9,10 @@ namespace UnityEngine {
         [SerializeField] Material sharedMaterialValue;
         [NonSerialized] Material instanceMaterial;
         public int sortingOrder;
-        public string sortingLayerName = "Default";
 
         public bool enabled {
             get { return enabledValue; }
             set { enabledValue = value; }
-        }
-
-        public bool isVisible {
-            get { return enabledValue && gameObject.activeInHierarchy; }
         }
 
         /// The renderer's own copy of its material, made on first use as Unity does.
@@ -35,16 +30,6 @@ namespace UnityEngine {
         public Material sharedMaterial {
             get { return sharedMaterialValue; }
             set { sharedMaterialValue = value; instanceMaterial = null; }
-        }
-
-        public Material[] materials {
-            get { return new[] { material }; }
-            set { material = value.Length > 0 ? value[0] : null; }
-        }
-
-        public Material[] sharedMaterials {
-            get { return new[] { sharedMaterialValue }; }
-            set { sharedMaterial = value.Length > 0 ? value[0] : null; }
         }
 
         /// World bounds: the mesh's bounds moved by the transform, or a unit box at the object.
@@ -68,14 +53,11 @@ namespace UnityEngine {
     }
 
     public class SkinnedMeshRenderer : Renderer {
-        public Mesh sharedMesh;
     }
 
     public sealed class SpriteRenderer : Renderer {
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX;
-        public bool flipY;
     }
 
     public sealed class LineRenderer : Renderer {
@@ -109,33 +91,11 @@ namespace UnityEngine {
         public void SetPosition(int index, Vector3 position) {
             positions[index] = position;
         }
-
-        public Vector3 GetPosition(int index) {
-            return positions[index];
-        }
-
-        public void SetPositions(Vector3[] newPositions) {
-            positions = new List<Vector3>(newPositions);
-        }
-
-        public void SetColors(Color start, Color end) {
-            startColor = start;
-            endColor = end;
-        }
-
-        public void SetWidth(float start, float end) {
-            startWidth = start;
-            endWidth = end;
-        }
     }
 
     public sealed class TrailRenderer : Renderer {
         public float time = 5f;
         public float startWidth = 1f;
         public float endWidth = 1f;
-        public bool emitting = true;
-
-        public void Clear() {
-        }
     }
 }

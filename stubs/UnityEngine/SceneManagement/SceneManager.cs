@@ -15,8 +15,6 @@ namespace UnityEngine.SceneManagement {
 
         public string name { get { return sceneName; } }
         public int buildIndex { get { return sceneName == null ? -1 : index; } }
-        public bool isLoaded { get { return sceneName != null; } }
-        public bool IsValid() { return sceneName != null; }
 
         public static bool operator ==(Scene a, Scene b) { return a.sceneName == b.sceneName && a.index == b.index; }
         public static bool operator !=(Scene a, Scene b) { return !(a == b); }

@@ -3,10 +3,7 @@ namespace UnityEngine {
     public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
 
     public sealed class Canvas : Behaviour {
-        public RenderMode renderMode = RenderMode.ScreenSpaceOverlay;
         public int sortingOrder;
-        public float scaleFactor = 1f;
-        public Camera worldCamera;
     }
 
     public sealed class CanvasGroup : Behaviour {

@@ -8,11 +8,6 @@ namespace UnityEngine.UI {
     public class Graphic : UIBehaviour {
         public Color color = Color.white;
         public bool raycastTarget = true;
-        public Material material;
-
-        public RectTransform rectTransform {
-            get { return transform as RectTransform; }
-        }
 
         public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) {
             Color c = color;
@@ -30,12 +25,10 @@ namespace UnityEngine.UI {
         public Sprite sprite;
         public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
     }
 
     public class Text : MaskableGraphic {
         public string text = "";
-        public int fontSize = 14;
     }
 
     public class Selectable : UIBehaviour {
@@ -108,20 +101,12 @@ namespace UnityEngine.UI {
                 onValueChanged.Invoke(v);
             }
         }
-
-        public float normalizedValue {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, m_Value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
     }
 
     public class CanvasScaler : UIBehaviour {
         public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
 
-        public ScaleMode uiScaleMode;
         public Vector2 referenceResolution = new Vector2(800f, 600f);
-        public float matchWidthOrHeight;
-        public float scaleFactor = 1f;
     }
 
     public class GraphicRaycaster : UIBehaviour {
