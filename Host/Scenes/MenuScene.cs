@@ -79,8 +79,9 @@ namespace Host {
 
         #region Loading
         /// The loading block: its show and hide clips fade the block in and out (LoadingCurves stands
-        /// in for their curves), with the tip's text and image on it.
-        static void Loading() {
+        /// in for their curves), with the tip's text and image on it. The level scenes that cover
+        /// the view (the story's skip, the end of the last level) make the same one.
+        internal static void Loading() {
             Canvas canvas = Make.Canvas("Loading");
             canvas.sortingOrder = 10;
             GameObject go = canvas.gameObject;

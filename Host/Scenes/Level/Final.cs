@@ -7,7 +7,6 @@
 // score through. Art is absent: the legacy clips only
 // have lengths.
 using UnityEngine;
-using UnityEngine.UI;
 
 namespace Host {
     public static class Final {
@@ -48,7 +47,7 @@ namespace Host {
             // The sequence submits the score through both stores' managers, which only the menu makes.
             if (Object.FindObjectOfType<AndroidManager>() == null) Make.Object("AndroidManager", null, Vector3.zero, typeof(AndroidManager)).GetComponent<AndroidManager>().isAmazonBuild = true;
             if (Object.FindObjectOfType<IOSManager>() == null) Make.Object("IOSManager", null, Vector3.zero, typeof(IOSManager));
-            if (Object.FindObjectOfType<LoadingScreen>() == null) Loading();
+            if (Object.FindObjectOfType<LoadingScreen>() == null) MenuScene.Loading();
         }
 
         /// A vat a missile breaks: its break clip, glass sound, the collider missiles hit and the
@@ -100,57 +99,6 @@ namespace Host {
             credits.legacyAnimation.clip = new AnimationClip { name = "Credits", length = 4f };
             credits.legacyAnimation.AddClip(credits.legacyAnimation.clip, "Credits");
             credits.enabled = false;
-        }
-
-        /// The loading block as the menu makes it: its clips fade it in and out.
-        internal static void Loading() {
-            Canvas canvas = Make.Canvas("Loading");
-            canvas.sortingOrder = 10;
-            var loading = canvas.gameObject.AddComponent<LoadingScreen>();
-            loading.block = Make.UI("Block", canvas.transform, Vector2.zero, new Vector2(Screen.width, Screen.height), typeof(Image)).GetComponent<Image>();
-            loading.block.color = new Color(0f, 0f, 0f, 0f);
-            loading.blockAnimation = loading.block.gameObject.AddComponent<Animation>();
-            loading.blockAnimation.playAutomatically = false;
-            loading.showLoadingNinja = new AnimationClip { name = "ShowLoadingNinja", length = 0.5f };
-            loading.hideLoadingNinja = new AnimationClip { name = "HideLoadingNinja", length = 0.5f };
-            loading.blockAnimation.AddClip(loading.showLoadingNinja, loading.showLoadingNinja.name);
-            loading.blockAnimation.AddClip(loading.hideLoadingNinja, loading.hideLoadingNinja.name);
-            loading.block.gameObject.AddComponent<LoadingCurves>();
-            loading.loadCamera = Make.Object("LoadCamera", canvas.transform).AddComponent<Camera>();
-            loading.loadCamera.enabled = false;
-
-            var tips = canvas.gameObject.AddComponent<TipManager>();
-            tips.tipText = Make.Text("Tip", canvas.transform, new Vector2(0f, -300f));
-            tips.tipImage = Make.UI("TipImage", canvas.transform, new Vector2(0f, -150f), new Vector2(200f, 200f), typeof(Image)).GetComponent<Image>();
-            tips.showTime = 2f;
-            tips.tips = new Tip[0];
-            tips.tipText.enabled = false;
-            tips.tipImage.enabled = false;
-        }
-
-        /// Stands in for the loading block's show and hide clips, whose curves fade the block's alpha:
-        /// up over the show clip, down over the hide clip, and held where the last clip left it.
-        sealed class LoadingCurves : MonoBehaviour {
-            Animation clips;
-            Image block;
-
-            void Awake() {
-                clips = GetComponent<Animation>();
-                block = GetComponent<Image>();
-            }
-
-            void LateUpdate() {
-                LoadingScreen loading = GetComponentInParent<LoadingScreen>();
-                AnimationState show = clips[loading.showLoadingNinja.name];
-                AnimationState hide = clips[loading.hideLoadingNinja.name];
-                float alpha;
-                if (show.enabled) alpha = show.normalizedTime;
-                else if (hide.enabled) alpha = 1f - hide.normalizedTime;
-                else alpha = clips.clip == loading.showLoadingNinja ? 1f : 0f;
-                Color c = block.color;
-                c.a = alpha;
-                block.color = c;
-            }
         }
     }
 }

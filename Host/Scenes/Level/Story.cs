@@ -10,7 +10,7 @@ namespace Host {
     public static class Story {
         public static void Build(Level level) {
             if (!level.Holds("story")) return;
-            if (Object.FindObjectOfType<LoadingScreen>() == null) Final.Loading();
+            if (Object.FindObjectOfType<LoadingScreen>() == null) MenuScene.Loading();
 
             Canvas canvas = Make.Canvas("Story");
             canvas.sortingOrder = 4;
