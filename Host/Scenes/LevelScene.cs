@@ -40,7 +40,7 @@ namespace Host {
             "",
             "guards noise doors tutorial ghost",
             "guards story robots stoptime",
-            "monument",
+            "monument dispatch",
             "final",
         };
 

@@ -33,7 +33,7 @@ namespace Game.Tests {
 
         /// Walks the current ninja to a point with the joystick: north is up on the screen and east
         /// right, the knob pushed further the further the point is, in short pushes until it is there.
-        static void WalkTo(int id, Vector3 point) {
+        internal static void WalkTo(int id, Vector3 point) {
             for (int i = 0; i < 60; i++) {
                 Vector3 way = point - Ninja(id).position;
                 way.y = 0f;

@@ -80,5 +80,45 @@ namespace Game.Tests {
             PlayerLoop.Seconds(1f);
             Assert.False(bubble.IsVisible);
         }
+
+        /// J21, the full dispatch sequence where the level runs it: each step's bubble shows once the
+        /// one before is done. Turquoise released, pink on the stepper, turquoise taken back from the
+        /// container, the lever pulled, and the group whole again.
+        [Fact]
+        public void J21_TheDispatchSequenceShowsEachStepsBubbleOnceThePlayerDidThePreviousStep() {
+            SceneManager.LoadScene(LevelScene.Name(4));
+            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            PlayerLoop.Seconds(0.5f);
+            var ninja = Singleton<SpeechBubbleTurcusNinja>.Instance;
+            var container = Singleton<SpeechBubbleContainer0>.Instance;
+            Text containerText = Commands.Find("Tutorial/BubbleContainer0/Text").GetComponent<Text>();
+            Assert.True(ninja.IsVisible);
+            Assert.Equal("Drag me away to release me", Commands.Find("Tutorial/BubbleTurcusNinja/Text").GetComponent<Text>().text);
+
+            Commands.Drag(Commands.Find("Area1"), new Vector2(1250f, 650f), 0f);
+            PlayerLoop.Seconds(1f);
+            Assert.False(ninja.IsVisible);
+            Assert.False(container.IsVisible);
+
+            // The step is done once the stepper's spark has reached its door and opened it.
+            DoorNoiseTests.WalkTo(0, Doors.StepperPosition);
+            PlayerLoop.Seconds(3f);
+            Assert.True(container.IsVisible);
+            Assert.Equal("Select me", containerText.text);
+
+            Commands.Click(Commands.Find("Container0"));
+            PlayerLoop.Seconds(1f);
+            Assert.False(container.IsVisible);
+
+            DoorNoiseTests.WalkTo(1, Doors.LeverPosition + new Vector3(1f, 0f, 1f));
+            Commands.Click(Commands.Find("ActionButton"));
+            PlayerLoop.Seconds(3f);
+            Assert.True(container.IsVisible);
+            Assert.Equal("Walk to me", containerText.text);
+
+            Commands.Drag(Commands.Find("Head0"), new Vector2(1560f, 330f), 0f);
+            PlayerLoop.Seconds(1f);
+            Assert.False(container.IsVisible);
+        }
     }
 }

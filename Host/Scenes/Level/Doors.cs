@@ -4,6 +4,8 @@
 // is pulled from its zone with the action button and switched by a missile hit on its target. The
 // number assigners give the doors and activators their IDs as the level's would. Each ninja gets
 // the part that knows the lever zone it stands in, with a small sensor under it that the zone sees.
+// Where the table says "dispatch", the dispatch tutorial's stepper and lever stand at the same spots
+// with one shared ID (3), opening one door, as the tutorial asks for both by that ID.
 // Art is absent: the door's animator is given its states here in place of the controller (Closed,
 // Opening, Opened, Closing, moved by the Open bool), and the open and close clips' events are raised
 // as Opened and Closed are entered; the lever's animator has Off and On.
@@ -15,6 +17,7 @@ namespace Host {
     public static class Doors {
         public const int StepperID = 1;
         public const int LeverID = 2;
+        public const int TutorialID = 3;
 
         public static readonly Vector3 StepperPosition = new Vector3(4f, 0f, -8f);
         public static readonly Vector3 StepperDoorPosition = new Vector3(12f, 0f, -8f);
@@ -23,17 +26,24 @@ namespace Host {
         public static readonly Vector3 LeverDoorPosition = new Vector3(-12f, 0f, -12f);
 
         public static void Build(Level level) {
-            if (!level.Holds("doors")) return;
+            if (!level.Holds("doors") && !level.Holds("dispatch")) return;
 
             Managers();
             Pool(level);
 
-            Door(level, "StepperDoor", StepperDoorPosition, StepperID);
-            Gate(level, "StepperGate", StepperGatePosition, StepperID);
-            Stepper(level, StepperPosition, StepperID);
+            if (level.Holds("doors")) {
+                Door(level, "StepperDoor", StepperDoorPosition, StepperID);
+                Gate(level, "StepperGate", StepperGatePosition, StepperID);
+                Stepper(level, StepperPosition, StepperID);
 
-            Door(level, "LeverDoor", LeverDoorPosition, LeverID);
-            Lever(level, LeverPosition, LeverID);
+                Door(level, "LeverDoor", LeverDoorPosition, LeverID);
+                Lever(level, LeverPosition, LeverID);
+            }
+            if (level.Holds("dispatch")) {
+                Door(level, "TutorialDoor", StepperDoorPosition, TutorialID);
+                Stepper(level, StepperPosition, TutorialID);
+                Lever(level, LeverPosition, TutorialID);
+            }
 
             ActionButton(level);
             for (int id = 0; id < 3; id++) {

@@ -1,18 +1,20 @@
-// The dispatch tutorial, where the table says "tutorial": the turquoise ninja's speech bubble and
+// The dispatch tutorials. Where the table says "tutorial": the turquoise ninja's speech bubble and
 // the first container's bubble over the HUD (each a legacy show and hide clip, its text and the
 // LocalizedTextDebug beside it, off), the dispatch hint's handle, and the release hint
 // (SequenceDispatchTutorial3) watching the lever (Doors' lever ID): while the level plays, no ninja
 // has been released, only the first checkpoint is on and the lever is off, the bubble asks, in the
-// player's language, to drag a ninja away; releasing one hides it. Art is absent: the clips only
-// have lengths. The full dispatch sequence (SequenceDispatchTutorial) needs a stepper and a lever
-// sharing one ID, which no level of the Host holds yet.
+// player's language, to drag a ninja away; releasing one hides it. Where it says "dispatch": the same
+// bubbles and the full dispatch sequence (SequenceDispatchTutorial), on once play starts, on
+// the stepper and the lever that share Doors' tutorial ID: release a ninja, stand on the stepper,
+// take turquoise out of the container, pull the lever, regroup. Art is absent: the clips only have
+// lengths.
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace Host {
     public static class Tutorial {
         public static void Build(Level level) {
-            if (!level.Holds("tutorial")) return;
+            if (!level.Holds("tutorial") && !level.Holds("dispatch")) return;
 
             Canvas canvas = Make.Canvas("Tutorial");
             canvas.sortingOrder = 3;
@@ -25,7 +27,13 @@ namespace Host {
             hint.handle = handle;
             hint.enabled = false;
 
-            Make.Object("ReleaseTutorial", level.root, LevelCore.SpawnPosition).AddComponent<SequenceDispatchTutorial3>().doorID = Doors.LeverID;
+            if (level.Holds("tutorial")) Make.Object("ReleaseTutorial", level.root, LevelCore.SpawnPosition).AddComponent<SequenceDispatchTutorial3>().doorID = Doors.LeverID;
+            if (level.Holds("dispatch")) {
+                var sequence = Make.Object("DispatchTutorial", level.root).AddComponent<SequenceDispatchTutorial>();
+                sequence.doorActivatorID = Doors.TutorialID;
+                sequence.enabled = false;
+                sequence.gameObject.AddComponent<StartWhenPlaying>().sequence = sequence;
+            }
         }
 
         static void Bubble<T>(Canvas canvas, string name, Vector2 position) where T : MonoBehaviour {
@@ -41,6 +49,18 @@ namespace Host {
             var bubble = (SpeechBubble<T>)(object)go.AddComponent<T>();
             bubble.showSpeechBubble = show;
             bubble.hideSpeechBubble = hide;
+        }
+
+        /// Stands in for what starts the dispatch sequence in the level: it is switched on once the
+        /// ninjas have landed and play has begun.
+        sealed class StartWhenPlaying : MonoBehaviour {
+            public SequenceDispatchTutorial sequence;
+
+            void Update() {
+                if (!Singleton<GameplayManager>.Instance.IsPlaying) return;
+                sequence.enabled = true;
+                enabled = false;
+            }
         }
     }
 }
