@@ -90,30 +90,19 @@ public class GameplayManager : Singleton<GameplayManager> {
 
 		// SPAWN: the camera moves onto the tube while it drops the ninjas; StartLevel turns itself
 		// off once its animation is complete.
-		Singleton<SmoothFollow>.Instance.Follow(GetSpawnPosition);
+		Singleton<MasterCamera>.Instance.FollowObject(GetSpawnPosition);
 		Singleton<StartLevel>.Instance.enabled = true;
 		while (Singleton<StartLevel>.Instance.enabled) {
 			yield return null;
 		}
 
 		// PLAY
-		Singleton<SmoothFollow>.Instance.Follow(GetNinjaPosition);
+		Singleton<MasterCamera>.Instance.FollowNinja();
 		isPlaying = true;
 	}
 
 	private Vector3 GetSpawnPosition() {
 		return Singleton<StartLevel>.Instance.Tf.position;
-	}
-
-	/// <summary>
-	/// Falls back to the world origin when there is no current ninja, so the camera always has a
-	/// target.
-	/// </summary>
-	private Vector3 GetNinjaPosition() {
-		if (Singleton<MinionManager>.Instance.CurrentMinionTransform != null) {
-			return Singleton<MinionManager>.Instance.CurrentMinionTransform.position;
-		}
-		return Vector3.zero;
 	}
 	#endregion
 
@@ -142,7 +131,7 @@ public class GameplayManager : Singleton<GameplayManager> {
 
 	private IEnumerator LevelCompleteRoutine() {
 		// WALK NINJAS TO THEIR SPOTS IN THE GOAL TUBE
-		Singleton<SmoothFollow>.Instance.Follow(GetGoalPosition);
+		Singleton<MasterCamera>.Instance.FollowObject(GetGoalPosition);
 		Singleton<MinionManager>.Instance.EndLevelNinjas(true);
 		while (!AreNinjasInPosition()) {
 			yield return null;
@@ -194,7 +183,7 @@ public class GameplayManager : Singleton<GameplayManager> {
 		}
 
 		if (showMurderedPosition) {
-			Singleton<SmoothFollow>.Instance.Follow(GetMurderedMinionPosition);
+			Singleton<MasterCamera>.Instance.MoveToMurderedPosition();
 		}
 
 		StartCoroutine(RestartRoutine(instant, killType));
@@ -221,14 +210,9 @@ public class GameplayManager : Singleton<GameplayManager> {
 		while (Singleton<CheckpointManager>.Instance.IsSpawning()) {
 			yield return null;
 		}
-		Singleton<SmoothFollow>.Instance.Follow(GetNinjaPosition);
+		Singleton<MasterCamera>.Instance.FollowNinja();
 		isRestarting = false;
 		isPlaying = true;
-	}
-
-
-	private Vector3 GetMurderedMinionPosition() {
-		return Singleton<MinionManager>.Instance.MurderedMinionPosition;
 	}
 	#endregion
 
