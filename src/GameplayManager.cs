@@ -4,11 +4,13 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 
 /// <summary>
-/// Runs a level from its start to its end. It begins with the intro shot, the camera zooming in
-/// toward the spawn tube, then the camera moves onto the tube while it drops the ninjas and play
-/// starts, following the current ninja. While playing, the level time counts in game time. The end
+/// Runs a level from its start to its end. It begins, once the level's story (if it opens with one)
+/// has played or been skipped, with the intro shot, the camera zooming in toward the spawn tube,
+/// then the camera moves onto the tube while it drops the ninjas and play starts, following the
+/// current ninja. While playing, the level time counts in game time. The end
 /// comes once: the progress is saved, the ninjas walk to their spots in the goal tube, the tube
-/// takes them, and the times panel shows. A restart reloads the level.
+/// takes them, and the times panel shows. A death respawns the ninjas at their checkpoints; a manual
+/// restart reloads the level.
 /// </summary>
 public class GameplayManager : Singleton<GameplayManager> {
 	/// <summary>
@@ -78,6 +80,17 @@ public class GameplayManager : Singleton<GameplayManager> {
 
 	#region Level begin
 	private IEnumerator LevelBeginRoutine() {
+		// STORY: a level that opens with a story waits until it has played or been skipped, then
+		// lifts the loading block a skip left over the view.
+		if (Singleton<StoryScene>.Exists) {
+			while (Singleton<StoryScene>.Instance.IsPlayingAnimation) {
+				yield return null;
+			}
+		}
+		if (Singleton<LoadingScreen>.Exists) {
+			Singleton<LoadingScreen>.Instance.Hide();
+		}
+
 		// INTRO SHOT: the camera stays where the level placed it and zooms in toward the spawn tube.
 		Singleton<ZoomIn>.Instance.Enable(ZoomAction.ZoomIn, Singleton<StartLevel>.Instance.Tf);
 		float introTimeCnt = 0f;

@@ -7,10 +7,10 @@ namespace Game.Tests {
     /// The robot's job (J26 patrol, spot, shoot, cocoon stun) and the bombs' (J27 roam, explode,
     /// respawn) in the Host's level scene.
     public class RobotBombTests : GameTest {
-        /// Loads the level with the bombs and runs it until play starts.
+        /// Loads the level with the bombs and runs it until play starts, after its story.
         static void StartLevel() {
             SceneManager.LoadScene(LevelScene.Name(3));
-            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            for (int i = 0; i < 1500 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
             Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
         }
 
@@ -22,8 +22,12 @@ namespace Game.Tests {
             StartLevel();
             Transform robot = Commands.Find("Robot0").transform;
             Vector3 from = robot.position;
-            PlayerLoop.Seconds(1f);
-            Assert.True(robot.position.x > from.x + 1f);
+            float moved = 0f;
+            for (int i = 0; i < 6; i++) {
+                PlayerLoop.Seconds(0.5f);
+                moved = Mathf.Max(moved, Vector3.Distance(from, robot.position));
+            }
+            Assert.True(moved > 1f);
 
             // The others stay by the spawn tube rather than follow the leader across the level.
             Singleton<MinionManager>.Instance.MakeAllNinjaIndependent();

@@ -11,6 +11,8 @@ namespace Game.Tests {
         static void StartLevel(int index = 1) {
             SceneManager.LoadScene(LevelScene.Name(index));
             PlayerLoop.Seconds(8f);
+            // A level that opens with a story starts play after it.
+            for (int i = 0; i < 900 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
             Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
         }
 

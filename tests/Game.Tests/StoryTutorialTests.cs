@@ -38,7 +38,7 @@ namespace Game.Tests {
 
         /// J20: the story plays the comic, then the commercial with its subtitles in turn; a hold on
         /// skip shorter than its fill does nothing, a full one skips the story behind the loading
-        /// block.
+        /// block, which lifts as the level begins.
         [Fact]
         public void J20_TheStoryStepsThroughItsSequenceAndAFullHoldSkipsIt() {
             SceneManager.LoadScene(LevelScene.Name(3));
@@ -54,11 +54,23 @@ namespace Game.Tests {
             PlayerLoop.Seconds(1f);
             Assert.True(story.enabled);
 
-            Commands.Hold(Commands.Find("Story/Skip"), 4.5f);
-            PlayerLoop.Seconds(1.5f);
+            // A full hold, during the story's own animation, covers the view and stops the story;
+            // then the block lifts and the level begins.
+            Assert.True(story.IsPlayingAnimation);
+            Commands.Hold(Commands.Find("Story/Skip"), 4.2f);
+            bool covered = false;
+            for (int i = 0; i < 120 && story.enabled; i++) {
+                covered |= Singleton<LoadingScreen>.Instance.IsCompletelyBlocking;
+                PlayerLoop.Frame();
+            }
+            covered |= Singleton<LoadingScreen>.Instance.IsCompletelyBlocking;
+            Assert.True(covered);
             Assert.False(story.enabled);
             Assert.False(story.IsPlayingAnimation);
-            Assert.True(Singleton<LoadingScreen>.Instance.IsCompletelyBlocking);
+            Assert.False(Singleton<GameplayManager>.Instance.IsPlaying);
+            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
+            Assert.False(Singleton<LoadingScreen>.Instance.IsBlocking);
         }
 
         /// J21: once the leader has walked past the first checkpoint with no ninja released and the

@@ -24,7 +24,7 @@ namespace Host {
 
             GameObject go = Make.Object("StoryScene", level.root);
             go.SetActive(false);
-            Clip(go.AddComponent<Animation>(), "Story", 2f);
+            Clip(go.AddComponent<Animation>(), "Story", 6f);
             Make.Object("StoryCamera", go.transform).AddComponent<Camera>().enabled = false;
 
             GameObject comicObject = Make.Object("Comic", go.transform);
