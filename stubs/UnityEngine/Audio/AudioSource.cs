@@ -26,7 +26,7 @@ namespace UnityEngine {
     }
 
     public sealed class AudioSource : Behaviour, IEngineUpdate {
-        public AudioClip clip;
+        [SerializeField] AudioClip clipValue;
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop;
@@ -39,6 +39,15 @@ namespace UnityEngine {
 
         public bool isPlaying {
             get { return playing && !paused && scheduledAt < 0; }
+        }
+
+        /// As in Unity, giving a playing source another clip stops it.
+        public AudioClip clip {
+            get { return clipValue; }
+            set {
+                if (value != clipValue) Stop();
+                clipValue = value;
+            }
         }
 
         public float time {
