@@ -75,7 +75,7 @@ namespace Game.Tests {
 
         /// J21: once the leader has walked past the first checkpoint with no ninja released and the
         /// lever off, the turquoise ninja's bubble asks, in the player's language, to drag a ninja
-        /// away; releasing one from the wheel hides it.
+        /// away; releasing one from the wheel hides it. The input hint on the way pops up, then goes.
         [Fact]
         public void J21_TheReleaseBubbleShowsItsTextUntilANinjaIsReleased() {
             SceneManager.LoadScene(LevelScene.Name(2));
@@ -83,7 +83,10 @@ namespace Game.Tests {
             var bubble = Singleton<SpeechBubbleTurcusNinja>.Instance;
             Assert.False(bubble.IsVisible);
 
+            // Walking past the input hint's trigger pops the hint up.
+            GameObject hint = Commands.Find("Tutorial/InputHint");
             Commands.Drag(Commands.Find("HUD/MinionControl/JoystickBase/Joystick"), new Vector2(260f, 340f), 1f);
+            Assert.True(hint.activeSelf);
             PlayerLoop.Frames(20);
             Assert.True(bubble.IsVisible);
             Assert.Equal("Drag me away to release me", Commands.Find("Tutorial/BubbleTurcusNinja/Text").GetComponent<Text>().text);
@@ -91,6 +94,7 @@ namespace Game.Tests {
             Commands.Drag(Commands.Find("Area0"), new Vector2(1250f, 650f), 0f);
             PlayerLoop.Seconds(1f);
             Assert.False(bubble.IsVisible);
+            Assert.False(hint.activeSelf);
         }
 
         /// J21, the full dispatch sequence where the level runs it: each step's bubble shows once the

@@ -3,7 +3,8 @@
 // LocalizedTextDebug beside it, off), the dispatch hint's handle, and the release hint
 // (SequenceDispatchTutorial3) watching the lever (Doors' lever ID): while the level plays, no ninja
 // has been released, only the first checkpoint is on and the lever is off, the bubble asks, in the
-// player's language, to drag a ninja away; releasing one hides it. Where it says "dispatch": the same
+// player's language, to drag a ninja away; releasing one hides it; and the input hint's popup, shown
+// once as a ninja first walks into its trigger ahead of the tube. Where it says "dispatch": the same
 // bubbles and the full dispatch sequence (SequenceDispatchTutorial), on once play starts, on
 // the stepper and the lever that share Doors' tutorial ID: release a ninja, stand on the stepper,
 // take turquoise out of the container, pull the lever, regroup. Art is absent: the clips only have
@@ -13,6 +14,9 @@ using UnityEngine.UI;
 
 namespace Host {
     public static class Tutorial {
+        /// Where the input hint's trigger stands from the spawn tube.
+        public static readonly Vector3 InputHintOffset = new Vector3(0f, 0f, 3.5f);
+
         public static void Build(Level level) {
             if (!level.Holds("tutorial") && !level.Holds("dispatch")) return;
 
@@ -27,13 +31,39 @@ namespace Host {
             hint.handle = handle;
             hint.enabled = false;
 
-            if (level.Holds("tutorial")) Make.Object("ReleaseTutorial", level.root, LevelCore.SpawnPosition).AddComponent<SequenceDispatchTutorial3>().doorID = Doors.LeverID;
+            if (level.Holds("tutorial")) {
+                Make.Object("ReleaseTutorial", level.root, LevelCore.SpawnPosition).AddComponent<SequenceDispatchTutorial3>().doorID = Doors.LeverID;
+                InputHint(level, canvas);
+            }
             if (level.Holds("dispatch")) {
                 var sequence = Make.Object("DispatchTutorial", level.root).AddComponent<SequenceDispatchTutorial>();
                 sequence.doorActivatorID = Doors.TutorialID;
                 sequence.enabled = false;
                 sequence.gameObject.AddComponent<StartWhenPlaying>().sequence = sequence;
             }
+        }
+
+        /// The input hint: a popup handle whose clip plays once when a ninja first walks into the
+        /// trigger a few steps ahead of the spawn tube; it shows only once.
+        static void InputHint(Level level, Canvas canvas) {
+            GameObject handle = Make.UI("InputHint", canvas.transform, new Vector2(0f, -200f), new Vector2(300f, 150f), typeof(Image));
+            handle.SetActive(false);
+            var manager = canvas.gameObject.AddComponent<InputTutorialManager>();
+            manager.handle = handle;
+            manager.legacyAnimation = canvas.gameObject.AddComponent<Animation>();
+            manager.legacyAnimation.playAutomatically = false;
+            manager.legacyAnimation.clip = new AnimationClip { name = "InputHint", length = 1.5f };
+            manager.legacyAnimation.AddClip(manager.legacyAnimation.clip, manager.legacyAnimation.clip.name);
+            manager.enabled = false;
+
+            GameObject go = Make.Object("InputTutorial", level.root, LevelCore.SpawnPosition + InputHintOffset);
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(4f, 2f, 1f);
+            box.isTrigger = true;
+            var input = go.AddComponent<InputTutorial>();
+            input.showOnlyOnce = true;
+            input.enabled = false;
         }
 
         static void Bubble<T>(Canvas canvas, string name, Vector2 position) where T : MonoBehaviour {
