@@ -99,7 +99,8 @@ namespace Game.Tests {
 
         /// J21, the full dispatch sequence where the level runs it: each step's bubble shows once the
         /// one before is done. Turquoise released, pink on the stepper, turquoise taken back from the
-        /// container, the lever pulled, and the group whole again.
+        /// container, the lever pulled, and the group whole again. It stays in the dock, whose slot
+        /// runs it again.
         [Fact]
         public void J21_TheDispatchSequenceShowsEachStepsBubbleOnceThePlayerDidThePreviousStep() {
             SceneManager.LoadScene(LevelScene.Name(4));
@@ -110,6 +111,9 @@ namespace Game.Tests {
             Text containerText = Commands.Find("Tutorial/BubbleContainer0/Text").GetComponent<Text>();
             Assert.True(ninja.IsVisible);
             Assert.Equal("Drag me away to release me", Commands.Find("Tutorial/BubbleTurcusNinja/Text").GetComponent<Text>().text);
+            var slot = Commands.Find("Dock/Slot0").GetComponent<DockStickyTutorial>();
+            Assert.True(slot.enabled);
+            Assert.Equal(1, Singleton<TutorialManager>.Instance.StickyTutorialCount);
 
             Commands.Drag(Commands.Find("Area1"), new Vector2(1250f, 650f), 0f);
             PlayerLoop.Seconds(1f);
@@ -135,6 +139,11 @@ namespace Game.Tests {
             Commands.Drag(Commands.Find("Head0"), new Vector2(1560f, 330f), 0f);
             PlayerLoop.Seconds(1f);
             Assert.False(container.IsVisible);
+
+            // A press on its dock slot runs the tutorial again from its first step.
+            Commands.Click(slot.gameObject);
+            PlayerLoop.Seconds(0.5f);
+            Assert.True(ninja.IsVisible);
         }
     }
 }

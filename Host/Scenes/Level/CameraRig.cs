@@ -244,7 +244,8 @@ namespace Host {
 
             var freeze = hud.gameObject.AddComponent<FreezeManager>();
             // The dock of sticky tutorials, which the freeze hides and shows again, and the tutorial
-            // manager counting what is docked: made here, empty, when the level has no tutorials.
+            // manager counting what is docked: made here empty; a level with a sticky tutorial gives
+            // the dock its slots.
             if (UnityEngine.Object.FindObjectOfType<DockManager>() == null) {
                 Make.UI("Dock", hud, new Vector2(0f, 460f), new Vector2(600f, 100f)).AddComponent<DockManager>().dockStickyTutorial = new DockStickyTutorial[0];
             }

@@ -5,9 +5,10 @@
 // has been released, only the first checkpoint is on and the lever is off, the bubble asks, in the
 // player's language, to drag a ninja away; releasing one hides it; and the input hint's popup, shown
 // once as a ninja first walks into its trigger ahead of the tube. Where it says "dispatch": the same
-// bubbles and the full dispatch sequence (SequenceDispatchTutorial), on once play starts, on
-// the stepper and the lever that share Doors' tutorial ID: release a ninja, stand on the stepper,
-// take turquoise out of the container, pull the lever, regroup. Art is absent: the clips only have
+// bubbles and the full dispatch sequence (SequenceDispatchTutorial) on the stepper and the lever
+// that share Doors' tutorial ID: release a ninja, stand on the stepper, take turquoise out of the
+// container, pull the lever, regroup. It is a sticky tutorial, started once play starts: it takes
+// a slot of the HUD's dock, which runs it again on a press. Art is absent: the clips only have
 // lengths.
 using UnityEngine;
 using UnityEngine.UI;
@@ -39,7 +40,14 @@ namespace Host {
                 var sequence = Make.Object("DispatchTutorial", level.root).AddComponent<SequenceDispatchTutorial>();
                 sequence.doorActivatorID = Doors.TutorialID;
                 sequence.enabled = false;
-                sequence.gameObject.AddComponent<StartWhenPlaying>().sequence = sequence;
+                // A sticky tutorial: it takes the dock's first slot as play starts, and a press on
+                // the slot runs the sequence again from its first step.
+                var sticky = sequence.gameObject.AddComponent<StickyTutorial>();
+                sticky.tutorial = sequence;
+                sticky.dockSprite = Make.Sprite("DispatchTutorial");
+                sticky.enabled = false;
+                sequence.gameObject.AddComponent<StartWhenPlaying>().sticky = sticky;
+                Dock();
             }
         }
 
@@ -81,14 +89,32 @@ namespace Host {
             bubble.hideSpeechBubble = hide;
         }
 
-        /// Stands in for what starts the dispatch sequence in the level: it is switched on once the
+        /// The HUD's dock (the camera rig makes it empty) gets three slots for sticky tutorials,
+        /// hidden until a tutorial takes one.
+        static void Dock() {
+            DockManager dock = Object.FindObjectOfType<DockManager>();
+            dock.dockStickyTutorial = new DockStickyTutorial[3];
+            for (int i = 0; i < 3; i++) {
+                GameObject go = Make.UI("Slot" + i, dock.transform, new Vector2(-120f + 120f * i, 0f), new Vector2(100f, 100f), typeof(Image), typeof(Button));
+                var slot = go.AddComponent<DockStickyTutorial>();
+                slot.rectTransform = go.GetComponent<RectTransform>();
+                slot.button = go.GetComponent<Button>();
+                slot.image = go.GetComponent<Image>();
+                slot.id = i;
+                slot.highLight = Make.UI("Highlight", go.transform, Vector2.zero, new Vector2(110f, 110f), typeof(Image), typeof(Button)).GetComponent<Button>();
+                slot.enabled = false;
+                dock.dockStickyTutorial[i] = slot;
+            }
+        }
+
+        /// Stands in for what starts the dispatch tutorial in the level: it is switched on once the
         /// ninjas have landed and play has begun.
         sealed class StartWhenPlaying : MonoBehaviour {
-            public SequenceDispatchTutorial sequence;
+            public StickyTutorial sticky;
 
             void Update() {
                 if (!Singleton<GameplayManager>.Instance.IsPlaying) return;
-                sequence.enabled = true;
+                sticky.enabled = true;
                 enabled = false;
             }
         }
