@@ -183,13 +183,7 @@ namespace Host {
             laser.coreKill = true;
 
             go.AddComponent<DebugGuard>();
-            var visual = go.AddComponent<VisualEnemy>();
-            visual.particlePosition = elementPosition;
-            visual.hideRendererAfterSeconds = 0.3f;
-            visual.showRendererAfterSeconds = 0.3f;
-            visual.baseCollider = body;
-            visual.hideMeshRenderers = true;
-            visual.alterColliderState = true;
+            Visual(go, elementPosition, body);
             go.AddComponent<Seeker>();
             go.AddComponent<VisualPathGuard>();
             var xRay = Disabled(go.AddComponent<XRayControl>());
@@ -343,6 +337,17 @@ namespace Host {
                 items[items.Length - 1] = stain;
             }
             AddPrefabs(level.effectsPool, items);
+        }
+
+        /// How an enemy fades in and out with the pooled puffs: renderers and body switched 0.3 s in.
+        internal static void Visual(GameObject go, Transform particlePosition, Collider body) {
+            var visual = go.AddComponent<VisualEnemy>();
+            visual.particlePosition = particlePosition;
+            visual.hideRendererAfterSeconds = 0.3f;
+            visual.showRendererAfterSeconds = 0.3f;
+            visual.baseCollider = body;
+            visual.hideMeshRenderers = true;
+            visual.alterColliderState = true;
         }
 
         static T Effect<T>(string name, Transform parent) where T : ObjectPoolItem {

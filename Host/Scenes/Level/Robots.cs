@@ -219,13 +219,7 @@ namespace Host {
             touchSphere.radius = 1f;
             touch.AddComponent<TriggerProximityRobot>().detectionRobot = detection;
 
-            var show = go.AddComponent<VisualEnemy>();
-            show.particlePosition = elementPosition;
-            show.hideRendererAfterSeconds = 0.3f;
-            show.showRendererAfterSeconds = 0.3f;
-            show.baseCollider = body;
-            show.hideMeshRenderers = true;
-            show.alterColliderState = true;
+            Guards.Visual(go, elementPosition, body);
 
             Audio.AddRobotSounds(go);
             return control;
