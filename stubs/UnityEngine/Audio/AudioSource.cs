@@ -110,10 +110,6 @@ namespace UnityEngine.Audio {
         internal AudioMixerSnapshot CurrentSnapshot { get { return currentSnapshot; } }
     }
 
-    public class AudioMixerGroup : Object {
-        public AudioMixer audioMixer;
-    }
-
     public class AudioMixerSnapshot : Object {
         public AudioMixer audioMixer;
         internal static AudioMixerSnapshot lastTransition;

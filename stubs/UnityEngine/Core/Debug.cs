@@ -6,7 +6,6 @@ namespace UnityEngine {
     public enum LogType { Error = 0, Assert = 1, Warning = 2, Log = 3, Exception = 4 }
 
     public static class Debug {
-
         internal static void Write(LogType type, object message) {
             string text = (message == null ? "Null" : message.ToString()).Replace("\r", "").Replace("\n", " ");
             Console.Out.WriteLine(type + ": " + text);

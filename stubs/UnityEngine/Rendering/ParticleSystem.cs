@@ -2,23 +2,11 @@
 // duration, and is alive while it plays or within its lifetime after.
 namespace UnityEngine {
     public sealed class ParticleSystem : Component, IEngineUpdate {
-        public struct MainModule {
-            readonly ParticleSystem system;
-            internal MainModule(ParticleSystem system) { this.system = system; }
-            public float duration { get { return system.duration; } set { system.duration = value; } }
-        }
-
-        public struct EmissionModule {
-            readonly ParticleSystem system;
-            internal EmissionModule(ParticleSystem system) { this.system = system; }
-        }
-
         public float duration = 1f;
         public bool loop;
         public float startLifetime = 1f;
         public Color startColor = Color.white;
         public bool playOnAwake = true;
-        [System.NonSerialized] bool emitting = true;
         [System.NonSerialized] bool playing;
         [System.NonSerialized] float playTime;
         [System.NonSerialized] float stoppedAt = -1f;

@@ -1,7 +1,5 @@
 // Stand-in for Unity's UnityEngine.Canvas and UnityEngine.CanvasGroup: switches and values kept as data.
 namespace UnityEngine {
-    public enum RenderMode { ScreenSpaceOverlay = 0, ScreenSpaceCamera = 1, WorldSpace = 2 }
-
     public sealed class Canvas : Behaviour {
         public int sortingOrder;
     }

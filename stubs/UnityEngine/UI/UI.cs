@@ -104,8 +104,6 @@ namespace UnityEngine.UI {
     }
 
     public class CanvasScaler : UIBehaviour {
-        public enum ScaleMode { ConstantPixelSize = 0, ScaleWithScreenSize = 1, ConstantPhysicalSize = 2 }
-
         public Vector2 referenceResolution = new Vector2(800f, 600f);
     }
 
