@@ -19,11 +19,9 @@ namespace Game.Tests {
         }
 
         /// Starts the program anew on the same data folder: nothing survives but the files, and the
-        /// splash has not been shown in this run (SplashScreen keeps that in a static; it is named
-        /// here by name until it is in the game's build).
+        /// splash has not been shown in this run (SplashScreen keeps that in a private static).
         static void Start() {
-            System.Type splash = typeof(DataManager).Assembly.GetType("SplashScreen");
-            if (splash != null) splash.GetField("isSplashShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
+            typeof(SplashScreen).GetField("isSplashShown", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
             PlayerLoop.Reset();
             Scenes.Register();
             SceneManager.LoadScene(Scenes.Menu);

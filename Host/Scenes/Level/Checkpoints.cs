@@ -46,7 +46,6 @@ namespace Host {
             animator.DefineState("SpawnCheckpoint", 1f);
             animator.DefineTransition(null, "Enabled", true, "SpawnCheckpoint");
             animator.enabled = false;
-            go.AddComponent<RestartOnEnable>().animator = animator;
 
             var checkpoint = go.AddComponent<GenericCheckpoint>();
             checkpoint.id = id;
@@ -131,22 +130,8 @@ namespace Host {
             death.fallTime = 1f;
             death.enabled = false;
 
-            // FallSpawnNinja is not in the game's build until FreezeManager is; it is added by name
-            // once it is built.
-            System.Type fallSpawn = typeof(DeathMinion).Assembly.GetType("FallSpawnNinja");
-            if (fallSpawn != null) ((Behaviour)ninja.AddComponent(fallSpawn)).enabled = false;
+            ninja.AddComponent<FallSpawnNinja>().enabled = false;
         }
         #endregion
-
-        /// Stands in for the animator resetting when it is switched off: Unity starts a re-enabled
-        /// Animator from its entry state, while the stand-in keeps the state it had, so a second
-        /// respawn at the same checkpoint would find SpawnCheckpoint complete at once.
-        sealed class RestartOnEnable : MonoBehaviour {
-            public Animator animator;
-
-            void LateUpdate() {
-                if (!animator.enabled) animator.Rebind();
-            }
-        }
     }
 }

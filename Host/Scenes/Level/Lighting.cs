@@ -7,7 +7,6 @@
 // a flag starting at a random moment and a banner playing its legacy clip under DYNAMIC). The HUD's
 // PauseWorld and ResumeWorld buttons are the scene's wiring to AnimatorManager, which no game script
 // calls. The ninjas' own visuals come from AddNinjaVisuals.
-using System;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Rendering;
@@ -109,14 +108,11 @@ namespace Host {
             Invoke(projector, "CalculateStartPoints");
         }
 
-        /// The snow over the level, shown until a scripted moment fades it. Added by name: Snow is
-        /// not in the game's build until MasterCamera is.
+        /// The snow over the level, shown until a scripted moment fades it.
         static void Snow(Level level) {
-            Type type = Type("Snow");
-            if (type == null) return;
             GameObject go = Make.Object("Snow", level.root, new Vector3(0f, 8f, 2f));
             go.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("Snow");
-            Set(go.AddComponent(type), "fadeTime", 2f);
+            go.AddComponent<Snow>().fadeTime = 2f;
         }
         #endregion
 
@@ -157,9 +153,9 @@ namespace Host {
         #region Ninjas
         /// A ninja's visuals, for the ninja builder to call with the ninja and its id: the trails
         /// (TrailMinion with two trail renderers), and VisualMinion on the body with the id's base,
-        /// ghost and dash materials and its x-ray and glow fades (added by name until it is in the
-        /// game's build). The body's renderer is the ninja's SkinnedMeshRenderer, made here under its
-        /// Body if the ninja has none; its collider's bounds are what the x-ray tests against walls.
+        /// ghost and dash materials and its x-ray and glow fades. The body's renderer is the ninja's
+        /// SkinnedMeshRenderer, made here under its Body if the ninja has none; its collider's bounds
+        /// are what the x-ray tests against walls.
         public static void AddNinjaVisuals(GameObject ninja, int id) {
             var trails = new TrailRenderer[2];
             for (int i = 0; i < 2; i++) trails[i] = Make.Add<TrailRenderer>("Trail" + i, ninja.transform, new Vector3(i == 0 ? -0.3f : 0.3f, 1f, 0f));
@@ -168,55 +164,45 @@ namespace Host {
             trail.trailTime = 0.4f;
             trail.disableTime = 0.3f;
 
-            Type type = Type("VisualMinion");
-            if (type == null) return;
             if (ninja.GetComponentInChildren<SkinnedMeshRenderer>() == null) {
                 Transform body = ninja.transform.Find("Body");
                 Make.Add<SkinnedMeshRenderer>("Skin", body != null ? body : ninja.transform);
             }
-            Component visual = ninja.AddComponent(type);
-            Set(visual, "baseMaterial", Materials(type, "BaseMaterial", "Base", 0.3f));
-            Set(visual, "ghostMaterial", Materials(type, "GhostMaterial", "Ghost", 0.3f));
-            Set(visual, "dashMaterial", Materials(type, "DashMaterial", "Dash", 0.3f));
-            Set(visual, "xRayThickness", new FadeableGraphicsFloatLEGACY { fadeTime = 0.3f });
-            Set(visual, "illuminance", new FadeableGraphicsFloatLEGACY { fadeTime = 0.2f });
-            Set(visual, "xRaySmoothness", new FadeableGraphicsSingleFloat { fadeTime = 0.3f });
-            SetSerialized(Get(visual, "illuminance"), "deselectedValue", 0.6f);
-            SetSerialized(Get(visual, "xRayThickness"), "deselectedValue", 0.5f);
-            Set(visual, "particlePosition", ninja.transform);
-            Set(visual, "boundsCollider", ninja.GetComponent<Collider>());
-            Set(visual, "rendererToCameraMask", (LayerMask)(~0));
+            var visual = ninja.AddComponent<VisualMinion>();
+            Material[] materials = Materials("Base", 0.3f);
+            visual.baseMaterial = new VisualMinion.BaseMaterial { pink = materials[0], yellow = materials[1], turcus = materials[2] };
+            materials = Materials("Ghost", 0.3f);
+            visual.ghostMaterial = new VisualMinion.GhostMaterial { pink = materials[0], yellow = materials[1], turcus = materials[2] };
+            materials = Materials("Dash", 0.3f);
+            visual.dashMaterial = new VisualMinion.DashMaterial { pink = materials[0], yellow = materials[1], turcus = materials[2] };
+            visual.xRayThickness = new FadeableGraphicsFloatLEGACY { fadeTime = 0.3f };
+            visual.illuminance = new FadeableGraphicsFloatLEGACY { fadeTime = 0.2f };
+            visual.xRaySmoothness = new FadeableGraphicsSingleFloat { fadeTime = 0.3f };
+            SetSerialized(visual.illuminance, "deselectedValue", 0.6f);
+            SetSerialized(visual.xRayThickness, "deselectedValue", 0.5f);
+            visual.particlePosition = ninja.transform;
+            visual.boundsCollider = ninja.GetComponent<Collider>();
+            visual.rendererToCameraMask = ~0;
         }
 
-        /// One VisualMinion material set (pink, yellow, turcus): grey-tinted, with the x-ray floats.
-        static object Materials(Type visual, string setName, string prefix, float thickness) {
-            object set = Activator.CreateInstance(visual.GetNestedType(setName));
-            foreach (string colour in new[] { "pink", "yellow", "turcus" }) {
-                Material material = Make.Material(prefix + char.ToUpper(colour[0]) + colour.Substring(1));
-                material.SetColor("_Color", Color.white);
-                material.SetFloat("_XrayThickness", thickness);
-                material.SetFloat("_XraySmoothness", 0.4f);
-                set.GetType().GetField(colour).SetValue(set, material);
+        /// One VisualMinion material set (pink, yellow, turcus, in that order): grey-tinted, with
+        /// the x-ray floats.
+        static Material[] Materials(string prefix, float thickness) {
+            var set = new Material[3];
+            string[] colours = { "Pink", "Yellow", "Turcus" };
+            for (int i = 0; i < 3; i++) {
+                set[i] = Make.Material(prefix + colours[i]);
+                set[i].SetColor("_Color", Color.white);
+                set[i].SetFloat("_XrayThickness", thickness);
+                set[i].SetFloat("_XraySmoothness", 0.4f);
             }
             return set;
         }
         #endregion
 
         #region Reflection
-        static Type Type(string name) {
-            return typeof(LightingManager).Assembly.GetType(name);
-        }
-
         static void Invoke(object target, string method) {
             target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-        }
-
-        static object Get(object target, string field) {
-            return target.GetType().GetField(field).GetValue(target);
-        }
-
-        static void Set(object target, string field, object value) {
-            target.GetType().GetField(field).SetValue(target, value);
         }
 
         static void SetSerialized(object target, string field, object value) {
