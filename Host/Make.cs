@@ -1,6 +1,7 @@
 // Helpers for the scene builders: objects with components under a parent, screen-space UI, and blank
 // placeholder art (sprites, materials and clips with names and lengths, nothing to draw or hear).
 using System;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -87,6 +88,25 @@ namespace Host {
             source.clip = clip;
             source.playOnAwake = playOnAwake;
             return source;
+        }
+        #endregion
+
+        #region Inspector values
+        /// Sets a private [SerializeField] field, declared on the object's class or a base, as the
+        /// inspector does.
+        public static void SetSerialized(object target, string field, object value) {
+            for (Type t = target.GetType(); t != null; t = t.BaseType) {
+                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+                if (f != null) {
+                    f.SetValue(target, value);
+                    return;
+                }
+            }
+        }
+
+        /// Calls a private method, as the inspector's context menu or a clip's event does.
+        public static void Invoke(object target, string method) {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
         }
         #endregion
     }

@@ -4,7 +4,6 @@
 // wake them: the data, the audio and the music first, as the title reads them when it wakes.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Audio;
 using UnityEngine.UI;
@@ -233,8 +232,8 @@ namespace Host {
         static GameObject Panel(string name, Transform parent, int row, int column, Vector2 position) {
             GameObject go = Make.UI(name, parent, position, new Vector2(Screen.width, Screen.height));
             var panel = go.AddComponent<PanelMenu>();
-            SetSerialized(panel, "rowPosition", row);
-            SetSerialized(panel, "columnPosition", column);
+            Make.SetSerialized(panel, "rowPosition", row);
+            Make.SetSerialized(panel, "columnPosition", column);
             return go;
         }
         #endregion
@@ -312,9 +311,6 @@ namespace Host {
         }
         #endregion
 
-        static void SetSerialized(object target, string field, object value) {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
 
         /// Stands in for the clips' curves that switch a panel's parts on and off: each listed object
         /// is active only while the animator is in one of its states.

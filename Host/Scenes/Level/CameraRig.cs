@@ -8,7 +8,6 @@
 // triggers (closer and back), an attach-camera trigger and a tunnel whose roof opens while someone is
 // inside. The HUD's size and angle buttons; the freeze managers over the HUD with the dock; an overlay
 // canvas hidden at the start; and the signs that face the camera.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -127,14 +126,14 @@ namespace Host {
             Transform focusObject = Make.Object("FocusPoint", level.root, FocusPoint).transform;
             var focus = go.AddComponent<FocusCamera>();
             var settings = new MoveCameraSettings();
-            SetSerialized(settings, "fieldOfView", 45f);
-            SetSerialized(settings, "perspectiveDistance", 10f);
-            SetSerialized(settings, "perspectiveHeight", 10f);
-            SetSerialized(settings, "perspectiveAngle", 135f);
-            SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
-            SetSerialized(settings, "smoothTime", 1f);
-            SetSerialized(settings, "useInterpolation", true);
-            SetSerialized(settings, "interpolationType", InterpolationType.EaseInEaseOut);
+            Make.SetSerialized(settings, "fieldOfView", 45f);
+            Make.SetSerialized(settings, "perspectiveDistance", 10f);
+            Make.SetSerialized(settings, "perspectiveHeight", 10f);
+            Make.SetSerialized(settings, "perspectiveAngle", 135f);
+            Make.SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
+            Make.SetSerialized(settings, "smoothTime", 1f);
+            Make.SetSerialized(settings, "useInterpolation", true);
+            Make.SetSerialized(settings, "interpolationType", InterpolationType.EaseInEaseOut);
             focus.focusObject = focusObject;
             focus.focusSettings = settings;
             focus.retractSettings = new RetractCameraSettings();
@@ -161,14 +160,14 @@ namespace Host {
             partialFreeze.freezeActionButton = true;
             partialFreeze.enabled = false;
             var settings = new MoveCameraSettings();
-            SetSerialized(settings, "fieldOfView", 60f);
-            SetSerialized(settings, "perspectiveDistance", 16f);
-            SetSerialized(settings, "perspectiveHeight", 18f);
-            SetSerialized(settings, "perspectiveAngle", 180f);
-            SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
-            SetSerialized(settings, "smoothTime", 0.8f);
-            SetSerialized(settings, "useInterpolation", true);
-            SetSerialized(settings, "interpolationType", InterpolationType.Sinerp);
+            Make.SetSerialized(settings, "fieldOfView", 60f);
+            Make.SetSerialized(settings, "perspectiveDistance", 16f);
+            Make.SetSerialized(settings, "perspectiveHeight", 18f);
+            Make.SetSerialized(settings, "perspectiveAngle", 180f);
+            Make.SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
+            Make.SetSerialized(settings, "smoothTime", 0.8f);
+            Make.SetSerialized(settings, "useInterpolation", true);
+            Make.SetSerialized(settings, "interpolationType", InterpolationType.Sinerp);
             focus.focusObject = Make.Object("LookoutPoint", level.root, LevelCore.GoalPosition).transform;
             focus.focusSettings = settings;
             focus.retractSettings = new RetractCameraSettings();
@@ -313,13 +312,6 @@ namespace Host {
             bounds.closestPoint = Make.Object("ClosestPoint", floor.transform).transform;
             bounds.corners = new System.Collections.Generic.List<Vector2>();
             bounds.target = level.camera.transform;
-        }
-        #endregion
-
-        #region Reflection
-        /// Sets a private serialized field (the camera settings' placement), as the inspector does.
-        static void SetSerialized(object target, string field, object value) {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
         #endregion
     }

@@ -9,7 +9,6 @@
 // Art is absent: the door's animator is given its states here in place of the controller (Closed,
 // Opening, Opened, Closing, moved by the Open bool), and the open and close clips' events are raised
 // as Opened and Closed are entered; the lever's animator has Off and On.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -140,8 +139,8 @@ namespace Host {
             door.closeDoor = Make.Source(Make.Object("CloseDoor", go.transform), Make.Clip("CloseDoor", 1f));
 
             ClipEvents.On(animator)
-                .At("Opened", 0f, () => Call(door, "OnOpenAnimationComplete"))
-                .At("Closed", 0f, () => Call(door, "OnCloseAnimationComplete"));
+                .At("Opened", 0f, () => Make.Invoke(door, "OnOpenAnimationComplete"))
+                .At("Closed", 0f, () => Make.Invoke(door, "OnCloseAnimationComplete"));
             Assign(level, position, id);
             return door;
         }
@@ -256,9 +255,5 @@ namespace Host {
             return clip;
         }
 
-        /// Raises an animation event: the event methods are private, as Unity allows.
-        static void Call(Component component, string method) {
-            component.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(component, null);
-        }
     }
 }

@@ -10,7 +10,6 @@
 // set), and the laser clip's Fire event is raised at 0.6 of the shot.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.AI;
 
@@ -51,7 +50,7 @@ namespace Host {
             manager.initialEnemyCount = 2;
             manager.restPosition = new Vector3(0f, -20f, 0f);
             // The guards placed in the scene are the manager's pool, which gives them their routes.
-            SetSerialized(manager, "enemiesAll", new List<GameObject> {
+            Make.SetSerialized(manager, "enemiesAll", new List<GameObject> {
                 Guard("Guard0", manager.transform, Route0[0]),
                 Guard("Guard1", manager.transform, Route1[0]),
             });
@@ -203,7 +202,7 @@ namespace Host {
 
             Audio.AddGuardSounds(go);
             var functions = model.GetComponent<AnimationFunctionsGuard>();
-            ClipEvents.On(animator).At("ShootLaser", FireAt, () => Invoke(functions, "Fire"));
+            ClipEvents.On(animator).At("ShootLaser", FireAt, () => Make.Invoke(functions, "Fire"));
             return go;
         }
 
@@ -381,20 +380,6 @@ namespace Host {
             return behaviour;
         }
 
-        /// Raises an animation-event method (private on the game's receiver), as the clip would.
-        static void Invoke(object target, string method) {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-        }
 
-        /// A private [SerializeField] field, declared on the class itself or a base (EnemyManager's pool).
-        internal static void SetSerialized(object target, string field, object value) {
-            for (Type t = target.GetType(); t != null; t = t.BaseType) {
-                FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-                if (f != null) {
-                    f.SetValue(target, value);
-                    return;
-                }
-            }
-        }
     }
 }

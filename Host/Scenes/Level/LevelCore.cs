@@ -60,9 +60,9 @@ namespace Host {
             go.transform.LookAt(SpawnPosition);
             go.AddComponent<MainCamera>();
             var follow = go.AddComponent<SmoothFollow>();
-            SetSerialized(follow, "distance", 12f);
-            SetSerialized(follow, "height", 14f);
-            SetSerialized(follow, "angle", 180f);
+            Make.SetSerialized(follow, "distance", 12f);
+            Make.SetSerialized(follow, "height", 14f);
+            Make.SetSerialized(follow, "angle", 180f);
             follow.enabled = false;
             var zoom = go.AddComponent<ZoomIn>();
             zoom.perspectiveZoomSpeed = 7f;
@@ -187,21 +187,21 @@ namespace Host {
         /// A still camera placement for the perspective camera: field of view, distance, height, angle.
         static StaticCameraSettings StillCamera(float fieldOfView, float distance, float height, float angle) {
             var settings = new StaticCameraSettings();
-            SetSerialized(settings, "fieldOfView", fieldOfView);
-            SetSerialized(settings, "perspectiveDistance", distance);
-            SetSerialized(settings, "perspectiveHeight", height);
-            SetSerialized(settings, "perspectiveAngle", angle);
+            Make.SetSerialized(settings, "fieldOfView", fieldOfView);
+            Make.SetSerialized(settings, "perspectiveDistance", distance);
+            Make.SetSerialized(settings, "perspectiveHeight", height);
+            Make.SetSerialized(settings, "perspectiveAngle", angle);
             return settings;
         }
 
         /// A camera move's placement for the perspective camera, at its own angle.
         static MoveCameraSettings MovingCamera(float fieldOfView, float distance, float height, float angle) {
             var settings = new MoveCameraSettings();
-            SetSerialized(settings, "fieldOfView", fieldOfView);
-            SetSerialized(settings, "perspectiveDistance", distance);
-            SetSerialized(settings, "perspectiveHeight", height);
-            SetSerialized(settings, "perspectiveAngle", angle);
-            SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
+            Make.SetSerialized(settings, "fieldOfView", fieldOfView);
+            Make.SetSerialized(settings, "perspectiveDistance", distance);
+            Make.SetSerialized(settings, "perspectiveHeight", height);
+            Make.SetSerialized(settings, "perspectiveAngle", angle);
+            Make.SetSerialized(settings, "perspectiveAngleMode", CameraAngleMode.Override);
             return settings;
         }
         #endregion
@@ -279,9 +279,6 @@ namespace Host {
         }
         #endregion
 
-        static void SetSerialized(object target, string field, object value) {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
-        }
 
         /// Stands in for the spawn clip's curves: while the tube's animator plays SpawnCheckpoint,
         /// each handle drops from inside the tube to its ninja's spot, one after the other.

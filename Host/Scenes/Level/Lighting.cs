@@ -7,7 +7,6 @@
 // a flag starting at a random moment and a banner playing its legacy clip under DYNAMIC). The HUD's
 // PauseWorld and ResumeWorld buttons are the scene's wiring to AnimatorManager, which no game script
 // calls. The ninjas' own visuals come from AddNinjaVisuals.
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.Rendering;
 
@@ -105,7 +104,7 @@ namespace Host {
             // The floor is flat, so the lamp projects on the ground plane without casting its rays
             // against the level's colliders.
             projector.ignoreInfra = true;
-            Invoke(projector, "CalculateStartPoints");
+            Make.Invoke(projector, "CalculateStartPoints");
         }
 
         /// The snow over the level, shown until a scripted moment fades it.
@@ -178,8 +177,8 @@ namespace Host {
             visual.xRayThickness = new FadeableGraphicsFloatLEGACY { fadeTime = 0.3f };
             visual.illuminance = new FadeableGraphicsFloatLEGACY { fadeTime = 0.2f };
             visual.xRaySmoothness = new FadeableGraphicsSingleFloat { fadeTime = 0.3f };
-            SetSerialized(visual.illuminance, "deselectedValue", 0.6f);
-            SetSerialized(visual.xRayThickness, "deselectedValue", 0.5f);
+            Make.SetSerialized(visual.illuminance, "deselectedValue", 0.6f);
+            Make.SetSerialized(visual.xRayThickness, "deselectedValue", 0.5f);
             visual.particlePosition = ninja.transform;
             visual.boundsCollider = ninja.GetComponent<Collider>();
             visual.rendererToCameraMask = ~0;
@@ -197,16 +196,6 @@ namespace Host {
                 set[i].SetFloat("_XraySmoothness", 0.4f);
             }
             return set;
-        }
-        #endregion
-
-        #region Reflection
-        static void Invoke(object target, string method) {
-            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-        }
-
-        static void SetSerialized(object target, string field, object value) {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
         }
         #endregion
 

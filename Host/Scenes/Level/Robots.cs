@@ -87,7 +87,7 @@ namespace Host {
             manager.enemyPrefab = prefab;
             manager.initialEnemyCount = 1;
             manager.restPosition = new Vector3(0f, -20f, 0f);
-            Guards.SetSerialized(manager, "enemiesAll", new List<GameObject> { Robot("Robot", manager.transform, RobotRoute[0]).gameObject });
+            Make.SetSerialized(manager, "enemiesAll", new List<GameObject> { Robot("Robot", manager.transform, RobotRoute[0]).gameObject });
             Route<WaypointRobot>(Make.Object("RobotRoute", level.root).transform, 0, RobotRoute);
         }
 
