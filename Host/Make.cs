@@ -91,6 +91,21 @@ namespace Host {
         }
         #endregion
 
+        #region Components and clips
+        /// A component switched off, as it is saved in the scene.
+        public static T Disabled<T>(T behaviour) where T : Behaviour {
+            behaviour.enabled = false;
+            return behaviour;
+        }
+
+        /// A clip of that length added to a legacy Animation under its name.
+        public static AnimationClip AddClip(Animation clips, string name, float seconds, WrapMode wrapMode = WrapMode.Default) {
+            var clip = new AnimationClip { name = name, length = seconds, wrapMode = wrapMode };
+            clips.AddClip(clip, name);
+            return clip;
+        }
+        #endregion
+
         #region Inspector values
         /// Sets a private [SerializeField] field, declared on the object's class or a base, as the
         /// inspector does.

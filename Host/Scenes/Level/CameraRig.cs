@@ -54,10 +54,10 @@ namespace Host {
 
             var shakes = go.AddComponent<Animation>();
             shakes.playAutomatically = false;
-            AnimationClip basic = Clip(shakes, "BasicShake", 0.5f, WrapMode.Once);
-            AnimationClip idle = Clip(shakes, "IdleShake", 1f, WrapMode.Loop);
-            AnimationClip big = Clip(shakes, "LoopBigShake", 0.4f, WrapMode.Loop);
-            AnimationClip small = Clip(shakes, "LoopSmallShake", 0.4f, WrapMode.Loop);
+            AnimationClip basic = Make.AddClip(shakes, "BasicShake", 0.5f, WrapMode.Once);
+            AnimationClip idle = Make.AddClip(shakes, "IdleShake", 1f, WrapMode.Loop);
+            AnimationClip big = Make.AddClip(shakes, "LoopBigShake", 0.4f, WrapMode.Loop);
+            AnimationClip small = Make.AddClip(shakes, "LoopSmallShake", 0.4f, WrapMode.Loop);
 
             go.AddComponent<MoveToPosition>().enabled = false;
             var toNinja = go.AddComponent<MoveToNinja>();
@@ -81,12 +81,6 @@ namespace Host {
             GameObject skyline = Make.Object("Skyline", null, new Vector3(0f, 20f, 80f));
             skyline.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("Skyline");
             skyline.AddComponent<Skyline>();
-        }
-
-        static AnimationClip Clip(Animation clips, string name, float length, WrapMode wrapMode) {
-            var clip = new AnimationClip { name = name, length = length, wrapMode = wrapMode };
-            clips.AddClip(clip, name);
-            return clip;
         }
         #endregion
 

@@ -97,10 +97,10 @@ namespace Host {
             var clips = indicator.AddComponent<Animation>();
             clips.playAutomatically = false;
             var indicatorEffect = indicator.AddComponent<Indicator>();
-            indicatorEffect.showIndicator = Clip(clips, "ShowIndicator", 0.3f);
-            indicatorEffect.showingIndicator = Clip(clips, "ShowingIndicator", 1f, WrapMode.Loop);
-            indicatorEffect.hideIndicator = Clip(clips, "HideIndicator", 0.3f);
-            indicatorEffect.hidingIndicator = Clip(clips, "HidingIndicator", 0.1f);
+            indicatorEffect.showIndicator = Make.AddClip(clips, "ShowIndicator", 0.3f);
+            indicatorEffect.showingIndicator = Make.AddClip(clips, "ShowingIndicator", 1f, WrapMode.Loop);
+            indicatorEffect.hideIndicator = Make.AddClip(clips, "HideIndicator", 0.3f);
+            indicatorEffect.hidingIndicator = Make.AddClip(clips, "HidingIndicator", 0.1f);
             indicatorEffect.crossfadeTime = 0.2f;
             indicatorEffect.enabled = false;
 
@@ -153,7 +153,7 @@ namespace Host {
             clips.playAutomatically = false;
             go.AddComponent<AudioSource>().clip = Make.Clip("Gate", 0.8f);
             var gate = go.AddComponent<Jeremy>();
-            gate.animClips = new[] { Clip(clips, "GateClosed", 0.5f), Clip(clips, "GateOpen", 0.5f) };
+            gate.animClips = new[] { Make.AddClip(clips, "GateClosed", 0.5f), Make.AddClip(clips, "GateOpen", 0.5f) };
             gate.animFadeLength = 0.2f;
             gate.playAudio = true;
             gate.hideOnDisable = true;
@@ -248,12 +248,5 @@ namespace Host {
             sensor.AddComponent<Rigidbody>().isKinematic = true;
         }
         #endregion
-
-        static AnimationClip Clip(Animation clips, string name, float seconds, WrapMode wrapMode = WrapMode.Default) {
-            var clip = new AnimationClip { name = name, length = seconds, wrapMode = wrapMode };
-            clips.AddClip(clip, name);
-            return clip;
-        }
-
     }
 }

@@ -112,28 +112,28 @@ namespace Host {
             Rotator<HeadUpDown>(go, head, -20f, 30f, 10f);
             Rotator<ProjectorUpDown>(go, projector, -20f, 30f, 10f);
 
-            var control = Disabled(go.AddComponent<ControlGuard>());
+            var control = Make.Disabled(go.AddComponent<ControlGuard>());
             control.enemyType = KillType.Guardbot;
 
-            var walker = Disabled(go.AddComponent<NavMeshAgentGuard>());
+            var walker = Make.Disabled(go.AddComponent<NavMeshAgentGuard>());
             walker.turnAroundAngle = 135f;
             walker.turnAroundSpeed = 1f;
 
-            Disabled(go.AddComponent<PatrolGuard>()).movementSettings = Settings(0.8f, 0.2f, 180f);
-            Disabled(go.AddComponent<LookAtWaypointsGuard>()).lookSettings = new LookSettings {
+            Make.Disabled(go.AddComponent<PatrolGuard>()).movementSettings = Settings(0.8f, 0.2f, 180f);
+            Make.Disabled(go.AddComponent<LookAtWaypointsGuard>()).lookSettings = new LookSettings {
                 headLeftRightSpeed = 4f, shoulderLeftRightSpeed = 3f, headUpDownSpeed = 4f
             };
-            Disabled(go.AddComponent<LineUp>()).baseSpeed = 10f;
+            Make.Disabled(go.AddComponent<LineUp>()).baseSpeed = 10f;
 
             // Search runs on a child of its own and turns the root's parts.
             GameObject searchObject = Make.Object("Search", go.transform);
-            var search = Disabled(searchObject.AddComponent<SearchGuard2>());
+            var search = Make.Disabled(searchObject.AddComponent<SearchGuard2>());
             search.rootTransform = go.transform;
             search.speed = 0.5f;
             search.headCurve = Curve(0f, 0f, 0.25f, -60f, 0.75f, 60f, 1f, 0f);
             search.shoulderCurve = Curve(0f, 0f, 0.25f, -30f, 0.75f, 30f, 1f, 0f);
 
-            var notice = Disabled(go.AddComponent<NoticeGuard>());
+            var notice = Make.Disabled(go.AddComponent<NoticeGuard>());
             notice.searchGuard = search;
             notice.elementPosition = elementPosition;
             notice.movementSettings = Settings(1.5f, 0.5f, 180f);
@@ -142,7 +142,7 @@ namespace Host {
             notice.headAttentionMovement = new AnimationCurveSet { curve = Curve(0f, 0f, 0.5f, -15f, 1f, 0f), length = 1f, speed = 1f };
             notice.isDebugable = true;
 
-            var spot = Disabled(go.AddComponent<SpotGuard>());
+            var spot = Make.Disabled(go.AddComponent<SpotGuard>());
             spot.head = head;
             spot.searchGuard = search;
             spot.raycastMask = 1 << Ninjas.WallLayer;
@@ -153,25 +153,25 @@ namespace Host {
             spot.loseTargetTime = 1.5f;
             spot.isDebugable = true;
 
-            Disabled(go.AddComponent<StunGuard>()).stunTime = 3f;
-            Disabled(go.AddComponent<RotateGuard>());
-            var turnAround = Disabled(go.AddComponent<TurnAroundGuard>());
+            Make.Disabled(go.AddComponent<StunGuard>()).stunTime = 3f;
+            Make.Disabled(go.AddComponent<RotateGuard>());
+            var turnAround = Make.Disabled(go.AddComponent<TurnAroundGuard>());
             turnAround.headUpDownAnimation = AnimationCurve.Constant(0f, 1f, 1f);
             turnAround.flipUVatNormalizedTime = 0.5f;
             turnAround.idleBeforeTurnAround = 0.2f;
-            var lookLeft = Disabled(go.AddComponent<AnimateLeftLook>());
+            var lookLeft = Make.Disabled(go.AddComponent<AnimateLeftLook>());
             lookLeft.headCurve = Curve(0f, 0f, 0.5f, -1f, 1f, 0f);
             lookLeft.shoulderCurve = Curve(0f, 0f, 0.5f, -0.5f, 1f, 0f);
             lookLeft.smoothSpeed = 10f;
-            var lookRight = Disabled(go.AddComponent<AnimateRightLook>());
+            var lookRight = Make.Disabled(go.AddComponent<AnimateRightLook>());
             lookRight.headCurve = Curve(0f, 0f, 0.5f, 1f, 1f, 0f);
             lookRight.shoulderCurve = Curve(0f, 0f, 0.5f, 0.5f, 1f, 0f);
             lookRight.smoothSpeed = 10f;
-            var love = Disabled(go.AddComponent<LoveGuard>());
+            var love = Make.Disabled(go.AddComponent<LoveGuard>());
             love.heartPosition = heartPosition;
             love.numberOfDanceAnimations = 1;
 
-            var laser = Disabled(go.AddComponent<LaserGuard>());
+            var laser = Make.Disabled(go.AddComponent<LaserGuard>());
             laser.startTransform = laserStart;
             laser.head = head;
             laser.raycastMask = 1 << Ninjas.WallLayer;
@@ -185,10 +185,10 @@ namespace Host {
             Visual(go, elementPosition, body);
             go.AddComponent<Seeker>();
             go.AddComponent<VisualPathGuard>();
-            var xRay = Disabled(go.AddComponent<XRayControl>());
+            var xRay = Make.Disabled(go.AddComponent<XRayControl>());
             xRay.xRayRenderers = new Renderer[] { modelRenderer };
             xRay.hiddenMask = 1 << Ninjas.WallLayer;
-            Disabled(go.AddComponent<Aimable>());
+            Make.Disabled(go.AddComponent<Aimable>());
             var detection = go.AddComponent<DetectionGuard>();
             detection.head = head;
             detection.raycastMask = 1 << Ninjas.WallLayer;
@@ -305,7 +305,7 @@ namespace Host {
             coreBox.size = new Vector3(0.15f, 0.15f, 1f);
             coreBox.enabled = false;
             coreCollider.AddComponent<KillNinjaOnTouch>().killType = KillType.Guardbot;
-            var core = Disabled(coreObject.AddComponent<LaserCoreGuardEffect>());
+            var core = Make.Disabled(coreObject.AddComponent<LaserCoreGuardEffect>());
             core.baseCollider = coreBox;
             core.colliderTransform = coreCollider.transform;
 
@@ -317,7 +317,7 @@ namespace Host {
             sphere.isTrigger = true;
             sphere.radius = 0f;
             sphere.enabled = false;
-            var explosion = Disabled(blastCollider.AddComponent<ExplosionCollider>());
+            var explosion = Make.Disabled(blastCollider.AddComponent<ExplosionCollider>());
             explosion.size = 0.8f;
             explosion.growTime = 0.2f;
             explosion.killType = KillType.Guardbot;
@@ -350,7 +350,7 @@ namespace Host {
         }
 
         static T Effect<T>(string name, Transform parent) where T : ObjectPoolItem {
-            return Disabled(Make.Object(name, parent).AddComponent<T>());
+            return Make.Disabled(Make.Object(name, parent).AddComponent<T>());
         }
 
         static ParticleSystem Particles(GameObject go, float duration) {
@@ -374,12 +374,5 @@ namespace Host {
             for (int i = 0; i < keys.Length; i++) keys[i] = new Keyframe(timesAndValues[2 * i], timesAndValues[2 * i + 1]);
             return new AnimationCurve(keys);
         }
-
-        static T Disabled<T>(T behaviour) where T : Behaviour {
-            behaviour.enabled = false;
-            return behaviour;
-        }
-
-
     }
 }

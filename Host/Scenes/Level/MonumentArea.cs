@@ -21,9 +21,9 @@ namespace Host {
             GameObject go = Make.Object("Monument", level.root, Position);
             var clips = go.AddComponent<Animation>();
             clips.playAutomatically = false;
-            AnimationClip hide = Clip(clips, "HideMonument", 1f);
-            AnimationClip showFirst = Clip(clips, "ShowMonumentFirst", 2f);
-            AnimationClip showSecond = Clip(clips, "ShowMonumentSecond", 2f);
+            AnimationClip hide = Make.AddClip(clips, "HideMonument", 1f);
+            AnimationClip showFirst = Make.AddClip(clips, "ShowMonumentFirst", 2f);
+            AnimationClip showSecond = Make.AddClip(clips, "ShowMonumentSecond", 2f);
 
             GameObject bounds = Make.Object("Bounds", go.transform, new Vector3(0f, 1f, 0f));
             var box = bounds.AddComponent<BoxCollider>();
@@ -34,7 +34,7 @@ namespace Host {
             Transform revolver = Make.Object("Revolver", go.transform).transform;
             var obeliskClips = revolver.gameObject.AddComponent<Animation>();
             obeliskClips.playAutomatically = false;
-            obeliskClips.clip = Clip(obeliskClips, "TurnObelisks", 1f);
+            obeliskClips.clip = Make.AddClip(obeliskClips, "TurnObelisks", 1f);
             Transform bottom = Make.Object("BottomObelisk", revolver, new Vector3(2f, 0f, 0f)).transform;
             Transform top = Make.Object("TopObelisk", revolver, new Vector3(-2f, 0f, 0f)).transform;
             var sticks = new Transform[3];
@@ -83,12 +83,6 @@ namespace Host {
             receiver.monument = monument;
             receiver.monumentAction = action;
             go.AddComponent<Aimable>();
-        }
-
-        static AnimationClip Clip(Animation clips, string name, float seconds) {
-            var clip = new AnimationClip { name = name, length = seconds };
-            clips.AddClip(clip, name);
-            return clip;
         }
     }
 }

@@ -64,7 +64,7 @@ namespace Host {
             // nudge the prefab keeps a real controller pressed down with is zero here.
             gravity.smallGravity = Vector3.zero;
             gravity.frameSkip.updateFrequency = 0.1f;
-            Disabled(go.AddComponent<JumpMinion>()).jumpHeight = 1f;
+            Make.Disabled(go.AddComponent<JumpMinion>()).jumpHeight = 1f;
             go.GetComponent<JumpMinion>().jumpSpeed = 3f;
 
             var rotate = go.AddComponent<Rotate>();
@@ -84,18 +84,18 @@ namespace Host {
             go.AddComponent<ReferencesNinja>().animator = go.GetComponentInChildren<Animator>();
             go.AddComponent<DebugMinion>();
 
-            Disabled(go.AddComponent<SpawnNinja>());
-            var walk = Disabled(go.AddComponent<WalkNinja>());
+            Make.Disabled(go.AddComponent<SpawnNinja>());
+            var walk = Make.Disabled(go.AddComponent<WalkNinja>());
             walk.moveSpeed = 3f;
             walk.rotationProperties = new RotationPropertiesNinja { rotationType = RotationType.Towards, angularSpeed = 360f };
-            Disabled(go.AddComponent<PushNinja>());
-            Disabled(go.AddComponent<StickNinja>());
-            var fly = Disabled(go.AddComponent<FlyMinion>());
+            Make.Disabled(go.AddComponent<PushNinja>());
+            Make.Disabled(go.AddComponent<StickNinja>());
+            var fly = Make.Disabled(go.AddComponent<FlyMinion>());
             fly.parSystem = Make.Object("FlyParticles", go.transform).AddComponent<ParticleSystem>();
             fly.endHeight = 4f;
             fly.flyTime = 1.5f;
             fly.deMaterializeAfterSeconds = 1f;
-            var end = Disabled(go.AddComponent<EndLevelNinja>());
+            var end = Make.Disabled(go.AddComponent<EndLevelNinja>());
             end.parSystem = Make.Object("EndLevelParticles", go.transform).AddComponent<ParticleSystem>();
             end.rotationProperties = walk.rotationProperties;
 
@@ -154,12 +154,12 @@ namespace Host {
             GameObject bubble = Make.Object("Bubble", go.transform, new Vector3(0f, 2.2f, 0f));
             var clips = bubble.AddComponent<Animation>();
             clips.playAutomatically = false;
-            var dialogue = Disabled(go.AddComponent<DialogueNinja>());
+            var dialogue = Make.Disabled(go.AddComponent<DialogueNinja>());
             dialogue.legacyAnimation = clips;
-            dialogue.showOneDialogue = Clip(clips, "ShowOneDialogue", 0.4f);
-            dialogue.showTwoDialogue = Clip(clips, "ShowTwoDialogue", 0.5f);
-            dialogue.showSymbol = Clip(clips, "ShowSymbol", 0.4f);
-            dialogue.hideDialogue = Clip(clips, "HideDialogue", 0.3f);
+            dialogue.showOneDialogue = Make.AddClip(clips, "ShowOneDialogue", 0.4f);
+            dialogue.showTwoDialogue = Make.AddClip(clips, "ShowTwoDialogue", 0.5f);
+            dialogue.showSymbol = Make.AddClip(clips, "ShowSymbol", 0.4f);
+            dialogue.hideDialogue = Make.AddClip(clips, "HideDialogue", 0.3f);
             dialogue.emojiRenderer0 = Sprite("Emoji0", bubble.transform, null).GetComponent<SpriteRenderer>();
             dialogue.emojiRenderer1 = Sprite("Emoji1", bubble.transform, null).GetComponent<SpriteRenderer>();
             dialogue.symbolRenderer = Sprite("Symbol", bubble.transform, null).GetComponent<SpriteRenderer>();
@@ -247,17 +247,6 @@ namespace Host {
             GameObject go = Make.Object(name, parent);
             go.AddComponent<SpriteRenderer>().sprite = sprite == null ? null : Make.Sprite(sprite);
             return go;
-        }
-
-        static AnimationClip Clip(Animation clips, string name, float seconds) {
-            var clip = new AnimationClip { name = name, length = seconds };
-            clips.AddClip(clip, name);
-            return clip;
-        }
-
-        static T Disabled<T>(T behaviour) where T : Behaviour {
-            behaviour.enabled = false;
-            return behaviour;
         }
     }
 }

@@ -127,14 +127,14 @@ namespace Host {
             var muzzle = Make.Object("Muzzle", headTf, new Vector3(0f, 0f, 0.4f)).AddComponent<ParticleSystem>();
             muzzle.playOnAwake = false;
 
-            var control = Disabled(go.AddComponent<ControlRobot>());
-            Disabled(go.AddComponent<NavMeshAgentRobot>());
-            var patrol = Disabled(go.AddComponent<PatrolRobot>());
+            var control = Make.Disabled(go.AddComponent<ControlRobot>());
+            Make.Disabled(go.AddComponent<NavMeshAgentRobot>());
+            var patrol = Make.Disabled(go.AddComponent<PatrolRobot>());
             patrol.movementSettings = new MovementSettingsEnemy { moveSpeeds = new[] { 1.5f }, timeBetweenSpeedSwitches = 1f };
-            var feetLook = Disabled(go.AddComponent<LookAtWaypointsFeetRobot>());
+            var feetLook = Make.Disabled(go.AddComponent<LookAtWaypointsFeetRobot>());
             feetLook.feet = feet;
             feetLook.speed = 6f;
-            var headLook = Disabled(go.AddComponent<LookAtWaypointsHeadRobot>());
+            var headLook = Make.Disabled(go.AddComponent<LookAtWaypointsHeadRobot>());
             headLook.feet = feet.transform;
             headLook.head = head;
             headLook.speed = 3f;
@@ -146,7 +146,7 @@ namespace Host {
             headLook.targetLength = -5f;
             headLook.targetOffset = new MinMax { min = 1f, max = 3f };
 
-            var visual = Disabled(go.AddComponent<LaserVisualRobot>());
+            var visual = Make.Disabled(go.AddComponent<LaserVisualRobot>());
             visual.animator = animator;
             visual.head = head;
             visual.laser0 = PointLaser(headTf, 0, new Vector3(-0.2f, 0f, 0.3f), -15f);
@@ -164,18 +164,18 @@ namespace Host {
             visual.startBaseColor = new Color(1f, 0.2f, 0.2f, 0.6f);
             visual.endBaseColor = new Color(1f, 0.2f, 0.2f, 0.2f);
 
-            var weapon = Disabled(go.AddComponent<LaserWeaponRobot>());
+            var weapon = Make.Disabled(go.AddComponent<LaserWeaponRobot>());
             weapon.animator = animator;
             weapon.range = 6f;
             weapon.duration = 0.4f;
             weapon.blockingMask = 1 << Ninjas.WallLayer;
             weapon.screenParticleSystem = muzzle;
 
-            var detection = Disabled(go.AddComponent<DetectionRobot>());
+            var detection = Make.Disabled(go.AddComponent<DetectionRobot>());
             detection.obstacleMask = 1 << Ninjas.WallLayer;
             detection.rayCastStart = headTf;
 
-            var spot = Disabled(go.AddComponent<SpotRobot>());
+            var spot = Make.Disabled(go.AddComponent<SpotRobot>());
             spot.headAnimator = animator;
             spot.elementPosition = elementPosition;
             spot.lookAtConstraint = aim;
@@ -188,7 +188,7 @@ namespace Host {
             spot.shots = 1;
             spot.pitch = new MinMax { min = 1f, max = 1.5f };
 
-            var notice = Disabled(go.AddComponent<NoticeRobot>());
+            var notice = Make.Disabled(go.AddComponent<NoticeRobot>());
             notice.elementPosition = elementPosition;
             notice.head = head;
             notice.color = Color.yellow;
@@ -198,9 +198,9 @@ namespace Host {
             notice.revolutions = 1;
             notice.degreesPerSequence = 45;
 
-            var cocoon = Disabled(go.AddComponent<CocoonRobot>());
+            var cocoon = Make.Disabled(go.AddComponent<CocoonRobot>());
             cocoon.animator = animator;
-            cocoon.aimable = Disabled(go.AddComponent<Aimable>());
+            cocoon.aimable = Make.Disabled(go.AddComponent<Aimable>());
             cocoon.duration = StunTime;
             cocoon.cocoonParticles = Particles(Make.Object("CocoonParticles", go.transform), 1f);
 
@@ -211,7 +211,7 @@ namespace Host {
             sightBox.isTrigger = true;
             sightBox.center = new Vector3(0f, -0.6f, 3f);
             sightBox.size = new Vector3(3f, 2f, 6f);
-            Disabled(sight.AddComponent<TriggerLaserRobot>()).detectionRobot = detection;
+            Make.Disabled(sight.AddComponent<TriggerLaserRobot>()).detectionRobot = detection;
             GameObject touch = Make.Object("Touch", go.transform);
             touch.layer = SensorLayer;
             var touchSphere = touch.AddComponent<SphereCollider>();
@@ -255,17 +255,17 @@ namespace Host {
         static void Pool(Level level) {
             GameObject prefabs = Make.Object("RobotEffectPrefabs");
             prefabs.SetActive(false);
-            var mark = Disabled(Make.Object("ExclamationMark", prefabs.transform).AddComponent<ExclamationMark>());
+            var mark = Make.Disabled(Make.Object("ExclamationMark", prefabs.transform).AddComponent<ExclamationMark>());
             mark.markRenderer = mark.gameObject.AddComponent<SpriteRenderer>();
 
-            var blast = Disabled(Make.Object("LaserExplosionRobot", prefabs.transform).AddComponent<LaserExplosionRobot>());
+            var blast = Make.Disabled(Make.Object("LaserExplosionRobot", prefabs.transform).AddComponent<LaserExplosionRobot>());
             blast.particles = Particles(blast.gameObject, 0.8f);
             GameObject blastCollider = Make.Object("Blast", blast.transform);
             var sphere = blastCollider.AddComponent<SphereCollider>();
             sphere.isTrigger = true;
             sphere.radius = 0f;
             sphere.enabled = false;
-            var explosion = Disabled(blastCollider.AddComponent<ExplosionCollider>());
+            var explosion = Make.Disabled(blastCollider.AddComponent<ExplosionCollider>());
             explosion.size = 0.8f;
             explosion.growTime = 0.2f;
             explosion.killType = KillType.Droid;
@@ -306,7 +306,7 @@ namespace Host {
             sphere.isTrigger = true;
             sphere.radius = 0f;
             sphere.enabled = false;
-            var explosionCollider = Disabled(blast.AddComponent<ExplosionCollider>());
+            var explosionCollider = Make.Disabled(blast.AddComponent<ExplosionCollider>());
             explosionCollider.size = BlastSize;
             explosionCollider.growTime = 0.3f;
             explosionCollider.killType = killType;
@@ -314,21 +314,21 @@ namespace Host {
             Audio.AddRobotSounds(go);
             AudioBomb audioBomb = Sounds(go.transform);
 
-            var control = Disabled(go.AddComponent<ControlBomb>());
+            var control = Make.Disabled(go.AddComponent<ControlBomb>());
             control.respawnTime = RespawnTime;
             control.ID = route.ID;
 
-            Disabled(go.AddComponent<NavMeshAgentBomb>()).lookAtConstraint = look;
+            Make.Disabled(go.AddComponent<NavMeshAgentBomb>()).lookAtConstraint = look;
             go.GetComponent<NavMeshAgentBomb>().updateRotation = true;
-            var patrol = Disabled(go.AddComponent<PatrolBomb>());
+            var patrol = Make.Disabled(go.AddComponent<PatrolBomb>());
             patrol.movementSettings = new MovementSettingsEnemy { moveSpeeds = strong ? new[] { 1f } : new[] { 2f, 2.5f }, timeBetweenSpeedSwitches = 1f };
             patrol.Route = route;
 
-            var explosion = Disabled(go.AddComponent<ExplosionBomb>());
+            var explosion = Make.Disabled(go.AddComponent<ExplosionBomb>());
             explosion.parSystem = Particles(go, 1f);
             explosion.colliders = new Collider[] { body };
 
-            var detection = Disabled(go.AddComponent<DetectionBomb>());
+            var detection = Make.Disabled(go.AddComponent<DetectionBomb>());
             detection.killType = killType;
             detection.explodeOnShuriken = !strong;
             // The noise ring of a blast is the noise area's pooled lamp, which this level need not
@@ -383,11 +383,6 @@ namespace Host {
             particles.duration = duration;
             particles.startLifetime = 0.3f;
             return particles;
-        }
-
-        static T Disabled<T>(T behaviour) where T : Behaviour {
-            behaviour.enabled = false;
-            return behaviour;
         }
     }
 }

@@ -35,8 +35,8 @@ namespace Host {
             var clips = crosshair.AddComponent<Animation>();
             clips.playAutomatically = false;
             var aim = crosshair.AddComponent<CrosshairAimShuriken>();
-            aim.idleCrosshair = Clip(clips, "IdleCrosshair", 1f, WrapMode.Loop);
-            aim.lockedCrosshair = Clip(clips, "LockedCrosshair", 0.5f, WrapMode.Once);
+            aim.idleCrosshair = Make.AddClip(clips, "IdleCrosshair", 1f, WrapMode.Loop);
+            aim.lockedCrosshair = Make.AddClip(clips, "LockedCrosshair", 0.5f, WrapMode.Once);
             aim.enabled = false;
 
             GameObject star = Make.Object("Shuriken", prefabs.transform);
@@ -66,7 +66,7 @@ namespace Host {
             body.isTrigger = true;
             var clips = go.AddComponent<Animation>();
             clips.playAutomatically = false;
-            clips.clip = Clip(clips, "Rustle" + name, 1f, WrapMode.Once);
+            clips.clip = Make.AddClip(clips, "Rustle" + name, 1f, WrapMode.Once);
             var shrub = go.AddComponent<Shrub>();
             shrub.animationLegacy = clips;
             shrub.audioSource = Make.Source(Make.Object("Sound", go.transform), Make.Clip(name, 1f));
@@ -106,8 +106,8 @@ namespace Host {
             var clips = aimGo.AddComponent<Animation>();
             clips.playAutomatically = false;
             var aim = aimGo.AddComponent<AimShuriken>();
-            aim.idleAimShuriken = Clip(clips, "IdleAimShuriken", 1f, WrapMode.Loop);
-            aim.lockedAimShuriken = Clip(clips, "LockedAimShuriken", 0.5f, WrapMode.Once);
+            aim.idleAimShuriken = Make.AddClip(clips, "IdleAimShuriken", 1f, WrapMode.Loop);
+            aim.lockedAimShuriken = Make.AddClip(clips, "LockedAimShuriken", 0.5f, WrapMode.Once);
             aim.maxAimLength = AimRange;
             aim.maxAngleToTarget = 30f;
             aim.rayCastMask = 1 << Ninjas.WallLayer;
@@ -172,11 +172,5 @@ namespace Host {
             stop.minionTime = new StopTimeMinion.TimeScaleModifier { timeScale = 1f, fadeTime = 0.2f };
         }
         #endregion
-
-        static AnimationClip Clip(Animation clips, string name, float seconds, WrapMode wrap) {
-            var clip = new AnimationClip { name = name, length = seconds, wrapMode = wrap };
-            clips.AddClip(clip, name);
-            return clip;
-        }
     }
 }
