@@ -104,6 +104,23 @@ namespace Host {
             clips.AddClip(clip, name);
             return clip;
         }
+
+        /// The items put into the effects pool's prefab list after those it holds.
+        public static void AddPrefabs(EffectsPool pool, params ObjectPoolItem[] items) {
+            var all = new ObjectPoolItem[pool.prefabs.Length + items.Length];
+            pool.prefabs.CopyTo(all, 0);
+            items.CopyTo(all, pool.prefabs.Length);
+            pool.prefabs = all;
+        }
+
+        /// A particle system that does not play on its own, lasting that long.
+        public static ParticleSystem Particles(GameObject go, float duration) {
+            var particles = go.AddComponent<ParticleSystem>();
+            particles.playOnAwake = false;
+            particles.duration = duration;
+            particles.startLifetime = 0.3f;
+            return particles;
+        }
         #endregion
 
         #region Inspector values

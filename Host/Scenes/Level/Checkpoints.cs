@@ -92,12 +92,7 @@ namespace Host {
             var stainItem = stain.AddComponent<Stain>();
             stainItem.enabled = false;
 
-            EffectsPool pool = level.effectsPool;
-            var all = new ObjectPoolItem[pool.prefabs.Length + 2];
-            pool.prefabs.CopyTo(all, 0);
-            all[pool.prefabs.Length] = explosionItem;
-            all[pool.prefabs.Length + 1] = stainItem;
-            pool.prefabs = all;
+            Make.AddPrefabs(level.effectsPool, explosionItem, stainItem);
         }
 
         static void Clip(GameObject go, string name, float seconds) {

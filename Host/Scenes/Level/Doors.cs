@@ -104,11 +104,7 @@ namespace Host {
             indicatorEffect.crossfadeTime = 0.2f;
             indicatorEffect.enabled = false;
 
-            var all = new ObjectPoolItem[level.effectsPool.prefabs.Length + 2];
-            level.effectsPool.prefabs.CopyTo(all, 0);
-            all[all.Length - 2] = effect;
-            all[all.Length - 1] = indicatorEffect;
-            level.effectsPool.prefabs = all;
+            Make.AddPrefabs(level.effectsPool, effect, indicatorEffect);
         }
         #endregion
 

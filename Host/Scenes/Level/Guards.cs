@@ -288,12 +288,12 @@ namespace Host {
             spark.lineRenderer = spark.gameObject.AddComponent<LineRenderer>();
 
             var heart = Effect<Heart>("Heart", parent);
-            heart.hearts = Particles(heart.gameObject, 1.5f);
+            heart.hearts = Make.Particles(heart.gameObject, 1.5f);
 
             var hide = Effect<HideEnemyEffect>("HideEnemyEffect", parent);
-            hide.particles = Particles(hide.gameObject, 0.6f);
+            hide.particles = Make.Particles(hide.gameObject, 0.6f);
             var show = Effect<ShowEnemyEffect>("ShowEnemyEffect", parent);
-            show.particles = Particles(show.gameObject, 0.6f);
+            show.particles = Make.Particles(show.gameObject, 0.6f);
 
             // The laser's core: its line, and the thin box between its ends that kills a ninja it
             // touches.
@@ -311,7 +311,7 @@ namespace Host {
 
             // The blast where the laser lands.
             var blast = Effect<LaserExplosion>("LaserExplosion", parent);
-            blast.particles = Particles(blast.gameObject, 0.8f);
+            blast.particles = Make.Particles(blast.gameObject, 0.8f);
             GameObject blastCollider = Make.Object("Blast", blast.transform);
             var sphere = blastCollider.AddComponent<SphereCollider>();
             sphere.isTrigger = true;
@@ -335,7 +335,7 @@ namespace Host {
                 Array.Resize(ref items, items.Length + 1);
                 items[items.Length - 1] = stain;
             }
-            AddPrefabs(level.effectsPool, items);
+            Make.AddPrefabs(level.effectsPool, items);
         }
 
         /// How an enemy fades in and out with the pooled puffs: renderers and body switched 0.3 s in.
@@ -353,20 +353,6 @@ namespace Host {
             return Make.Disabled(Make.Object(name, parent).AddComponent<T>());
         }
 
-        static ParticleSystem Particles(GameObject go, float duration) {
-            var particles = go.AddComponent<ParticleSystem>();
-            particles.playOnAwake = false;
-            particles.duration = duration;
-            particles.startLifetime = 0.3f;
-            return particles;
-        }
-
-        static void AddPrefabs(EffectsPool pool, ObjectPoolItem[] items) {
-            var all = new ObjectPoolItem[pool.prefabs.Length + items.Length];
-            pool.prefabs.CopyTo(all, 0);
-            items.CopyTo(all, pool.prefabs.Length);
-            pool.prefabs = all;
-        }
         #endregion
 
         static AnimationCurve Curve(params float[] timesAndValues) {

@@ -52,7 +52,7 @@ namespace Host {
             minionEffect.colliderMaxRadius = 1f;
             minionEffect.enabled = false;
 
-            AddPrefabs(level.effectsPool, lampEffect, minionEffect);
+            Make.AddPrefabs(level.effectsPool, lampEffect, minionEffect);
         }
 
         /// A ring: its flat renderer, its animator, and a growing trigger sphere. It has no body of its
@@ -65,13 +65,6 @@ namespace Host {
             sphere.isTrigger = true;
             sphere.radius = 0f;
             return go;
-        }
-
-        static void AddPrefabs(EffectsPool pool, params ObjectPoolItem[] items) {
-            var all = new ObjectPoolItem[pool.prefabs.Length + items.Length];
-            pool.prefabs.CopyTo(all, 0);
-            items.CopyTo(all, pool.prefabs.Length);
-            pool.prefabs = all;
         }
         #endregion
 

@@ -202,7 +202,7 @@ namespace Host {
             cocoon.animator = animator;
             cocoon.aimable = Make.Disabled(go.AddComponent<Aimable>());
             cocoon.duration = StunTime;
-            cocoon.cocoonParticles = Particles(Make.Object("CocoonParticles", go.transform), 1f);
+            cocoon.cocoonParticles = Make.Particles(Make.Object("CocoonParticles", go.transform), 1f);
 
             // The sight ahead of the head, turning with it, and the touch all round the robot.
             GameObject sight = Make.Object("Sight", headTf);
@@ -259,7 +259,7 @@ namespace Host {
             mark.markRenderer = mark.gameObject.AddComponent<SpriteRenderer>();
 
             var blast = Make.Disabled(Make.Object("LaserExplosionRobot", prefabs.transform).AddComponent<LaserExplosionRobot>());
-            blast.particles = Particles(blast.gameObject, 0.8f);
+            blast.particles = Make.Particles(blast.gameObject, 0.8f);
             GameObject blastCollider = Make.Object("Blast", blast.transform);
             var sphere = blastCollider.AddComponent<SphereCollider>();
             sphere.isTrigger = true;
@@ -271,11 +271,7 @@ namespace Host {
             explosion.killType = KillType.Droid;
             blast.explosionCollider = explosion;
 
-            var all = new ObjectPoolItem[level.effectsPool.prefabs.Length + 2];
-            level.effectsPool.prefabs.CopyTo(all, 0);
-            all[all.Length - 2] = mark;
-            all[all.Length - 1] = blast;
-            level.effectsPool.prefabs = all;
+            Make.AddPrefabs(level.effectsPool, mark, blast);
         }
         #endregion
 
@@ -325,7 +321,7 @@ namespace Host {
             patrol.Route = route;
 
             var explosion = Make.Disabled(go.AddComponent<ExplosionBomb>());
-            explosion.parSystem = Particles(go, 1f);
+            explosion.parSystem = Make.Particles(go, 1f);
             explosion.colliders = new Collider[] { body };
 
             var detection = Make.Disabled(go.AddComponent<DetectionBomb>());
@@ -375,14 +371,6 @@ namespace Host {
             void Start() {
                 foreach (ControlBomb bomb in bombs) bomb.Enabled = true;
             }
-        }
-
-        static ParticleSystem Particles(GameObject go, float duration) {
-            var particles = go.AddComponent<ParticleSystem>();
-            particles.playOnAwake = false;
-            particles.duration = duration;
-            particles.startLifetime = 0.3f;
-            return particles;
         }
     }
 }

@@ -47,12 +47,7 @@ namespace Host {
             shuriken.hitMask = ~(1 << Ninjas.PlayerLayer | 1 << Ninjas.MinionLayer);
             shuriken.enabled = false;
 
-            var pool = level.effectsPool;
-            var all = new ObjectPoolItem[pool.prefabs.Length + 2];
-            pool.prefabs.CopyTo(all, 0);
-            all[pool.prefabs.Length] = aim;
-            all[pool.prefabs.Length + 1] = shuriken;
-            pool.prefabs = all;
+            Make.AddPrefabs(level.effectsPool, aim, shuriken);
         }
         #endregion
 

@@ -113,14 +113,7 @@ namespace Host {
             animation.enabled = false;
             var item = trail.AddComponent<TrailDash>();
             item.enabled = false;
-            AddPrefab(level.effectsPool, item);
-        }
-
-        static void AddPrefab(EffectsPool pool, ObjectPoolItem item) {
-            var all = new ObjectPoolItem[pool.prefabs.Length + 1];
-            pool.prefabs.CopyTo(all, 0);
-            all[pool.prefabs.Length] = item;
-            pool.prefabs = all;
+            Make.AddPrefabs(level.effectsPool, item);
         }
 
         #region Ninja parts
