@@ -10,12 +10,6 @@ namespace Game.Tests {
     /// The debug hotkeys, logs and FPS counters (J37), the level-editor scene (J38), the navigation
     /// glue (J39) and the shared infrastructure the debug tools rest on (J40), in the Host's scenes.
     public class DebugEditorTests : GameTest {
-        static void StartLevel(int index) {
-            SceneManager.LoadScene(LevelScene.Name(index));
-            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         /// A hotkey as DebugManager wants it: the first key held down, then the second pressed.
         static void Hotkey(KeyCode hold, KeyCode press) {
             Input.PressKey(hold);

@@ -11,13 +11,6 @@ namespace Game.Tests {
     public class DoorNoiseTests : GameTest {
         const string Knob = "HUD/MinionControl/JoystickBase/Joystick";
 
-        /// Loads the level and runs it until the spawn tube has dropped the ninjas and play starts.
-        static void StartLevel(int index) {
-            SceneManager.LoadScene(LevelScene.Name(index));
-            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         static GameObject Find(string path) {
             return Commands.Find(path);
         }

@@ -23,6 +23,14 @@ namespace Game.Tests {
             Host.Scenes.Register();
         }
 
+        /// Loads the level with that build index and runs it until play starts (after its story, if
+        /// it opens with one).
+        protected static void StartLevel(int index) {
+            UnityEngine.SceneManagement.SceneManager.LoadScene(Host.LevelScene.Name(index));
+            for (int i = 0; i < 1500 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
+        }
+
         protected string Log {
             get { return log.ToString(); }
         }

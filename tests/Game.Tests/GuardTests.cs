@@ -15,13 +15,6 @@ namespace Game.Tests {
             GuardTime.SetTimeScale(1f, 0f);
         }
 
-        /// Loads the level with the guards and runs it until play starts.
-        static void StartLevel() {
-            SceneManager.LoadScene(LevelScene.Name(2));
-            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         /// Runs frames until the condition holds, at most that many seconds; whether it held.
         static bool RunUntil(System.Func<bool> condition, float seconds) {
             for (int i = 0; i < seconds * 60f; i++) {
@@ -92,7 +85,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J24_ANinjaInTheLightIsNoticedOneBehindTheWallIsNotAndANoiseIsInvestigated() {
-            StartLevel();
+            StartLevel(2);
             GameObject guard = Commands.Find("Guard1");
             var notice = guard.GetComponent<NoticeGuard>();
             var spot = guard.GetComponent<SpotGuard>();
@@ -132,7 +125,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J25_AGuardThatSpotsANinjaChargesFiresAndItsLasersCoreKillsIt() {
-            StartLevel();
+            StartLevel(2);
             GameObject guard = Commands.Find("Guard1");
             var spot = guard.GetComponent<SpotGuard>();
             var laser = guard.GetComponent<LaserGuard>();

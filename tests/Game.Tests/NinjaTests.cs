@@ -9,13 +9,6 @@ namespace Game.Tests {
     public class NinjaTests : GameTest {
         const string Knob = "HUD/MinionControl/JoystickBase/Joystick";
 
-        /// Loads the level and runs it until the spawn tube has dropped the ninjas and play starts.
-        static void StartLevel() {
-            SceneManager.LoadScene(LevelScene.Name(1));
-            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         static Transform Ninja(int id) {
             return Commands.Find("Ninja" + id).transform;
         }
@@ -27,7 +20,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J10_TheJoystickWalksTheCurrentNinjaWhereItPointsAndReleasingStopsIt() {
-            StartLevel();
+            StartLevel(1);
             Vector3 start = Ninja(0).position;
 
             Steer(new Vector2(420f, 240f), 1f);
@@ -47,7 +40,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J11_TheOthersTrailTheLeaderInALineEachBehindTheOneBefore() {
-            StartLevel();
+            StartLevel(1);
             Steer(new Vector2(260f, 400f), 2f);
             PlayerLoop.Seconds(1.5f);
 
@@ -61,7 +54,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J22_NinjaCacheGivesEachNinjasPartsByItsID() {
-            StartLevel();
+            StartLevel(1);
             NinjaCache cache = Singleton<NinjaCache>.Instance;
             for (int id = 0; id < 3; id++) {
                 GameObject ninja = Commands.Find("Ninja" + id);
@@ -112,7 +105,7 @@ namespace Game.Tests {
 
         [Fact]
         public void AScriptedWalkArrivesTurnsToTheSpotsFacingAndEndsItself() {
-            StartLevel();
+            StartLevel(1);
             Singleton<MinionManager>.Instance.MakeAllNinjaIndependent();
             Transform spot = Make.Object("Spot", null, new Vector3(3f, 0f, -3f)).transform;
             spot.eulerAngles = new Vector3(0f, 90f, 0f);
@@ -130,7 +123,7 @@ namespace Game.Tests {
 
         [Fact]
         public void APushMovesTheNinjaForPushTimeThenEnds() {
-            StartLevel();
+            StartLevel(1);
             Vector3 before = Ninja(0).position;
             var push = Ninja(0).GetComponent<PushNinja>();
             ((IPushable)push).Push(Vector3.right, new PushSettings { pushTime = 0.5f, speed = 4f });
@@ -144,7 +137,7 @@ namespace Game.Tests {
 
         [Fact]
         public void AStuckNinjaStaysOnTheObjectWhateverTheJoystickSaysUntilReleased() {
-            StartLevel();
+            StartLevel(1);
             Transform pad = Make.Object("Pad", null, new Vector3(2f, 0f, -4f)).transform;
             Singleton<NinjaCache>.Instance.GetStickNinja(0).StickToObject(pad);
 

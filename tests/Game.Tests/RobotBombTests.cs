@@ -1,25 +1,17 @@
 using Host;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 namespace Game.Tests {
     /// The robot's job (J26 patrol, spot, shoot, cocoon stun) and the bombs' (J27 roam, explode,
     /// respawn) in the Host's level scene.
     public class RobotBombTests : GameTest {
-        /// Loads the level with the bombs and runs it until play starts, after its story.
-        static void StartLevel() {
-            SceneManager.LoadScene(LevelScene.Name(3));
-            for (int i = 0; i < 1500 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         /// The robot walks its route; a ninja put in its sight is spotted (the exclamation mark) and
         /// shot dead. After the restart, turquoise's shuriken thrown at its back stuns it into its
         /// cocoon for its time, and it walks on.
         [Fact]
         public void J26_TheRobotPatrolsSpotsAndShootsANinjaAndAShurikenStunsIt() {
-            StartLevel();
+            StartLevel(3);
             Transform robot = Commands.Find("Robot0").transform;
             Vector3 from = robot.position;
             float moved = 0f;
@@ -64,7 +56,7 @@ namespace Game.Tests {
         /// and roam again from their spawnpoints.
         [Fact]
         public void J27_ABombExplodesOnANinjaChainsAndRespawns() {
-            StartLevel();
+            StartLevel(3);
             GameObject joystick = Commands.Find("Joystick");
             Commands.Drag(joystick, (Vector2)joystick.transform.position + new Vector2(0f, 100f), 0.6f);
             var weak = Commands.Find("WeakBomb").GetComponent<ExplosionBomb>();

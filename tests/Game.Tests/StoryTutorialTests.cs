@@ -103,8 +103,7 @@ namespace Game.Tests {
         /// runs it again.
         [Fact]
         public void J21_TheDispatchSequenceShowsEachStepsBubbleOnceThePlayerDidThePreviousStep() {
-            SceneManager.LoadScene(LevelScene.Name(4));
-            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            StartLevel(4);
             PlayerLoop.Seconds(0.5f);
             var ninja = Singleton<SpeechBubbleTurcusNinja>.Instance;
             var container = Singleton<SpeechBubbleContainer0>.Instance;
