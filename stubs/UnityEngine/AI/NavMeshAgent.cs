@@ -8,14 +8,12 @@ namespace UnityEngine.AI {
     public enum NavMeshPathStatus { PathComplete = 0, PathPartial = 1, PathInvalid = 2 }
 
     public enum ObstacleAvoidanceType {
-        NoObstacleAvoidance = 0, LowQualityObstacleAvoidance = 1, MedQualityObstacleAvoidance = 2,
-        GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4
+        NoObstacleAvoidance = 0, GoodQualityObstacleAvoidance = 3, HighQualityObstacleAvoidance = 4
     }
 
     public struct NavMeshHit {
         public Vector3 position { get; set; }
         public Vector3 normal { get; set; }
-        public float distance { get; set; }
         public int mask { get; set; }
         public bool hit { get; set; }
     }

@@ -91,10 +91,6 @@ namespace UnityEngine {
             return clip != null && Play(clip.name);
         }
 
-        public bool Play(PlayMode mode) {
-            return Play();
-        }
-
         public bool Play(string animation) {
             return Play(animation, PlayMode.StopSameLayer);
         }
@@ -111,13 +107,10 @@ namespace UnityEngine {
             return true;
         }
 
-        public void CrossFade(string animation) { Play(animation); }
         public void CrossFade(string animation, float fadeLength) { Play(animation); }
         public void CrossFade(string animation, float fadeLength, PlayMode mode) { Play(animation, mode); }
 
         public void Blend(string animation) { Blend(animation, 1f, 0.3f); }
-
-        public void Blend(string animation, float targetWeight) { Blend(animation, targetWeight, 0.3f); }
 
         public void Blend(string animation, float targetWeight, float fadeLength) {
             AnimationState s = this[animation];
@@ -138,11 +131,6 @@ namespace UnityEngine {
 
         public void Rewind() {
             foreach (AnimationState s in States.Values) s.time = 0f;
-        }
-
-        public void Rewind(string name) {
-            AnimationState s = this[name];
-            if (s != null) s.time = 0f;
         }
 
         public void Stop() {

@@ -10,13 +10,9 @@ namespace UnityEngine {
     public struct AnimatorStateInfo {
         internal int hash;
         internal float normalized;
-        internal float stateLength;
-        internal bool looping;
 
         public int shortNameHash { get { return hash; } }
         public float normalizedTime { get { return normalized; } }
-        public float length { get { return stateLength; } }
-        public bool loop { get { return looping; } }
         public bool IsName(string name) { return Animator.StringToHash(name) == hash; }
     }
 
@@ -89,22 +85,11 @@ namespace UnityEngine {
         public void SetBool(int id, bool value) { bools[id] = value; }
         public void SetBool(string name, bool value) { SetBool(StringToHash(name), value); }
         public bool GetBool(int id) { return bools.TryGetValue(id, out bool v) && v; }
-        public bool GetBool(string name) { return GetBool(StringToHash(name)); }
         public void SetFloat(int id, float value) { floats[id] = value; }
-        public void SetFloat(string name, float value) { SetFloat(StringToHash(name), value); }
-        public void SetFloat(int id, float value, float dampTime, float deltaTime) { SetFloat(id, value); }
-        public float GetFloat(int id) { return floats.TryGetValue(id, out float v) ? v : 0f; }
         public void SetInteger(int id, int value) { ints[id] = value; }
-        public void SetInteger(string name, int value) { SetInteger(StringToHash(name), value); }
         public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : 0; }
-        public int GetInteger(string name) { return GetInteger(StringToHash(name)); }
         public void SetTrigger(int id) { triggers.Add(id); }
-        public void SetTrigger(string name) { SetTrigger(StringToHash(name)); }
         public void ResetTrigger(int id) { triggers.Remove(id); }
-        public void ResetTrigger(string name) { ResetTrigger(StringToHash(name)); }
-
-        /// Whether a trigger is set and not yet used by a transition.
-        internal bool IsTriggerSet(int id) { return triggers.Contains(id); }
         #endregion
 
         #region States
@@ -127,7 +112,7 @@ namespace UnityEngine {
             layerState.TryGetValue(layerIndex, out int hash);
             layerTime.TryGetValue(layerIndex, out float t);
             StateDef def = Def(hash);
-            return new AnimatorStateInfo { hash = hash, normalized = def.length > 0f ? t / def.length : 1f, stateLength = def.length, looping = def.loop };
+            return new AnimatorStateInfo { hash = hash, normalized = def.length > 0f ? t / def.length : 1f };
         }
 
         public bool IsInTransition(int layerIndex) {

@@ -53,24 +53,8 @@ namespace UnityEngine {
             return gameObjectValue.GetComponents<T>();
         }
 
-        public void GetComponents<T>(List<T> results) {
-            gameObjectValue.GetComponents(results);
-        }
-
-        public Component[] GetComponents(Type type) {
-            return gameObjectValue.GetComponents(type);
-        }
-
         public T GetComponentInChildren<T>() {
             return gameObjectValue.GetComponentInChildren<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive) {
-            return gameObjectValue.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type) {
-            return gameObjectValue.GetComponentInChildren(type);
         }
 
         public T[] GetComponentsInChildren<T>() {

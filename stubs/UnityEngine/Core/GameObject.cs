@@ -13,9 +13,6 @@ namespace UnityEngine {
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") {
-        }
-
         public GameObject(string name) {
             this.name = name;
             transformValue = new Transform();
@@ -109,11 +106,6 @@ namespace UnityEngine {
             return null;
         }
 
-        public bool TryGetComponent<T>(out T component) {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
         public T[] GetComponents<T>() {
             var found = new List<T>();
             GetComponents(found);
@@ -125,14 +117,6 @@ namespace UnityEngine {
             foreach (Component c in components) {
                 if (c is T t) results.Add(t);
             }
-        }
-
-        public Component[] GetComponents(Type type) {
-            var found = new List<Component>();
-            foreach (Component c in components) {
-                if (type.IsInstanceOfType(c)) found.Add(c);
-            }
-            return found.ToArray();
         }
 
         public T GetComponentInChildren<T>() {
@@ -148,17 +132,6 @@ namespace UnityEngine {
                 if (found != null) return found;
             }
             return default(T);
-        }
-
-        public Component GetComponentInChildren(Type type) {
-            if (!activeInHierarchy) return null;
-            Component own = GetComponent(type);
-            if (own != null) return own;
-            foreach (Transform child in transformValue.ChildList()) {
-                Component found = child.gameObject.GetComponentInChildren(type);
-                if (found != null) return found;
-            }
-            return null;
         }
 
         public T[] GetComponentsInChildren<T>() {
@@ -187,16 +160,6 @@ namespace UnityEngine {
             }
             return default(T);
         }
-
-        public T[] GetComponentsInParent<T>() {
-            var found = new List<T>();
-            for (Transform t = transformValue; t != null; t = t.parentTransform) {
-                foreach (Component c in t.gameObject.components) {
-                    if (c is T x) found.Add(x);
-                }
-            }
-            return found.ToArray();
-        }
         #endregion
 
         #region Lookup
@@ -216,25 +179,6 @@ namespace UnityEngine {
                 if (match) return go;
             }
             return null;
-        }
-
-        public static GameObject FindWithTag(string tag) {
-            foreach (GameObject go in PlayerLoop.AllGameObjects()) {
-                if (go.activeInHierarchy && go.tag == tag) return go;
-            }
-            return null;
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag) {
-            return FindWithTag(tag);
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag) {
-            var found = new List<GameObject>();
-            foreach (GameObject go in PlayerLoop.AllGameObjects()) {
-                if (go.activeInHierarchy && go.tag == tag) found.Add(go);
-            }
-            return found.ToArray();
         }
         #endregion
     }

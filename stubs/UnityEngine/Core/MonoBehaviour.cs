@@ -17,10 +17,6 @@ namespace UnityEngine {
             PlayerLoop.StopCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine) {
-            PlayerLoop.StopCoroutine(routine);
-        }
-
         public void StopAllCoroutines() {
             PlayerLoop.StopAllCoroutines(this);
         }

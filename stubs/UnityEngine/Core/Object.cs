@@ -67,10 +67,6 @@ namespace UnityEngine {
             PlayerLoop.DestroyNow(obj);
         }
 
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets) {
-            DestroyImmediate(obj);
-        }
-
         public static void DontDestroyOnLoad(Object target) {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
             if (go != null) go.transform.root.gameObject.dontDestroyOnLoad = true;
@@ -103,9 +99,6 @@ namespace UnityEngine {
         #endregion
 
         #region Instantiate
-        public static T Instantiate<T>(T original) where T : Object {
-            return (T)Clone(original, null, null, null, false);
-        }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object {
             return (T)Clone(original, null, position, rotation, false);
@@ -113,22 +106,6 @@ namespace UnityEngine {
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
             return (T)Clone(original, parent, position, rotation, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object {
-            return (T)Clone(original, parent, null, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object {
-            return (T)Clone(original, parent, null, null, instantiateInWorldSpace);
-        }
-
-        public static Object Instantiate(Object original) {
-            return Clone(original, null, null, null, false);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) {
-            return Clone(original, null, position, rotation, false);
         }
 
         static Object Clone(Object original, Transform parent, Vector3? position, Quaternion? rotation, bool worldSpace) {

@@ -330,10 +330,6 @@ namespace UnityEngine {
             }
         }
 
-        internal static void StopCoroutine(Coroutine c) {
-            if (c != null) Stop(c);
-        }
-
         internal static void StopAllCoroutines(MonoBehaviour owner) {
             foreach (Coroutine c in coroutines.ToArray()) {
                 if (ReferenceEquals(c.owner, owner)) Stop(c);

@@ -4,7 +4,6 @@ using System;
 
 namespace UnityEngine {
     public sealed class RectTransform : Transform {
-        public enum Axis { Horizontal = 0, Vertical = 1 }
 
         [NonSerialized] Vector2 anchorMinValue = new Vector2(0.5f, 0.5f);
         [NonSerialized] Vector2 anchorMaxValue = new Vector2(0.5f, 0.5f);

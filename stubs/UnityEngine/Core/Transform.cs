@@ -1,12 +1,10 @@
 // Stand-in for Unity's UnityEngine.Transform: the hierarchy, local and world position, rotation and
-// scale, directions, point conversions, LookAt, Rotate and Translate.
+// scale, directions, point conversions and LookAt.
 using System;
 using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine {
-    public enum Space { World = 0, Self = 1 }
-
     public class Transform : Component, IEnumerable {
         [NonSerialized] internal Transform parentTransform;
         [NonSerialized] internal readonly List<Transform> children = new List<Transform>();
@@ -70,14 +68,6 @@ namespace UnityEngine {
             get { return rotation * Vector3.up; }
             set { rotation = Quaternion.FromToRotation(Vector3.up, value); }
         }
-
-        public Matrix4x4 localToWorldMatrix {
-            get {
-                Matrix4x4 local = Matrix4x4.TRS(localPositionValue, localRotationValue, localScaleValue);
-                return parentTransform == null ? local : parentTransform.localToWorldMatrix * local;
-            }
-        }
-
         #endregion
 
         #region Conversions
@@ -86,31 +76,9 @@ namespace UnityEngine {
             return parentTransform == null ? p : parentTransform.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z) {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 point) {
             Vector3 p = parentTransform == null ? point : parentTransform.InverseTransformPoint(point);
             return DivideScale(Quaternion.Inverse(localRotationValue) * (p - localPositionValue), localScaleValue);
-        }
-
-        public Vector3 InverseTransformPoint(float x, float y, float z) {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction) {
-            return rotation * direction;
-        }
-
-        public Vector3 TransformVector(Vector3 vector) {
-            Vector3 v = localRotationValue * Vector3.Scale(localScaleValue, vector);
-            return parentTransform == null ? v : parentTransform.TransformVector(v);
-        }
-
-        public Vector3 InverseTransformVector(Vector3 vector) {
-            Vector3 v = parentTransform == null ? vector : parentTransform.InverseTransformVector(vector);
-            return DivideScale(Quaternion.Inverse(localRotationValue) * v, localScaleValue);
         }
 
         static Vector3 DivideScale(Vector3 v, Vector3 s) {
@@ -123,10 +91,6 @@ namespace UnityEngine {
             LookAt(target.position, Vector3.up);
         }
 
-        public void LookAt(Transform target, Vector3 worldUp) {
-            LookAt(target.position, worldUp);
-        }
-
         public void LookAt(Vector3 worldPosition) {
             LookAt(worldPosition, Vector3.up);
         }
@@ -135,17 +99,6 @@ namespace UnityEngine {
             Vector3 direction = worldPosition - position;
             if (direction.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(direction, worldUp);
         }
-
-        public void Rotate(Vector3 eulers, Space relativeTo = Space.Self) {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self) localRotation = localRotationValue * q;
-            else rotation = q * rotation;
-        }
-
-        public void Translate(Vector3 translation, Space relativeTo = Space.Self) {
-            position += relativeTo == Space.Self ? TransformDirection(translation) : translation;
-        }
-
         #endregion
 
         #region Hierarchy
@@ -160,10 +113,6 @@ namespace UnityEngine {
                 while (t.parentTransform != null) t = t.parentTransform;
                 return t;
             }
-        }
-
-        public void SetParent(Transform parent) {
-            SetParent(parent, true);
         }
 
         public void SetParent(Transform newParent, bool worldPositionStays) {

@@ -47,18 +47,6 @@ namespace UnityEngine
         public AnimationCurve() {
         }
 
-        // A copy of the keys, ordered by time; assigning replaces them all.
-        public Keyframe[] keys {
-            get { return m_Keys.ToArray(); }
-            set { SetKeys(value); }
-        }
-
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
-
-        // Before the first key: Loop and PingPong repeat the curve, anything else holds the first value.
-
-        // After the last key: Loop and PingPong repeat the curve, anything else holds the last value.
-
         private void SetKeys(Keyframe[] keys) {
             m_Keys.Clear();
             if (keys == null) return;
@@ -78,14 +66,6 @@ namespace UnityEngine
                 m_Keys[j + 1] = k;
             }
         }
-
-        // Index of the new key, or -1 when a key already sits at that time.
-
-        // Adds a key whose tangents are made smooth from its neighbours.
-
-        // Replaces the key at index; returns its new index after re-sorting (-1 if its time clashes).
-
-        // Makes the key's in and out tangents equal (the average slope), as a smooth key.
 
         public float Evaluate(float time) {
             int count = m_Keys.Count;

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Bounds: axis-aligned bounding box (center, extents) with containment and ray tests.
+// Stand-in for Unity's UnityEngine.Bounds: axis-aligned bounding box (center, extents) with a containment test.
 using System;
 using System.Globalization;
 
@@ -44,15 +44,6 @@ namespace UnityEngine
             SetMinMax(Vector3.Min(min, point), Vector3.Max(max, point));
         }
 
-        public void Encapsulate(Bounds bounds) {
-            Encapsulate(bounds.center - bounds.extents);
-            Encapsulate(bounds.center + bounds.extents);
-        }
-
-        // Grows the size (not the extents) by amount along each axis.
-
-        // Touching boxes count as intersecting.
-
         // Points on the surface count as inside.
         public bool Contains(Vector3 point) {
             Vector3 lo = min, hi = max;
@@ -60,12 +51,6 @@ namespace UnityEngine
                    point.y >= lo.y && point.y <= hi.y &&
                    point.z >= lo.z && point.z <= hi.z;
         }
-
-        // Squared distance from the point to the box; 0 inside.
-
-        // The point itself when inside, otherwise the nearest point on the surface.
-
-        // Slab test. distance is where the ray enters the box; it is negative when the origin is inside.
 
         public static bool operator ==(Bounds lhs, Bounds rhs) {
             return lhs.center == rhs.center && lhs.extents == rhs.extents;
@@ -86,7 +71,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider) {
             if (string.IsNullOrEmpty(format)) format = "F1";

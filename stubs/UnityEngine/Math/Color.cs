@@ -30,14 +30,10 @@ namespace UnityEngine
         public static Color green { get { return new Color(0f, 1f, 0f, 1f); } }
         public static Color blue { get { return new Color(0f, 0f, 1f, 1f); } }
         public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-        public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
         // Unity's yellow is not pure (1, 1, 0).
         public static Color yellow { get { return new Color(1f, 0.92156863f, 0.015686275f, 1f); } }
-        public static Color cyan { get { return new Color(0f, 1f, 1f, 1f); } }
         public static Color magenta { get { return new Color(1f, 0f, 1f, 1f); } }
         public static Color gray { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color grey { get { return new Color(0.5f, 0.5f, 0.5f, 1f); } }
-        public static Color clear { get { return new Color(0f, 0f, 0f, 0f); } }
 
         public static Color Lerp(Color a, Color b, float t) {
             t = Mathf.Clamp01(t);
@@ -48,55 +44,13 @@ namespace UnityEngine
             return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
         }
 
-        public static Color operator +(Color a, Color b) { return new Color(a.r + b.r, a.g + b.g, a.b + b.b, a.a + b.a); }
-        public static Color operator -(Color a, Color b) { return new Color(a.r - b.r, a.g - b.g, a.b - b.b, a.a - b.a); }
-        public static Color operator *(Color a, Color b) { return new Color(a.r * b.r, a.g * b.g, a.b * b.b, a.a * b.a); }
         public static Color operator *(Color a, float b) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-        public static Color operator *(float b, Color a) { return new Color(a.r * b, a.g * b, a.b * b, a.a * b); }
-        public static Color operator /(Color a, float b) { return new Color(a.r / b, a.g / b, a.b / b, a.a / b); }
 
         // Approximate, as in Unity (compared as Vector4).
         public static bool operator ==(Color lhs, Color rhs) { return (Vector4)lhs == (Vector4)rhs; }
         public static bool operator !=(Color lhs, Color rhs) { return !(lhs == rhs); }
 
         public static implicit operator Vector4(Color c) { return new Vector4(c.r, c.g, c.b, c.a); }
-        public static implicit operator Color(Vector4 v) { return new Color(v.x, v.y, v.z, v.w); }
-
-        public static Color HSVToRGB(float H, float S, float V) { return HSVToRGB(H, S, V, true); }
-
-        public static Color HSVToRGB(float H, float S, float V, bool hdr) {
-            Color result = white;
-            if (S == 0f) {
-                result.r = V;
-                result.g = V;
-                result.b = V;
-            } else if (V == 0f) {
-                result.r = 0f;
-                result.g = 0f;
-                result.b = 0f;
-            } else {
-                float h = H * 6f;
-                int sector = (int)Math.Floor(h);
-                float f = h - sector;
-                float p = V * (1f - S);
-                float q = V * (1f - S * f);
-                float t = V * (1f - S * (1f - f));
-                switch (((sector % 6) + 6) % 6) {
-                    case 0: result.r = V; result.g = t; result.b = p; break;
-                    case 1: result.r = q; result.g = V; result.b = p; break;
-                    case 2: result.r = p; result.g = V; result.b = t; break;
-                    case 3: result.r = p; result.g = q; result.b = V; break;
-                    case 4: result.r = t; result.g = p; result.b = V; break;
-                    default: result.r = V; result.g = p; result.b = q; break;
-                }
-                if (!hdr) {
-                    result.r = Mathf.Clamp01(result.r);
-                    result.g = Mathf.Clamp01(result.g);
-                    result.b = Mathf.Clamp01(result.b);
-                }
-            }
-            return result;
-        }
 
         public override bool Equals(object other) {
             return other is Color c && Equals(c);
@@ -109,7 +63,6 @@ namespace UnityEngine
         public override int GetHashCode() { return ((Vector4)this).GetHashCode(); }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider) {
             if (string.IsNullOrEmpty(format)) format = "F3";

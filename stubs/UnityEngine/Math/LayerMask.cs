@@ -1,6 +1,5 @@
-// Stand-in for Unity's UnityEngine.LayerMask: a 32-bit layer bit mask, with layer names from a fixed built-in table.
+// Stand-in for Unity's UnityEngine.LayerMask: a 32-bit layer bit mask.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -9,16 +8,6 @@ namespace UnityEngine
     {
         private int m_Mask;
 
-        // Layer index -> name. Holds Unity's built-in layers; other stand-in code in this
-        // assembly may add the project's own layers here.
-        internal static readonly Dictionary<int, string> layerNames = new Dictionary<int, string> {
-            { 0, "Default" },
-            { 1, "TransparentFX" },
-            { 2, "Ignore Raycast" },
-            { 4, "Water" },
-            { 5, "UI" },
-        };
-
         public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
 
         public static implicit operator LayerMask(int intVal) {
@@ -26,11 +15,5 @@ namespace UnityEngine
             mask.m_Mask = intVal;
             return mask;
         }
-
-        // "" for an unnamed or out-of-range layer.
-
-        // -1 when no layer has that name.
-
-        // Bit mask of the named layers; unknown names are skipped.
     }
 }

@@ -18,49 +18,12 @@ namespace UnityEngine
         public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
         public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
         public static float Abs(float f) { return Math.Abs(f); }
-        public static int Abs(int value) { return Math.Abs(value); }
 
         public static float Min(float a, float b) { return a < b ? a : b; }
-        public static float Min(params float[] values) {
-            int len = values.Length;
-            if (len == 0) return 0;
-            float m = values[0];
-            for (int i = 1; i < len; i++) {
-                if (values[i] < m) m = values[i];
-            }
-            return m;
-        }
         public static int Min(int a, int b) { return a < b ? a : b; }
-        public static int Min(params int[] values) {
-            int len = values.Length;
-            if (len == 0) return 0;
-            int m = values[0];
-            for (int i = 1; i < len; i++) {
-                if (values[i] < m) m = values[i];
-            }
-            return m;
-        }
 
         public static float Max(float a, float b) { return a > b ? a : b; }
-        public static float Max(params float[] values) {
-            int len = values.Length;
-            if (len == 0) return 0;
-            float m = values[0];
-            for (int i = 1; i < len; i++) {
-                if (values[i] > m) m = values[i];
-            }
-            return m;
-        }
         public static int Max(int a, int b) { return a > b ? a : b; }
-        public static int Max(params int[] values) {
-            int len = values.Length;
-            if (len == 0) return 0;
-            int m = values[0];
-            for (int i = 1; i < len; i++) {
-                if (values[i] > m) m = values[i];
-            }
-            return m;
-        }
 
         public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
         public static float Log10(float f) { return (float)Math.Log10(f); }
@@ -119,10 +82,6 @@ namespace UnityEngine
             return SmoothDamp(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
         }
 
-        public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) {
-            return SmoothDamp(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
-        }
-
         // Critically damped spring (Game Programming Gems 4, ch. 1.10), as Unity documents it.
         public static float SmoothDamp(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) {
             smoothTime = Max(0.0001f, smoothTime);
@@ -151,10 +110,6 @@ namespace UnityEngine
 
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime) {
             return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, Infinity, Time.deltaTime);
-        }
-
-        public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed) {
-            return SmoothDampAngle(current, target, ref currentVelocity, smoothTime, maxSpeed, Time.deltaTime);
         }
 
         public static float SmoothDampAngle(float current, float target, ref float currentVelocity, float smoothTime, float maxSpeed, float deltaTime) {

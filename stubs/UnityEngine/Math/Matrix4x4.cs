@@ -171,8 +171,6 @@ namespace UnityEngine
             return res;
         }
 
-        // Transforms a direction (no translation).
-
         public static Matrix4x4 Scale(Vector3 vector) {
             Matrix4x4 m = zero;
             m.m00 = vector.x;
@@ -207,10 +205,6 @@ namespace UnityEngine
             m.m23 = pos.z;
             return m;
         }
-
-        // Rotation part of a TRS matrix (columns normalised; a mirrored X is taken into the scale).
-
-        // Column lengths of the 3x3 part (X negated when the matrix mirrors).
 
         public Matrix4x4 inverse { get { return Inverse(this); } }
 
@@ -296,7 +290,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         // One row per line, tab separated.
         public string ToString(string format, IFormatProvider formatProvider) {

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Plane: infinite plane (unit normal, distance from origin) with ray casts and side tests.
+// Stand-in for Unity's UnityEngine.Plane: infinite plane (unit normal, distance from origin) with ray casts.
 using System;
 using System.Globalization;
 
@@ -14,19 +14,6 @@ namespace UnityEngine
             m_Distance = -Vector3.Dot(m_Normal, inPoint);
         }
 
-        public Plane(Vector3 inNormal, float d) {
-            m_Normal = Vector3.Normalize(inNormal);
-            m_Distance = d;
-        }
-
-        // Normal follows the winding a -> b -> c (Cross(b - a, c - a)).
-        public Plane(Vector3 a, Vector3 b, Vector3 c) {
-            m_Normal = Vector3.Normalize(Vector3.Cross(b - a, c - a));
-            m_Distance = -Vector3.Dot(m_Normal, a);
-        }
-
-        // Signed: positive on the side the normal points to.
-
         // enter is the distance along the ray to the plane; false (enter 0) when parallel,
         // false with a negative enter when the plane is behind the ray.
         public bool Raycast(Ray ray, out float enter) {
@@ -41,7 +28,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider) {
             if (string.IsNullOrEmpty(format)) format = "F1";

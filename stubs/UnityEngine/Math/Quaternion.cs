@@ -184,10 +184,6 @@ namespace UnityEngine
             return Normalize(new Quaternion((float)qx, (float)qy, (float)qz, (float)qw));
         }
 
-        internal static Quaternion FromRotationColumns(Vector3 right, Vector3 up, Vector3 forward) {
-            return FromBasis(right, up, forward);
-        }
-
         // Rotation whose forward (Z) axis points along forward and whose up (Y) axis leans toward upwards.
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards) {
             Vector3 f = forward.normalized;
@@ -288,7 +284,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider) {
             if (string.IsNullOrEmpty(format)) format = "F1";

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Random: repeatable pseudo-random numbers (fixed default seed 0, reseed with InitState).
+// Stand-in for Unity's UnityEngine.Random: repeatable pseudo-random numbers (fixed seed 0).
 using System;
 
 namespace UnityEngine
@@ -22,13 +22,5 @@ namespace UnityEngine
             if (minInclusive >= maxExclusive) return minInclusive;
             return (int)(minInclusive + s_Rng.NextInt64((long)maxExclusive - minInclusive));
         }
-
-        // Uniform point inside the unit sphere.
-
-        // Uniform point inside the unit circle.
-
-        // Uniform point on the surface of the unit sphere.
-
-        // Uniformly distributed rotation (Shoemake's method).
     }
 }

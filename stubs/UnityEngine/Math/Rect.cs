@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Rect: 2D axis-aligned rectangle (x, y, width, height) with containment tests.
+// Stand-in for Unity's UnityEngine.Rect: 2D axis-aligned rectangle (x, y, width, height).
 using System;
 using System.Globalization;
 
@@ -18,22 +18,6 @@ namespace UnityEngine
             m_Width = width;
             m_Height = height;
         }
-
-        public Rect(Vector2 position, Vector2 size) {
-            m_XMin = position.x;
-            m_YMin = position.y;
-            m_Width = size.x;
-            m_Height = size.y;
-        }
-
-        public Rect(Rect source) {
-            m_XMin = source.m_XMin;
-            m_YMin = source.m_YMin;
-            m_Width = source.m_Width;
-            m_Height = source.m_Height;
-        }
-
-        public static Rect zero { get { return new Rect(0f, 0f, 0f, 0f); } }
 
         public float x { get { return m_XMin; } set { m_XMin = value; } }
         public float y { get { return m_YMin; } set { m_YMin = value; } }
@@ -66,22 +50,6 @@ namespace UnityEngine
             set { m_Height = value - m_YMin; }
         }
 
-        // Min edges inclusive, max edges exclusive (as in Unity).
-
-        private static Rect OrderMinMax(Rect rect) {
-            if (rect.xMin > rect.xMax) {
-                float temp = rect.xMin;
-                rect.xMin = rect.xMax;
-                rect.xMax = temp;
-            }
-            if (rect.yMin > rect.yMax) {
-                float temp = rect.yMin;
-                rect.yMin = rect.yMax;
-                rect.yMax = temp;
-            }
-            return rect;
-        }
-
         public static bool operator ==(Rect lhs, Rect rhs) {
             return lhs.x == rhs.x && lhs.y == rhs.y && lhs.width == rhs.width && lhs.height == rhs.height;
         }
@@ -101,7 +69,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider) {
             if (string.IsNullOrEmpty(format)) format = "F2";

@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.Vector4: four-component vector, convertible to and from Vector3 and Vector2.
+// Stand-in for Unity's UnityEngine.Vector4: a four-component vector.
 using System;
 using System.Globalization;
 
@@ -21,59 +21,7 @@ namespace UnityEngine
             this.w = w;
         }
 
-        public Vector4(float x, float y, float z) {
-            this.x = x;
-            this.y = y;
-            this.z = z;
-            this.w = 0f;
-        }
-
-        public Vector4(float x, float y) {
-            this.x = x;
-            this.y = y;
-            this.z = 0f;
-            this.w = 0f;
-        }
-
         public static Vector4 zero { get { return new Vector4(0f, 0f, 0f, 0f); } }
-        public static Vector4 one { get { return new Vector4(1f, 1f, 1f, 1f); } }
-
-        public float magnitude { get { return (float)Math.Sqrt(Dot(this, this)); } }
-
-        public Vector4 normalized { get { return Normalize(this); } }
-
-        public static Vector4 Normalize(Vector4 a) {
-            float mag = a.magnitude;
-            if (mag > kEpsilon) return a / mag;
-            return zero;
-        }
-
-        public static float Dot(Vector4 a, Vector4 b) { return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w; }
-        public static Vector4 Scale(Vector4 a, Vector4 b) { return new Vector4(a.x * b.x, a.y * b.y, a.z * b.z, a.w * b.w); }
-
-        public static Vector4 Lerp(Vector4 a, Vector4 b, float t) {
-            t = Mathf.Clamp01(t);
-            return LerpUnclamped(a, b, t);
-        }
-
-        public static Vector4 LerpUnclamped(Vector4 a, Vector4 b, float t) {
-            return new Vector4(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t, a.w + (b.w - a.w) * t);
-        }
-
-        public static Vector4 Min(Vector4 lhs, Vector4 rhs) {
-            return new Vector4(Mathf.Min(lhs.x, rhs.x), Mathf.Min(lhs.y, rhs.y), Mathf.Min(lhs.z, rhs.z), Mathf.Min(lhs.w, rhs.w));
-        }
-
-        public static Vector4 Max(Vector4 lhs, Vector4 rhs) {
-            return new Vector4(Mathf.Max(lhs.x, rhs.x), Mathf.Max(lhs.y, rhs.y), Mathf.Max(lhs.z, rhs.z), Mathf.Max(lhs.w, rhs.w));
-        }
-
-        public static Vector4 operator +(Vector4 a, Vector4 b) { return new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w); }
-        public static Vector4 operator -(Vector4 a, Vector4 b) { return new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w); }
-        public static Vector4 operator -(Vector4 a) { return new Vector4(-a.x, -a.y, -a.z, -a.w); }
-        public static Vector4 operator *(Vector4 a, float d) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-        public static Vector4 operator *(float d, Vector4 a) { return new Vector4(a.x * d, a.y * d, a.z * d, a.w * d); }
-        public static Vector4 operator /(Vector4 a, float d) { return new Vector4(a.x / d, a.y / d, a.z / d, a.w / d); }
 
         // Approximate, as in Unity: squared distance below 1e-5 squared.
         public static bool operator ==(Vector4 lhs, Vector4 rhs) {
@@ -82,11 +30,6 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Vector4 lhs, Vector4 rhs) { return !(lhs == rhs); }
-
-        public static implicit operator Vector4(Vector3 v) { return new Vector4(v.x, v.y, v.z, 0f); }
-        public static implicit operator Vector3(Vector4 v) { return new Vector3(v.x, v.y, v.z); }
-        public static implicit operator Vector4(Vector2 v) { return new Vector4(v.x, v.y, 0f, 0f); }
-        public static implicit operator Vector2(Vector4 v) { return new Vector2(v.x, v.y); }
 
         public override bool Equals(object other) {
             return other is Vector4 v && Equals(v);
@@ -101,7 +44,6 @@ namespace UnityEngine
         }
 
         public override string ToString() { return ToString(null, null); }
-        public string ToString(string format) { return ToString(format, null); }
 
         public string ToString(string format, IFormatProvider formatProvider) {
             if (string.IsNullOrEmpty(format)) format = "F1";

@@ -4,7 +4,7 @@ using System;
 
 namespace UnityEngine {
     [Flags]
-    public enum CollisionFlags { None = 0, Sides = 1, Above = 2, Below = 4 }
+    public enum CollisionFlags { None = 0, Below = 4 }
 
     public class Collider : Component {
         [SerializeField] bool enabledValue = true;

@@ -66,14 +66,6 @@ namespace UnityEngine {
             return RaycastAll(ray, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
         }
 
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance) {
-            return RaycastAll(ray, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static RaycastHit[] RaycastAll(Ray ray) {
-            return RaycastAll(ray, Mathf.Infinity);
-        }
-
         public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction) {
             RaycastHit[] hits = RaycastAll(ray, maxDistance, layerMask, queryTriggerInteraction);
             hitInfo = hits.Length > 0 ? hits[0] : default(RaycastHit);
@@ -84,24 +76,8 @@ namespace UnityEngine {
             return Raycast(ray, out hitInfo, maxDistance, layerMask, QueryTriggerInteraction.UseGlobal);
         }
 
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance) {
-            return Raycast(ray, out hitInfo, maxDistance, DefaultRaycastLayers);
-        }
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo) {
-            return Raycast(ray, out hitInfo, Mathf.Infinity);
-        }
-
         public static bool Raycast(Ray ray, float maxDistance, int layerMask) {
             return Raycast(ray, out RaycastHit hit, maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Ray ray, float maxDistance) {
-            return Raycast(ray, out RaycastHit hit, maxDistance);
-        }
-
-        public static bool Raycast(Ray ray) {
-            return Raycast(ray, out RaycastHit hit);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction) {
@@ -112,28 +88,12 @@ namespace UnityEngine {
             return Raycast(new Ray(origin, direction), out hitInfo, maxDistance, layerMask);
         }
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance) {
-            return Raycast(new Ray(origin, direction), out hitInfo, maxDistance);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo) {
-            return Raycast(new Ray(origin, direction), out hitInfo);
-        }
-
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask, QueryTriggerInteraction queryTriggerInteraction) {
             return Raycast(new Ray(origin, direction), out RaycastHit hit, maxDistance, layerMask, queryTriggerInteraction);
         }
 
         public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance, int layerMask) {
             return Raycast(new Ray(origin, direction), maxDistance, layerMask);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance) {
-            return Raycast(new Ray(origin, direction), maxDistance);
-        }
-
-        public static bool Raycast(Vector3 origin, Vector3 direction) {
-            return Raycast(new Ray(origin, direction));
         }
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask, QueryTriggerInteraction queryTriggerInteraction) {
@@ -145,16 +105,8 @@ namespace UnityEngine {
             return Linecast(start, end, out hitInfo, layerMask, QueryTriggerInteraction.UseGlobal);
         }
 
-        public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo) {
-            return Linecast(start, end, out hitInfo, DefaultRaycastLayers);
-        }
-
         public static bool Linecast(Vector3 start, Vector3 end, int layerMask) {
             return Linecast(start, end, out RaycastHit hit, layerMask);
-        }
-
-        public static bool Linecast(Vector3 start, Vector3 end) {
-            return Linecast(start, end, out RaycastHit hit);
         }
         #endregion
 

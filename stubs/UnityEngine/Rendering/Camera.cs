@@ -1,7 +1,7 @@
 // Stand-in for Unity's UnityEngine.Camera: real orthographic and perspective projection for the
 // screen, viewport and world conversions; Camera.main is the enabled camera tagged MainCamera.
 namespace UnityEngine {
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3 }
 
     public sealed class Camera : Behaviour {
         public float fieldOfView = 60f;
@@ -10,7 +10,6 @@ namespace UnityEngine {
         public bool orthographic;
         public float orthographicSize = 5f;
         public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-        public Color backgroundColor = new Color(0.19f, 0.3f, 0.47f, 0f);
         public float depth;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
 

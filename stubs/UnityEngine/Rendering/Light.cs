@@ -1,10 +1,10 @@
 // Stand-in for Unity's UnityEngine.Light and UnityEngine.RenderSettings: lighting values kept as data.
 namespace UnityEngine.Rendering {
-    public enum AmbientMode { Skybox = 0, Trilight = 1, Flat = 3, Custom = 4 }
+    public enum AmbientMode { Skybox = 0, Trilight = 1 }
 }
 
 namespace UnityEngine {
-    public enum LightType { Spot = 0, Directional = 1, Point = 2, Area = 3 }
+    public enum LightType { Directional = 1, Point = 2 }
 
     public sealed class Light : Behaviour {
         public LightType type = LightType.Point;

@@ -1,34 +1,16 @@
-// Stand-in for Unity's Material, Shader, Texture, Texture2D and Sprite: named values kept as data.
+// Stand-in for Unity's Material, Shader and Sprite: named values kept as data.
 using System.Collections.Generic;
 
 namespace UnityEngine {
     public class Shader : Object {
-        public static Shader Find(string name) {
-            return new Shader { name = name };
-        }
-    }
-
-    public class Texture : Object {
-        public int width { get; set; }
-        public int height { get; set; }
-    }
-
-    public class Texture2D : Texture {
     }
 
     public sealed class Sprite : Object {
-        public Texture2D texture { get; set; }
-        public Rect rect { get; set; }
-
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) {
-            return new Sprite { texture = texture, rect = rect };
-        }
     }
 
     public class Material : Object {
         [SerializeField] Dictionary<string, Color> colors = new Dictionary<string, Color>();
         [SerializeField] Dictionary<string, float> floats = new Dictionary<string, float>();
-        [SerializeField] Dictionary<string, Texture> textures = new Dictionary<string, Texture>();
         [SerializeField] Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         [SerializeField] Dictionary<string, Vector2> scales = new Dictionary<string, Vector2>();
         public Shader shader;
@@ -44,7 +26,6 @@ namespace UnityEngine {
             renderQueue = source.renderQueue;
             colors = new Dictionary<string, Color>(source.colors);
             floats = new Dictionary<string, float>(source.floats);
-            textures = new Dictionary<string, Texture>(source.textures);
             offsets = new Dictionary<string, Vector2>(source.offsets);
             scales = new Dictionary<string, Vector2>(source.scales);
         }
@@ -68,8 +49,6 @@ namespace UnityEngine {
         public void SetColor(string name, Color value) { colors[name] = value; }
         public float GetFloat(string name) { return floats.TryGetValue(name, out float f) ? f : 0f; }
         public void SetFloat(string name, float value) { floats[name] = value; }
-        public Texture GetTexture(string name) { return textures.TryGetValue(name, out Texture t) ? t : null; }
-        public void SetTexture(string name, Texture value) { textures[name] = value; }
         public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public Vector2 GetTextureScale(string name) { return scales.TryGetValue(name, out Vector2 v) ? v : Vector2.one; }

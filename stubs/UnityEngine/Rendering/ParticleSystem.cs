@@ -5,7 +5,6 @@ namespace UnityEngine {
         public float duration = 1f;
         public bool loop;
         public float startLifetime = 1f;
-        public Color startColor = Color.white;
         public bool playOnAwake = true;
         [System.NonSerialized] bool playing;
         [System.NonSerialized] float playTime;
@@ -33,14 +32,10 @@ namespace UnityEngine {
             if (withChildren) foreach (ParticleSystem child in Children()) child.Stop(false);
         }
 
-        public void Clear() { Clear(true); }
-
         public void Clear(bool withChildren) {
             stoppedAt = -1f;
             if (withChildren) foreach (ParticleSystem child in Children()) child.Clear(false);
         }
-
-        public void Simulate(float t) { Simulate(t, true, true); }
 
         public void Simulate(float t, bool withChildren, bool restart) {
             if (restart) playTime = 0f;

@@ -8,7 +8,6 @@ namespace UnityEngine {
         [SerializeField] bool enabledValue = true;
         [SerializeField] Material sharedMaterialValue;
         [NonSerialized] Material instanceMaterial;
-        public int sortingOrder;
 
         public bool enabled {
             get { return enabledValue; }
@@ -95,7 +94,5 @@ namespace UnityEngine {
 
     public sealed class TrailRenderer : Renderer {
         public float time = 5f;
-        public float startWidth = 1f;
-        public float endWidth = 1f;
     }
 }

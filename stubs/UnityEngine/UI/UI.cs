@@ -8,22 +8,13 @@ namespace UnityEngine.UI {
     public class Graphic : UIBehaviour {
         public Color color = Color.white;
         public bool raycastTarget = true;
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale) {
-            Color c = color;
-            c.a = alpha;
-            color = c;
-        }
     }
 
     public class MaskableGraphic : Graphic {
     }
 
     public class Image : MaskableGraphic {
-        public enum Type { Simple = 0, Sliced = 1, Tiled = 2, Filled = 3 }
-
         public Sprite sprite;
-        public Type type;
         public float fillAmount = 1f;
     }
 
@@ -108,10 +99,5 @@ namespace UnityEngine.UI {
     }
 
     public class GraphicRaycaster : UIBehaviour {
-    }
-
-    public class Outline : UIBehaviour {
-        public Color effectColor = Color.black;
-        public Vector2 effectDistance = new Vector2(1f, -1f);
     }
 }
