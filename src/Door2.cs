@@ -88,23 +88,15 @@ public class Door2 : BaseBehaviour, ISmartDoor, IDebugable
 
 	#region ISmartDoor
 
-	/// <summary>
-	/// A door already asked to open is left alone, so a second opener does not replay the sound.
-	/// </summary>
 	public void Open(bool playSounds)
 	{
-		if (animator.GetBool(AnimatorHash.Open))
-		{
-			return;
-		}
-
 		if (isDebugable)
 		{
 			iDebug.Log(this, "Opening");
 		}
 
 		animator.SetBool(AnimatorHash.Open, true);
-		if (playSounds && openDoor != null)
+		if (playSounds)
 		{
 			openDoor.Play();
 		}
@@ -123,10 +115,7 @@ public class Door2 : BaseBehaviour, ISmartDoor, IDebugable
 		}
 
 		animator.SetBool(AnimatorHash.Open, false);
-		if (closeDoor != null)
-		{
-			closeDoor.Play();
-		}
+		closeDoor.Play();
 	}
 
 	/// <summary>

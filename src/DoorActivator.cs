@@ -43,14 +43,9 @@ public abstract class DoorActivator : BaseBehaviour, IDoorActivator, IDebugable
 	public bool isEnabled;
 
 	/// <summary>
-	/// Where the spark starts; the activator itself when unset.
+	/// Where the spark starts.
 	/// </summary>
 	public Transform sparkOrigin;
-
-	/// <summary>
-	/// Where a claimed indicator is shown; the activator itself when unset.
-	/// </summary>
-	public Transform indicatorPosition;
 
 	public AudioSource enableSound;
 	public AudioSource disableSound;
@@ -123,16 +118,6 @@ public abstract class DoorActivator : BaseBehaviour, IDoorActivator, IDebugable
 	{
 		iDebug = GetComponent<IDebug>();
 		seeker = GetComponent<Seeker>();
-
-		if (sparkOrigin == null)
-		{
-			sparkOrigin = transform;
-		}
-
-		if (indicatorPosition == null)
-		{
-			indicatorPosition = transform;
-		}
 	}
 
 	#region Switching
@@ -141,10 +126,7 @@ public abstract class DoorActivator : BaseBehaviour, IDoorActivator, IDebugable
 	{
 		FindDoors();
 
-		if (enableSound != null)
-		{
-			enableSound.Play();
-		}
+		enableSound.Play();
 
 		for (int i = 0; i < jeremys.Count; i++)
 		{
@@ -168,10 +150,7 @@ public abstract class DoorActivator : BaseBehaviour, IDoorActivator, IDebugable
 
 	protected virtual void SwitchOff()
 	{
-		if (disableSound != null)
-		{
-			disableSound.Play();
-		}
+		disableSound.Play();
 
 		ReleaseSpark();
 
@@ -283,7 +262,7 @@ public abstract class DoorActivator : BaseBehaviour, IDoorActivator, IDebugable
 		}
 
 		indicator = Singleton<EffectsPool>.Instance.Claim<Indicator>();
-		indicator.SetPosition(indicatorPosition.position);
+		indicator.SetPosition(transform.position);
 		indicator.enabled = true;
 	}
 

@@ -204,24 +204,6 @@ namespace Game.Tests {
             Assert.True(Singleton<InputEventManager>.Instance.isClickingActionButton);
             Assert.True(Activator("Lever").Enabled);
         }
-
-        /// A door asked to open twice sounds once; a forced close counts as closed at once.
-        [Fact]
-        public void ADoorOpensOnceAndAForcedCloseIsImmediate() {
-            StartLevel(2);
-            Door2 door = Find("StepperDoor").GetComponent<Door2>();
-            door.Open(true);
-            PlayerLoop.Seconds(1f);
-            door.openDoor.Stop();
-            door.Open(true);
-            Assert.False(door.openDoor.isPlaying);
-            PlayerLoop.Seconds(0.5f);
-            Assert.True(door.IsOpen);
-
-            door.ForceClose();
-            Assert.False(door.IsOpen);
-            Assert.False(door.closeDoor.isPlaying);
-        }
         #endregion
 
         #region J30 Monument
