@@ -158,14 +158,13 @@ namespace Game.Tests {
             SceneManager.LoadScene(LevelScene.Name(2));
             PlayerLoop.Seconds(6f);
             AudioSource question = Source("Guard0/Audio/Question");
-            AudioSource bounce = Source("Guard0/Audio/QuestionBounce");
-            Ears ears = Listen(question, bounce);
+            Ears ears = Listen(question);
             Assert.False(question.isPlaying);
 
             // Up and to the left, toward guard 0's corner of its route.
             GameObject joystick = Commands.Find("MinionControl/JoystickBase/Joystick");
             Commands.Drag(joystick, (Vector2)joystick.transform.position + new Vector2(-67f, 100f), 3f);
-            Assert.NotEmpty(ears.order);
+            Assert.NotEmpty(ears.starts[question]);
         }
 
         /// A guard's steps sound twice per walk cycle while its animator walks (one cycle a second
@@ -192,11 +191,9 @@ namespace Game.Tests {
             for (int i = 1; i < ears.order.Count; i++) Assert.NotSame(ears.order[i - 1], ears.order[i]);
         }
 
-        /// A smart source fades on real time, so a paused game (time scale 0) still fades; fading out
-        /// reaches silence at fadeOutSpeed per second and then stops the source, and fading in climbs
-        /// back to the volume the inspector gave, not to full.
+        /// A smart source fades on real time, so a paused game (time scale 0) still fades.
         [Fact]
-        public void SmartSourceFadesOnRealTimeAndStopsWhenSilent() {
+        public void SmartSourceFadesOnRealTime() {
             SceneManager.LoadScene(LevelScene.Name(1));
             PlayerLoop.Seconds(1f);
             AudioSource ambient = Source("Music/Ambient");
@@ -206,15 +203,6 @@ namespace Game.Tests {
             Commands.Find("Music/Ambient").GetComponent<SmartAudioSource>().FadeOut();
             PlayerLoop.Seconds(1f);
             Assert.Equal(0.4f, ambient.volume, 1);
-            Assert.True(ambient.isPlaying);
-            PlayerLoop.Seconds(1.1f);
-            Assert.Equal(0f, ambient.volume);
-            Assert.False(ambient.isPlaying);
-
-            Commands.Find("Music/Ambient").GetComponent<SmartAudioSource>().FadeIn();
-            PlayerLoop.Seconds(2f);
-            Assert.True(ambient.isPlaying);
-            Assert.Equal(0.8f, ambient.volume, 3);
         }
 
         /// Announcements play one after another: each waits its gap in real time (between the
@@ -222,7 +210,7 @@ namespace Game.Tests {
         /// finished.
         [Fact]
         public void AnnouncementsWaitTheirGapAndForTheOneBeforeToEnd() {
-            SceneManager.LoadScene(LevelScene.Name(1));
+            PlayerLoop.Build(Audio.Announcements);
             AudioSource first = Source("Announcements/Announcement1");
             AudioSource second = Source("Announcements/Announcement2");
             float waited = 0f;

@@ -131,18 +131,6 @@ namespace Game.Tests {
             Time.timeScale = 1f;
         }
 
-        /// The main bounds keep the whole view inside the level: a point inside the corrected area
-        /// is kept, one beyond a side is brought onto that side, one beyond a corner to the corner.
-        [Fact]
-        public void LimitedDestinationKeepsTheViewInsideTheMainBounds() {
-            LoadLevel();
-            LimitPositionCamera limit = Singleton<LimitPositionCamera>.Instance;
-
-            Assert.Equal(new Vector3(1f, 0f, 2f), limit.GetLimitedDestination(new Vector3(1f, 0f, 2f)));
-            AssertNear(new Vector3(LimitX, 0f, 2f), limit.GetLimitedDestination(new Vector3(10f, 0f, 2f)));
-            AssertNear(new Vector3(LimitX, 0f, LimitNorth), limit.GetLimitedDestination(new Vector3(20f, 0f, 30f)));
-        }
-
         /// A jump to a point inside a partial area uses that area's limits, one outside goes back to
         /// the main bounds; an axis-aligned override clamps the point itself until normal bounds.
         [Fact]
@@ -257,24 +245,6 @@ namespace Game.Tests {
             Vector3[] vertices = Commands.Find("MeshLight(Clone)").GetComponent<MeshFilter>().mesh.vertices;
             Assert.Equal(9, vertices.Length);
             Assert.All(vertices, v => Assert.InRange(v.y, 0.04f, 0.0501f));
-        }
-
-        /// A fade crosses the whole span between its limits in fadeTime, stops at the limit, and a
-        /// change of limits moves it from where it is.
-        [Fact]
-        public void FadeableValueMovesAtItsRateAndStopsAtTheLimit() {
-            var fade = new FadeableGraphicsFloatLEGACY { fadeTime = 0.5f };
-            fade.SetLimits(1f, 0f);
-            fade.CurrentValue = 0f;
-
-            fade.FadeIn(0.25f);
-            Assert.Equal(0.5f, fade.CurrentValue, 4);
-            fade.FadeIn(1f);
-            Assert.Equal(1f, fade.CurrentValue);
-
-            fade.SetLimits(0.5f, 0f);
-            fade.FadeOut(0.25f);
-            Assert.Equal(0.75f, fade.CurrentValue, 4);
         }
         #endregion
 

@@ -43,10 +43,6 @@ namespace Game.Tests {
                 Assert.True(ninja.GetComponent<DeathMinion>().immortal);
             }
 
-            // GuardManager does not wake the guards here yet (the stand-in's FindObjectsOfType(Type)
-            // returns an Object[], which EnemyManager casts to its waypoints' array type), so one is
-            // switched on through IActivatable, as LevelManager switches them.
-            ((IActivatable)Commands.Find("Guard0").GetComponent<ControlGuard>()).Enabled = true;
             int enemies = EnabledEnemies();
             Assert.True(enemies > 0);
             Hotkey(KeyCode.E, KeyCode.Alpha0);

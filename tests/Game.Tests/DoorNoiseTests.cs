@@ -77,7 +77,7 @@ namespace Game.Tests {
             // made undetectable, as the debug tools do.
             Singleton<MinionManager>.Instance.SetDetectable(false);
             LeadYellow();
-            WalkTo(2, gong.transform.position + new Vector3(0f, 0f, -2f));
+            Ninja(2).position = gong.transform.position + new Vector3(0f, 0f, -2f);
             for (int i = 0; i < 1200 && !(inside.destination.z > 7f && inside.transform.position.z > 3f); i++) PlayerLoop.Frame();
             Vector3 insideStart = inside.transform.position;
             float outsideStart = Vector3.Distance(outside.transform.position, gong.transform.position);

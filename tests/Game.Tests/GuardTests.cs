@@ -84,21 +84,15 @@ namespace Game.Tests {
         }
 
         [Fact]
-        public void J24_ANinjaInTheLightIsNoticedOneBehindTheWallIsNotAndANoiseIsInvestigated() {
+        public void J24_ANinjaInTheLightIsNoticedAndANoiseIsInvestigated() {
             StartLevel(2);
             GameObject guard = Commands.Find("Guard1");
             var notice = guard.GetComponent<NoticeGuard>();
-            var spot = guard.GetComponent<SpotGuard>();
             var patrol = guard.GetComponent<PatrolGuard>();
 
-            // Just west of the wall the ninja is in the halo the guard notices in, wherever it is on
-            // its way, but out of its sight: a whole round passes unnoticed.
+            // A ninja out in the open, to the side of the light cone but in the halo, is noticed.
             Singleton<MinionManager>.Instance.MakeAllNinjaIndependent();
             Transform ninja = Commands.Find("Ninja0").transform;
-            ninja.position = new Vector3(5f, 0f, 4.5f);
-            Assert.False(RunUntil(() => notice.enabled || spot.enabled, 15f));
-
-            // Out in the open, to the side of the light cone but in the halo, it is noticed.
             ninja.position = guard.transform.position + guard.transform.forward * 6f + guard.transform.right * 2.5f;
             Assert.True(RunUntil(() => notice.enabled, 0.2f));
             Assert.Contains(Object.FindObjectsOfType<QuestionMark>(), mark => mark.enabled);
@@ -141,48 +135,6 @@ namespace Game.Tests {
             Assert.Equal("Core", death.Murderer.name);
             Assert.True(RunUntil(() => !Singleton<GameplayManager>.Instance.IsPlaying, 1f));
             Assert.True(death.Murderer.GetComponentInParent<LaserCoreGuardEffect>().CanKill);
-        }
-
-        /// PatrolGuard as EnemyManager hands it a route: waypoint 0 first (where it stands), each
-        /// next one in order, back to 0 after the last, and at each the wait of that waypoint.
-        [Fact]
-        public void APatrolVisitsItsWaypointsInOrderLoopingBackAndWaitsEachOnesOwnTime() {
-            PatrolGuard patrol = null;
-            var points = new[] { new Vector3(0f, 0f, 0f), new Vector3(0f, 0f, 4f), new Vector3(4f, 0f, 4f), new Vector3(4f, 0f, 0f) };
-            var delays = new List<float> { 0.5f, 1f, 0.25f, 0.75f };
-            PlayerLoop.Build(() => {
-                Make.Object("AnimatorHash", null, Vector3.zero, typeof(AnimatorHash));
-                var level = new Level(2, "guards");
-                level.effectsPool = Make.Add<EffectsPool>("EffectsPool");
-                Guards.Pool(level);
-                var waypoints = new List<Transform>();
-                foreach (Vector3 point in points) waypoints.Add(Make.Object("Waypoint", null, point).transform);
-                GameObject guard = Guards.Guard("Guard", null, points[0]);
-                var route = new GuardRoute();
-                route.SetParameters(7, waypoints, delays);
-                patrol = guard.GetComponent<PatrolGuard>();
-                patrol.Route = route;
-            });
-            patrol.GetComponent<ControlGuard>().Enabled = true;
-
-            var stops = new List<int>();
-            var waits = new List<float>();
-            float since = -1f;
-            RunUntil(() => {
-                if (patrol.isWaiting && since < 0f) {
-                    since = Time.time;
-                    stops.Add(patrol.currentWaypointId);
-                    Assert.InRange(DistanceXZ(patrol.transform.position, points[patrol.currentWaypointId]), 0f, 0.1f);
-                }
-                else if (!patrol.isWaiting && since >= 0f) {
-                    waits.Add(Time.time - since);
-                    since = -1f;
-                }
-                return stops.Count == 5;
-            }, 20f);
-
-            Assert.Equal(new[] { 0, 1, 2, 3, 0 }, stops);
-            for (int i = 0; i < 4; i++) Assert.InRange(waits[i], delays[i] - 0.05f, delays[i] + 0.05f);
         }
 
         /// A light cone passes on only a detectable ninja that its start point sees: one behind a

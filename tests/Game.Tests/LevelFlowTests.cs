@@ -21,12 +21,6 @@ namespace Game.Tests {
             return Commands.Find("Ninja" + id).transform;
         }
 
-        /// Loads a level and runs it through the intro shot and the spawn, until play starts.
-        static void StartLevel(string scene) {
-            SceneManager.LoadScene(scene);
-            PlayerLoop.Seconds(5f);
-        }
-
         /// Sets the three ninjas down inside the goal tube's trigger, one after the other, and runs
         /// until the tube has taken them.
         static void WalkIntoGoal() {
@@ -76,7 +70,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J18_AllNinjasInTheGoalTubeEndTheLevelSaveTheTimeAndUnlockTheNextLevel() {
-            StartLevel("Level1");
+            StartLevel(1);
             // The joystick pushed straight up walks the group north into the goal tube.
             Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 420f), 4.5f);
             UntilTheTimesShow();
@@ -99,7 +93,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J04_TheMenuButtonGoesBackToTheMenuAfterItsRealTimeWaitWithTheTipsReset() {
-            StartLevel("Level1");
+            StartLevel(1);
             Text tip = Commands.Find("Tips").GetComponent<TipManager>().tipText;
             tip.text = "A tip";
             tip.enabled = true;
@@ -118,9 +112,11 @@ namespace Game.Tests {
         [Fact]
         public void ASlowerEndKeepsTheSavedBestTimeAndShowsNoReward() {
             SaveBestTime(0.5f);
-            StartLevel("Level1");
+            StartLevel(1);
             Assert.Equal(0.5f, Gameplay.bestLevelTime);
 
+            // A second of play, slower than the saved best.
+            PlayerLoop.Seconds(1f);
             WalkIntoGoal();
             Assert.Equal(0.5f, Gameplay.bestLevelTime);
             Assert.Equal(0.5f, Data.bestTimes[1]);
@@ -130,7 +126,7 @@ namespace Game.Tests {
 
         [Fact]
         public void TheLevelEndsOnceAndItsClockStops() {
-            StartLevel("Level1");
+            StartLevel(1);
             Gameplay.End();
             float endTime = Gameplay.levelTime;
             PlayerLoop.Seconds(1f);
@@ -142,14 +138,14 @@ namespace Game.Tests {
 
         [Fact]
         public void NextAfterTheLastLevelLoadsTheMenu() {
-            StartLevel(LevelScene.Name(LevelScene.Count));
+            StartLevel(LevelScene.Count);
             Gameplay.LoadNextLevel();
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
         }
 
         [Fact]
         public void ARestartAskedForEachKilledNinjaRaisesOnceAndRespawnsInPlaceWhileAManualOneReloads() {
-            StartLevel("Level1");
+            StartLevel(1);
             int raised = 0;
             MonoAction onRestart = () => raised++;
             GameplayManager.OnRestartingLevel += onRestart;

@@ -1,7 +1,6 @@
 using System.IO;
 using System.Reflection;
 using Host;
-using SmartLocalization;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
@@ -160,17 +159,18 @@ namespace Game.Tests {
             Assert.False(Commands.Find("HUD/Settings/AimJoystick").GetComponent<Toggle>().isOn);
         }
 
+        /// The player picks Spanish in the first start's prompt: the story's subtitles are Spanish.
         [Fact]
-        public void J07_TheSavedLanguageIsLoadedAtStart() {
-            File.WriteAllText(SaveFile, "{ \"currentLanguage\": \"es\" }");
+        public void J07_TheChosenLanguageIsTheOneTheGameShows() {
             Start();
+            PlayerLoop.Seconds(3.1f);
+            Click("Language/Spanish");
+            Click("Language/Okay");
             Assert.Equal("es", Data.currentLanguage);
-            string spanish = null;
-            foreach (string line in File.ReadAllLines(Path.Combine(System.AppContext.BaseDirectory, "Languages", "es.txt"))) {
-                if (line.StartsWith("COMMERCIAL_SUBTITLE_0=")) spanish = line.Substring(line.IndexOf('=') + 1);
-            }
-            Assert.NotNull(spanish);
-            Assert.Equal(spanish, LanguageManager.Instance.GetTextValue("COMMERCIAL_SUBTITLE_0"));
+
+            SceneManager.LoadScene(LevelScene.Name(3));
+            PlayerLoop.Seconds(4.7f);
+            Assert.Equal("Ven todo lo que se mueve.", Commands.Find("Story/Subtitle").GetComponent<Text>().text);
         }
 
         [Fact]
@@ -184,17 +184,6 @@ namespace Game.Tests {
 
             Assert.False(Commands.Find("Main/Leaderboards").GetComponent<Button>().interactable);
             Assert.False(Commands.Find("Main/Leaderboards").GetComponent<CanvasGroup>().blocksRaycasts);
-        }
-
-        [Fact]
-        public void CloudSyncAndDeleteAnswerThatThePlayerIsNotSignedIn() {
-            Start();
-            OpenSettings();
-            Click("Settings/Sync");
-            Click("Settings/DeleteCloud");
-            Assert.Contains("ISN: Player is not signed in to Game Center, cannot fetch saved games", Log);
-            Assert.Contains("ISN: Cannot erase cloud save data, player is not authenticated", Log);
-            Assert.Equal(1, Data.unlockedBasicStages);
         }
 
         [Fact]

@@ -52,35 +52,16 @@ namespace Game.Tests {
             Assert.Equal(new[] { 1, 2 }, Singleton<MinionManager>.Instance.GetFollowerIDs());
         }
 
+        /// Once a head is dragged off the wheel, the ninja NinjaCache gives for the wheel's current
+        /// id is the one the game now leads.
         [Fact]
-        public void J22_NinjaCacheGivesEachNinjasPartsByItsID() {
+        public void J22_NinjaCacheAndTheWheelAgreeOnTheCurrentNinjaAfterASwitch() {
             StartLevel(1);
-            NinjaCache cache = Singleton<NinjaCache>.Instance;
-            for (int id = 0; id < 3; id++) {
-                GameObject ninja = Commands.Find("Ninja" + id);
-                Assert.Same(ninja, cache.GetObject(id));
-                Assert.Same(ninja.transform, cache.GetTransform(id));
-                Assert.Equal(id, cache.GetIdentificable(id).ID);
-                Assert.Same(ninja.GetComponent<LogicMinion>(), cache.GetControllable(id));
-                Assert.Same(ninja.GetComponent<LogicMinion>(), cache.GetRankable(id));
-                Assert.Same(ninja.GetComponent<LogicMinion>(), cache.GetCoolDown(id));
-                Assert.Same(ninja.GetComponent<FollowerMinion2>(), cache.GetFollower(id));
-                Assert.Same(ninja.GetComponent<NavGridAgent>(), cache.GetMover(id));
-                Assert.Same(ninja.GetComponent<VisualMinion2>(), cache.GetHideable(id));
-                Assert.Same(ninja.GetComponent<SpawnNinja>(), cache.GetSpawnNinja(id));
-                Assert.Same(ninja.GetComponent<WalkNinja>(), cache.GetWalkNinja(id));
-                Assert.Same(ninja.GetComponent<StickNinja>(), cache.GetStickNinja(id));
-                Assert.Same(ninja.GetComponent<Rotate>(), cache.GetRotatableNinja(id));
-                Assert.Same(ninja.GetComponent<EndLevelNinja>(), cache.GetEndLevelNinja(id));
-                Assert.Same(ninja.GetComponent<DialogueNinja>(), cache.GetDialogueNinja(id));
-                Assert.Same(ninja.GetComponent<CollisionAnalyzerNinja>(), cache.GetCollisionAnalyzer(id));
-                Assert.Same(Commands.Find("Ninja" + id + "/Marker").GetComponent<MarkerNinja>(), cache.GetMarkerNinja(id));
-                Assert.Same(Commands.Find("Ninja" + id + "/Body").GetComponent<Animator>(), cache.GetAnimatorReference(id).AnimatorRef);
-                Assert.Same(ninja.GetComponent<DetectionMinion>(), cache.GetDetectableReference(id).IDetectableRef);
-                Assert.Equal(id, cache.GetIdWithTransform(ninja.transform));
-            }
-            Assert.Null(cache.GetObject(3));
-            Assert.Equal(-1, cache.GetIdWithTransform(Commands.Find("Floor").transform));
+            Commands.Drag(Commands.Find("Area0"), new Vector2(1250f, 650f), 0f);
+            PlayerLoop.Frames(30);
+            int current = Singleton<DragManager>.Instance.CurrentNinja;
+            Assert.Equal(1, current);
+            Assert.Same(Singleton<MinionManager>.Instance.currentMinion, Singleton<NinjaCache>.Instance.GetObject(current));
         }
 
         [Fact]

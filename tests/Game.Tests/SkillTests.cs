@@ -8,14 +8,6 @@ namespace Game.Tests {
     /// The turquoise ninja's shuriken (J13) and the yellow ninja's pacify pulse, with ghost mode and
     /// stop time (J14), as a player uses them in the Host's level scene.
     public class SkillTests : GameTest {
-        static void StartLevel(int index = 1) {
-            SceneManager.LoadScene(LevelScene.Name(index));
-            PlayerLoop.Seconds(8f);
-            // A level that opens with a story starts play after it.
-            for (int i = 0; i < 900 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         static GameObject Ninja(int id) {
             return Commands.Find("Ninja" + id);
         }
@@ -50,10 +42,10 @@ namespace Game.Tests {
 
         [Fact]
         public void J13_AimingLocksTheNearestTargetAndTheThrowHitsIt() {
-            StartLevel();
+            StartLevel(1);
             GameObject ninja = Lead(1);
-            // A short step forward (up on screen) turns it toward the targets.
-            Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 340f), 0.2f);
+            // A short step up and to the right on screen turns it toward the near target.
+            Commands.Drag(Commands.Find("Joystick"), new Vector2(315f, 325f), 0.2f);
             PlayerLoop.Seconds(0.5f);
 
             Press(true);
@@ -72,7 +64,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J14_PacifyHitsReceiversInItsRadiusAndGhostAndStopTimeWearOff() {
-            StartLevel();
+            StartLevel(1);
             Lead(2);
 
             Tap();

@@ -18,13 +18,6 @@ namespace Game.Tests {
             get { return Singleton<CheckpointManager>.Instance; }
         }
 
-        /// Level 1 from its start until the ninjas are out of the spawn tube and play has begun.
-        static void StartLevel() {
-            SceneManager.LoadScene(LevelScene.Name(1));
-            PlayerLoop.Seconds(8f);
-            Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
-        }
-
         static Vector3 Position(string path) {
             return Commands.Find(path).transform.position;
         }
@@ -42,7 +35,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J09_DraggingAHeadOffTheWheelLeavesItsNinjaBehindAndDraggingItBackRegroups() {
-            StartLevel();
+            StartLevel(1);
             Assert.Equal(0, Wheel.CurrentNinja);
 
             // Dragged off the wheel, the pink head goes to container 0 and turquoise leads.
@@ -69,7 +62,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J12_HoldingTheActionButtonSlowsTimeAndReleasingDashesTheGroupForward() {
-            StartLevel();
+            StartLevel(1);
             GameObject button = Commands.Find("ActionButton");
             var press = new PointerEventData(EventSystem.current) { position = new Vector2(1780f, 520f) };
             Vector3 pink = Position("Ninja0");
@@ -90,7 +83,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J15_WalkingIntoTheToxicPoolKillsTheNinjaAndRestartsTheLevel() {
-            StartLevel();
+            StartLevel(1);
             var death = Commands.Find("Ninja0").GetComponent<DeathMinion>();
 
             // East from the spawn to the pool at (13, 0, 0).
@@ -104,7 +97,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J16_TheCurrentNinjaReachingACheckpointMapsTheWheelsNinjasToIt() {
-            StartLevel();
+            StartLevel(1);
             var first = Commands.Find("Checkpoint0").GetComponent<GenericCheckpoint>();
             var second = Commands.Find("Checkpoint1").GetComponent<GenericCheckpoint>();
             Assert.Same(first, Checkpoints.CheckpointMap[2]);
@@ -125,7 +118,7 @@ namespace Game.Tests {
         /// goes back to its spot, still leading. A tap on a container swaps its group with the wheel's.
         [Fact]
         public void TheLastHeadStaysOnTheWheelAndAContainerTapSwapsTheGroups() {
-            StartLevel();
+            StartLevel(1);
             Drag("Area0", 1250f, 650f);
             Drag("Area1", 1250f, 650f);
             Assert.Equal(1, Wheel.FirstContainerNinjasCount);
@@ -149,7 +142,7 @@ namespace Game.Tests {
         /// selects.
         [Fact]
         public void ADoubleTapSendsTheOthersIntoOneContainerOnlyWithinItsTime() {
-            StartLevel();
+            StartLevel(1);
             Commands.Click(Commands.Find("Area1"));
             PlayerLoop.Seconds(0.5f);
             Commands.Click(Commands.Find("Area1"));
@@ -166,7 +159,7 @@ namespace Game.Tests {
         /// The current ninja walking into a ninja left behind picks up that ninja's whole container.
         [Fact]
         public void WalkingIntoANinjaLeftBehindPicksItsGroupUp() {
-            StartLevel();
+            StartLevel(1);
             Commands.Click(Commands.Find("Area0"));
             PlayerLoop.Seconds(0.2f);
             Commands.Click(Commands.Find("Area0"));
@@ -187,7 +180,7 @@ namespace Game.Tests {
         /// to, and the wheel splits the ninjas that respawn apart (two at checkpoint 1, one at 0).
         [Fact]
         public void RespawningPutsEachNinjaAtItsOwnCheckpointAndSplitsTheWheelByThem() {
-            StartLevel();
+            StartLevel(1);
             Drag("Area2", 1250f, 650f);
             Walk(30f, 100f, 2.2f);
             Drag("Head2", 1625f, 220f);

@@ -158,7 +158,7 @@ namespace Host {
         }
 
         /// The announcements, one at a time with a random real-time gap of 8 to 15 seconds.
-        static void Announcements() {
+        public static void Announcements() {
             GameObject go = Make.Object("Announcements");
             var announcements = go.AddComponent<AnnouncementsManager>();
             announcements.announcements = new AudioSource[3];
