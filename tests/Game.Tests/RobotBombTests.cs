@@ -59,8 +59,8 @@ namespace Game.Tests {
             StartLevel(3);
             GameObject joystick = Commands.Find("Joystick");
             Commands.Drag(joystick, (Vector2)joystick.transform.position + new Vector2(0f, 100f), 0.6f);
-            var weak = Commands.Find("WeakBomb").GetComponent<ExplosionBomb>();
-            var strong = Commands.Find("StrongBomb").GetComponent<ExplosionBomb>();
+            var weak = Commands.Find("WeakBombManager/WeakBomb0").GetComponent<ExplosionBomb>();
+            var strong = Commands.Find("StrongBombManager/StrongBomb0").GetComponent<ExplosionBomb>();
 
             for (int i = 0; i < 600 && !strong.IsExploding; i++) PlayerLoop.Frame();
             Assert.True(weak.IsExploding);

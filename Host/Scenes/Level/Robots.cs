@@ -2,10 +2,11 @@
 // east and west between the lookout and the goal (WaypointRobot markers with waits), a weak bomb rolling back and forth
 // south of the goal, across the way the ninjas take from the spawn tube, and a strong bomb on a short
 // beat beside its lane, near enough for a weak bomb's blast to set it off. Their route markers are
-// WaypointWeakBomb and WaypointStrongBomb; no manager of the game's hands bombs their routes, so the
-// routes are made from the markers here the way the enemy managers make them (waypoint 0 is the
-// spawnpoint). A bomb carries control, the agent that rolls it, patrol, detection, explosion (its
-// blast collider on a child), respawn, and its sounds. Art is absent: the body is a blank mesh.
+// WaypointWeakBomb and WaypointStrongBomb, from which the WeakBombManager and the StrongBombManager
+// make each bomb from its prefab, give it its route and switch it on as the level starts, as
+// RobotManager does the robot. A bomb carries control, the agent that rolls it, patrol, detection,
+// explosion (its blast collider on a child), respawn, the fade its manager shows it with, and its
+// sounds. Art is absent: the body is a blank mesh.
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.AI;
@@ -39,27 +40,23 @@ namespace Host {
             // them only where it has doors.
             if (Object.FindObjectOfType<DoorManager>() == null) Make.Object("DoorManager", null, Vector3.zero, typeof(DoorManager));
 
-            Transform routes = Make.Object("BombRoutes", level.root).transform;
-            BaseRoute weak = Route<WaypointWeakBomb>(routes, 0, WeakRoute);
-            BaseRoute strong = Route<WaypointStrongBomb>(routes, 1, StrongRoute);
-
             Pool(level);
             // The project's collision matrix: a robot's sight and touch meet only the ninjas.
             for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(SensorLayer, layer, layer != Ninjas.MinionLayer);
             RobotManager(level);
 
-            var switchOn = Make.Object("EnemySwitch", level.root).AddComponent<SwitchOn>();
-            switchOn.bombs = new[] {
-                Bomb("WeakBomb", level.root, weak, KillType.WeakBomb, false),
-                Bomb("StrongBomb", level.root, strong, KillType.StrongBomb, true),
-            };
+            Transform routes = Make.Object("BombRoutes", level.root).transform;
+            Route<WaypointWeakBomb>(routes, 0, WeakRoute);
+            Route<WaypointStrongBomb>(routes, 0, StrongRoute);
+            GameObject prefabs = Make.Object("BombPrefabs");
+            prefabs.SetActive(false);
+            BombManager(Make.Add<WeakBombManager>("WeakBombManager"), Bomb("WeakBomb", prefabs.transform, KillType.WeakBomb, false));
+            BombManager(Make.Add<StrongBombManager>("StrongBombManager"), Bomb("StrongBomb", prefabs.transform, KillType.StrongBomb, true));
         }
 
-        /// A route's markers, and the route made from them as the enemy managers make it: waypoint
-        /// 0, the spawnpoint, first; no waits.
-        static BaseRoute Route<T>(Transform parent, int enemyID, Vector3[] points) where T : WaypointEnemy {
-            var waypoints = new List<Transform>();
-            var waits = new List<float>();
+        /// A route's markers: waypoint 0, the spawnpoint, first, each facing the next; the robot
+        /// waits at each, the bombs roll on.
+        static void Route<T>(Transform parent, int enemyID, Vector3[] points) where T : WaypointEnemy {
             for (int i = 0; i < points.Length; i++) {
                 GameObject go = Make.Object(typeof(T).Name + enemyID + "_" + i, parent, points[i]);
                 var waypoint = go.AddComponent<T>();
@@ -67,12 +64,7 @@ namespace Host {
                 waypoint.waypointID = i;
                 waypoint.waitForSeconds = typeof(T) == typeof(WaypointRobot) ? RobotWait : 0f;
                 go.transform.rotation = Quaternion.LookRotation(points[(i + 1) % points.Length] - points[i]);
-                waypoints.Add(go.transform);
-                waits.Add(waypoint.waitForSeconds);
             }
-            var route = new BaseRoute();
-            route.SetParameters(enemyID, waypoints, waits);
-            return route;
         }
 
         #region Robot
@@ -276,8 +268,15 @@ namespace Host {
         #endregion
 
         #region Bomb
-        internal static ControlBomb Bomb(string name, Transform parent, BaseRoute route, KillType killType, bool strong) {
-            GameObject go = Make.Object(name, parent, route.GetSpawnpoint().position);
+        /// A bomb manager with its bomb prefab: one bomb for the one route of its markers.
+        static void BombManager<TWaypoint, TManager>(EnemyManager<BaseRoute, TWaypoint, TManager> manager, GameObject prefab) where TWaypoint : WaypointEnemy where TManager : MonoBehaviour {
+            manager.enemyPrefab = prefab;
+            manager.initialEnemyCount = 1;
+            manager.restPosition = new Vector3(0f, -20f, 0f);
+        }
+
+        static GameObject Bomb(string name, Transform parent, KillType killType, bool strong) {
+            GameObject go = Make.Object(name, parent, Vector3.zero);
             go.tag = "enemy";
             go.layer = EnemyLayer;
 
@@ -312,13 +311,11 @@ namespace Host {
 
             var control = Make.Disabled(go.AddComponent<ControlBomb>());
             control.respawnTime = RespawnTime;
-            control.ID = route.ID;
 
             Make.Disabled(go.AddComponent<NavMeshAgentBomb>()).lookAtConstraint = look;
             go.GetComponent<NavMeshAgentBomb>().updateRotation = true;
             var patrol = Make.Disabled(go.AddComponent<PatrolBomb>());
             patrol.movementSettings = new MovementSettingsEnemy { moveSpeeds = strong ? new[] { 1f } : new[] { 2f, 2.5f }, timeBetweenSpeedSwitches = 1f };
-            patrol.Route = route;
 
             var explosion = Make.Disabled(go.AddComponent<ExplosionBomb>());
             explosion.parSystem = Make.Particles(go, 1f);
@@ -337,7 +334,8 @@ namespace Host {
 
             go.AddComponent<RespawnBomb>();
             if (strong) ForceField(go.transform, audioBomb);
-            return control;
+            Guards.Visual(go, Make.Object("ElementPosition", go.transform, new Vector3(0f, 1.5f, 0f)).transform, body);
+            return go;
         }
 
         /// A strong bomb's force field, which a shuriken only ripples: its clip plays on a hit.
@@ -362,15 +360,5 @@ namespace Host {
             return audio;
         }
         #endregion
-
-        /// Stands in for the bomb manager the game lacks: switches the bombs on as the level starts,
-        /// as EnemyManager.Start does its enemies.
-        sealed class SwitchOn : MonoBehaviour {
-            public ControlBomb[] bombs;
-
-            void Start() {
-                foreach (ControlBomb bomb in bombs) bomb.Enabled = true;
-            }
-        }
     }
 }
