@@ -109,8 +109,12 @@ public class GameplayManager : Singleton<GameplayManager> {
 			yield return null;
 		}
 
-		// PLAY
+		// PLAY: the ninjas are out of the tube, so the level's tutorial goes on, as after a ninja's
+		// own spawn.
 		Singleton<MasterCamera>.Instance.FollowNinja();
+		if (Singleton<TutorialBase>.ExistsNoSearch) {
+			Singleton<TutorialBase>.Instance.enabled = true;
+		}
 		isPlaying = true;
 	}
 

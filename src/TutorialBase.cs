@@ -1,9 +1,10 @@
 using UnityEngine;
 
 /// <summary>
-/// The level's tutorial, held back while a ninja waits in its individual spawn (a vat or a fall):
-/// the scene starts it disabled and the spawn enables it once the ninja is out, which activates the
-/// tutorial's objects; disabling it puts them away again.
+/// The level's tutorial, held back while the ninjas are in a spawn (the level's spawn tube, or a
+/// ninja's own vat or fall): the scene starts it disabled, and the level's start or the individual
+/// spawn enables it once they are out, which activates the tutorial's objects; disabling it puts
+/// them away again.
 /// </summary>
 public class TutorialBase : Singleton<TutorialBase>
 {

@@ -7,9 +7,9 @@
 // once as a ninja first walks into its trigger ahead of the tube. Where it says "dispatch": the same
 // bubbles and the full dispatch sequence (SequenceDispatchTutorial) on the stepper and the lever
 // that share Doors' tutorial ID: release a ninja, stand on the stepper, take turquoise out of the
-// container, pull the lever, regroup. It is a sticky tutorial, started once play starts: it takes
-// a slot of the HUD's dock, which runs it again on a press. Art is absent: the clips only have
-// lengths.
+// container, pull the lever, regroup. It is a sticky tutorial, one of the level's tutorial objects
+// that TutorialBase switches on: it takes a slot of the HUD's dock, which runs it again on a press.
+// Art is absent: the clips only have lengths.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,13 +40,15 @@ namespace Host {
                 var sequence = Make.Object("DispatchTutorial", level.root).AddComponent<SequenceDispatchTutorial>();
                 sequence.doorActivatorID = Doors.TutorialID;
                 sequence.enabled = false;
-                // A sticky tutorial: it takes the dock's first slot as play starts, and a press on
-                // the slot runs the sequence again from its first step.
+                // A sticky tutorial: it takes the dock's first slot as its object is switched on, and
+                // a press on the slot runs the sequence again from its first step.
                 var sticky = sequence.gameObject.AddComponent<StickyTutorial>();
                 sticky.tutorial = sequence;
                 sticky.dockSprite = Make.Sprite("DispatchTutorial");
-                sticky.enabled = false;
-                sequence.gameObject.AddComponent<StartWhenPlaying>().sticky = sticky;
+                sequence.gameObject.SetActive(false);
+                var tutorialBase = Make.Add<TutorialBase>("TutorialBase", level.root);
+                tutorialBase.tutorialObjects = new[] { sequence.gameObject };
+                tutorialBase.enabled = false;
                 Dock();
             }
         }
@@ -104,18 +106,6 @@ namespace Host {
                 slot.highLight = Make.UI("Highlight", go.transform, Vector2.zero, new Vector2(110f, 110f), typeof(Image), typeof(Button)).GetComponent<Button>();
                 slot.enabled = false;
                 dock.dockStickyTutorial[i] = slot;
-            }
-        }
-
-        /// Stands in for what starts the dispatch tutorial in the level: it is switched on once the
-        /// ninjas have landed and play has begun.
-        sealed class StartWhenPlaying : MonoBehaviour {
-            public StickyTutorial sticky;
-
-            void Update() {
-                if (!Singleton<GameplayManager>.Instance.IsPlaying) return;
-                sticky.enabled = true;
-                enabled = false;
             }
         }
     }
