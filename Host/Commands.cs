@@ -1,5 +1,6 @@
-// The Host's commands: the player's input (frames, seconds, click, drag, hold, key) and a look at the
-// screen (show). Taps and drags go to a GameObject's handlers as Unity's input module sends them.
+// The Host's commands: the player's input (frames, seconds, click, drag, hold, down, move, up, key),
+// the editor's context menu (menu) and a look at the screen (show). Taps and drags go to a
+// GameObject's handlers as Unity's input module sends them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -8,11 +9,15 @@ using System.IO;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace Host {
     public sealed class Commands {
         const int DragSteps = 10;
         readonly TextWriter output;
+
+        /// The fingers kept down across commands (down, move, up), by the object each pressed.
+        static readonly Dictionary<GameObject, PointerEventData> fingers = new Dictionary<GameObject, PointerEventData>();
 
         public Commands(TextWriter output) {
             this.output = output;
@@ -31,6 +36,10 @@ namespace Host {
                     case "click": Click(Find(Rest(parts, 1))); break;
                     case "hold": Hold(Find(Rest(parts, 1, 1)), Number(parts[parts.Length - 1])); break;
                     case "drag": Drag(parts); break;
+                    case "down": Down(Find(Rest(parts, 1))); break;
+                    case "move": Move(Find(Rest(parts, 1, 2)), new Vector2(Number(parts[parts.Length - 2]), Number(parts[parts.Length - 1]))); break;
+                    case "up": Up(Find(Rest(parts, 1))); break;
+                    case "menu": Menu(Find(parts[1]), parts[2], Rest(parts, 3)); break;
                     case "key": Key(parts[1]); break;
                     case "show": Show(Find(Rest(parts, 1))); break;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
@@ -99,14 +108,23 @@ namespace Host {
             data.pointerPress = null;
         }
 
-        /// Whether a pointer can reach the object: active, and no disabled canvas or CanvasGroup
-        /// that blocks no raycasts above it, as Unity's graphic raycaster sees it.
+        /// Whether a pointer can reach the object, as Unity's graphic raycaster sees it: active, its
+        /// graphic a raycast target, the nearest raycaster above it enabled, and no disabled canvas or
+        /// CanvasGroup that blocks no raycasts above it.
         static bool Reachable(GameObject target) {
             if (!target.activeInHierarchy) return false;
+            Graphic graphic = target.GetComponent<Graphic>();
+            if (graphic != null && !graphic.raycastTarget) return false;
             bool groupsCount = true;
+            bool raycasterFound = false;
             for (Transform t = target.transform; t != null; t = t.parent) {
                 Canvas canvas = t.GetComponent<Canvas>();
                 if (canvas != null && !canvas.enabled) return false;
+                GraphicRaycaster raycaster = t.GetComponent<GraphicRaycaster>();
+                if (!raycasterFound && raycaster != null) {
+                    if (!raycaster.enabled) return false;
+                    raycasterFound = true;
+                }
                 CanvasGroup group = t.GetComponent<CanvasGroup>();
                 if (groupsCount && group != null && group.enabled) {
                     if (!group.blocksRaycasts) return false;
@@ -118,7 +136,7 @@ namespace Host {
 
         static bool Refuse(GameObject target) {
             if (Reachable(target)) return false;
-            Console.Out.WriteLine("nothing to touch at " + target.name + " (inactive or not blocking raycasts)");
+            Console.Out.WriteLine("nothing to touch at " + target.name + " (inactive, not a raycast target or not blocking raycasts)");
             PlayerLoop.Frame();
             return true;
         }
@@ -152,28 +170,64 @@ namespace Host {
         /// Down on the object, begin drag, drag steps to the screen point (a frame each), end drag, up.
         public static void Drag(GameObject target, Vector2 to, float holdSeconds = 0f) {
             if (Refuse(target)) return;
-            Vector2 from = ScreenPosition(target);
-            PointerEventData data = Press(target, from);
+            PointerEventData data = Press(target, ScreenPosition(target));
             PlayerLoop.Frame();
+            MoveTo(target, data, to);
+            if (holdSeconds > 0f) PlayerLoop.Seconds(holdSeconds);
+            Lift(target, data);
+        }
+
+        /// A finger pressed on the object and kept down.
+        public static void Down(GameObject target) {
+            if (Refuse(target)) return;
+            fingers[target] = Press(target, ScreenPosition(target));
+            PlayerLoop.Frame();
+        }
+
+        /// The finger kept down on the object, dragged to the screen point.
+        public static void Move(GameObject target, Vector2 to) {
+            MoveTo(target, Finger(target), to);
+        }
+
+        /// The finger kept down on the object, lifted.
+        public static void Up(GameObject target) {
+            PointerEventData data = Finger(target);
+            fingers.Remove(target);
+            Lift(target, data);
+        }
+
+        static PointerEventData Finger(GameObject target) {
+            if (!fingers.TryGetValue(target, out PointerEventData data)) throw new ArgumentException("no finger down on " + target.name);
+            return data;
+        }
+
+        /// Drag steps from where the finger is to the screen point, a frame each; the first begins the
+        /// drag.
+        static void MoveTo(GameObject target, PointerEventData data, Vector2 to) {
+            Vector2 from = data.position;
             Vector2 step = (to - from) / DragSteps;
-            bool inside = true;
             data.eligibleForClick = false;
-            data.dragging = data.pointerDrag != null;
             for (int i = 1; i <= DragSteps; i++) {
                 data.delta = step;
                 data.position = from + step * i;
                 Input.mousePosition = data.position;
-                if (i == 1 && data.pointerDrag != null) ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
+                if (!data.dragging && data.pointerDrag != null) {
+                    data.dragging = true;
+                    ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.beginDragHandler);
+                }
                 if (data.pointerDrag != null) ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.dragHandler);
-                if (inside && !Contains(target, data.position)) {
-                    inside = false;
+                if (data.pointerEnter == target && !Contains(target, data.position)) {
+                    data.pointerEnter = null;
                     ExecuteEvents.Execute(target, data, ExecuteEvents.pointerExitHandler);
                 }
                 PlayerLoop.Frame();
             }
             data.delta = Vector2.zero;
-            if (holdSeconds > 0f) PlayerLoop.Seconds(holdSeconds);
-            if (data.pointerDrag != null) ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
+        }
+
+        /// End drag, if dragging, then up.
+        static void Lift(GameObject target, PointerEventData data) {
+            if (data.dragging && data.pointerDrag != null) ExecuteEvents.Execute(data.pointerDrag, data, ExecuteEvents.endDragHandler);
             data.dragging = false;
             Release(target, data);
             PlayerLoop.Frame();
@@ -206,6 +260,26 @@ namespace Host {
         }
         #endregion
 
+        #region Context menu
+        /// Runs the item with that label of the object's component of that type, as the editor's
+        /// context menu does.
+        public static void Menu(GameObject go, string component, string label) {
+            foreach (Component c in go.GetComponents<Component>()) {
+                if (c.GetType().Name != component) continue;
+                for (Type t = c.GetType(); t != null; t = t.BaseType) {
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+                        ContextMenu item = m.GetCustomAttribute<ContextMenu>();
+                        if (item == null || item.menuItem != label) continue;
+                        m.Invoke(c, null);
+                        PlayerLoop.Frame();
+                        return;
+                    }
+                }
+            }
+            throw new ArgumentException("no context menu item " + label + " on " + component + " of " + go.name);
+        }
+        #endregion
+
         #region Show
         void Show(GameObject go) {
             Transform t = go.transform;
@@ -219,6 +293,7 @@ namespace Host {
         static string Describe(Component c) {
             var parts = new List<string>();
             if (c is Behaviour b) parts.Add("enabled=" + b.enabled);
+            if (c is Renderer r) parts.Add("enabled=" + r.enabled + " material=" + Value(r.sharedMaterial));
             if (c is Animator animator) parts.Add("state=" + animator.CurrentStateName());
             Type type = c.GetType();
             bool engine = type.Assembly == typeof(Component).Assembly;

@@ -194,7 +194,9 @@ namespace Game.Tests {
             Assert.False(area.raycastTarget);
             Vector3 frozenAt = leader.position;
             Commands.Drag(joystick, new Vector2(260f, 340f), 0.5f);
+            Commands.Drag(Commands.Find("Wheel/Area1"), new Vector2(1250f, 650f));
             Assert.Equal(frozenAt, leader.position);
+            Assert.True(Singleton<DragManager>.Instance.AreAllNinjasInGroup);
 
             PlayerLoop.Seconds(1.2f);
             AssertNear(new Vector3(-2.93f, 10f, 2.93f), cam.position);
@@ -249,8 +251,9 @@ namespace Game.Tests {
         #endregion
 
         #region J36 animation
-        /// PauseWorld stops every animator under STATIC and DYNAMIC where it is; ResumeWorld turns
-        /// them on again, and, as a re-enabled animator does, each starts over from its entry state.
+        /// AnimatorManager's "Disable World Animators" stops every animator under STATIC and DYNAMIC
+        /// where it is; "Enable World Animators" turns them on again, and, as a re-enabled animator
+        /// does, each starts over from its entry state.
         [Fact]
         public void J36_PausingTheWorldStopsTheAnimatorsUnderStaticAndDynamic() {
             LoadLevel();
@@ -260,12 +263,12 @@ namespace Game.Tests {
             Assert.True(flag.enabled);
             Assert.True(windmill.GetCurrentAnimatorStateInfo(0).normalizedTime > 0.25f);
 
-            Click("PauseWorld");
+            Commands.Menu(Commands.Find("AnimatorManager"), "AnimatorManager", "Disable World Animators");
             PlayerLoop.Seconds(1f);
             Assert.False(windmill.enabled);
             Assert.False(flag.enabled);
 
-            Click("ResumeWorld");
+            Commands.Menu(Commands.Find("AnimatorManager"), "AnimatorManager", "Enable World Animators");
             PlayerLoop.Seconds(1f);
             Assert.True(windmill.enabled);
             Assert.True(flag.enabled);

@@ -31,6 +31,11 @@ namespace Game.Tests {
             Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
         }
 
+        /// Runs until the HUD takes touches again after a scripted moment froze it, as a player waits.
+        protected static void UntilUnfrozen() {
+            for (int i = 0; i < 900 && !Singleton<FreezeManager>.Instance.graphicRaycaster.enabled; i++) PlayerLoop.Frame();
+        }
+
         protected string Log {
             get { return log.ToString(); }
         }

@@ -81,6 +81,27 @@ namespace Game.Tests {
             Assert.True(Vector3.Distance(Position("Ninja1"), turquoise) > 1f);
         }
 
+        /// With one finger on the floating joystick, a second on the action button hands the first
+        /// to the aim joystick: moving it to the right turns the aim there, and the dash goes east.
+        [Fact]
+        public void J12_TheAimJoystickTakesTheJoysticksFingerAndTheDashGoesWhereItPoints() {
+            StartLevel(1);
+            Commands.Click(Commands.Find("HUD/Settings/VisibleJoystick"));
+            GameObject finger = Commands.Find("HUD/MinionControl/FloatingArea");
+            GameObject button = Commands.Find("ActionButton");
+            Vector3 pink = Position("Ninja0");
+
+            Commands.Down(finger);
+            Commands.Down(button);
+            Commands.Move(finger, new Vector2(1800f, 540f));
+            PlayerLoop.Frames(30);
+            Assert.True(Singleton<AimJoystick>.Instance.enabled);
+            Commands.Up(button);
+            PlayerLoop.Seconds(0.7f);
+            Commands.Up(finger);
+            Assert.True(Position("Ninja0").x - pink.x > 3f);
+        }
+
         [Fact]
         public void J15_WalkingIntoTheToxicPoolKillsTheNinjaAndRestartsTheLevel() {
             StartLevel(1);
@@ -183,6 +204,8 @@ namespace Game.Tests {
             StartLevel(1);
             Drag("Area2", 1250f, 650f);
             Walk(30f, 100f, 2.2f);
+            // The walk crossed the focus trigger, whose scripted moment holds the HUD a while.
+            UntilUnfrozen();
             Drag("Head2", 1625f, 220f);
             Assert.True(Wheel.AreAllNinjasInGroup);
 

@@ -4,9 +4,9 @@
 // GrayscaleLights and GrayscaleAmbientLight, off until then), the ninjas' colours (ColorManager), a
 // projected lamp (MeshProjector spawning its MeshLight), the snow, and the STATIC and DYNAMIC roots
 // whose animators AnimatorManager pauses and resumes together (a windmill and a lantern under STATIC,
-// a flag starting at a random moment and a banner playing its legacy clip under DYNAMIC). The HUD's
-// PauseWorld and ResumeWorld buttons are the scene's wiring to AnimatorManager, which no game script
-// calls. The ninjas' own visuals come from AddNinjaVisuals.
+// a flag starting at a random moment and a banner playing its legacy clip under DYNAMIC; its context
+// menu's items, which no game script calls, pause and resume them). The ninjas' own visuals come from
+// AddNinjaVisuals.
 using UnityEngine;
 using UnityEngine.Rendering;
 
@@ -136,9 +136,6 @@ namespace Host {
 
             Make.Add<AnimatorManager>("AnimatorManager");
             Make.Add<CurveHelper>("CurveHelper").easeInEaseOut = AnimationCurve.EaseInOut(0f, 0f, 1f, 1f);
-
-            Make.Button("PauseWorld", level.hud.transform, new Vector2(880f, -300f), () => Singleton<AnimatorManager>.Instance.DisableWorldAnimators());
-            Make.Button("ResumeWorld", level.hud.transform, new Vector2(880f, -400f), () => Singleton<AnimatorManager>.Instance.EnableWorldAnimators());
         }
 
         static Animator Looping(string name, Transform parent, Vector3 position, string state, float length) {
