@@ -16,6 +16,7 @@ public class ActionButtonManager : Singleton<ActionButtonManager>, IPointerDownH
 
 	private IDoorActivator leverInReach;
 	private IHideable leverOutline;
+	private PointerEventData eventData;
 
 	/// <summary>
 	/// A frozen button takes no presses; a release still goes through, so a skill charged before
@@ -24,6 +25,14 @@ public class ActionButtonManager : Singleton<ActionButtonManager>, IPointerDownH
 	public bool Frozen
 	{
 		set { frozen = value; }
+	}
+
+	/// <summary>
+	/// The pointer pressing the button for a skill, null while nobody does.
+	/// </summary>
+	public PointerEventData EventData
+	{
+		get { return eventData; }
 	}
 
 	void Awake()
@@ -91,11 +100,13 @@ public class ActionButtonManager : Singleton<ActionButtonManager>, IPointerDownH
 			return;
 		}
 
+		this.eventData = eventData;
 		Singleton<InputEventManager>.Instance.OnPointerDownActionButton();
 	}
 
 	public void OnPointerUp(PointerEventData eventData)
 	{
 		Singleton<InputEventManager>.Instance.OnPointerUpActionButton();
+		this.eventData = null;
 	}
 }

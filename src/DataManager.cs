@@ -46,7 +46,16 @@ public class DataManager : Singleton<DataManager>
 		}
 
 		CacheSingleton(this);
+		LanguageManager.Instance.OnChangeLanguage += OnChangeLanguage;
 		Load();
+	}
+
+	/// <summary>
+	/// The language the player chose is kept in the player's data.
+	/// </summary>
+	private void OnChangeLanguage(LanguageManager languageManager)
+	{
+		inGamePlayerData.currentLanguage = languageManager.LoadedLanguage;
 	}
 
 	/// <summary>

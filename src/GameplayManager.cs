@@ -67,6 +67,7 @@ public class GameplayManager : Singleton<GameplayManager> {
 	}
 
 	void Start() {
+		Singleton<MusicManager>.Instance.AssignCurrentLevelClip();
 		levelTime = 0f;
 		bestLevelTime = Singleton<DataManager>.Instance.inGamePlayerData.bestTimes[SceneManager.GetActiveScene().buildIndex];
 		StartCoroutine(LevelBeginRoutine());

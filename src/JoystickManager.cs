@@ -1,4 +1,5 @@
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 /// <summary>
 /// Chooses which joystick the HUD offers, the floating one or the free-form one, and switches the
@@ -34,8 +35,9 @@ public class JoystickManager : Singleton<JoystickManager>
 	}
 
 	/// <summary>
-	/// On: the aim joystick takes over the finger already on the floating joystick, if any.
-	/// Off: it lets go of that finger, and the floating joystick steers again.
+	/// On: the aim joystick takes over the finger the player aims with, if it is down: the one on
+	/// the floating joystick, or, when the player chose to aim with the action button, the one that
+	/// pressed it. Off: it lets go of that finger, and the floating joystick steers again.
 	/// </summary>
 	public void SetAimJoystickEnabledState(bool isEnabled)
 	{
@@ -45,8 +47,13 @@ public class JoystickManager : Singleton<JoystickManager>
 		AimJoystick aimJoystick = Singleton<AimJoystick>.Instance;
 		if (isEnabled)
 		{
-			if (Singleton<FloatingJoystick>.Exists && Singleton<FloatingJoystick>.Instance.EventData != null)
-				aimJoystick.Initialize(Singleton<FloatingJoystick>.Instance.EventData);
+			PointerEventData aimPointer = null;
+			if (Singleton<AimManager>.Instance.aimJoystickType == AimJoystickType.ActionButton)
+				aimPointer = Singleton<ActionButtonManager>.Instance.EventData;
+			else if (Singleton<FloatingJoystick>.Exists)
+				aimPointer = Singleton<FloatingJoystick>.Instance.EventData;
+			if (aimPointer != null)
+				aimJoystick.Initialize(aimPointer);
 			aimJoystick.Enable();
 		}
 		else

@@ -23,6 +23,14 @@ public class MenuManager : Singleton<MenuManager>
 	}
 
 	/// <summary>
+	/// The menu's music: its own clips, or the completed game's.
+	/// </summary>
+	private void Start()
+	{
+		Singleton<MusicManager>.Instance.AssignCurrentLevelClip();
+	}
+
+	/// <summary>
 	/// Unlocking or erasing while the menu is open changes the count, and the buttons follow it on
 	/// the next frame.
 	/// </summary>

@@ -34,27 +34,19 @@ namespace Host {
             MenuCanvas settings = Settings(canvas.transform, title);
             SelectLevelButtonMenu[] levels = Panels(canvas.transform, settings);
 
+            Make.Object("JoystickManager", null, Vector3.zero, typeof(JoystickManager));
             GameObject menu = Make.Object("MenuManager", null, Vector3.zero, typeof(MenuManager), typeof(ResetTimescale));
             menu.GetComponent<MenuManager>().levelButtons = levels;
         }
 
         #region Audio
-        /// The menu's own MusicManager (one-file music): the menu clip on the main source, the menu
-        /// ambience on the ambient one, and a StringClips entry per scene.
+        /// The menu's own MusicManager (one-file music): its sources start empty, and the clips it
+        /// assigns as the menu starts come from the StringClips entry per scene.
         static void Music() {
             GameObject go = Make.Object("Music");
-            AudioClip menuMain = Make.Clip("MenuMain", 120f);
-            AudioClip menuAmbient = Make.Clip("MenuAmbient", 60f);
-            SmartAudioSource main = MusicSource("Main", go.transform, menuMain);
-            SmartAudioSource ambient = MusicSource("Ambient", go.transform, menuAmbient);
-            SmartAudioSource atmosphere = MusicSource("Atmosphere", go.transform, null);
-            var clips = new List<StringClips> {
-                new StringClips { sceneName = Scenes.Menu, main = menuMain, ambient = menuAmbient }
-            };
-            for (int i = 1; i <= LevelScene.Count; i++) {
-                string scene = LevelScene.Name(i);
-                clips.Add(new StringClips { sceneName = scene, main = Make.Clip(scene + "Main", 120f), ambient = Make.Clip(scene + "Ambient", 60f), atmosphere = Make.Clip(scene + "Atmosphere", 60f) });
-            }
+            SmartAudioSource main = MusicSource("Main", go.transform);
+            SmartAudioSource ambient = MusicSource("Ambient", go.transform);
+            SmartAudioSource atmosphere = MusicSource("Atmosphere", go.transform);
             var music = go.AddComponent<MusicManager>();
             music.musicType = MusicType.OneFile;
             music.mainMusic = main;
@@ -64,13 +56,13 @@ namespace Host {
             music.dampedSnapshot = new AudioMixerSnapshot { name = "Damped" };
             music.fadeDownTime = 0.5f;
             music.fadeUpTime = 0.5f;
-            music.gameCompletedMenuClip = Make.Clip("GameCompletedMenu", 120f);
-            music.musicClips = clips.ToArray();
+            music.gameCompletedMenuClip = Audio.GameCompletedMenuClip();
+            music.musicClips = Audio.MusicClips();
         }
 
-        static SmartAudioSource MusicSource(string name, Transform parent, AudioClip clip) {
+        static SmartAudioSource MusicSource(string name, Transform parent) {
             GameObject go = Make.Object(name, parent);
-            AudioSource source = Make.Source(go, clip);
+            AudioSource source = Make.Source(go);
             source.loop = true;
             return go.AddComponent<SmartAudioSource>();
         }
@@ -178,14 +170,11 @@ namespace Host {
             Singleton<BlockCameraLEGACY>.Instance.Hide();
         }
 
-        /// A language in the prompt's list: it loads that language and keeps the choice in the
-        /// player's data (the list's own script is absent from the game's code; its buttons' calls
-        /// stand in for it).
+        /// A language in the prompt's list: a press loads that language, which DataManager keeps in
+        /// the player's data (the list's own script is absent from the game's code; its buttons'
+        /// calls stand in for it).
         static void LanguageButton(string name, string code, Transform parent, Vector2 position) {
-            Make.Button(name, parent, position, () => {
-                SmartLocalization.LanguageManager.Instance.ChangeLanguage(code);
-                Singleton<DataManager>.Instance.inGamePlayerData.currentLanguage = code;
-            });
+            Make.Button(name, parent, position, () => SmartLocalization.LanguageManager.Instance.ChangeLanguage(code));
         }
         #endregion
 
@@ -257,9 +246,10 @@ namespace Host {
             settings.powerSavingMode = Make.UI("PowerSaving", go.transform, new Vector2(0f, 200f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
             var powerSaving = settings.powerSavingMode.gameObject.AddComponent<TogglePowerSaving>();
             settings.powerSavingMode.onValueChanged.AddListener(powerSaving.OnValueChanged);
-            // The floating-joystick choice is made in a level's settings panel, where the joysticks are;
-            // here the toggle shows the saved choice.
+            // The floating-joystick choice is kept in the save; the menu's JoystickManager holds no
+            // joysticks to switch.
             settings.visibleJoystick = Make.UI("VisibleJoystick", go.transform, new Vector2(0f, 120f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+            settings.visibleJoystick.onValueChanged.AddListener(settings.visibleJoystick.gameObject.AddComponent<ToggleVisibleJoystick>().OnValueChanged);
 
             Make.Button("Save", go.transform, new Vector2(-400f, 0f)).gameObject.AddComponent<SaveDataButton>();
             Make.Button("Load", go.transform, new Vector2(-200f, 0f)).gameObject.AddComponent<LoadDataButton>();

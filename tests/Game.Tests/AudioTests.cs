@@ -81,6 +81,17 @@ namespace Game.Tests {
             Assert.True(Source("Music/Main").isPlaying);
         }
 
+        /// Once the game is completed, the menu plays the completed game's clip and no ambience.
+        [Fact]
+        public void ACompletedGamesMenuPlaysItsOwnClipWithoutAmbience() {
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dataDir, "CompletePlayerData.json"), "{ \"currentLanguage\": \"en\", \"gameCompleted\": true }");
+            SceneManager.LoadScene(Scenes.Menu);
+            PlayerLoop.Seconds(4f);
+            Assert.Equal("GameCompletedMenu", Source("Music/Main").clip.name);
+            Assert.True(Source("Music/Main").isPlaying);
+            Assert.False(Source("Music/Ambient").isPlaying);
+        }
+
         /// Listens to sources: each time one starts, the pitch it starts at, and which started in
         /// turn.
         sealed class Ears : MonoBehaviour {

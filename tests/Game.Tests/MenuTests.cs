@@ -132,18 +132,21 @@ namespace Game.Tests {
             Assert.Equal(60, Application.targetFrameRate);
         }
 
-        /// The level's settings: the floating joystick instead of the free-form one, kept in the
-        /// save, which walks the leader from where the finger lands; and aiming by joystick or by
-        /// the action button, one toggle on at a time.
+        /// The level's settings panel, opened from the HUD: the floating joystick instead of the
+        /// free-form one, kept in the save, which walks the leader from where the finger lands;
+        /// aiming by joystick or by the action button, one toggle on at a time, and with the action
+        /// button chosen a drag away from it aims the dash; and power saving, which halves the
+        /// frames the FPS counter counts.
         [Fact]
-        public void J06_InALevelTheSettingsPickTheJoystickAndTheAim() {
-            SceneManager.LoadScene(LevelScene.Name(1));
-            PlayerLoop.Seconds(8f);
+        public void J06_InALevelTheSettingsPickTheJoystickTheAimAndPowerSaving() {
+            StartLevel(1);
             GameObject floating = Commands.Find("HUD/MinionControl/FloatingArea");
             GameObject freeForm = Commands.Find("HUD/MinionControl/FreeFormArea");
             Assert.False(floating.activeSelf);
             Assert.True(freeForm.activeSelf);
 
+            Commands.Click(Commands.Find("HUD/SettingsButton"));
+            PlayerLoop.Seconds(0.5f);
             Commands.Click(Commands.Find("HUD/Settings/VisibleJoystick"));
             Assert.True(floating.activeSelf);
             Assert.False(freeForm.activeSelf);
@@ -157,6 +160,19 @@ namespace Game.Tests {
             Commands.Click(Commands.Find("HUD/Settings/AimActionButton"));
             Assert.Equal(AimJoystickType.ActionButton, Singleton<AimManager>.Instance.aimJoystickType);
             Assert.False(Commands.Find("HUD/Settings/AimJoystick").GetComponent<Toggle>().isOn);
+
+            Commands.Click(Commands.Find("HUD/Settings/Close"));
+            Vector3 pink = Commands.Find("Ninja0").transform.position;
+            Commands.Drag(Commands.Find("ActionButton"), new Vector2(1900f, 520f), 0.5f);
+            PlayerLoop.Seconds(0.5f);
+            Assert.True(Commands.Find("Ninja0").transform.position.x - pink.x > 3f);
+
+            // The walk north reached the focus trigger, whose scripted moment holds the HUD a while.
+            UntilUnfrozen();
+            Commands.Click(Commands.Find("HUD/SettingsButton"));
+            Commands.Click(Commands.Find("HUD/Settings/PowerSaving"));
+            PlayerLoop.Seconds(2f);
+            Assert.Equal("30", Commands.Find("CanvasFPS/FPSUpdate").GetComponent<Text>().text);
         }
 
         /// The player picks Spanish in the first start's prompt: the story's subtitles are Spanish.

@@ -86,7 +86,10 @@ namespace Game.Tests {
         [Fact]
         public void J12_TheAimJoystickTakesTheJoysticksFingerAndTheDashGoesWhereItPoints() {
             StartLevel(1);
+            Commands.Click(Commands.Find("HUD/SettingsButton"));
+            PlayerLoop.Seconds(0.5f);
             Commands.Click(Commands.Find("HUD/Settings/VisibleJoystick"));
+            Commands.Click(Commands.Find("HUD/Settings/Close"));
             GameObject finger = Commands.Find("HUD/MinionControl/FloatingArea");
             GameObject button = Commands.Find("ActionButton");
             Vector3 pink = Position("Ninja0");

@@ -5,7 +5,6 @@
 // ninjas' way. The character sounds (footsteps, alerts, servos) are added by the ninja, guard and
 // robot builders through AddNinjaSounds, AddGuardSounds and AddRobotSounds. Clips are silent
 // placeholders of set lengths.
-using System;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Audio;
@@ -36,16 +35,11 @@ namespace Host {
             return gameCompletedMenuClip;
         }
 
-        static StringClips SceneClips(string scene) {
-            return Array.Find(MusicClips(), c => c.sceneName == scene);
-        }
-
         public static void Build(Level level) {
-            StringClips clips = SceneClips(LevelScene.Name(level.index));
             Make.Object("AudioManager", null, Vector3.zero, typeof(AudioManager));
             UIAudio();
             AudioMixer mixer = Mixer();
-            Music(clips, mixer);
+            Music(mixer);
             Make.Object("AmbientAudio", null, Vector3.zero, typeof(AmbientAudioManager));
             Lantern(level);
             Announcements();
@@ -88,13 +82,13 @@ namespace Host {
             return mixer;
         }
 
-        /// The level's MusicManager (one-file music): its sources play the level's clips on awake,
-        /// fading in; the damped snapshot is the slow-time mix.
-        static void Music(StringClips clips, AudioMixer mixer) {
+        /// The level's MusicManager (one-file music): its sources start empty, and the level's clips
+        /// it assigns as the level starts fade in; the damped snapshot is the slow-time mix.
+        static void Music(AudioMixer mixer) {
             GameObject go = Make.Object("Music");
-            SmartAudioSource main = Music<SmartAudioSource>("Main", go.transform, clips.main, 1f);
-            SmartAudioSource ambient = Music<AmbientAudioSource>("Ambient", go.transform, clips.ambient, 0.8f);
-            SmartAudioSource atmosphere = Music<SmartAudioSource>("Atmosphere", go.transform, clips.atmosphere, 0.6f);
+            SmartAudioSource main = Music<SmartAudioSource>("Main", go.transform, 1f);
+            SmartAudioSource ambient = Music<AmbientAudioSource>("Ambient", go.transform, 0.8f);
+            SmartAudioSource atmosphere = Music<SmartAudioSource>("Atmosphere", go.transform, 0.6f);
             main.fadeInSpeed = 0.5f;
             ambient.fadeOutSpeed = 0.4f;
             var music = go.AddComponent<MusicManager>();
@@ -111,9 +105,9 @@ namespace Host {
             music.musicClips = MusicClips();
         }
 
-        static T Music<T>(string name, Transform parent, AudioClip clip, float volume) where T : SmartAudioSource {
+        static T Music<T>(string name, Transform parent, float volume) where T : SmartAudioSource {
             GameObject go = Make.Object(name, parent);
-            AudioSource source = Make.Source(go, clip, true);
+            AudioSource source = Make.Source(go);
             source.loop = true;
             source.volume = volume;
             return go.AddComponent<T>();

@@ -212,7 +212,7 @@ namespace Host {
             Transform hud = level.hud.transform;
 
             // The menu button in the corner goes back to the menu after its short real-time wait.
-            GameObject menu = Make.UI("MenuButton", hud, new Vector2(-880f, 460f), new Vector2(100f, 100f), typeof(Image));
+            GameObject menu = Make.UI("MenuButton", hud, new Vector2(-880f, 460f), new Vector2(100f, 100f), typeof(Image), typeof(Animator));
             menu.AddComponent<LoadMenuOnClick>().delay = 0.13f;
 
             // The level's tips: it sets none, and going back to the menu clears it.

@@ -5,6 +5,7 @@
 // Animator that only stores the parameters the game sets (jump, speed, fly); nothing waits on it.
 using UnityEngine;
 using UnityEngine.UI;
+using UnityEngine.Events;
 
 namespace Host {
     public static class Ninjas {
@@ -227,19 +228,48 @@ namespace Host {
             aim.enabled = false;
         }
 
-        /// The level's settings panel, where the joystick and the aim are chosen: a toggle for the
-        /// floating joystick (off: the free-form one) kept in the save, and the aim selector's two
-        /// toggles, aim with the joystick or with the action button.
+        /// The level's settings panel, the game's MenuCanvas in its in-level form, as the menu's: the
+        /// HUD's settings button opens it filled from the save and its Close hides it. It holds the
+        /// sfx and music sliders, the power-saving toggle, the floating-joystick toggle (off: the
+        /// free-form one) and the aim selector's two choices, aim with the joystick or with the
+        /// action button.
         static void Settings(Transform hud) {
-            GameObject panel = Make.UI("Settings", hud, new Vector2(600f, 300f), new Vector2(400f, 300f), typeof(Image));
-            Toggle visible = Make.UI("VisibleJoystick", panel.transform, new Vector2(0f, 100f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
-            visible.onValueChanged.AddListener(visible.gameObject.AddComponent<ToggleVisibleJoystick>().OnValueChanged);
+            GameObject go = Make.UI("Settings", hud, Vector2.zero, new Vector2(800f, 600f));
+            go.transform.localScale = Vector3.zero;
+            var group = go.AddComponent<CanvasGroup>();
+            group.alpha = 0f;
+            group.interactable = false;
+            group.blocksRaycasts = false;
+            go.AddComponent<ScalePanel>();
+            var settings = go.AddComponent<MenuCanvas>();
+            settings.sfx = Make.UI("Sfx", go.transform, new Vector2(0f, 220f), new Vector2(400f, 40f), typeof(Slider)).GetComponent<Slider>();
+            settings.music = Make.UI("MusicVolume", go.transform, new Vector2(0f, 150f), new Vector2(400f, 40f), typeof(Slider)).GetComponent<Slider>();
+            settings.powerSavingMode = Make.UI("PowerSaving", go.transform, new Vector2(-100f, 50f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+            settings.powerSavingMode.onValueChanged.AddListener(settings.powerSavingMode.gameObject.AddComponent<TogglePowerSaving>().OnValueChanged);
+            settings.visibleJoystick = Make.UI("VisibleJoystick", go.transform, new Vector2(100f, 50f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
+            settings.visibleJoystick.onValueChanged.AddListener(settings.visibleJoystick.gameObject.AddComponent<ToggleVisibleJoystick>().OnValueChanged);
+            settings.loadMenuButton = Object.FindObjectOfType<LoadMenuOnClick>().GetComponent<Animator>();
 
-            var selector = panel.AddComponent<AimSelector>();
-            selector.joystickToggle = Make.UI("AimJoystick", panel.transform, new Vector2(-80f, -50f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
-            selector.actionButtonToggle = Make.UI("AimActionButton", panel.transform, new Vector2(80f, -50f), new Vector2(80f, 80f), typeof(Image), typeof(Toggle)).GetComponent<Toggle>();
-            selector.joystickToggle.onValueChanged.AddListener(on => { if (on) { selector.UseJoystick(); selector.SetJoystickCheckMarks(); } });
-            selector.actionButtonToggle.onValueChanged.AddListener(on => { if (on) { selector.UseActionButton(); selector.SetActionButtonCheckMarks(); } });
+            var selector = go.AddComponent<AimSelector>();
+            selector.joystickToggle = AimChoice("AimJoystick", go.transform, new Vector2(-100f, -100f), selector.UseJoystick, selector.SetJoystickCheckMarks);
+            selector.actionButtonToggle = AimChoice("AimActionButton", go.transform, new Vector2(100f, -100f), selector.UseActionButton, selector.SetActionButtonCheckMarks);
+
+            Make.Button("Close", go.transform, new Vector2(350f, 250f), settings.HideCanvasGroup);
+            Button open = Make.Button("SettingsButton", hud, new Vector2(-760f, 460f));
+            open.onClick.AddListener(settings.SetInitials);
+            open.onClick.AddListener(settings.ShowCanvasGroup);
+        }
+
+        /// An aim choice: its toggle shows the check mark, and a press on it picks that aim and sets
+        /// the check marks.
+        static Toggle AimChoice(string name, Transform parent, Vector2 position, UnityAction pick, UnityAction checkMarks) {
+            GameObject go = Make.UI(name, parent, position, new Vector2(80f, 80f), typeof(Image), typeof(Toggle), typeof(Button));
+            Toggle toggle = go.GetComponent<Toggle>();
+            toggle.interactable = false;
+            Button button = go.GetComponent<Button>();
+            button.onClick.AddListener(pick);
+            button.onClick.AddListener(checkMarks);
+            return toggle;
         }
         #endregion
 

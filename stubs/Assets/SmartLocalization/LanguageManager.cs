@@ -20,6 +20,18 @@ namespace SmartLocalization {
 		private string loadedLanguage;
 		private Dictionary<string, string> textValues;
 
+		/// <summary>
+		/// Raised each time a language has been loaded.
+		/// </summary>
+		public event ChangeLanguageEventHandler OnChangeLanguage;
+
+		/// <summary>
+		/// The code of the language loaded now, null before the first.
+		/// </summary>
+		public string LoadedLanguage {
+			get { return loadedLanguage; }
+		}
+
 		public static LanguageManager Instance {
 			get {
 				if (instance == null) {
@@ -67,6 +79,9 @@ namespace SmartLocalization {
 			}
 			textValues = ReadLanguageFile(path);
 			loadedLanguage = languageCode;
+			if (OnChangeLanguage != null) {
+				OnChangeLanguage(this);
+			}
 		}
 
 		/// <summary>

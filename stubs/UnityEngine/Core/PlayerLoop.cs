@@ -1,7 +1,8 @@
 // Stand-in for Unity's player loop, driven by the Host and by tests: it sends the script messages
 // (found by reflection, any access level), runs coroutines, the fixed steps with their physics and
 // trigger messages, the engine parts' own updates, and destroys what is due at the end of the frame.
-// Each frame is 1/60 s of real time, scaled by Time.timeScale; there is no wall clock.
+// Each frame is 1/Application.targetFrameRate s of real time (1/60 s while none is set), scaled by
+// Time.timeScale; there is no wall clock.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -14,7 +15,11 @@ namespace UnityEngine {
     }
 
     public static class PlayerLoop {
-        public const float FrameTime = 1f / 60f;
+        /// A frame's real time: 1/Application.targetFrameRate when the game set one above 0, as on a
+        /// device, and 1/60 s otherwise.
+        public static float FrameTime {
+            get { return Application.targetFrameRate > 0 ? 1f / Application.targetFrameRate : 1f / 60f; }
+        }
 
         static readonly List<GameObject> gameObjects = new List<GameObject>();
         static readonly List<MonoBehaviour> scripts = new List<MonoBehaviour>();
@@ -412,6 +417,7 @@ namespace UnityEngine {
             builtParts.Clear();
             buildDepth = 0;
             Time.ResetClock();
+            Application.targetFrameRate = -1;
             Physics.ResetContacts();
             SceneManagement.SceneManager.ResetScenes();
         }

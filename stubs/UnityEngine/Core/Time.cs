@@ -1,5 +1,6 @@
-// Stand-in for Unity's UnityEngine.Time: a simulated clock advanced by the PlayerLoop, 1/60 s of real
-// time a frame, scaled by timeScale; fixed steps of fixedDeltaTime in scaled time.
+// Stand-in for Unity's UnityEngine.Time: a simulated clock advanced by the PlayerLoop, a frame's real
+// time at a time (PlayerLoop.FrameTime), scaled by timeScale; fixed steps of fixedDeltaTime in scaled
+// time.
 namespace UnityEngine {
     public static class Time {
         static float timeScaleValue = 1f;
