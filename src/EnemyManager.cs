@@ -50,14 +50,7 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 		noName = enemyPrefab.name + " XX";
 	}
 
-	/// <summary>
-	/// The level's enemies take their routes and set off as the level starts.
-	/// </summary>
 	void Start () {
-		InitializeAndFindEnemies();
-		InstantiateEnemiesIfNeeded();
-		ShowRelevantEnemies();
-		EnableRelevantEnemies();
 	}
 	
 	void FindAndCreateWaypoints(){

@@ -5,12 +5,12 @@ using UnityEngine.SceneManagement;
 
 /// <summary>
 /// Runs a level from its start to its end. It begins, once the level's story (if it opens with one)
-/// has played or been skipped, with the intro shot, the camera zooming in toward the spawn tube,
-/// then the camera moves onto the tube while it drops the ninjas and play starts, following the
-/// current ninja. While playing, the level time counts in game time. The end
-/// comes once: the progress is saved, the ninjas walk to their spots in the goal tube, the tube
-/// takes them, and the times panel shows. A death respawns the ninjas at their checkpoints; a manual
-/// restart reloads the level.
+/// has played or been skipped, with the opening LevelSettings chooses, then the camera follows the
+/// spawn tube while it drops the ninjas, and play starts: the camera follows the current ninja and
+/// the enemies set off. While playing, the level time counts in game time. The end comes once: the
+/// progress is saved, the ninjas walk to their spots in the goal tube, the tube takes them, the
+/// closing shot LevelSettings chooses plays, and the times panel shows. A death respawns the ninjas
+/// at their checkpoints; a manual restart reloads the level.
 /// </summary>
 public class GameplayManager : Singleton<GameplayManager> {
 	/// <summary>
@@ -28,6 +28,12 @@ public class GameplayManager : Singleton<GameplayManager> {
 	/// Set to cut the intro shot short.
 	/// </summary>
 	public bool skipCameraRequest;
+
+	/// <summary>
+	/// Real seconds the closing screenshot holds the view without the HUD.
+	/// </summary>
+	[Header("Level complete")]
+	public float screenshotTime = 2f;
 
 	/// <summary>
 	/// Real seconds the death shows before the level reloads, unless the restart is instant.
@@ -53,9 +59,17 @@ public class GameplayManager : Singleton<GameplayManager> {
 	private bool isRestarting;
 	private bool isNewBestTime;
 
+	/// <summary>
+	/// Play stopped from outside (the final level's ending) keeps the best time as End does.
+	/// </summary>
 	public bool IsPlaying {
 		get { return isPlaying; }
-		set { isPlaying = value; }
+		set {
+			if (isPlaying && !value) {
+				UpdateBestTime();
+			}
+			isPlaying = value;
+		}
 	}
 
 	public bool IsEndingLevel {
@@ -81,6 +95,9 @@ public class GameplayManager : Singleton<GameplayManager> {
 
 	#region Level begin
 	private IEnumerator LevelBeginRoutine() {
+		// The level's parts start first.
+		yield return null;
+
 		// STORY: a level that opens with a story waits until it has played or been skipped, then
 		// lifts the loading block a skip left over the view.
 		if (Singleton<StoryScene>.Exists) {
@@ -92,31 +109,68 @@ public class GameplayManager : Singleton<GameplayManager> {
 			Singleton<LoadingScreen>.Instance.Hide();
 		}
 
-		// INTRO SHOT: the camera stays where the level placed it and zooms in toward the spawn tube.
-		Singleton<ZoomIn>.Instance.Enable(ZoomAction.ZoomIn, Singleton<StartLevel>.Instance.Tf);
-		float introTimeCnt = 0f;
-		while (introTimeCnt < introTime && !skipCameraRequest) {
-			introTimeCnt += Time.unscaledDeltaTime;
-			yield return null;
+		// INTRO SHOT, as the level's settings choose it: the whole level, its goal, or the one then
+		// the other, each held introTime real seconds with the settings' zoom; then the camera
+		// glides down to the spawn tube. Skip (or no shot) starts at the tube.
+		LevelSettings levelSettings = Singleton<LevelSettings>.Instance;
+		MasterCamera masterCamera = Singleton<MasterCamera>.Instance;
+		int beginAction = (int)levelSettings.onLevelBeginAction;
+		if ((beginAction & (int)OnLevelBeginEvent.ShowLevel) != 0) {
+			masterCamera.MoveToCenterPositionInstant();
+			yield return StartCoroutine(IntroShotRoutine(levelSettings.zoomAction));
 		}
-		Singleton<ZoomIn>.Instance.enabled = false;
+		if ((beginAction & (int)OnLevelBeginEvent.ShowGoal) != 0) {
+			masterCamera.MoveToGoalPositionInstant();
+			yield return StartCoroutine(IntroShotRoutine(levelSettings.zoomAction));
+		}
+		if ((beginAction & (int)OnLevelBeginEvent.ShowLevelAndGoal) != 0) {
+			masterCamera.MoveToStart();
+			while (!masterCamera.IsCameraAtPosition && !skipCameraRequest) {
+				yield return null;
+			}
+		}
 		skipCameraRequest = false;
+		masterCamera.MoveToSpawnPositionInstant();
 
-		// SPAWN: the camera moves onto the tube while it drops the ninjas; StartLevel turns itself
+		// SPAWN: the camera follows the tube while it drops the ninjas; StartLevel turns itself
 		// off once its animation is complete.
-		Singleton<MasterCamera>.Instance.FollowObject(GetSpawnPosition);
+		masterCamera.FollowObject(GetSpawnPosition);
 		Singleton<StartLevel>.Instance.enabled = true;
 		while (Singleton<StartLevel>.Instance.enabled) {
 			yield return null;
 		}
 
 		// PLAY: the ninjas are out of the tube, so the level's tutorial goes on, as after a ninja's
-		// own spawn.
-		Singleton<MasterCamera>.Instance.FollowNinja();
+		// own spawn, and the level's enemies take their routes and set off.
+		masterCamera.FollowNinja();
 		if (Singleton<TutorialBase>.ExistsNoSearch) {
 			Singleton<TutorialBase>.Instance.enabled = true;
 		}
+		MonoBehaviour[] behaviours = FindObjectsOfType<MonoBehaviour>();
+		for (int i = 0; i < behaviours.Length; i++) {
+			IEnemyManager<BaseRoute> enemyManager = behaviours[i] as IEnemyManager<BaseRoute>;
+			if (enemyManager != null) {
+				enemyManager.InitializeAndFindEnemies();
+				enemyManager.InstantiateEnemiesIfNeeded();
+				enemyManager.ShowRelevantEnemies();
+				enemyManager.EnableRelevantEnemies();
+			}
+		}
 		isPlaying = true;
+	}
+
+	/// <summary>
+	/// One still shot of the intro: the camera zooms as set while introTime real seconds pass, or
+	/// until the shot is skipped.
+	/// </summary>
+	private IEnumerator IntroShotRoutine(ZoomAction zoomAction) {
+		Singleton<MasterCamera>.Instance.SetZoomInState(true, zoomAction, null);
+		float introTimeCnt = 0f;
+		while (introTimeCnt < introTime && !skipCameraRequest) {
+			introTimeCnt += Time.unscaledDeltaTime;
+			yield return null;
+		}
+		Singleton<MasterCamera>.Instance.SetZoomInState(false, zoomAction, null);
 	}
 
 	private Vector3 GetSpawnPosition() {
@@ -134,11 +188,7 @@ public class GameplayManager : Singleton<GameplayManager> {
 		}
 		isEndingLevel = true;
 		isPlaying = false;
-
-		isNewBestTime = bestLevelTime <= 0f || levelTime < bestLevelTime;
-		if (isNewBestTime) {
-			bestLevelTime = levelTime;
-		}
+		UpdateBestTime();
 
 		Singleton<DataManager>.Instance.UnlockNextLevel();
 		Singleton<DataManager>.Instance.SetBestTime(SceneManager.GetActiveScene().buildIndex, bestLevelTime);
@@ -147,9 +197,16 @@ public class GameplayManager : Singleton<GameplayManager> {
 		StartCoroutine(LevelCompleteRoutine());
 	}
 
+	private void UpdateBestTime() {
+		isNewBestTime = bestLevelTime <= 0f || levelTime < bestLevelTime;
+		if (isNewBestTime) {
+			bestLevelTime = levelTime;
+		}
+	}
+
 	private IEnumerator LevelCompleteRoutine() {
-		// WALK NINJAS TO THEIR SPOTS IN THE GOAL TUBE
-		Singleton<MasterCamera>.Instance.FollowObject(GetGoalPosition);
+		// WALK NINJAS TO THEIR SPOTS IN THE GOAL TUBE, in the goal shot
+		Singleton<MasterCamera>.Instance.MoveToEnd();
 		Singleton<MinionManager>.Instance.EndLevelNinjas(true);
 		while (!AreNinjasInPosition()) {
 			yield return null;
@@ -161,15 +218,27 @@ public class GameplayManager : Singleton<GameplayManager> {
 			yield return null;
 		}
 
+		// CLOSING SHOT, as the level's settings choose it: the whole level, or the view without
+		// the HUD held screenshotTime real seconds.
+		switch (Singleton<LevelSettings>.Instance.onLevelCompleteAction) {
+			case OnLevelCompleteEvent.ShowLevel:
+				Singleton<MasterCamera>.Instance.MoveToCenterLevelComplete();
+				while (!Singleton<MasterCamera>.Instance.IsCameraAtPosition) {
+					yield return null;
+				}
+				break;
+			case OnLevelCompleteEvent.TakeScreenshot:
+				Singleton<ScreenshotSequence>.Instance.enabled = true;
+				yield return Yielders.GetRealTime(screenshotTime);
+				Singleton<ScreenshotSequence>.Instance.enabled = false;
+				break;
+		}
+
 		// TIMES AND REWARD
 		Singleton<InGameEndLevelControlLEGACY>.Instance.enabled = true;
 		if (isNewBestTime) {
 			Singleton<RewardElementUI>.Instance.Show();
 		}
-	}
-
-	private Vector3 GetGoalPosition() {
-		return Singleton<EndLevel>.Instance.Tf.position;
 	}
 
 	private bool AreNinjasInPosition() {

@@ -1,7 +1,12 @@
 using UnityEngine;
 
 /// <summary>
-/// Marks a manager of enemies that walk routes of type TRoute; it declares nothing itself.
+/// A manager of enemies that walk routes of type TRoute: the level sets its enemies going once play
+/// begins. Covariant, so a manager of guard routes is also one of base routes.
 /// </summary>
-public interface IEnemyManager<TRoute> {
+public interface IEnemyManager<out TRoute> {
+	void InitializeAndFindEnemies();
+	void InstantiateEnemiesIfNeeded();
+	void ShowRelevantEnemies();
+	void EnableRelevantEnemies();
 }

@@ -106,6 +106,8 @@ public class LogicMinion : MonoBehaviour, IIdentificable, IRankable, IControllab
 
 	public void Stop()
 	{
+		if (!isActivated)
+			return;
 		iMoveAgent.SetVelocity(tf.forward, 0f);
 	}
 

@@ -38,9 +38,9 @@ namespace Host {
         static readonly string[] Table = {
             "",
             "",
-            "guards noise doors tutorial ghost",
-            "guards story robots stoptime",
-            "monument dispatch",
+            "guards noise doors tutorial ghost skipintro screenshot",
+            "guards story robots stoptime showgoal",
+            "monument dispatch levelandgoal",
             "final",
         };
 

@@ -166,8 +166,7 @@ namespace Game.Tests {
         /// its question sound.
         [Fact]
         public void J33_AGuardAlertedByARunningNinjaPlaysItsQuestion() {
-            SceneManager.LoadScene(LevelScene.Name(2));
-            PlayerLoop.Seconds(6f);
+            StartLevel(2);
             AudioSource question = Source("Guard0/Audio/Question");
             Ears ears = Listen(question);
             Assert.False(question.isPlaying);

@@ -135,7 +135,7 @@ namespace Game.Tests {
         /// the main bounds; an axis-aligned override clamps the point itself until normal bounds.
         [Fact]
         public void PartialAndOverrideBoundsTakeOverAndGiveBack() {
-            LoadLevel();
+            StartLevel(1);
             LimitPositionCamera limit = Singleton<LimitPositionCamera>.Instance;
             var partial = Commands.Find("WindmillBounds").GetComponent<PartialRotatableBounds>();
             var far = new Vector3(-30f, 0f, 30f);

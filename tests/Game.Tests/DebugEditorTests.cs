@@ -62,6 +62,14 @@ namespace Game.Tests {
             PlayerLoop.Seconds(1f);
             Assert.Equal("60", Commands.Find("CanvasFPS/FPSUpdate").GetComponent<Text>().text);
             Assert.Equal("50", Commands.Find("CanvasFPS/FPSFixedUpdate").GetComponent<Text>().text);
+
+            // The screenshot mode hides the HUD, the logo goes on its own, and C+A brings the HUD back.
+            Hotkey(KeyCode.C, KeyCode.S);
+            Assert.False(Commands.Find("HUD").activeSelf);
+            Hotkey(KeyCode.S, KeyCode.Alpha1);
+            Assert.False(Commands.Find("Screenshot/Logo").activeSelf);
+            Hotkey(KeyCode.C, KeyCode.A);
+            Assert.True(Commands.Find("HUD").activeSelf);
         }
 
         [Fact]

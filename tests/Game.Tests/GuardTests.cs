@@ -56,8 +56,7 @@ namespace Game.Tests {
 
         [Fact]
         public void J23_TheGuardWalksItsWaypointsInOrderAndWaitsAtEachForItsTime() {
-            SceneManager.LoadScene(LevelScene.Name(2));
-            PlayerLoop.Frame();
+            StartLevel(2);
 
             Assert.Equal(2, Singleton<GuardManager>.Instance.GetEnemyCount());
             Assert.Equal(2, Singleton<GuardManager>.Instance.GetRegisteredEnemyCount());

@@ -44,28 +44,40 @@ namespace Game.Tests {
             File.WriteAllText(Path.Combine(dataDir, "CompletePlayerData.json"), JsonSerializer.Serialize(data, new JsonSerializerOptions { IncludeFields = true }));
         }
 
+        /// Level 1 opens on the whole level, the camera high over its centre zooming in, then glides
+        /// down to the spawn tube, which drops the ninjas; play starts with the follow camera at the
+        /// level's player distance and height. Level 2 skips the opening: the camera is on the tube
+        /// at once.
         [Fact]
-        public void J17_TheIntroZoomsInThenTheSpawnTubeDropsTheNinjasAndPlayStarts() {
+        public void J17_TheOpeningShowsWhatTheLevelChoosesThenTheSpawnTubeDropsTheNinjasAndPlayStarts() {
             SceneManager.LoadScene("Level1");
             PlayerLoop.Frames(2);
             Transform camera = Commands.Find("Main Camera").transform;
             float startHeight = camera.position.y;
+            Assert.InRange(startHeight, 29.5f, 30f);
             Assert.True(Commands.Find("Main Camera").GetComponent<ZoomIn>().enabled);
             Assert.False(Gameplay.IsPlaying);
 
             PlayerLoop.Seconds(1.5f);
             Assert.InRange(camera.position.y, startHeight - 12f, startHeight - 8f);
 
-            PlayerLoop.Seconds(3.5f);
+            for (int i = 0; i < 900 && !Gameplay.IsPlaying; i++) PlayerLoop.Frame();
             Assert.False(Singleton<StartLevel>.Instance.enabled);
-            Assert.True(Gameplay.IsPlaying);
-            Assert.True(Commands.Find("Main Camera").GetComponent<SmoothFollow>().enabled);
+            var follow = Commands.Find("Main Camera").GetComponent<SmoothFollow>();
+            Assert.True(follow.enabled);
+            Assert.Equal(Singleton<LevelSettings>.Instance.playerSettings.Distance, follow.Distance);
+            Assert.Equal(Singleton<LevelSettings>.Instance.playerSettings.Height, follow.Height);
             // The leader stands where the tube set it down; all three are shown and on the ground.
             Assert.Equal(Singleton<StartLevel>.Instance.GetNinjaPosition(0).position, Ninja(0).position);
             for (int id = 0; id < 3; id++) {
                 Assert.Equal(0f, Ninja(id).position.y);
                 Assert.True(Ninja(id).GetComponentInChildren<MeshRenderer>().enabled);
             }
+
+            SceneManager.LoadScene("Level2");
+            PlayerLoop.Frames(2);
+            Assert.False(Commands.Find("Main Camera").GetComponent<ZoomIn>().enabled);
+            Assert.True(Commands.Find("Main Camera").GetComponent<SmoothFollow>().enabled);
         }
 
         [Fact]
@@ -111,6 +123,40 @@ namespace Game.Tests {
             Assert.Equal("Menu", SceneManager.GetActiveScene().name);
             Assert.Equal("", tip.text);
             Assert.False(tip.enabled);
+        }
+
+        /// The joystick let go just after the group walked into the goal tube stops none of the
+        /// ninjas on their way to their spots: the tube takes them and the times show.
+        [Fact]
+        public void LettingGoOfTheJoystickAtTheEndLeavesTheNinjasWalkingToTheirSpots() {
+            StartLevel(1);
+            GameObject joystick = Commands.Find("Joystick");
+            Commands.Down(joystick);
+            Commands.Move(joystick, new Vector2(260f, 420f));
+            // The leader set down just short of the tube, the others following it in.
+            Ninja(0).position = LevelCore.GoalPosition + new Vector3(0f, 0f, -2f);
+            for (int i = 0; i < 300 && !Gameplay.IsEndingLevel; i++) PlayerLoop.Frame();
+            Assert.True(Gameplay.IsEndingLevel);
+            PlayerLoop.Seconds(0.1f);
+            Commands.Up(joystick);
+            UntilTheTimesShow();
+            Assert.True(Commands.Find("EndLevelPanel").GetComponent<CanvasGroup>().interactable);
+        }
+
+        /// Level 2 closes on a screenshot: the HUD hides while it holds, then the times show.
+        [Fact]
+        public void Level2ClosesOnAScreenshotWithoutTheHud() {
+            StartLevel(2);
+            Singleton<MinionManager>.Instance.SetDetectable(false);
+            for (int id = 0; id < 3; id++) {
+                Ninja(id).position = LevelCore.GoalPosition + new Vector3(0.3f * (id - 1), 0.5f, 0f);
+                PlayerLoop.Frames(3);
+            }
+            for (int i = 0; i < 600 && !Singleton<ScreenshotSequence>.Instance.enabled; i++) PlayerLoop.Frame();
+            Assert.False(Commands.Find("HUD").activeSelf);
+            UntilTheTimesShow();
+            Assert.True(Commands.Find("HUD").activeSelf);
+            Assert.True(Commands.Find("EndLevelPanel").GetComponent<CanvasGroup>().interactable);
         }
 
         [Fact]

@@ -8,25 +8,20 @@ namespace Game.Tests {
     /// The final level with the credits (J19), the story with hold to skip (J20) and the release
     /// tutorial (J21), as the Host's level scene holds them.
     public class StoryTutorialTests : GameTest {
-        /// J19: a missile breaking one final vat starts nothing; breaking the second starts the
-        /// ending: the level counts as done (next level unlocked, best time kept), the credits roll
-        /// and, once the screen is blocked, the game is marked completed and the next level loads.
+        /// J19: the yellow ninja's pulse breaks both final vats, which starts the ending: the level
+        /// counts as done (next level unlocked, the time kept as the best), the credits roll and,
+        /// once the screen is blocked, the game is marked completed.
         [Fact]
-        public void J19_TwoBrokenVatsStartTheEndingAndTheCreditsAndCompleteTheGame() {
-            SceneManager.LoadScene(LevelScene.Name(5));
-            PlayerLoop.Seconds(8f);
+        public void J19_BreakingBothFinalVatsStartsTheEndingAndTheCreditsAndCompletesTheGame() {
+            StartLevel(5);
             var sequence = Object.FindObjectOfType<FinalLevelSequence>();
-            Singleton<GameplayManager>.Instance.bestLevelTime = 42f;
-
-            ((IMissileReceiver)Commands.Find("Level/FinalVat0").GetComponent<FinalVat>()).GetHit();
-            PlayerLoop.Seconds(0.5f);
-            Assert.False(sequence.enabled);
-
-            ((IMissileReceiver)Commands.Find("Level/FinalVat1").GetComponent<FinalVat>()).GetHit();
+            SkillTests.Lead(2);
+            Commands.Click(Commands.Find("ActionButton"));
             PlayerLoop.Seconds(0.5f);
             Assert.True(sequence.enabled);
-            Assert.Equal(42f, Singleton<DataManager>.Instance.inGamePlayerData.bestTimes[5]);
             Assert.False(Singleton<GameplayManager>.Instance.IsPlaying);
+            Assert.True(Singleton<GameplayManager>.Instance.levelTime > 0.5f);
+            Assert.Equal(Singleton<GameplayManager>.Instance.levelTime, Singleton<DataManager>.Instance.inGamePlayerData.bestTimes[5]);
 
             PlayerLoop.Seconds(3f);
             Assert.True(Commands.Find("Credits/Handle").activeSelf);
@@ -45,6 +40,8 @@ namespace Game.Tests {
             PlayerLoop.Seconds(1f);
             var story = Object.FindObjectOfType<StoryScene>();
             Assert.True(Object.FindObjectOfType<Comic>().enabled);
+            // The level's enemies wait for play to begin.
+            Assert.False(Commands.Find("RobotManager/Robot").GetComponent<ControlRobot>().enabled);
             PlayerLoop.Seconds(2.5f);
             Assert.True(Object.FindObjectOfType<Commercial>().enabled);
             PlayerLoop.Seconds(1.2f);

@@ -4,7 +4,8 @@
 // level, the ortho limit points, a partial area by the windmill with its enter and exit triggers),
 // PinchZoom. On the ninjas' way: a focus trigger (the scripted moment: the controls freeze, the camera
 // shows the windmill, the level turns gray and the snow fades, then the camera comes back and the
-// controls thaw), a lookout by the goal that locks only the wheel and the action button, alter-camera
+// controls thaw; FocusCameraManager knows the focus triggers, whose areas the camera's start keeps to),
+// a lookout by the goal that locks only the wheel and the action button, alter-camera
 // triggers (closer and back), an attach-camera trigger and a tunnel whose roof opens while someone is
 // inside. The HUD's size and angle buttons; the freeze managers over the HUD with the dock; an overlay
 // canvas hidden at the start; and the signs that face the camera.
@@ -35,6 +36,7 @@ namespace Host {
             Lookout(level);
             Alter(level);
             Tunnel(level);
+            Make.Object("FocusCameraManager", null, Vector3.zero, typeof(FocusCameraManager));
             Buttons(level);
             Freeze(level);
             Overlay();

@@ -52,12 +52,10 @@ namespace Host {
         #endregion
 
         #region Camera
-        /// The main camera starts on the level's overview, where the intro shot zooms in from; the
-        /// follow camera then keeps 12 back (south) and 14 up from the target.
+        /// The main camera, which the level's opening places; the follow camera keeps 12 back
+        /// (south) and 14 up from the target.
         static void CameraRig(Level level) {
             GameObject go = level.camera.gameObject;
-            go.transform.position = SpawnPosition + new Vector3(0f, 30f, -30f);
-            go.transform.LookAt(SpawnPosition);
             go.AddComponent<MainCamera>();
             var follow = go.AddComponent<SmoothFollow>();
             Make.SetSerialized(follow, "distance", 12f);
@@ -168,11 +166,15 @@ namespace Host {
         #region Settings
         /// The level's settings: the follow camera's placement (12 back, 14 up, from the south) and
         /// the intro's overview, the end and goal shots over the goal tube, the begin and end events
-        /// and the intro zoom.
+        /// (the whole level, unless the table says "skipintro", "showgoal" or "levelandgoal"; at the
+        /// end the whole level, or a screenshot where it says "screenshot") and the intro zoom.
         static void Settings(Level level) {
             var settings = Make.Object("LevelSettings", level.root).AddComponent<LevelSettings>();
-            settings.onLevelBeginAction = OnLevelBeginEvent.ShowLevel;
-            settings.onLevelCompleteAction = OnLevelCompleteEvent.ShowLevel;
+            settings.onLevelBeginAction = level.Holds("skipintro") ? OnLevelBeginEvent.Skip
+                : level.Holds("showgoal") ? OnLevelBeginEvent.ShowGoal
+                : level.Holds("levelandgoal") ? OnLevelBeginEvent.ShowLevelAndGoal
+                : OnLevelBeginEvent.ShowLevel;
+            settings.onLevelCompleteAction = level.Holds("screenshot") ? OnLevelCompleteEvent.TakeScreenshot : OnLevelCompleteEvent.ShowLevel;
             settings.zoomAction = ZoomAction.ZoomIn;
             settings.zoomSpeed = 7f;
             settings.cameraViewType = CameraType.Perspective;
