@@ -8,6 +8,7 @@ using UnityEngine;
 public class AndroidManager : Singleton<AndroidManager>
 {
 	public bool isAmazonBuild;
+	public string leaderboardID;
 
 	public bool IsAmazonBuild
 	{
@@ -19,11 +20,15 @@ public class AndroidManager : Singleton<AndroidManager>
 		CacheSingleton(this);
 	}
 
+	/// <summary>
+	/// An Amazon build submits the score the saved best times give to the GameCircle leaderboard.
+	/// </summary>
 	public void SubmitLeaderboardScore()
 	{
 		if (!isAmazonBuild)
 		{
 			return;
 		}
+		AGSClient.SubmitScore(leaderboardID, Singleton<DataManager>.Instance.GetLeaderboardScore());
 	}
 }

@@ -99,6 +99,20 @@ public class DataManager : Singleton<DataManager>
 		UseSavedLanguage();
 	}
 
+	/// <summary>
+	/// The leaderboards' score: the basic stages' saved best times added up, in hundredths of a
+	/// second.
+	/// </summary>
+	public long GetLeaderboardScore()
+	{
+		float total = 0f;
+		for (int i = 1; i <= basicStageCount; i++)
+		{
+			total += inGamePlayerData.bestTimes[i];
+		}
+		return (long)Mathf.Round(total * 100f);
+	}
+
 	public void EraseAllData()
 	{
 		if (File.Exists(FilePath))

@@ -6,6 +6,8 @@ using UnityEngine;
 /// </summary>
 public class IOSManager : Singleton<IOSManager>
 {
+	public string leaderboardID;
+
 	private void Awake()
 	{
 		CacheSingleton(this);
@@ -18,5 +20,6 @@ public class IOSManager : Singleton<IOSManager>
 			ISN_Logger.Log("Cannot submit leaderboard score, player is not authenticated", LogType.Log);
 			return;
 		}
+		GameCenterManager.ReportScore(Singleton<DataManager>.Instance.GetLeaderboardScore(), leaderboardID);
 	}
 }

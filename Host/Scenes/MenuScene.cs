@@ -18,8 +18,7 @@ namespace Host {
             Music();
             Make.MainCamera(new Vector3(0f, 1f, -10f), Vector3.zero);
             Make.EventSystem();
-            Make.Object("AndroidManager", null, Vector3.zero, typeof(AndroidManager)).GetComponent<AndroidManager>().isAmazonBuild = true;
-            Make.Object("IOSManager", null, Vector3.zero, typeof(IOSManager));
+            StoreManagers();
             Loading();
             BlockCamera();
 
@@ -37,6 +36,15 @@ namespace Host {
             Make.Object("JoystickManager", null, Vector3.zero, typeof(JoystickManager));
             GameObject menu = Make.Object("MenuManager", null, Vector3.zero, typeof(MenuManager), typeof(ResetTimescale));
             menu.GetComponent<MenuManager>().levelButtons = levels;
+        }
+
+        /// The stores' managers, each with the game's leaderboard: an Amazon build's GameCircle, and
+        /// Game Center.
+        public static void StoreManagers() {
+            var android = Make.Add<AndroidManager>("AndroidManager");
+            android.isAmazonBuild = true;
+            android.leaderboardID = "BestTimes";
+            Make.Add<IOSManager>("IOSManager").leaderboardID = "BestTimes";
         }
 
         #region Audio

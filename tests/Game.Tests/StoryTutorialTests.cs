@@ -9,10 +9,14 @@ namespace Game.Tests {
     /// tutorial (J21), as the Host's level scene holds them.
     public class StoryTutorialTests : GameTest {
         /// J19: the yellow ninja's pulse breaks both final vats, which starts the ending: the level
-        /// counts as done (next level unlocked, the time kept as the best), the credits roll and,
-        /// once the screen is blocked, the game is marked completed.
+        /// counts as done (next level unlocked, the time kept as the best), the score the saved best
+        /// times add up to (in hundredths of a second) goes to the GameCircle leaderboard, the
+        /// credits roll and, once the screen is blocked, the game is marked completed.
         [Fact]
         public void J19_BreakingBothFinalVatsStartsTheEndingAndTheCreditsAndCompletesTheGame() {
+            var saved = new CompletePlayerData();
+            for (int i = 1; i <= 4; i++) saved.bestTimes[i] = 10f * i + 0.25f;
+            System.IO.File.WriteAllText(System.IO.Path.Combine(dataDir, "CompletePlayerData.json"), System.Text.Json.JsonSerializer.Serialize(saved, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
             StartLevel(5);
             var sequence = Object.FindObjectOfType<FinalLevelSequence>();
             SkillTests.Lead(2);
@@ -22,6 +26,8 @@ namespace Game.Tests {
             Assert.False(Singleton<GameplayManager>.Instance.IsPlaying);
             Assert.True(Singleton<GameplayManager>.Instance.levelTime > 0.5f);
             Assert.Equal(Singleton<GameplayManager>.Instance.levelTime, Singleton<DataManager>.Instance.inGamePlayerData.bestTimes[5]);
+            long score = (long)Mathf.Round((101f + Singleton<GameplayManager>.Instance.levelTime) * 100f);
+            Assert.Contains("AGSClient: score " + score + " submitted to leaderboard BestTimes", Log);
 
             PlayerLoop.Seconds(3f);
             Assert.True(Commands.Find("Credits/Handle").activeSelf);

@@ -45,8 +45,7 @@ namespace Host {
 
             Credits(level);
             // The sequence submits the score through both stores' managers, which only the menu makes.
-            if (Object.FindObjectOfType<AndroidManager>() == null) Make.Object("AndroidManager", null, Vector3.zero, typeof(AndroidManager)).GetComponent<AndroidManager>().isAmazonBuild = true;
-            if (Object.FindObjectOfType<IOSManager>() == null) Make.Object("IOSManager", null, Vector3.zero, typeof(IOSManager));
+            if (Object.FindObjectOfType<AndroidManager>() == null) MenuScene.StoreManagers();
             if (Object.FindObjectOfType<LoadingScreen>() == null) MenuScene.Loading();
         }
 
