@@ -146,17 +146,29 @@ public class GameplayManager : Singleton<GameplayManager> {
 		if (Singleton<TutorialBase>.ExistsNoSearch) {
 			Singleton<TutorialBase>.Instance.enabled = true;
 		}
+		List<IEnemyManager<BaseRoute>> enemyManagers = GetEnemyManagers();
+		for (int i = 0; i < enemyManagers.Count; i++) {
+			enemyManagers[i].InitializeAndFindEnemies();
+			enemyManagers[i].InstantiateEnemiesIfNeeded();
+			enemyManagers[i].ShowRelevantEnemies();
+			enemyManagers[i].EnableRelevantEnemies();
+		}
+		isPlaying = true;
+	}
+
+	/// <summary>
+	/// The level's enemy managers: guards, robots and bombs.
+	/// </summary>
+	private List<IEnemyManager<BaseRoute>> GetEnemyManagers() {
+		List<IEnemyManager<BaseRoute>> enemyManagers = new List<IEnemyManager<BaseRoute>>();
 		MonoBehaviour[] behaviours = FindObjectsOfType<MonoBehaviour>();
 		for (int i = 0; i < behaviours.Length; i++) {
 			IEnemyManager<BaseRoute> enemyManager = behaviours[i] as IEnemyManager<BaseRoute>;
 			if (enemyManager != null) {
-				enemyManager.InitializeAndFindEnemies();
-				enemyManager.InstantiateEnemiesIfNeeded();
-				enemyManager.ShowRelevantEnemies();
-				enemyManager.EnableRelevantEnemies();
+				enemyManagers.Add(enemyManager);
 			}
 		}
-		isPlaying = true;
+		return enemyManagers;
 	}
 
 	/// <summary>
@@ -277,8 +289,10 @@ public class GameplayManager : Singleton<GameplayManager> {
 	}
 
 	/// <summary>
-	/// A manual restart starts the level over; a death respawns the ninjas in place, each at the
-	/// checkpoint it last passed, and play goes on once the checkpoints have spawned them.
+	/// A manual restart starts the level over; a death sends the enemies back to their
+	/// spawnpoints (switched off, hidden, moved and shown again) and respawns the ninjas in place,
+	/// each at the checkpoint it last passed, and play goes on, the enemies with it, once the
+	/// checkpoints have spawned them.
 	/// </summary>
 	private IEnumerator RestartRoutine(bool instant, KillType killType) {
 		if (!instant) {
@@ -287,6 +301,23 @@ public class GameplayManager : Singleton<GameplayManager> {
 		if (killType == KillType.ManualRestart || !CheckpointManager.Exists) {
 			SceneManager.LoadScene(SceneManager.GetActiveScene().buildIndex);
 			yield break;
+		}
+		List<IEnemyManager<BaseRoute>> enemyManagers = GetEnemyManagers();
+		for (int i = 0; i < enemyManagers.Count; i++) {
+			enemyManagers[i].DisableAllEnemies();
+		}
+		for (int i = 0; i < enemyManagers.Count; i++) {
+			while (!enemyManagers[i].AreEnemiesReadyToReset()) {
+				yield return null;
+			}
+			enemyManagers[i].HideAllEnemies();
+		}
+		for (int i = 0; i < enemyManagers.Count; i++) {
+			while (!enemyManagers[i].AreEnemiesHidden()) {
+				yield return null;
+			}
+			enemyManagers[i].MoveToSpawnPoint();
+			enemyManagers[i].ShowRelevantEnemies();
 		}
 		List<GameObject> ninjas = Singleton<MinionManager>.Instance.minionsAll;
 		for (int i = 0; i < ninjas.Count; i++) {
@@ -298,6 +329,9 @@ public class GameplayManager : Singleton<GameplayManager> {
 			yield return null;
 		}
 		Singleton<MasterCamera>.Instance.FollowNinja();
+		for (int i = 0; i < enemyManagers.Count; i++) {
+			enemyManagers[i].EnableRelevantEnemies();
+		}
 		isRestarting = false;
 		isPlaying = true;
 	}

@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// Puts a ninja, with everything under it, on the player's layer or on the followers' layer: a dash
-/// lifts the dashing ninja and the followers that dash along to the player's layer, and takes the
-/// followers back once it is over.
+/// Puts a ninja, with everything under it that is on the player's or the followers' layer, on one of
+/// them: a dash lifts the dashing ninja and the followers that dash along to the player's layer, and
+/// takes the followers back once it is over. Parts on a layer of their own keep it.
 /// </summary>
 public class GroupLayerNinja : MonoBehaviour, IGroupLayerChanger
 {
@@ -24,7 +24,10 @@ public class GroupLayerNinja : MonoBehaviour, IGroupLayerChanger
 	{
 		foreach (Transform t in GetComponentsInChildren<Transform>(true))
 		{
-			t.gameObject.layer = layer;
+			if (t.gameObject.layer == playerLayer || t.gameObject.layer == followerLayer)
+			{
+				t.gameObject.layer = layer;
+			}
 		}
 	}
 }

@@ -2,7 +2,8 @@ using UnityEngine;
 
 /// <summary>
 /// The guards' own time scale, apart from Unity's Time.timeScale, so a skill can slow the guards
-/// alone. Guard code moves by GuardTime.deltaTime. A new scale is eased to linearly over its fade
+/// alone. Guard code moves by GuardTime.deltaTime, and the guards' agents walk at their speed times
+/// the scale. A new scale is eased to linearly over its fade
 /// time in real seconds, starting from the scale at the moment it is set.
 /// </summary>
 public static class GuardTime {
@@ -15,10 +16,10 @@ public static class GuardTime {
 	/// Clamped above zero, like EnvironmentTime's, so code dividing by it never divides by zero.
 	/// </summary>
 	public static float deltaTime {
-		get { return Mathf.Clamp(Time.unscaledDeltaTime * TimeScale, 0.0000001f, Mathf.Infinity); }
+		get { return Mathf.Clamp(Time.unscaledDeltaTime * timeScale, 0.0000001f, Mathf.Infinity); }
 	}
 
-	private static float TimeScale {
+	public static float timeScale {
 		get {
 			if (fadeTime <= 0f) {
 				return targetTimeScale;
@@ -35,7 +36,7 @@ public static class GuardTime {
 	}
 
 	public static void SetTimeScale(float timeScale, float fadeTime) {
-		startTimeScale = TimeScale;
+		startTimeScale = timeScale;
 		targetTimeScale = timeScale;
 		GuardTime.fadeTime = fadeTime;
 		fadeStartTime = Time.unscaledTime;

@@ -104,7 +104,7 @@ public class NavGridAgent : MonoBehaviour, IMoveAgent, IMover, ILimitableSpeed
 		float speed = isStopped ? 0f : Mathf.Clamp(targetSpeed, -limit, limit);
 		currentSpeed = Mathf.MoveTowards(currentSpeed, speed, acceleration * Time.deltaTime);
 
-		Vector3 motion = moveDirection * currentSpeed * Time.deltaTime;
+		Vector3 motion = moveDirection * currentSpeed * Time.deltaTime * NinjaTime.timeScale;
 		if (mode == Mode.Destination)
 		{
 			// The last step toward the end of the path stops on it instead of passing it.

@@ -18,6 +18,11 @@ public class NavMeshAgentBomb : BaseBehaviour, INavMeshAgentRobot {
 	private float time;
 	public float footstepDelay = .15f;
 	private float footstepTime;
+	/// <summary>
+	/// The speed the movement settings give; the agent rolls at it times the environment's time
+	/// scale.
+	/// </summary>
+	private float moveSpeed;
 
 
 	void Awake(){
@@ -30,7 +35,7 @@ public class NavMeshAgentBomb : BaseBehaviour, INavMeshAgentRobot {
 		navMeshAgent.updateRotation = updateRotation;
 		// movementSettings is only set by SetDestination, so enabling before any SetDestination
 		// call throws here.
-		navMeshAgent.speed = movementSettings.GetMoveSpeed();
+		moveSpeed = movementSettings.GetMoveSpeed();
 		navMeshAgent.avoidancePriority = baseAvoidancePriority;
 
 		lookAtConstraint.enabled = !updateRotation;
@@ -43,6 +48,7 @@ public class NavMeshAgentBomb : BaseBehaviour, INavMeshAgentRobot {
 	}
 
 	void Update(){
+		navMeshAgent.speed = moveSpeed * EnvironmentTime.timeScale;
 		if(isMoving){
 			if (lookAtConstraint && !updateRotation)
 				lookAtConstraint.position = tf.position + navMeshAgent.velocity;
@@ -53,7 +59,7 @@ public class NavMeshAgentBomb : BaseBehaviour, INavMeshAgentRobot {
 			// roaming pace.
 			if(time > movementSettings.timeBetweenSpeedSwitches){
 				time = 0;
-				navMeshAgent.speed = movementSettings.GetNextMoveSpeed();
+				moveSpeed = movementSettings.GetNextMoveSpeed();
 			}
 			
 			if(footstepTime > footstepDelay){

@@ -16,6 +16,7 @@ public class NavMeshAgentGuard : BaseBehaviour, IAgentEvents, INavMeshAgent, ICl
 	private MovementSettingsGuard movementSettings;
 	private int baseAvoidancePriority;
 	private bool frozen;
+	private float walkSpeed;
 
 	[Header("Settings")]
 	/// <summary>
@@ -70,6 +71,7 @@ public class NavMeshAgentGuard : BaseBehaviour, IAgentEvents, INavMeshAgent, ICl
 		navMeshAgent = GetComponent<NavMeshAgent>();
 		animator = GetComponentInChildren<Animator>();
 		iTurnAround = GetComponent<ITurnAround>();
+		walkSpeed = navMeshAgent.speed;
 	}
 
 	void OnEnable() {
@@ -85,6 +87,7 @@ public class NavMeshAgentGuard : BaseBehaviour, IAgentEvents, INavMeshAgent, ICl
 			Walk();
 		}
 
+		navMeshAgent.speed = walkSpeed * GuardTime.timeScale;
 		animator.SetFloat(AnimatorHash.WalkSpeed, navMeshAgent.speed > 0f ? navMeshAgent.velocity.magnitude / navMeshAgent.speed : 0f);
 
 		float remainingDistance = navMeshAgent.remainingDistance;

@@ -16,6 +16,11 @@ public class NavMeshAgentRobot : BaseBehaviour, INavMeshAgentRobot, IAgentEvents
 	private float time;
 	public float footstepDelay = .3f;
 	private float footstepTime;
+	/// <summary>
+	/// The speed the movement settings give; the agent walks at it times the environment's time
+	/// scale.
+	/// </summary>
+	private float moveSpeed;
 
 	int baseAvoidancePriority;
 
@@ -29,7 +34,7 @@ public class NavMeshAgentRobot : BaseBehaviour, INavMeshAgentRobot, IAgentEvents
 		navMeshAgent.updateRotation = false;
 		// movementSettings is only set by SetDestination, so enabling before any SetDestination
 		// call throws here.
-		navMeshAgent.speed = movementSettings.GetMoveSpeed();
+		moveSpeed = movementSettings.GetMoveSpeed();
 		navMeshAgent.avoidancePriority = baseAvoidancePriority;
 
 		time = 0;
@@ -37,13 +42,14 @@ public class NavMeshAgentRobot : BaseBehaviour, INavMeshAgentRobot, IAgentEvents
 	}
 
 	void Update() {
+		navMeshAgent.speed = moveSpeed * EnvironmentTime.timeScale;
 		if (isMoving) {
 			footstepTime += Time.deltaTime;
 			time += Time.deltaTime;
 			// Speed changes every timeBetweenSpeedSwitches seconds of movement.
 			if (time > movementSettings.timeBetweenSpeedSwitches) {
 				time = 0;
-				navMeshAgent.speed = movementSettings.GetNextMoveSpeed();
+				moveSpeed = movementSettings.GetNextMoveSpeed();
 			}
 
 			if (footstepTime > footstepDelay) {

@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// The ninjas' own time scale, apart from Unity's Time.timeScale, so a skill can slow the ninjas
-/// alone. A new scale is eased to linearly over its fade time in real seconds, starting from the
+/// alone; their agents move by it. A new scale is eased to linearly over its fade time in real seconds, starting from the
 /// scale at the moment it is set.
 /// </summary>
 public static class NinjaTime {
@@ -11,7 +11,7 @@ public static class NinjaTime {
 	private static float fadeTime;
 	private static float fadeStartTime;
 
-	private static float TimeScale {
+	public static float timeScale {
 		get {
 			if (fadeTime <= 0f) {
 				return targetTimeScale;
@@ -28,7 +28,7 @@ public static class NinjaTime {
 	}
 
 	public static void SetTimeScale(float timeScale, float fadeTime) {
-		startTimeScale = TimeScale;
+		startTimeScale = timeScale;
 		targetTimeScale = timeScale;
 		NinjaTime.fadeTime = fadeTime;
 		fadeStartTime = Time.unscaledTime;

@@ -21,6 +21,11 @@ namespace Game.Tests {
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", dataDir);
             Console.SetOut(log);
             Host.Scenes.Register();
+            // The game's own time scales are static, so they outlive a test that slowed them (stop
+            // time); each test starts at normal time as a fresh run does.
+            NinjaTime.SetTimeScale(1f, 0f);
+            GuardTime.SetTimeScale(1f, 0f);
+            EnvironmentTime.SetTimeScaleRaw(1f);
         }
 
         /// Loads the level with that build index and runs it until play starts (after its story, if

@@ -9,12 +9,6 @@ namespace Game.Tests {
     /// and the rules they rest on: a route walked in order with each waypoint's own wait, and sight
     /// that a wall blocks.
     public class GuardTests : GameTest {
-        /// The guards' time scale is static, so it outlives a test that slowed it (stop time); the
-        /// guards here start at normal time as a fresh run does.
-        public GuardTests() {
-            GuardTime.SetTimeScale(1f, 0f);
-        }
-
         /// Runs frames until the condition holds, at most that many seconds; whether it held.
         static bool RunUntil(System.Func<bool> condition, float seconds) {
             for (int i = 0; i < seconds * 60f; i++) {
@@ -134,6 +128,23 @@ namespace Game.Tests {
             Assert.Equal("Core", death.Murderer.name);
             Assert.True(RunUntil(() => !Singleton<GameplayManager>.Instance.IsPlaying, 1f));
             Assert.True(death.Murderer.GetComponentInParent<LaserCoreGuardEffect>().CanKill);
+        }
+
+        /// A death sends the guards back to their spawnpoints before play goes on, so the respawned
+        /// ninjas are not hunted down.
+        [Fact]
+        public void ARespawnSendsTheGuardsBackToTheirSpawnpoints() {
+            StartLevel(2);
+            GameObject guard = Commands.Find("Guard1");
+            Transform ninja = Commands.Find("Ninja0").transform;
+            ninja.position = guard.transform.position + guard.transform.forward * 3f;
+            var death = ninja.GetComponent<DeathMinion>();
+            Assert.True(RunUntil(() => death.enabled, 6f));
+            Assert.True(RunUntil(() => !Singleton<GameplayManager>.Instance.IsPlaying, 1f));
+            Assert.True(RunUntil(() => Singleton<GameplayManager>.Instance.IsPlaying, 10f));
+            Assert.InRange(DistanceXZ(guard.transform.position, Guards.Route1[0]), 0f, 0.5f);
+            Assert.True(guard.GetComponent<PatrolGuard>().enabled);
+            Assert.False(RunUntil(() => death.enabled, 5f));
         }
 
         /// A light cone passes on only a detectable ninja that its start point sees: one behind a

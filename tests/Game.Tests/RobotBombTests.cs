@@ -58,7 +58,7 @@ namespace Game.Tests {
         public void J27_ABombExplodesOnANinjaChainsAndRespawns() {
             StartLevel(3);
             GameObject joystick = Commands.Find("Joystick");
-            Commands.Drag(joystick, (Vector2)joystick.transform.position + new Vector2(0f, 100f), 0.6f);
+            Commands.Drag(joystick, (Vector2)joystick.transform.position + new Vector2(0f, 100f), 1.2f);
             var weak = Commands.Find("WeakBombManager/WeakBomb0").GetComponent<ExplosionBomb>();
             var strong = Commands.Find("StrongBombManager/StrongBomb0").GetComponent<ExplosionBomb>();
 

@@ -72,14 +72,22 @@ namespace Game.Tests {
             Assert.True(Hit("TargetNear"));
             Assert.False(Hit("TargetFar"));
 
-            // Where yellow's button stops time, it slows the guards' time, then gives it back.
+            // Where yellow's button stops time, the guards walk and the bombs roll at about a tenth of
+            // their speed, then at full speed again.
             StartLevel(3);
             Lead(2);
+            var guard = Commands.Find("Guard0").GetComponent<UnityEngine.AI.NavMeshAgent>();
+            var bomb = Commands.Find("WeakBombManager/WeakBomb0").GetComponent<UnityEngine.AI.NavMeshAgent>();
+            float guardSpeed = guard.speed;
             Tap();
             PlayerLoop.Seconds(1f);
             Assert.True(GuardTime.deltaTime < 0.2f * Time.unscaledDeltaTime);
-            PlayerLoop.Seconds(3f);
+            Assert.InRange(guard.speed, 0.05f * guardSpeed, 0.15f * guardSpeed);
+            Assert.InRange(bomb.speed, 0.1f, 0.35f);
+            PlayerLoop.Seconds(4f);
             Assert.Equal(Time.unscaledDeltaTime, GuardTime.deltaTime, 4);
+            Assert.Equal(guardSpeed, guard.speed, 3);
+            Assert.InRange(bomb.speed, 1.9f, 2.6f);
 
             // Where turquoise's button is ghost mode, it hides the ninja from detection for its time.
             StartLevel(2);

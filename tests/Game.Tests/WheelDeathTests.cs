@@ -79,6 +79,10 @@ namespace Game.Tests {
             Vector3 forward = Commands.Find("Ninja0").transform.forward;
             Assert.True(Vector3.Dot(Position("Ninja0") - pink, forward) >= 1.5f);
             Assert.True(Vector3.Distance(Position("Ninja1"), turquoise) > 1f);
+            // The followers that dashed along are back on their layer; the minion colliders, which
+            // the robots' sight meets, keep theirs.
+            Assert.Equal(Ninjas.FollowerLayer, Commands.Find("Ninja1").layer);
+            Assert.Equal(Ninjas.MinionLayer, Commands.Find("Ninja0/MinionCollider").layer);
         }
 
         /// With one finger on the floating joystick, a second on the action button hands the first
@@ -198,6 +202,22 @@ namespace Game.Tests {
             Walk((turquoise.x - away.x) * 20f, (turquoise.z - away.z) * 20f, Vector3.Distance(away, turquoise) / 5f);
             Assert.True(Wheel.AreAllNinjasInGroup);
             Assert.Equal(0, Wheel.CurrentNinja);
+        }
+
+        /// The leader walked over the gap in the floor drops into the hole below and dies by the
+        /// fall; respawned at its checkpoint, it stands on the floor again.
+        [Fact]
+        public void ANinjaWalkedOverTheHoleFallsInAndRespawnsStandingOnTheFloor() {
+            StartLevel(1);
+            Commands.Find("Ninja0").transform.position = new Vector3(12f, 0f, 13.5f);
+            var death = Commands.Find("Ninja0").GetComponent<DeathMinion>();
+            Walk(0f, 100f, 0.8f);
+            Assert.True(Position("Ninja0").y < -1f);
+            Assert.True(death.enabled);
+
+            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            PlayerLoop.Seconds(2f);
+            Assert.Equal(0f, Position("Ninja0").y, 2);
         }
 
         /// The respawn the checkpoints offer: each ninja is put back at the checkpoint it is mapped

@@ -12,7 +12,8 @@ namespace Host {
         public static readonly Vector3 FirstCheckpoint = new Vector3(0f, 0f, -5f);
         public static readonly Vector3 SecondCheckpoint = new Vector3(3f, 0f, 3f);
         public static readonly Vector3 KillZone = new Vector3(13f, 0f, 0f);
-        public static readonly Vector3 FallArea = new Vector3(12f, 0f, 16f);
+        /// The hole's trigger lies under the floor's gap there, where a falling ninja drops into it.
+        public static readonly Vector3 FallArea = new Vector3(12f, -3f, 16f);
 
         /// Where a checkpoint sets each ninja down when they respawn there, around its middle.
         static readonly Vector3[] Handles = { new Vector3(0f, 0f, 1f), new Vector3(-1f, 0f, -0.5f), new Vector3(1f, 0f, -0.5f) };

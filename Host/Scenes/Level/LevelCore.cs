@@ -34,7 +34,7 @@ namespace Host {
 
         #region Managers
         static void Managers(Level level) {
-            Make.Object("GameplayManager", null, Vector3.zero, typeof(GameplayManager), typeof(LevelManager), typeof(TimeManager), typeof(ResetTimescale));
+            Make.Object("GameplayManager", null, Vector3.zero, typeof(GameplayManager), typeof(LevelManager), typeof(TimeManager), typeof(ResetTimescale), typeof(EnvironmentTime));
 
             var pool = Make.Add<EffectsPool>("EffectsPool");
             pool.basePosition = new Vector3(0f, -50f, 0f);
@@ -73,10 +73,21 @@ namespace Host {
         #endregion
 
         #region Ground and tubes
+        /// The floor, 30 by 40 around (0, 2), with a 3 by 3 gap at the fall area (x 10.5 to 13.5, z
+        /// 14.5 to 17.5) that a ninja walking over drops through.
         static void Floor(Level level) {
             GameObject go = Make.Object("Floor", level.root, new Vector3(0f, -0.5f, 2f));
-            go.AddComponent<BoxCollider>().size = new Vector3(30f, 1f, 40f);
+            FloorPart(go, new Vector3(-2.25f, 0f, 0f), new Vector3(25.5f, 1f, 40f));
+            FloorPart(go, new Vector3(12.75f, 0f, -3.75f), new Vector3(4.5f, 1f, 32.5f));
+            FloorPart(go, new Vector3(12.75f, 0f, 17.75f), new Vector3(4.5f, 1f, 4.5f));
+            FloorPart(go, new Vector3(14.25f, 0f, 14f), new Vector3(1.5f, 1f, 3f));
             level.floor = go.transform;
+        }
+
+        static void FloorPart(GameObject floor, Vector3 center, Vector3 size) {
+            var box = floor.AddComponent<BoxCollider>();
+            box.center = center;
+            box.size = size;
         }
 
         /// The spawn tube: off until the gameplay manager turns it on after the intro shot. Its

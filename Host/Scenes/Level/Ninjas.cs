@@ -9,8 +9,10 @@ using UnityEngine.Events;
 
 namespace Host {
     public static class Ninjas {
-        /// The ninjas' layer, and the walls' layer, the only one the followers' probes look for.
+        /// The ninjas' layer (the dash's followers go to their own layer after it), and the walls'
+        /// layer, the only one the followers' probes look for.
         public const int PlayerLayer = 8;
+        public const int FollowerLayer = 14;
         public const int WallLayer = 9;
         /// The layer of the ninjas' minion colliders, the only one a robot's sight and touch meet.
         public const int MinionLayer = 12;

@@ -1,6 +1,7 @@
 // The level's robot and bombs, where the table says "robots": the RobotManager with a robot walking
 // east and west between the lookout and the goal (WaypointRobot markers with waits), a weak bomb rolling back and forth
-// south of the goal, across the way the ninjas take from the spawn tube, and a strong bomb on a short
+// south of the goal, across the way the ninjas take from the spawn tube (north of the first
+// checkpoint, where they respawn), and a strong bomb on a short
 // beat beside its lane, near enough for a weak bomb's blast to set it off. Their route markers are
 // WaypointWeakBomb and WaypointStrongBomb, from which the WeakBombManager and the StrongBombManager
 // make each bomb from its prefab, give it its route and switch it on as the level starts, as
@@ -18,8 +19,8 @@ namespace Host {
         /// The layer of a robot's sight and touch triggers.
         public const int SensorLayer = 13;
 
-        public static readonly Vector3[] WeakRoute = { new Vector3(-6f, 0f, -4f), new Vector3(6f, 0f, -4f) };
-        public static readonly Vector3[] StrongRoute = { new Vector3(2f, 0f, -2.5f), new Vector3(2f, 0f, -1.5f) };
+        public static readonly Vector3[] WeakRoute = { new Vector3(-6f, 0f, -1.5f), new Vector3(6f, 0f, -1.5f) };
+        public static readonly Vector3[] StrongRoute = { new Vector3(2f, 0f, -3.5f), new Vector3(2f, 0f, -3f) };
 
         /// The robot walks east and west between the lookout and the goal tube, clear of both
         /// triggers (it is identified like a ninja, so the ones that ask the leader's ID would take it

@@ -124,9 +124,8 @@ namespace Host {
         public static void AddNinjaParts(GameObject ninja, int id) {
             ninja.AddComponent<PickupMinion>();
             var layers = ninja.AddComponent<GroupLayerNinja>();
-            // The Host's ninjas share one layer, so a dash leaves them on it.
             layers.playerLayer = Ninjas.PlayerLayer;
-            layers.followerLayer = Ninjas.PlayerLayer;
+            layers.followerLayer = Ninjas.FollowerLayer;
             var follower = ninja.AddComponent<DashFollowerMinion>();
             follower.speed = 15f;
             follower.draggleDistance = 1f;

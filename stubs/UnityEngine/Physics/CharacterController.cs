@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.CharacterController: an upright capsule that Move displaces without
-// pushing anything; it counts as a moving body for trigger messages.
+// pushing anything, standing on the first solid surface under it (where there is none, it falls); it
+// counts as a moving body for trigger messages.
 namespace UnityEngine {
     public class CharacterController : Collider {
         public Vector3 center;
@@ -10,10 +11,16 @@ namespace UnityEngine {
         [System.NonSerialized] bool grounded;
 
         public CollisionFlags Move(Vector3 motion) {
+            float bottom = HalfSegment + WorldRadius;
+            RaycastHit hit;
+            grounded = false;
+            if (motion.y <= 0f && Physics.Raycast(WorldCenter, Vector3.down, out hit, bottom + skinWidth + 0.01f - motion.y, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore)) {
+                grounded = true;
+                motion.y = Mathf.Min(0f, Mathf.Max(motion.y, bottom - hit.distance));
+            }
             transform.position += motion;
             float dt = Time.deltaTime;
             lastVelocity = dt > 0f ? motion / dt : Vector3.zero;
-            grounded = motion.y <= 0f && Physics.Raycast(WorldCenter, Vector3.down, HalfSegment + WorldRadius + skinWidth + 0.01f, Physics.DefaultRaycastLayers, QueryTriggerInteraction.Ignore);
             return grounded ? CollisionFlags.Below : CollisionFlags.None;
         }
 
