@@ -38,10 +38,10 @@ namespace Host {
         static readonly string[] Table = {
             "",
             "",
-            "guards noise doors tutorial ghost skipintro screenshot",
+            "guards noise doors tutorial ghost skipintro screenshot fallin",
             "guards story robots stoptime showgoal",
             "monument dispatch levelandgoal",
-            "final",
+            "final vat",
         };
 
         public static int Count {

@@ -148,6 +148,9 @@ namespace Game.Tests {
         public void Level2ClosesOnAScreenshotWithoutTheHud() {
             StartLevel(2);
             Singleton<MinionManager>.Instance.SetDetectable(false);
+            // Turquoise, falling in at its checkpoint, is got out by the leader reaching it.
+            Ninja(0).position = Checkpoints.IndividualPosition;
+            PlayerLoop.Seconds(0.5f);
             for (int id = 0; id < 3; id++) {
                 Ninja(id).position = LevelCore.GoalPosition + new Vector3(0.3f * (id - 1), 0.5f, 0f);
                 PlayerLoop.Frames(3);

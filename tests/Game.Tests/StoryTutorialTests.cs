@@ -19,7 +19,12 @@ namespace Game.Tests {
             System.IO.File.WriteAllText(System.IO.Path.Combine(dataDir, "CompletePlayerData.json"), System.Text.Json.JsonSerializer.Serialize(saved, new System.Text.Json.JsonSerializerOptions { IncludeFields = true }));
             StartLevel(5);
             var sequence = Object.FindObjectOfType<FinalLevelSequence>();
-            SkillTests.Lead(2);
+            // Turquoise waits in its vat: it is left behind first, then pink, so that yellow leads
+            // from the spawn.
+            foreach (string area in new[] { "Area1", "Area0" }) {
+                Commands.Drag(Commands.Find(area), new Vector2(1250f, 650f), 0f);
+                PlayerLoop.Frames(30);
+            }
             Commands.Click(Commands.Find("ActionButton"));
             PlayerLoop.Seconds(0.5f);
             Assert.True(sequence.enabled);

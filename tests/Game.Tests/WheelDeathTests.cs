@@ -220,6 +220,34 @@ namespace Game.Tests {
             Assert.Equal(0f, Position("Ninja0").y, 2);
         }
 
+        /// J16, turquoise's own checkpoint: in level 5 it starts held in a vat there and climbs out
+        /// once the leader walks in; in level 2 it falls in there, and a death before the leader
+        /// got it out holds it there again.
+        [Fact]
+        public void J16_TurquoiseStartsApartAtItsOwnCheckpointInAVatOrFallingIn() {
+            StartLevel(5);
+            Assert.IsType<IndividualCheckpoint>(Checkpoints.CheckpointMap[1]);
+            Assert.IsType<GenericCheckpoint>(Checkpoints.CheckpointMap[0]);
+            var vat = Commands.Find("Ninja1").GetComponent<VatNinja>();
+            Assert.True(vat.enabled);
+            Assert.Equal(Position("IndividualCheckpoint/TurcusSpawn"), Position("Ninja1"));
+            Commands.Find("Ninja0").transform.position = Host.Checkpoints.IndividualPosition + new Vector3(0f, 0f, 3f);
+            Walk(0f, -100f, 0.5f);
+            for (int i = 0; i < 180 && vat.enabled; i++) PlayerLoop.Frame();
+            Assert.False(vat.enabled);
+            Assert.True(Commands.Find("IndividualCheckpoint").GetComponent<IndividualCheckpoint>().IsActivated);
+
+            StartLevel(2);
+            var fall = Commands.Find("Ninja1").GetComponent<FallSpawnNinja>();
+            Assert.True(fall.enabled);
+            Commands.Find("Ninja0").transform.position = Host.Checkpoints.KillZone;
+            for (int i = 0; i < 60 && Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            Assert.Equal(Position("Checkpoint0/HandleNinja0"), Position("Ninja0"));
+            Assert.True(fall.enabled);
+            Assert.Equal(Position("IndividualCheckpoint/TurcusSpawn"), Position("Ninja1"));
+        }
+
         /// The respawn the checkpoints offer: each ninja is put back at the checkpoint it is mapped
         /// to, and the wheel splits the ninjas that respawn apart (two at checkpoint 1, one at 0).
         [Fact]

@@ -207,7 +207,8 @@ namespace Host {
 
         /// Stands in for the ninja body controller's locomotion, which follows the ninja's speed
         /// (the game sets no parameter for it): the body runs at or above the run speed, sneaks
-        /// below it and stands at rest.
+        /// below it and stands at rest; a state outside the locomotion (a vat, a fall-in) is left
+        /// to its own transitions.
         sealed class BodyStrides : MonoBehaviour {
             public float runSpeed;
             Animator animator;
@@ -219,8 +220,10 @@ namespace Host {
             }
 
             void LateUpdate() {
+                string current = animator.CurrentStateName();
+                if (current != "" && current != RunState && current != SneakState && current != RestState) return;
                 string state = !agent.IsMoving() ? RestState : agent.NormalizedSpeed >= runSpeed ? RunState : SneakState;
-                if (animator.CurrentStateName() != state) animator.Play(state);
+                if (current != state) animator.Play(state);
             }
         }
 

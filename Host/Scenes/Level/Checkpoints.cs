@@ -2,9 +2,12 @@
 // just in front of the spawn tube at (0, 0, -5), where every ninja starts mapped, and checkpoint 1
 // at (3, 0, 3) on the way to the goal tube), a toxic pool east at (13, 0, 0) that kills a ninja
 // walking in (KillType.Toxic), and a hole north-east at (12, 0, 16) that a ninja falls into. The ninjas' explosion and the ground
-// stain go to the effects pool as prefabs.
-// AddNinjaParts gives a ninja its death, its individual spawn and the collider other things touch
-// it by, for the ninja builder to call.
+// stain go to the effects pool as prefabs. Where the table says "vat" or "fallin", turquoise starts
+// the level apart at its individual checkpoint at (-6, 0, -14), held in a vat or falling in until
+// another ninja walks into the checkpoint; a death before that holds it there again, one after it
+// respawns it at checkpoint 0. By a vat, a zone shows the vat to the leader walking in.
+// AddNinjaParts gives a ninja its death, its individual spawn (turquoise's vat where the level has
+// one, a fall-in otherwise) and the collider other things touch it by, for the ninja builder to call.
 using UnityEngine;
 
 namespace Host {
@@ -14,6 +17,9 @@ namespace Host {
         public static readonly Vector3 KillZone = new Vector3(13f, 0f, 0f);
         /// The hole's trigger lies under the floor's gap there, where a falling ninja drops into it.
         public static readonly Vector3 FallArea = new Vector3(12f, -3f, 16f);
+        public static readonly Vector3 IndividualPosition = new Vector3(-6f, 0f, -14f);
+        /// Turquoise: the ninja with an individual checkpoint.
+        public const int IndividualNinja = 1;
 
         /// Where a checkpoint sets each ninja down when they respawn there, around its middle.
         static readonly Vector3[] Handles = { new Vector3(0f, 0f, 1f), new Vector3(-1f, 0f, -0.5f), new Vector3(1f, 0f, -0.5f) };
@@ -28,8 +34,43 @@ namespace Host {
             KillNinjaOnTouch hole = Zone("Hole", level, FallArea);
             hole.fallKill = true;
             hole.killType = KillType.Fall;
+            if (level.Holds("vat") || level.Holds("fallin")) Individual(level);
 
             Prefabs(level);
+        }
+
+        /// Turquoise's individual checkpoint: its trigger, which the current ninja walks into to get
+        /// turquoise out, the spot turquoise is held at (its TurcusSpawn), what shows it reached and
+        /// turquoise's glyph. It starts on, which holds turquoise there from the level's start.
+        static void Individual(Level level) {
+            GameObject go = Make.Object("IndividualCheckpoint", level.root, IndividualPosition);
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(2f, 2f, 2f);
+            box.isTrigger = true;
+            var checkpoint = go.AddComponent<IndividualCheckpoint>();
+            checkpoint.id = 5;
+            checkpoint.ninjaID = IndividualNinja;
+            checkpoint.nextCheckpointID = 0;
+            checkpoint.moveCameraSettings = new MoveCameraSettings();
+            checkpoint.spawnPosition = Make.Object("TurcusSpawn", go.transform, new Vector3(0f, 0f, -2f)).AddComponent<TurcusSpawn>().transform;
+            checkpoint.reachedVisual = Make.Object("Reached", go.transform);
+            checkpoint.reachedVisual.AddComponent<MeshRenderer>().material = Make.Material("CheckpointReached");
+            checkpoint.reachedVisual.SetActive(false);
+            checkpoint.glyph = Make.Object("Glyph", go.transform, new Vector3(0f, 0.05f, -2f));
+            checkpoint.glyph.AddComponent<SpriteRenderer>().sprite = Make.Sprite("Glyph" + IndividualNinja);
+            checkpoint.glyph.SetActive(false);
+
+            if (level.Holds("vat")) {
+                GameObject zone = Make.Object("VatZone", level.root, IndividualPosition + new Vector3(-2.5f, 0f, 0f));
+                var zoneBox = zone.AddComponent<BoxCollider>();
+                zoneBox.center = new Vector3(0f, 1f, 0f);
+                zoneBox.size = new Vector3(1f, 2f, 4f);
+                zoneBox.isTrigger = true;
+                var external = Make.Disabled(zone.AddComponent<ExternalTriggerVat>());
+                external.interactOnLeaderOnly = true;
+                external.enableOnlyOnce = true;
+            }
         }
 
         /// A checkpoint: its trigger, the handles the ninjas respawn on, what shows it reached and the
@@ -109,7 +150,7 @@ namespace Host {
         /// level gives the ninja an individual checkpoint, and the collider tagged "minion" that kill
         /// zones, bombs and the other ninjas touch it by (a trigger sphere on a kinematic body, with
         /// DetectionMinionCollider telling the ninja's pickup whom it met).
-        public static void AddNinjaParts(GameObject ninja, int id) {
+        public static void AddNinjaParts(Level level, GameObject ninja, int id) {
             GameObject collider = Make.Object("MinionCollider", ninja.transform);
             collider.tag = "minion";
             collider.layer = Ninjas.MinionLayer;
@@ -126,7 +167,29 @@ namespace Host {
             death.fallTime = 1f;
             death.enabled = false;
 
-            ninja.AddComponent<FallSpawnNinja>().enabled = false;
+            Animator body = ninja.GetComponentInChildren<Animator>(true);
+            if (level.Holds("vat") && id == IndividualNinja) {
+                ninja.AddComponent<VatNinja>().enabled = false;
+                // The body's vat states in place of the controller's: waiting in the vat, the
+                // break-out (1.5 s), then standing again.
+                body.DefineInteger("VatState", -1);
+                body.DefineState("InVat", 1f, true);
+                body.DefineState("VatBreakMinion", 1.5f);
+                body.DefineTransition(null, "VatState", AnimatorHash.VatStateDefault, "InVat");
+                body.DefineTransition("InVat", "VatState", AnimatorHash.VatStateGetOut, "VatBreakMinion");
+                body.DefineTransition("VatBreakMinion", "VatState", AnimatorHash.VatStateAnimationComplete, Audio.RestState);
+                body.DefineTransition("InVat", "VatState", AnimatorHash.VatStateCancelled, Audio.RestState);
+            }
+            else {
+                ninja.AddComponent<FallSpawnNinja>().enabled = false;
+                // The body's fall-in (1 s) in place of the controller's, entered as the spawn
+                // starts and left once it is done or cancelled.
+                body.DefineInteger("FallState", -2);
+                body.DefineState("DarkFallMinion", 1f);
+                body.DefineTransition(null, "FallState", 0, "DarkFallMinion");
+                body.DefineTransition("DarkFallMinion", "FallState", 1, Audio.RestState);
+                body.DefineTransition("DarkFallMinion", "FallState", -1, Audio.RestState);
+            }
         }
         #endregion
     }

@@ -108,7 +108,7 @@ namespace Host {
             // the collider things touch it by, its trails and materials.
             Audio.AddNinjaSounds(go, id);
             Wheel.AddNinjaParts(go, id);
-            Checkpoints.AddNinjaParts(go, id);
+            Checkpoints.AddNinjaParts(level, go, id);
             Lighting.AddNinjaVisuals(go, id);
             Skills.AddNinjaSkills(level, go, id);
             return go;

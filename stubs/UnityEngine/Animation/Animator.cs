@@ -27,6 +27,8 @@ namespace UnityEngine {
             public int from;
             public int parameter;
             public bool value;
+            public bool isInt;
+            public int intValue;
             public int to;
         }
 
@@ -34,6 +36,7 @@ namespace UnityEngine {
 
         [NonSerialized] readonly Dictionary<int, float> floats = new Dictionary<int, float>();
         [NonSerialized] readonly Dictionary<int, int> ints = new Dictionary<int, int>();
+        Dictionary<int, int> intDefaults = new Dictionary<int, int>();
         [NonSerialized] readonly Dictionary<int, bool> bools = new Dictionary<int, bool>();
         [NonSerialized] readonly HashSet<int> triggers = new HashSet<int>();
         [NonSerialized] readonly Dictionary<int, int> layerState = new Dictionary<int, int>();
@@ -71,6 +74,16 @@ namespace UnityEngine {
             transitions.Add(new TransitionDef { from = from == null ? 0 : StringToHash(from), parameter = StringToHash(parameter), value = value, to = StringToHash(to) });
         }
 
+        /// From a state (null for any), when an int parameter has that value, go to a state.
+        internal void DefineTransition(string from, string parameter, int value, string to) {
+            transitions.Add(new TransitionDef { from = from == null ? 0 : StringToHash(from), parameter = StringToHash(parameter), isInt = true, intValue = value, to = StringToHash(to) });
+        }
+
+        /// An int parameter's value before the game sets it, as a controller's parameter default.
+        internal void DefineInteger(string parameter, int value) {
+            intDefaults[StringToHash(parameter)] = value;
+        }
+
         /// The state the animator enters when it is enabled, as a controller's default state.
         internal void DefineEntry(string state) {
             entry = StringToHash(state);
@@ -87,7 +100,7 @@ namespace UnityEngine {
         public bool GetBool(int id) { return bools.TryGetValue(id, out bool v) && v; }
         public void SetFloat(int id, float value) { floats[id] = value; }
         public void SetInteger(int id, int value) { ints[id] = value; }
-        public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : 0; }
+        public int GetInteger(int id) { return ints.TryGetValue(id, out int v) ? v : intDefaults.TryGetValue(id, out v) ? v : 0; }
         public void SetTrigger(int id) { triggers.Add(id); }
         public void ResetTrigger(int id) { triggers.Remove(id); }
         #endregion
@@ -152,7 +165,7 @@ namespace UnityEngine {
             foreach (TransitionDef tr in transitions) {
                 layerState.TryGetValue(0, out int current);
                 if ((tr.from != 0 && tr.from != current) || current == tr.to) continue;
-                bool fires = triggers.Contains(tr.parameter) ? tr.value : GetBool(tr.parameter) == tr.value;
+                bool fires = tr.isInt ? GetInteger(tr.parameter) == tr.intValue : triggers.Contains(tr.parameter) ? tr.value : GetBool(tr.parameter) == tr.value;
                 if (!fires) continue;
                 triggers.Remove(tr.parameter);
                 Play(tr.to, 0);
