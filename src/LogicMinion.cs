@@ -21,6 +21,7 @@ public class LogicMinion : MonoBehaviour, IIdentificable, IRankable, IControllab
 
 	[SerializeField, ShowOnly] private GroupRank rank;
 	[SerializeField, ShowOnly] private bool isActivated;
+	private int lastMoveFrame = -1;
 	private float coolDownTime;
 	private Transform tf;
 	private IMoveAgent iMoveAgent;
@@ -95,13 +96,26 @@ public class LogicMinion : MonoBehaviour, IIdentificable, IRankable, IControllab
 
 	/// <summary>
 	/// Walks along the direction at the joystick's scale of moveSpeed. Ignored while the ninja is
-	/// not activated.
+	/// not activated. The steering commands it every frame it walks.
 	/// </summary>
 	public void Move(Vector3 direction, float scale)
 	{
 		if (!isActivated)
 			return;
 		iMoveAgent.SetVelocity(direction, scale * moveSpeed);
+		lastMoveFrame = Time.frameCount;
+	}
+
+	/// <summary>
+	/// A frame without a command from the steering (a frozen joystick gives none) stops the ninja.
+	/// </summary>
+	void LateUpdate()
+	{
+		if (lastMoveFrame >= 0 && lastMoveFrame < Time.frameCount)
+		{
+			lastMoveFrame = -1;
+			Stop();
+		}
 	}
 
 	public void Stop()

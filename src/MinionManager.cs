@@ -98,6 +98,7 @@ public class MinionManager : Singleton<MinionManager>
 			LogicMinion logicMinion = Singleton<NinjaCache>.Instance.GetObject(id).GetComponent<LogicMinion>();
 			IFollower iFollower = Singleton<NinjaCache>.Instance.GetFollower(id);
 			MarkerNinja markerNinja = Singleton<NinjaCache>.Instance.GetMarkerNinja(id);
+			Singleton<NinjaCache>.Instance.GetObject(id).GetComponent<VisualMinion>().Select(index == 0);
 
 			if (index == 0)
 			{
@@ -214,9 +215,13 @@ public class MinionManager : Singleton<MinionManager>
 
 	#region Visuals
 
+	/// <summary>
+	/// A ninja shown takes on its living look.
+	/// </summary>
 	public void ShowNinja(int id)
 	{
 		Singleton<NinjaCache>.Instance.GetHideable(id).Show();
+		Singleton<NinjaCache>.Instance.GetVisual(id).Initialize();
 	}
 
 	public void HideNinja(int id)

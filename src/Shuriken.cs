@@ -93,6 +93,7 @@ public class Shuriken : ObjectPoolItem, ITargetingMissile {
 	void Hit(Transform hitTransform) {
 		IMissileReceiver receiver = hitTransform.GetComponent<IMissileReceiver>();
 		if (receiver != null) {
+			Singleton<WorldAudioManager>.Instance.PlayImpact(receiver.ImpactSound);
 			receiver.GetHit();
 		}
 		IStun stun = hitTransform.GetComponentInParent<IStun>();

@@ -189,9 +189,12 @@ namespace Game.Tests {
             Transform cam = Camera.main.transform;
             var area = Commands.Find("Wheel/Area0").GetComponent<UnityEngine.UI.Image>();
 
-            Commands.Drag(joystick, new Vector2(260f, 340f), 1.2f);
+            // North-east from the spawn into the trigger.
+            Commands.Drag(joystick, new Vector2(330f, 340f), 1.8f);
             PlayerLoop.Frames(40);
             Assert.False(area.raycastTarget);
+            // The finger held on after the trigger, but the frozen joystick stopped the leader there.
+            Assert.InRange(leader.position.z, 0f, 1.5f);
             Vector3 frozenAt = leader.position;
             Commands.Drag(joystick, new Vector2(260f, 340f), 0.5f);
             Commands.Drag(Commands.Find("Wheel/Area1"), new Vector2(1250f, 650f));
@@ -207,13 +210,33 @@ namespace Game.Tests {
             PlayerLoop.Seconds(4f);
             Assert.True(area.raycastTarget);
             Assert.Equal(60f, Camera.main.fieldOfView, 1);
-            AssertNear(leader.position + new Vector3(0f, 14f, -12f), cam.position);
+            // Back on the leader, the view kept inside the level's bounds.
+            AssertNear(Singleton<LimitPositionCamera>.Instance.GetLimitedDestination(leader.position) + new Vector3(0f, 14f, -12f), cam.position);
             Commands.Drag(joystick, new Vector2(260f, 340f), 0.5f);
             Assert.True(leader.position.z > frozenAt.z + 1f);
         }
         #endregion
 
         #region J35 lighting
+        /// Each ninja shown wears its own living material, and the current ninja looks selected:
+        /// its tint fades to its material's own (white), the others' to the deselected grey, until
+        /// another ninja leads.
+        [Fact]
+        public void J35_ShownNinjasWearTheirMaterialAndTheCurrentOneLooksSelected() {
+            StartLevel(1);
+            PlayerLoop.Seconds(0.5f);
+            Material pink = Commands.Find("Ninja0/Body/Skin").GetComponent<Renderer>().material;
+            Material turquoise = Commands.Find("Ninja1/Body/Skin").GetComponent<Renderer>().material;
+            Assert.Equal("BasePink", pink.name);
+            Assert.Equal(1f, pink.GetColor("_Color").r, 3);
+            Assert.Equal(0.6f, turquoise.GetColor("_Color").r, 3);
+
+            Commands.Drag(Commands.Find("Area0"), new Vector2(1250f, 650f), 0f);
+            PlayerLoop.Seconds(0.5f);
+            Assert.Equal(1f, turquoise.GetColor("_Color").r, 3);
+            Assert.Equal(0.6f, pink.GetColor("_Color").r, 3);
+        }
+
         /// The level opens with its lighting preset in the render settings; the grayscale look (what
         /// the focus trigger turns on) grays the sky ambient and the lamps by their channels' mean,
         /// and turning it off gives the colours back.

@@ -86,8 +86,8 @@ namespace Game.Tests {
             PlayerLoop.Frames(2);
 
             Assert.True(gong.audioSource.isPlaying);
-            NoiseLampEffect ring = UnityEngine.Object.FindObjectOfType<NoiseLampEffect>();
-            Assert.True(ring.enabled);
+            NoiseLampEffect ring = System.Array.Find(UnityEngine.Object.FindObjectsOfType<NoiseLampEffect>(), r => r.enabled && r.transform.localScale.x == Noise.GongNoiseSize);
+            Assert.NotNull(ring);
             Assert.Equal(Noise.GongNoiseSize, ring.transform.localScale.x);
             Assert.Equal(gong.noisePosition.position.x, ring.transform.position.x, 3);
 

@@ -83,17 +83,13 @@ namespace Game.Tests {
         [Fact]
         public void J18_AllNinjasInTheGoalTubeEndTheLevelSaveTheTimeAndUnlockTheNextLevel() {
             StartLevel(1);
-            // The joystick pushed straight up walks the group north into the focus trigger, whose
-            // scripted moment holds the HUD a while, then on into the goal tube.
-            Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 420f), 1.2f);
-            PlayerLoop.Frames(40);
-            UntilUnfrozen();
-            Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 420f), 3.5f);
+            // The joystick pushed straight up walks the group north into the goal tube.
+            Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 420f), 4.5f);
             UntilTheTimesShow();
 
             Assert.True(Gameplay.IsEndingLevel);
             Assert.False(Gameplay.IsPlaying);
-            Assert.InRange(Gameplay.levelTime, 4.5f, 6.5f);
+            Assert.InRange(Gameplay.levelTime, 3f, 5f);
             Assert.Equal(Gameplay.levelTime, Gameplay.bestLevelTime);
             Assert.Equal(2, Data.unlockedBasicStages);
             var saved = JsonSerializer.Deserialize<CompletePlayerData>(File.ReadAllText(Path.Combine(dataDir, "CompletePlayerData.json")), new JsonSerializerOptions { IncludeFields = true });

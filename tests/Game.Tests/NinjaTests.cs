@@ -79,9 +79,35 @@ namespace Game.Tests {
             }
 
             for (int i = 0; i < 600 && start.enabled; i++) PlayerLoop.Frame();
+            // Each landing rings a noise of 10 where the ninja stands and ends its trail.
+            Assert.Equal(3, System.Array.FindAll(Object.FindObjectsOfType<NoiseLampEffect>(), ring => ring.enabled && ring.transform.localScale.x == 10f).Length);
+            Assert.False(Ninja(0).GetComponent<TrailMinion>().Enabled);
             Vector3 landed = Ninja(0).position;
             Steer(new Vector2(260f, 400f), 0.5f);
             Assert.True(Ninja(0).position.z > landed.z + 1f);
+        }
+
+        /// J11, the push: the leader walking north into the trigger by the stepper's door is pushed
+        /// back south for the push's time, and steers again after it.
+        [Fact]
+        public void WalkingIntoAPushTriggerPushesTheNinjaBackForAWhile() {
+            StartLevel(2);
+            Singleton<MinionManager>.Instance.SetDetectable(false);
+            Ninja(0).position = Doors.StepperDoorPosition + new Vector3(0f, 0f, -3f);
+            var push = Ninja(0).GetComponent<PushNinja>();
+            Commands.Down(Commands.Find(Knob));
+            Commands.Move(Commands.Find(Knob), new Vector2(260f, 400f));
+            for (int i = 0; i < 60 && !push.enabled; i++) PlayerLoop.Frame();
+            Assert.True(push.enabled);
+            Commands.Up(Commands.Find(Knob));
+            float pushedFrom = Ninja(0).position.z;
+            PlayerLoop.Seconds(0.3f);
+            Assert.True(Ninja(0).position.z < pushedFrom - 1f);
+            PlayerLoop.Seconds(0.3f);
+            Assert.False(push.enabled);
+            Vector3 after = Ninja(0).position;
+            Steer(new Vector2(420f, 240f), 0.5f);
+            Assert.True(Ninja(0).position.x > after.x + 1f);
         }
 
         [Fact]

@@ -62,6 +62,34 @@ namespace Game.Tests {
             Assert.False(Hit("TargetFar"));
         }
 
+        /// Turquoise set down south of a target, a short step north turning it toward the target,
+        /// and its shuriken aimed and thrown.
+        static void ThrowAt(Vector3 target) {
+            Lead(1).transform.position = target + new Vector3(0f, 0f, -3.5f);
+            Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 340f), 0.2f);
+            PlayerLoop.Seconds(0.5f);
+            Press(true);
+            PlayerLoop.Frames(10);
+            Press(false);
+            PlayerLoop.Seconds(0.5f);
+        }
+
+        /// J33: a shuriken's hit plays the impact its receiver gives: electricity on the lever, a
+        /// ping on the monument's target.
+        [Fact]
+        public void J33_AShurikenHitPlaysItsReceiversImpact() {
+            StartLevel(4);
+            ThrowAt(MonumentArea.ShowNextTargetPosition);
+            AudioSource impact = Commands.Find("WorldAudio/Impact").GetComponent<AudioSource>();
+            Assert.Equal("PingImpact", impact.clip.name);
+            Assert.True(impact.isPlaying);
+
+            StartLevel(4);
+            ThrowAt(Doors.LeverPosition + new Vector3(0f, 1f, 0f));
+            impact = Commands.Find("WorldAudio/Impact").GetComponent<AudioSource>();
+            Assert.Equal("ElectricityImpact", impact.clip.name);
+        }
+
         [Fact]
         public void J14_PacifyHitsReceiversInItsRadiusAndGhostAndStopTimeWearOff() {
             StartLevel(1);

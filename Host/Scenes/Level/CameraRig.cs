@@ -18,7 +18,7 @@ namespace Host {
         public static readonly Vector3 BoundsCenter = new Vector3(0f, 0f, 2f);
         public static readonly Vector3 BoundsSize = new Vector3(44f, 1f, 40f);
 
-        public static readonly Vector3 FocusTriggerPosition = new Vector3(0f, 0f, 0f);
+        public static readonly Vector3 FocusTriggerPosition = new Vector3(5f, 0f, 0.5f);
         public static readonly Vector3 FocusPoint = new Vector3(-10f, 0f, 10f);
         public static readonly Vector3 AlterTriggerPosition = new Vector3(-5f, 0f, -6f);
         public static readonly Vector3 AlterBackTriggerPosition = new Vector3(-9f, 0f, -6f);
@@ -113,12 +113,12 @@ namespace Host {
         #endregion
 
         #region Triggers
-        /// The scripted moment on the way to the goal: the leader walking in freezes the controls,
+        /// The scripted moment east of the way to the goal: the leader walking in freezes the controls,
         /// the camera glides to the windmill (closer, lower, turned), the level turns gray and the
         /// snow fades; after a while at the windmill the camera retracts to the leader and follows
         /// again, and the controls thaw. It fires once.
         static void Focus(Level level) {
-            GameObject go = Trigger("FocusTrigger", level.root, FocusTriggerPosition, new Vector3(6f, 2f, 1f));
+            GameObject go = Trigger("FocusTrigger", level.root, FocusTriggerPosition, new Vector3(4f, 2f, 1f));
             Transform focusObject = Make.Object("FocusPoint", level.root, FocusPoint).transform;
             var focus = go.AddComponent<FocusCamera>();
             var settings = new MoveCameraSettings();

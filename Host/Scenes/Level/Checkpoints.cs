@@ -190,6 +190,14 @@ namespace Host {
                 body.DefineTransition("DarkFallMinion", "FallState", 1, Audio.RestState);
                 body.DefineTransition("DarkFallMinion", "FallState", -1, Audio.RestState);
             }
+            // The jump down from the spawn tube and the landing, in place of the controller's; the
+            // landing clip's event, and the fall-in's at its end, is the game's FallImpact.
+            body.DefineState("JumpBodyMinion", 1f, true);
+            body.DefineState("LandBodyMinion", 0.3f, false, Audio.RestState);
+            body.DefineTransition(null, "Jump", true, "JumpBodyMinion");
+            body.DefineTransition("JumpBodyMinion", "Jump", false, "LandBodyMinion");
+            var functions = body.GetComponent<AnimationFunctionsMinion>();
+            ClipEvents.On(body).At("LandBodyMinion", 0f, functions.FallImpact).At("DarkFallMinion", 1f, functions.FallImpact);
         }
         #endregion
     }

@@ -4,6 +4,8 @@
 // is pulled from its zone with the action button and switched by a missile hit on its target. The
 // number assigners give the doors and activators their IDs as the level's would. Each ninja gets
 // the part that knows the lever zone it stands in, with a small sensor under it that the zone sees.
+// The stepper's door has a push trigger along its south side: a ninja walking into it from the south
+// is pushed back south, the door's wall behind the trigger being the side it may not push toward.
 // Where the table says "dispatch", the dispatch tutorial's stepper and lever stand at the same spots
 // with one shared ID (3), opening one door, as the tutorial asks for both by that ID.
 // Art is absent: the door's animator is given its states here in place of the controller (Closed,
@@ -31,7 +33,7 @@ namespace Host {
             Pool(level);
 
             if (level.Holds("doors")) {
-                Door(level, "StepperDoor", StepperDoorPosition, StepperID);
+                Push(Door(level, "StepperDoor", StepperDoorPosition, StepperID).transform);
                 Gate(level, "StepperGate", StepperGatePosition, StepperID);
                 Stepper(level, StepperPosition, StepperID);
 
@@ -139,6 +141,18 @@ namespace Host {
                 .At("Closed", 0f, () => Make.Invoke(door, "OnCloseAnimationComplete"));
             Assign(level, position, id);
             return door;
+        }
+
+        /// A push trigger along the door's south side, facing the door: its wall is within reach in
+        /// front, so that side is the forbidden one.
+        static void Push(Transform door) {
+            GameObject go = Make.Object("PushTrigger", door, new Vector3(0f, 1f, -1f));
+            var box = go.AddComponent<BoxCollider>();
+            box.size = new Vector3(3f, 2f, 0.5f);
+            box.isTrigger = true;
+            var push = go.AddComponent<PushNinjaOnTrigger>();
+            push.pushSettings2 = new PushSettings { pushTime = 0.5f, speed = 6f };
+            push.raycastMask = 1 << Ninjas.WallLayer;
         }
 
         /// A gate that opens with its activator at once, without a spark: off (closed) until then, its

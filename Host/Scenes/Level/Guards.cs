@@ -290,11 +290,6 @@ namespace Host {
             var heart = Effect<Heart>("Heart", parent);
             heart.hearts = Make.Particles(heart.gameObject, 1.5f);
 
-            var hide = Effect<HideEnemyEffect>("HideEnemyEffect", parent);
-            hide.particles = Make.Particles(hide.gameObject, 0.6f);
-            var show = Effect<ShowEnemyEffect>("ShowEnemyEffect", parent);
-            show.particles = Make.Particles(show.gameObject, 0.6f);
-
             // The laser's core: its line, and the thin box between its ends that kills a ninja it
             // touches.
             GameObject coreObject = Make.Object("LaserCoreGuardEffect", parent);
@@ -323,7 +318,7 @@ namespace Host {
             explosion.killType = KillType.Guardbot;
             blast.explosionCollider = explosion;
 
-            ObjectPoolItem[] items = { question, crosshair, spark, heart, hide, show, core, blast };
+            ObjectPoolItem[] items = { question, crosshair, spark, heart, core, blast };
             // The laser's scorch mark, unless another area already pools stains.
             if (Array.Find(level.effectsPool.prefabs, p => p is Stain) == null) {
                 var stain = Effect<Stain>("Stain", parent);

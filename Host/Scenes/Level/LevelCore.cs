@@ -38,6 +38,14 @@ namespace Host {
 
             var pool = Make.Add<EffectsPool>("EffectsPool");
             pool.basePosition = new Vector3(0f, -50f, 0f);
+            // The puffs an enemy shows and hides in, which a ninja's landing shows too.
+            GameObject puffs = Make.Object("PuffPrefabs");
+            puffs.SetActive(false);
+            var hide = Make.Disabled(Make.Object("HideEnemyEffect", puffs.transform).AddComponent<HideEnemyEffect>());
+            hide.particles = Make.Particles(hide.gameObject, 0.6f);
+            var show = Make.Disabled(Make.Object("ShowEnemyEffect", puffs.transform).AddComponent<ShowEnemyEffect>());
+            show.particles = Make.Particles(show.gameObject, 0.6f);
+            Make.AddPrefabs(pool, hide, show);
             level.effectsPool = pool;
 
             GameObject go = Make.Object("WorldAudio");
@@ -45,6 +53,9 @@ namespace Host {
             audio.darkFallNinjaSource = Make.Source(Make.Object("DarkFallNinja", go.transform));
             audio.pickupNinjaSource = Make.Source(Make.Object("PickupNinja", go.transform));
             audio.traverseGoalTubeSource = Make.Source(Make.Object("TraverseGoalTube", go.transform));
+            audio.impactSource = Make.Source(Make.Object("Impact", go.transform));
+            audio.electricityImpact = Make.Clip("ElectricityImpact", 0.5f);
+            audio.pingImpact = Make.Clip("PingImpact", 0.5f);
             audio.darkFallNinja = Make.Clip("DarkFallNinja", 1.5f);
             audio.pickupNinja = Make.Clip("PickupNinja", 0.4f);
             audio.traverseGoalTube = Make.Clip("TraverseGoalTube", 0.8f);
