@@ -153,6 +153,22 @@ namespace Game.Tests {
             Assert.True(Door("LeverDoor").IsOpen);
         }
 
+        /// The pulse's sphere reaching into the lever's zone is no ninja in it: after a pulse near the
+        /// lever, the action button pulses again and leaves the lever off.
+        [Fact]
+        public void APulseNearTheLeverLeavesItsZoneToTheNinjas() {
+            StartLevel(2);
+            LeadYellow();
+            Ninja(2).position = Doors.LeverPosition + new Vector3(4f, 0f, 0f);
+            PlayerLoop.Frames(2);
+            Commands.Click(Find("ActionButton"));
+            PlayerLoop.Seconds(2f);
+            Assert.False(Find("ActionButton/LeverSymbol").activeSelf);
+            Commands.Click(Find("ActionButton"));
+            PlayerLoop.Frames(2);
+            Assert.False(Activator("Lever").Enabled);
+        }
+
         /// A shuriken hit on the lever's target flips it: off, its door closes; on again, its spark
         /// runs again and the door opens.
         [Fact]

@@ -1,7 +1,8 @@
 // Death and checkpoints: the CheckpointManager, two checkpoints on the ninjas' way (checkpoint 0
 // just in front of the spawn tube at (0, 0, -5), where every ninja starts mapped, and checkpoint 1
 // at (3, 0, 3) on the way to the goal tube), a toxic pool east at (13, 0, 0) that kills a ninja
-// walking in (KillType.Toxic), and a hole north-east at (12, 0, 16) that a ninja falls into. The ninjas' explosion and the ground
+// walking in (KillType.Toxic), a hole north-east at (12, 0, 16) that a ninja falls into, and the
+// same fall kill under the whole level for a ninja that walks off the floor's edge. The ninjas' explosion and the ground
 // stain go to the effects pool as prefabs. Where the table says "vat" or "fallin", turquoise starts
 // the level apart at its individual checkpoint at (-6, 0, -14), held in a vat or falling in until
 // another ninja walks into the checkpoint; a death before that holds it there again, one after it
@@ -20,6 +21,7 @@ namespace Host {
         public static readonly Vector3 IndividualPosition = new Vector3(-6f, 0f, -14f);
         /// Turquoise: the ninja with an individual checkpoint.
         public const int IndividualNinja = 1;
+        const int KillZoneLayer = 2;
 
         /// Where a checkpoint sets each ninja down when they respawn there, around its middle.
         static readonly Vector3[] Handles = { new Vector3(0f, 0f, 1f), new Vector3(-1f, 0f, -0.5f), new Vector3(1f, 0f, -0.5f) };
@@ -29,11 +31,19 @@ namespace Host {
             Checkpoint(level, 0, FirstCheckpoint, new Vector3(4f, 2f, 1.5f));
             Checkpoint(level, 1, SecondCheckpoint, new Vector3(3f, 2f, 2f));
 
+            // The project's collision matrix: the kill zones (on Unity's Ignore Raycast layer) meet
+            // only the ninjas' minion colliders, not the other parts a ninja carries (its pulse).
+            for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(KillZoneLayer, layer, layer != Ninjas.MinionLayer);
             KillNinjaOnTouch pool = Zone("ToxicPool", level, KillZone);
             pool.killType = KillType.Toxic;
             KillNinjaOnTouch hole = Zone("Hole", level, FallArea);
             hole.fallKill = true;
             hole.killType = KillType.Fall;
+            // Under the whole level, past the floor's edges, the same fall kill.
+            KillNinjaOnTouch abyss = Zone("Abyss", level, new Vector3(0f, -3f, 2f));
+            abyss.GetComponent<BoxCollider>().size = new Vector3(80f, 2f, 80f);
+            abyss.fallKill = true;
+            abyss.killType = KillType.Fall;
             if (level.Holds("vat") || level.Holds("fallin")) Individual(level);
 
             Prefabs(level);
@@ -106,9 +116,11 @@ namespace Host {
             checkpoint.enabled = false;
         }
 
-        /// A trigger box that kills the ninja whose collider enters it.
+        /// A trigger box that kills the ninja whose collider enters it, on Unity's Ignore Raycast
+        /// layer, so that the ninjas' ground checks do not stand on it.
         static KillNinjaOnTouch Zone(string name, Level level, Vector3 position) {
             GameObject go = Make.Object(name, level.root, position);
+            go.layer = KillZoneLayer;
             var box = go.AddComponent<BoxCollider>();
             box.center = new Vector3(0f, 1f, 0f);
             box.size = new Vector3(3f, 2f, 3f);

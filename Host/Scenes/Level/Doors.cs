@@ -16,6 +16,10 @@ using UnityEngine.UI;
 
 namespace Host {
     public static class Doors {
+        /// The levers' zones' layer, and the ninjas' zone sensors', the only one the zones meet.
+        public const int ZoneLayer = 15;
+        public const int ZoneSensorLayer = 16;
+
         public const int StepperID = 1;
         public const int LeverID = 2;
         public const int TutorialID = 3;
@@ -31,6 +35,8 @@ namespace Host {
 
             Managers();
             Pool(level);
+            // The project's collision matrix: a lever's zone meets only the ninjas' zone sensors.
+            for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(ZoneLayer, layer, layer != ZoneSensorLayer);
 
             if (level.Holds("doors")) {
                 Push(Door(level, "StepperDoor", StepperDoorPosition, StepperID).transform);
@@ -220,6 +226,7 @@ namespace Host {
             lever.disableSound = Make.Source(Make.Object("PushSound", go.transform), Make.Clip("LeverPush", 0.5f));
 
             GameObject zone = Make.Object("Zone", go.transform, new Vector3(0f, 1f, 0f));
+            zone.layer = ZoneLayer;
             var box = zone.AddComponent<BoxCollider>();
             box.size = new Vector3(3f, 2f, 3f);
             box.isTrigger = true;
@@ -251,7 +258,7 @@ namespace Host {
         static void ZoneSensor(GameObject ninja) {
             ninja.AddComponent<ZoneNinja>();
             GameObject sensor = Make.Object("ZoneSensor", ninja.transform, new Vector3(0f, 0.5f, 0f));
-            sensor.layer = ninja.layer;
+            sensor.layer = ZoneSensorLayer;
             var sphere = sensor.AddComponent<SphereCollider>();
             sphere.radius = 0.3f;
             sphere.isTrigger = true;
