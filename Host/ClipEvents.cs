@@ -1,5 +1,6 @@
 // Stands in for the animation clips' events: art is absent, so the Host's scenes list, per animator
-// state, the moment (normalized time) at which the game's animation-event method runs.
+// state (or per clip of a legacy Animation), the moment (normalized time) at which the game's
+// animation-event method runs.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -15,12 +16,20 @@ namespace Host {
 
         readonly List<ClipEvent> events = new List<ClipEvent>();
         Animator animator;
+        Animation legacy;
         int lastState;
         float lastTime;
 
         public static ClipEvents On(Animator animator) {
             ClipEvents e = animator.gameObject.GetComponent<ClipEvents>() ?? animator.gameObject.AddComponent<ClipEvents>();
             e.animator = animator;
+            return e;
+        }
+
+        /// The events of a legacy Animation's clips, named in At by the clip's name.
+        public static ClipEvents On(Animation legacy) {
+            ClipEvents e = legacy.gameObject.GetComponent<ClipEvents>() ?? legacy.gameObject.AddComponent<ClipEvents>();
+            e.legacy = legacy;
             return e;
         }
 
@@ -31,6 +40,17 @@ namespace Host {
         }
 
         void LateUpdate() {
+            if (legacy != null) {
+                foreach (ClipEvent e in events.ToArray()) {
+                    AnimationState clip = legacy[Animator.NameOf(e.state)];
+                    if (clip == null || !clip.enabled || clip.normalizedTime < e.at) e.fired = false;
+                    else if (!e.fired) {
+                        e.fired = true;
+                        e.call();
+                    }
+                }
+                return;
+            }
             if (animator == null || !animator.isActiveAndEnabled) return;
             AnimatorStateInfo info = animator.GetCurrentAnimatorStateInfo(0);
             if (info.shortNameHash != lastState || info.normalizedTime < lastTime) {

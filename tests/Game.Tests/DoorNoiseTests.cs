@@ -100,6 +100,39 @@ namespace Game.Tests {
             Assert.True(Vector3.Distance(outside.transform.position, gong.transform.position) > outsideStart - 1f);
         }
 
+        /// J28, the sign: yellow's pulse beside it rings it, and the nearest guard walks to one of
+        /// its walk positions.
+        [Fact]
+        public void J28_APulseOnTheSignSendsTheNearestGuardToItsWalkPositions() {
+            StartLevel(2);
+            Singleton<MinionManager>.Instance.SetDetectable(false);
+            Marquis sign = Find("Marquis").GetComponent<Marquis>();
+            NavMeshAgent guard = Find("GuardManager/Guard0").GetComponent<NavMeshAgent>();
+            LeadYellow();
+            Ninja(2).position = Noise.MarquisPosition + new Vector3(0f, 0f, -2f);
+            Commands.Click(Find("ActionButton"));
+            PlayerLoop.Seconds(4f);
+            Assert.Contains(sign.walkPositions, p => Vector3.Distance(p.position, guard.destination) < 0.1f);
+        }
+
+        /// J28, the loveable lamp: yellow's pulse beside it starts its sound and its rings; the guard
+        /// they call dances for it while it sounds, then walks its route again.
+        [Fact]
+        public void J28_ALoveableLampMakesAGuardDanceThenGoBackToItsRoute() {
+            StartLevel(2);
+            Singleton<MinionManager>.Instance.SetDetectable(false);
+            GameObject guard = Find("GuardManager/Guard1");
+            LeadYellow();
+            Ninja(2).position = Noise.ContinuousNoiseMakerPosition + new Vector3(0f, 0f, -2f);
+            Commands.Click(Find("ActionButton"));
+            var love = guard.GetComponent<LoveGuard>();
+            for (int i = 0; i < 900 && !love.enabled; i++) PlayerLoop.Frame();
+            Assert.True(love.enabled);
+            for (int i = 0; i < 900 && !guard.GetComponent<PatrolGuard>().enabled; i++) PlayerLoop.Frame();
+            Assert.False(love.enabled);
+            Assert.True(guard.GetComponent<PatrolGuard>().enabled);
+        }
+
         /// Each guard the gong calls gets a spot of its own; when all are taken the next one is sent
         /// to the noise point itself, and a spot given back can be handed out again.
         [Fact]

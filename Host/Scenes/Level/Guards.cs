@@ -170,6 +170,11 @@ namespace Host {
             var love = Make.Disabled(go.AddComponent<LoveGuard>());
             love.heartPosition = heartPosition;
             love.numberOfDanceAnimations = 1;
+            // The guard's own noise maker: it rings around the guard every 5 s while on, though
+            // nothing in the game switches it on.
+            var noiseMaker = Make.Disabled(go.AddComponent<NoiseMakerGuard>());
+            noiseMaker.frameSkip = new FrameSkip { updateFrequency = 5f };
+            noiseMaker.noiseSize = 5f;
 
             var laser = Make.Disabled(go.AddComponent<LaserGuard>());
             laser.startTransform = laserStart;
@@ -219,6 +224,9 @@ namespace Host {
                 animator.DefineTransition(null, state, true, state);
                 animator.DefineTransition(state, state, false, "Idle");
             }
+            animator.DefineState("Dance", 2f, true);
+            animator.DefineTransition("Idle", "DanceLaser", true, "Dance");
+            animator.DefineTransition("Dance", "DanceLaser", false, "Idle");
             animator.DefineTransition("Idle", "Walk", true, Audio.GuardStepState);
             animator.DefineTransition(Audio.GuardStepState, "Walk", false, "Idle");
             animator.Play("Idle");
