@@ -68,6 +68,8 @@ public class NavMeshAgentRobot : BaseBehaviour, INavMeshAgentRobot, IAgentEvents
 
 	void OnDisable() {
 		navMeshAgent.avoidancePriority = 0;
+		if (navMeshAgent.IsHealthy())
+			navMeshAgent.Stop();
 		// Only an arrival raises the event; Stop from spotting or stunning does not move the patrol
 		// on.
 		if (reached && gameObject.activeInHierarchy) {

@@ -63,11 +63,16 @@ public class PatrolRobot : MonoBehaviour, IPatrol, IRespawnable, IResetable {
 		}
 	}
 
+	/// <summary>
+	/// A patrol switched off (a cocoon, a notice) halts the robot where it stands.
+	/// </summary>
 	void OnDisable() {
 		isWaiting = false;
 
-		if (navMeshAgentRobot != null)
+		if (navMeshAgentRobot != null) {
 			navMeshAgentRobot.OnReachedDestination -= OnReachedDestination;
+			navMeshAgentRobot.Stop();
+		}
 	}
 
 	void OnReachedDestination() {

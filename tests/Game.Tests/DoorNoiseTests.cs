@@ -186,6 +186,18 @@ namespace Game.Tests {
             Assert.True(Door("LeverDoor").IsOpen);
         }
 
+        /// A guard's light sweeping over the stepper presses nothing: its volumes meet only ninjas.
+        [Fact]
+        public void AGuardsLightOverTheStepperPressesNothing() {
+            StartLevel(2);
+            Singleton<MinionManager>.Instance.SetDetectable(false);
+            Transform guard = Find("GuardManager/Guard1").transform;
+            guard.position = Doors.StepperPosition + new Vector3(0f, 0f, -3f);
+            guard.rotation = Quaternion.identity;
+            PlayerLoop.Seconds(0.5f);
+            Assert.False(Activator("Stepper").Enabled);
+        }
+
         /// The pulse's sphere reaching into the lever's zone is no ninja in it: after a pulse near the
         /// lever, the action button pulses again and leaves the lever off.
         [Fact]

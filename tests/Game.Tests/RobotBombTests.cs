@@ -8,7 +8,7 @@ namespace Game.Tests {
     public class RobotBombTests : GameTest {
         /// The robot walks its route; a ninja put in its sight is spotted (the exclamation mark) and
         /// shot dead. After the restart, turquoise's shuriken thrown at its back stuns it into its
-        /// cocoon for its time, and it walks on.
+        /// cocoon, where it stands for its time, and it walks on.
         [Fact]
         public void J26_TheRobotPatrolsSpotsAndShootsANinjaAndAShurikenStunsIt() {
             StartLevel(3);
@@ -45,10 +45,26 @@ namespace Game.Tests {
             for (int i = 0; i < 60 && !cocoon.enabled; i++) PlayerLoop.Frame();
             Assert.True(cocoon.enabled);
             Assert.False(robot.GetComponent<PatrolRobot>().enabled);
+            // The cocooned robot stays where it was hit.
+            Vector3 hitAt = robot.position;
+            PlayerLoop.Seconds(1f);
+            Assert.InRange(Vector3.Distance(hitAt, robot.position), 0f, 0.1f);
 
-            PlayerLoop.Seconds(Robots.StunTime + 1f);
+            PlayerLoop.Seconds(Robots.StunTime);
             Assert.False(cocoon.enabled);
             Assert.True(robot.GetComponent<PatrolRobot>().enabled);
+        }
+
+        /// The strong bomb's force field takes turquoise's shuriken: it ripples with the impact's
+        /// sound, and the bomb stays whole.
+        [Fact]
+        public void J27_AShurikenRipplesTheStrongBombsForceField() {
+            StartLevel(3);
+            GameObject strong = Commands.Find("StrongBombManager/StrongBomb0");
+            SkillTests.ThrowAt(strong.transform.position);
+            Assert.Equal("ElectricityImpact", Commands.Find("WorldAudio/Impact").GetComponent<AudioSource>().clip.name);
+            Assert.True(strong.transform.Find("ForceField").GetComponent<Animation>().isPlaying);
+            Assert.False(strong.GetComponent<ExplosionBomb>().IsExploding);
         }
 
         /// The leader walks into the weak bomb's lane: the bomb rolling along it explodes on the

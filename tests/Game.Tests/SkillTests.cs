@@ -64,7 +64,7 @@ namespace Game.Tests {
 
         /// Turquoise set down south of a target, a short step north turning it toward the target,
         /// and its shuriken aimed and thrown.
-        static void ThrowAt(Vector3 target) {
+        internal static void ThrowAt(Vector3 target) {
             Lead(1).transform.position = target + new Vector3(0f, 0f, -3.5f);
             Commands.Drag(Commands.Find("Joystick"), new Vector2(260f, 340f), 0.2f);
             PlayerLoop.Seconds(0.5f);

@@ -37,6 +37,7 @@ namespace Host {
             if (!level.Holds("guards")) return;
 
             Pool(level);
+            Robots.SensorsMeetOnlyNinjas();
 
             // Made before its holder goes off, as the parts look up the guard's animator in it.
             GameObject prefabs = Make.Object("GuardPrefabs");
@@ -250,6 +251,7 @@ namespace Host {
 
         static void LightVolume(string name, Transform neck, Transform root, Transform head, VolumetricLightCollider.DetectionType type, Vector3 center, Vector3 size) {
             GameObject go = Make.Object(name, neck);
+            go.layer = Robots.SensorLayer;
             var box = go.AddComponent<BoxCollider>();
             box.isTrigger = true;
             box.center = center;

@@ -16,7 +16,7 @@ namespace Host {
     public static class Robots {
         /// The bombs' layer.
         public const int EnemyLayer = 11;
-        /// The layer of a robot's sight and touch triggers.
+        /// The layer of the sensors: a robot's sight and touch triggers, a guard's light volumes.
         public const int SensorLayer = 13;
 
         public static readonly Vector3[] WeakRoute = { new Vector3(-6f, 0f, -1.5f), new Vector3(6f, 0f, -1.5f) };
@@ -42,8 +42,7 @@ namespace Host {
             if (Object.FindObjectOfType<DoorManager>() == null) Make.Object("DoorManager", null, Vector3.zero, typeof(DoorManager));
 
             Pool(level);
-            // The project's collision matrix: a robot's sight and touch meet only the ninjas.
-            for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(SensorLayer, layer, layer != Ninjas.MinionLayer);
+            SensorsMeetOnlyNinjas();
             RobotManager(level);
 
             Transform routes = Make.Object("BombRoutes", level.root).transform;
@@ -53,6 +52,12 @@ namespace Host {
             prefabs.SetActive(false);
             BombManager(Make.Add<WeakBombManager>("WeakBombManager"), Bomb("WeakBomb", prefabs.transform, KillType.WeakBomb, false));
             BombManager(Make.Add<StrongBombManager>("StrongBombManager"), Bomb("StrongBomb", prefabs.transform, KillType.StrongBomb, true));
+        }
+
+        /// The project's collision matrix: the sensors (a robot's sight and touch, a guard's light)
+        /// meet only the ninjas.
+        public static void SensorsMeetOnlyNinjas() {
+            for (int layer = 0; layer < 32; layer++) Physics.IgnoreLayerCollision(SensorLayer, layer, layer != Ninjas.MinionLayer);
         }
 
         /// A route's markers: waypoint 0, the spawnpoint, first, each facing the next; the robot
@@ -339,14 +344,21 @@ namespace Host {
             return go;
         }
 
-        /// A strong bomb's force field, which a shuriken only ripples: its clip plays on a hit.
+        /// A strong bomb's force field around its body, which a shuriken is aimed at and only
+        /// ripples: its clip plays on a hit.
         static void ForceField(Transform parent, AudioBomb audioBomb) {
             GameObject go = Make.Object("ForceField", parent);
+            var sphere = go.AddComponent<SphereCollider>();
+            sphere.center = new Vector3(0f, 0.5f, 0f);
+            sphere.radius = 1f;
+            sphere.isTrigger = true;
             var clips = go.AddComponent<Animation>();
             clips.playAutomatically = false;
             clips.clip = new AnimationClip { name = "ForceField", length = 0.5f };
             clips.AddClip(clips.clip, clips.clip.name);
-            go.AddComponent<MissileTriggerStrongBomb>().audioBomb = audioBomb;
+            var field = go.AddComponent<MissileTriggerStrongBomb>();
+            field.audioBomb = audioBomb;
+            go.AddComponent<Aimable>();
         }
 
         /// The bomb's own sounds beside the robot sounds its agent and patrol play.
