@@ -186,6 +186,29 @@ namespace Game.Tests {
             Assert.True(Door("LeverDoor").IsOpen);
         }
 
+        /// The dispatch stepper's line glow widens while the leader stands on it and thins when it
+        /// steps off; by the stepper's door, the neon sign lights with its hum while the leader is under
+        /// it.
+        [Fact]
+        public void TheLineGlowAndTheNeonSignLightWhileTheLeaderIsThere() {
+            StartLevel(4);
+            var glow = Find("Stepper").GetComponent<LineRenderer>();
+            Assert.Equal(0.02f, glow.startWidth);
+            WalkTo(0, Doors.StepperPosition);
+            Assert.Equal(0.1f, glow.startWidth);
+            WalkTo(0, Doors.StepperPosition + new Vector3(5f, 0f, 0f));
+            PlayerLoop.Seconds(2f);
+            Assert.Equal(0.02f, glow.startWidth);
+
+            StartLevel(2);
+            var neon = Find("NeonSign").GetComponent<NeonJeremy>();
+            WalkTo(0, Doors.NeonPosition);
+            Assert.True(neon.enabled);
+            Assert.True(Find("NeonSign").GetComponent<AudioSource>().isPlaying);
+            WalkTo(0, Doors.NeonPosition + new Vector3(0f, 0f, 3f));
+            Assert.False(neon.enabled);
+        }
+
         /// A guard's light sweeping over the stepper presses nothing: its volumes meet only ninjas.
         [Fact]
         public void AGuardsLightOverTheStepperPressesNothing() {

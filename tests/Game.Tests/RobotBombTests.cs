@@ -55,6 +55,18 @@ namespace Game.Tests {
             Assert.True(robot.GetComponent<PatrolRobot>().enabled);
         }
 
+        /// The big robot, made by its manager from the prefab, walks its route with the level's
+        /// big-robot priority.
+        [Fact]
+        public void J26_TheBigRobotWalksItsRoute() {
+            StartLevel(3);
+            Transform big = Commands.Find("BigRobotManager/BigRobot0").transform;
+            Vector3 from = big.position;
+            PlayerLoop.Seconds(2f);
+            Assert.True(Vector3.Distance(from, big.position) > 1f);
+            Assert.Equal(Singleton<PriorityManager>.Instance.bigRobotPriority, big.GetComponent<UnityEngine.AI.NavMeshAgent>().avoidancePriority);
+        }
+
         /// The strong bomb's force field takes turquoise's shuriken: it ripples with the impact's
         /// sound, and the bomb stays whole.
         [Fact]

@@ -29,6 +29,7 @@ namespace Host {
         public static readonly Vector3 StepperGatePosition = new Vector3(8f, 0f, -12f);
         public static readonly Vector3 LeverPosition = new Vector3(-4f, 0f, -11f);
         public static readonly Vector3 LeverDoorPosition = new Vector3(-12f, 0f, -12f);
+        public static readonly Vector3 NeonPosition = new Vector3(10f, 0f, -5.5f);
 
         public static void Build(Level level) {
             if (!level.Holds("doors") && !level.Holds("dispatch")) return;
@@ -45,10 +46,11 @@ namespace Host {
 
                 Door(level, "LeverDoor", LeverDoorPosition, LeverID);
                 Lever(level, LeverPosition, LeverID);
+                Neon(level, NeonPosition);
             }
             if (level.Holds("dispatch")) {
                 Door(level, "TutorialDoor", StepperDoorPosition, TutorialID);
-                Stepper(level, StepperPosition, TutorialID);
+                Stepper(level, StepperPosition, TutorialID, true);
                 Lever(level, LeverPosition, TutorialID);
             }
 
@@ -149,6 +151,10 @@ namespace Host {
             return door;
         }
 
+        static Transform Corner(GameObject stepper, float x, float z) {
+            return Make.Object("Corner", stepper.transform, new Vector3(x, 0.05f, z)).transform;
+        }
+
         /// A push trigger along the door's south side, facing the door: its wall is within reach in
         /// front, so that side is the forbidden one.
         static void Push(Transform door) {
@@ -159,6 +165,24 @@ namespace Host {
             var push = go.AddComponent<PushNinjaOnTrigger>();
             push.pushSettings2 = new PushSettings { pushTime = 0.5f, speed = 6f };
             push.raycastMask = 1 << Ninjas.WallLayer;
+        }
+
+        /// The stepper door's neon sign: it lights, with its hum, while the leader stands under it.
+        static void Neon(Level level, Vector3 position) {
+            GameObject go = Make.Object("NeonSign", level.root, position);
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1f, 0f);
+            box.size = new Vector3(2f, 2f, 2f);
+            box.isTrigger = true;
+            var clips = go.AddComponent<Animation>();
+            clips.playAutomatically = false;
+            go.AddComponent<AudioSource>().clip = Make.Clip("NeonHum", 2f);
+            var neon = Make.Disabled(go.AddComponent<NeonJeremy>());
+            neon.animClips = new[] { Make.AddClip(clips, "NeonOff", 0.3f), Make.AddClip(clips, "NeonOn", 0.3f) };
+            neon.animFadeLength = 0.2f;
+            neon.interactOnLeaderOnly = true;
+            neon.disableOnExitTrigger = true;
+            neon.playAudio = true;
         }
 
         /// A gate that opens with its activator at once, without a spark: off (closed) until then, its
@@ -181,11 +205,20 @@ namespace Host {
 
         #region Activators
         /// The stepper: a plate whose trigger switches it on while someone stands on it, glowing in
-        /// its ID's colour; its spark starts at its edge.
-        static void Stepper(Level level, Vector3 position, int id) {
+        /// its ID's colour (a lit mesh, or, where lineGlow, a line around its edge, thin until it is
+        /// on); its spark starts at its edge.
+        static void Stepper(Level level, Vector3 position, int id, bool lineGlow = false) {
             GameObject go = Make.Object("Stepper", level.root, position);
-            go.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("StepperGlow");
-            go.AddComponent<GlowMeshStepper>().disabledIlluminance = 0.3f;
+            if (lineGlow) {
+                go.AddComponent<LineRenderer>().sharedMaterial = Make.Material("StepperGlow");
+                var line = Make.Disabled(go.AddComponent<GlowLineStepper>());
+                line.positions = new[] { Corner(go, -0.8f, -0.8f), Corner(go, 0.8f, -0.8f), Corner(go, 0.8f, 0.8f), Corner(go, -0.8f, 0.8f) };
+                line.width = new MinMax { min = 0.02f, max = 0.1f };
+            }
+            else {
+                go.AddComponent<MeshRenderer>().sharedMaterial = Make.Material("StepperGlow");
+                go.AddComponent<GlowMeshStepper>().disabledIlluminance = 0.3f;
+            }
             go.AddComponent<Seeker>();
             var stepper = go.AddComponent<Stepper>();
             stepper.sparkOrigin = Make.Object("SparkOrigin", go.transform, new Vector3(1f, 0f, 0f)).transform;

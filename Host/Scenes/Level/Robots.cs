@@ -26,6 +26,8 @@ namespace Host {
         /// triggers (it is identified like a ninja, so the ones that ask the leader's ID would take it
         /// for one), waiting at each end.
         public static readonly Vector3[] RobotRoute = { new Vector3(-4f, 0f, 9.5f), new Vector3(4f, 0f, 9.5f) };
+        /// The big robot walks east and west along the level's south edge, far from the ninjas' way.
+        public static readonly Vector3[] BigRobotRoute = { new Vector3(-12f, 0f, -16f), new Vector3(-4f, 0f, -16f) };
         public const float RobotWait = 1f;
         /// How long a stunned robot stays in its cocoon.
         public const float StunTime = 3f;
@@ -44,6 +46,7 @@ namespace Host {
             Pool(level);
             SensorsMeetOnlyNinjas();
             RobotManager(level);
+            BigRobotManager(level);
 
             Transform routes = Make.Object("BombRoutes", level.root).transform;
             Route<WaypointWeakBomb>(routes, 0, WeakRoute);
@@ -87,6 +90,23 @@ namespace Host {
             manager.restPosition = new Vector3(0f, -20f, 0f);
             Make.SetSerialized(manager, "enemiesAll", new List<GameObject> { Robot("Robot", manager.transform, RobotRoute[0]).gameObject });
             Route<WaypointRobot>(Make.Object("RobotRoute", level.root).transform, 0, RobotRoute);
+        }
+
+        /// The BigRobotManager with the big robot as its prefab, a robot half as big again and slower,
+        /// which the manager makes and routes from its WaypointBigRobot markers, with the level's
+        /// big-robot avoidance and priority.
+        static void BigRobotManager(Level level) {
+            GameObject prefabs = Make.Object("BigRobotPrefabs");
+            ControlRobot big = Robot("BigRobot", prefabs.transform, Vector3.zero);
+            big.transform.localScale = Vector3.one * 1.5f;
+            big.GetComponent<PatrolRobot>().movementSettings = new MovementSettingsEnemy { moveSpeeds = new[] { 1f }, timeBetweenSpeedSwitches = 1f };
+            prefabs.SetActive(false);
+
+            var manager = Make.Add<BigRobotManager>("BigRobotManager");
+            manager.enemyPrefab = big.gameObject;
+            manager.initialEnemyCount = 1;
+            manager.restPosition = new Vector3(0f, -20f, 0f);
+            Route<WaypointBigRobot>(Make.Object("BigRobotRoute", level.root).transform, 0, BigRobotRoute);
         }
 
         /// A robot: its walker and patrol, feet and head that turn to the way and sweep, the three
