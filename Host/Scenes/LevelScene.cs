@@ -37,7 +37,7 @@ namespace Host {
         /// What each build index holds (index 0 is the Menu scene).
         static readonly string[] Table = {
             "",
-            "",
+            "basics",
             "guards noise doors tutorial ghost skipintro screenshot fallin",
             "guards story robots stoptime showgoal",
             "monument dispatch levelandgoal",

@@ -72,6 +72,23 @@ namespace Game.Tests {
             Assert.True(Commands.Find("HUD").activeSelf);
         }
 
+        /// A stepper's and a lever's debug lines go to the DebugDataManager on them, with the time
+        /// and the sender; while it is off they print nothing.
+        [Fact]
+        public void DoorActivatorsLogToTheirDebugDataManagerOnlyWhileItIsOn() {
+            StartLevel(2);
+            Commands.Find("Ninja0").transform.position = Doors.StepperPosition;
+            PlayerLoop.Frames(5);
+            Assert.Matches(@"\d+(\.\d+)? \[Stepper\] Adding Ninja0", Log);
+
+            GameObject lever = Commands.Find("Lever");
+            lever.GetComponent<IDoorActivator>().Enabled = true;
+            Assert.Matches(@"\d+(\.\d+)? \[Lever\] Switched on", Log);
+            lever.GetComponent<DebugDataManager>().enabled = false;
+            lever.GetComponent<IDoorActivator>().Enabled = false;
+            Assert.DoesNotContain("[Lever] Switched off", Log);
+        }
+
         [Fact]
         public void EditorSceneShowsTheHelperObjectsAndPlayHidesThem() {
             StartLevel(1);

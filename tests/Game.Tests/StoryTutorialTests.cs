@@ -5,8 +5,8 @@ using UnityEngine.UI;
 using Xunit;
 
 namespace Game.Tests {
-    /// The final level with the credits (J19), the story with hold to skip (J20) and the release
-    /// tutorial (J21), as the Host's level scene holds them.
+    /// The final level with the credits (J19), the story with hold to skip (J20) and the level
+    /// tutorials (J21), as the Host's level scene holds them.
     public class StoryTutorialTests : GameTest {
         /// J19: the yellow ninja's pulse breaks both final vats, which starts the ending: the level
         /// counts as done (next level unlocked, the time kept as the best), the score the saved best
@@ -151,6 +151,77 @@ namespace Game.Tests {
             Commands.Click(slot.gameObject);
             PlayerLoop.Seconds(0.5f);
             Assert.True(ninja.IsVisible);
+        }
+
+        static int IndicatorsAt(Vector3 position) {
+            int count = 0;
+            foreach (Indicator indicator in Object.FindObjectsOfType<Indicator>()) {
+                if (indicator.enabled && Vector3.Distance(indicator.transform.position, position) < 0.1f) count++;
+            }
+            return count;
+        }
+
+        /// J21, Level1's tutorials: the short dispatch tutorial asks for a release only until one is
+        /// done; the two-ninja tutorial (the reassembling sticky's, in the dock beside the dash
+        /// group's) asks to release pink, to switch to turquoise's group and shows the group's bubble
+        /// once they regroup. Level2's: the move hint shows as a ninja walks in and goes with the next
+        /// joystick move, not to show again; the lever tutorial points at both levers, each pointer
+        /// going as its lever is pulled.
+        [Fact]
+        public void J21_TheLevelTutorialsFollowTheReleasesRegroupsHintsAndLevers() {
+            StartLevel(1);
+            var ninja = Singleton<SpeechBubbleTurcusNinja>.Instance;
+            var container = Singleton<SpeechBubbleContainer0>.Instance;
+            Text containerText = Commands.Find("Tutorial/BubbleContainer0/Text").GetComponent<Text>();
+            PlayerLoop.Frames(2);
+            Assert.True(ninja.IsVisible);
+            Assert.Equal("Tap to select me", containerText.text);
+            Assert.Equal(2, Singleton<TutorialManager>.Instance.StickyTutorialCount);
+
+            Commands.Drag(Commands.Find("Area0"), new Vector2(1250f, 650f), 0f);
+            PlayerLoop.Seconds(1f);
+            Assert.False(ninja.IsVisible);
+            Assert.Equal("Tap again to toggle between us", containerText.text);
+            Commands.Click(Commands.Find("Container0"));
+            PlayerLoop.Seconds(1f);
+            Assert.False(container.IsVisible);
+            Commands.Drag(Commands.Find("Head1"), new Vector2(1495f, 220f), 0f);
+            PlayerLoop.Frames(10);
+            Assert.True(Singleton<SpeechBubbleDouble>.Instance.IsVisible);
+            Assert.Equal("We are in a group now", Commands.Find("Tutorial/BubbleDouble/Text").GetComponent<Text>().text);
+            PlayerLoop.Seconds(3.5f);
+            Assert.False(Singleton<SpeechBubbleDouble>.Instance.IsVisible);
+
+            StartLevel(2);
+            container = Singleton<SpeechBubbleContainer0>.Instance;
+            Transform leader = Commands.Find("Ninja0").transform;
+            Vector3 hint = LevelCore.SpawnPosition + Tutorial.MoveHintOffset;
+            leader.position = hint;
+            PlayerLoop.Frames(10);
+            Assert.True(container.IsVisible);
+            Commands.Drag(Commands.Find("HUD/MinionControl/JoystickBase/Joystick"), new Vector2(260f, 140f), 0.5f);
+            PlayerLoop.Seconds(1f);
+            Assert.False(container.IsVisible);
+            leader.position = hint;
+            PlayerLoop.Frames(10);
+            Assert.False(container.IsVisible);
+
+            Assert.Equal(1, IndicatorsAt(Doors.LeverPosition));
+            Assert.Equal(1, IndicatorsAt(Doors.SecondLeverPosition));
+            leader.position = Doors.SecondLeverPosition + new Vector3(1f, 0f, 0f);
+            PlayerLoop.Frames(2);
+            Commands.Click(Commands.Find("ActionButton"));
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(1, IndicatorsAt(Doors.LeverPosition));
+            Assert.Equal(0, IndicatorsAt(Doors.SecondLeverPosition));
+            leader.position = hint;
+            PlayerLoop.Frames(2);
+            leader.position = Doors.LeverPosition + new Vector3(1f, 0f, 0f);
+            PlayerLoop.Frames(2);
+            Commands.Click(Commands.Find("ActionButton"));
+            PlayerLoop.Seconds(3f);
+            Assert.Equal(0, IndicatorsAt(Doors.LeverPosition));
+            Assert.False(Commands.Find("LeverTutorial").GetComponent<StickyLever>().enabled);
         }
     }
 }

@@ -1,7 +1,8 @@
 // The level's doors, where the table says "doors": the DoorManager, the pooled sparks and
 // indicators, a stepper (ID 1) by the spawn tube whose spark runs to its door and whose gate opens at
 // once, and a lever (ID 2) west of it whose spark runs to its own door; the lever
-// is pulled from its zone with the action button and switched by a missile hit on its target. The
+// is pulled from its zone with the action button and switched by a missile hit on its target; a
+// second lever (ID 4, no door of its own) stands north-west of it for the lever tutorial. The
 // number assigners give the doors and activators their IDs as the level's would. Each ninja gets
 // the part that knows the lever zone it stands in, with a small sensor under it that the zone sees.
 // The stepper's door has a push trigger along its south side: a ninja walking into it from the south
@@ -10,7 +11,8 @@
 // with one shared ID (3), opening one door, as the tutorial asks for both by that ID.
 // Art is absent: the door's animator is given its states here in place of the controller (Closed,
 // Opening, Opened, Closing, moved by the Open bool), and the open and close clips' events are raised
-// as Opened and Closed are entered; the lever's animator has Off and On.
+// as Opened and Closed are entered; the lever's animator has Off and On. Each stepper and lever
+// carries the DebugDataManager its debug lines go to, debugging on.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -23,12 +25,14 @@ namespace Host {
         public const int StepperID = 1;
         public const int LeverID = 2;
         public const int TutorialID = 3;
+        public const int SecondLeverID = 4;
 
         public static readonly Vector3 StepperPosition = new Vector3(4f, 0f, -8f);
         public static readonly Vector3 StepperDoorPosition = new Vector3(12f, 0f, -8f);
         public static readonly Vector3 StepperGatePosition = new Vector3(8f, 0f, -12f);
         public static readonly Vector3 LeverPosition = new Vector3(-4f, 0f, -11f);
         public static readonly Vector3 LeverDoorPosition = new Vector3(-12f, 0f, -12f);
+        public static readonly Vector3 SecondLeverPosition = new Vector3(-8f, 0f, -8f);
         public static readonly Vector3 NeonPosition = new Vector3(10f, 0f, -5.5f);
 
         public static void Build(Level level) {
@@ -46,6 +50,7 @@ namespace Host {
 
                 Door(level, "LeverDoor", LeverDoorPosition, LeverID);
                 Lever(level, LeverPosition, LeverID);
+                Lever(level, SecondLeverPosition, SecondLeverID).name = "SecondLever";
                 Neon(level, NeonPosition);
             }
             if (level.Holds("dispatch")) {
@@ -220,7 +225,9 @@ namespace Host {
                 go.AddComponent<GlowMeshStepper>().disabledIlluminance = 0.3f;
             }
             go.AddComponent<Seeker>();
+            go.AddComponent<DebugDataManager>();
             var stepper = go.AddComponent<Stepper>();
+            stepper.isDebugable = true;
             stepper.sparkOrigin = Make.Object("SparkOrigin", go.transform, new Vector3(1f, 0f, 0f)).transform;
             stepper.enableSound = Make.Source(Make.Object("EnableSound", go.transform), Make.Clip("StepperOn", 0.3f));
             stepper.disableSound = Make.Source(Make.Object("DisableSound", go.transform), Make.Clip("StepperOff", 0.3f));
@@ -235,7 +242,7 @@ namespace Host {
 
         /// The lever: its handle's animator (Off, On), the outline lit while a ninja can pull it, the
         /// zone a ninja pulls it from, and the target a missile switches it with.
-        static void Lever(Level level, Vector3 position, int id) {
+        static GameObject Lever(Level level, Vector3 position, int id) {
             GameObject go = Make.Object("Lever", level.root, position);
             var animator = go.AddComponent<Animator>();
             animator.DefineState("Off", 1f, true);
@@ -253,7 +260,9 @@ namespace Host {
             outline.showOutline = 0.1f;
 
             go.AddComponent<Seeker>();
+            go.AddComponent<DebugDataManager>();
             var lever = go.AddComponent<Lever>();
+            lever.isDebugable = true;
             lever.sparkOrigin = Make.Object("SparkOrigin", go.transform, new Vector3(-1f, 0f, 0f)).transform;
             lever.enableSound = Make.Source(Make.Object("PullSound", go.transform), Make.Clip("LeverPull", 0.5f));
             lever.disableSound = Make.Source(Make.Object("PushSound", go.transform), Make.Clip("LeverPush", 0.5f));
@@ -272,6 +281,7 @@ namespace Host {
             onHit.actionOnHit = DoorActivatorAction.Toggle;
             target.AddComponent<Aimable>();
             Assign(level, position, id);
+            return go;
         }
         #endregion
 

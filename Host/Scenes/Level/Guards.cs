@@ -1,12 +1,13 @@
-// The level's guards, where the table says "guards": the GuardManager with two guards placed under
-// it as prefab copies (the guard prefab itself is kept off in the scene), the route markers they
-// patrol (WaypointGuard, with their waits), a wall to hide behind, and the pooled effects the guards
-// claim (question mark, crosshair, laser core and blast, stain, hearts, show/hide puffs, path spark).
-// A guard carries every guard-side part: control, patrol, the agent that walks it, notice and search,
-// spot and laser, stun, love, the turning parts (head, neck, shoulders, projector) and their
-// animations, its light cone (spot) and the wider halo it notices in, the floor spotlight, the visual
-// and debug parts, and its sounds. Art is absent: the guard's animator is given its states here in
-// place of the controller (idle, walking, the turns and the laser shot, each entered while its bool is
+// The level's guards, where the table says "guards": the GuardManager with two guards placed
+// under it as prefab copies (the guard prefab itself is kept off in the scene), the route
+// markers they patrol (WaypointGuard, with their waits), a wall to hide behind, and the pooled
+// effects the guards claim (question mark, crosshair, laser core and blast, stain, hearts,
+// show/hide puffs, path spark). A guard carries every guard-side part: control, patrol, the
+// agent that walks it, notice and search, spot and laser, stun, love, the turning parts (head,
+// neck, shoulders, projector) and their animations, its light cone (spot) and the wider halo it
+// notices in, the floor spotlight, the visual and debug parts (guard 0 also the agent's live
+// values), and its sounds. Art is absent: the guard's animator is given its states here in place
+// of the controller (idle, walking, the turns and the laser shot, each entered while its bool is
 // set), and the laser clip's Fire event is raised at 0.6 of the shot.
 using System;
 using System.Collections.Generic;
@@ -50,9 +51,12 @@ namespace Host {
             manager.enemyPrefab = prefab;
             manager.initialEnemyCount = 2;
             manager.restPosition = new Vector3(0f, -20f, 0f);
-            // The guards placed in the scene are the manager's pool, which gives them their routes.
+            // The guards placed in the scene are the manager's pool, which gives them their routes;
+            // guard 0 shows its agent's live values.
+            GameObject guard0 = Guard("Guard0", manager.transform, Route0[0]);
+            guard0.AddComponent<DebugNavMeshAgent>();
             Make.SetSerialized(manager, "enemiesAll", new List<GameObject> {
-                Guard("Guard0", manager.transform, Route0[0]),
+                guard0,
                 Guard("Guard1", manager.transform, Route1[0]),
             });
             Make.Object("PriorityManager", null, Vector3.zero, typeof(PriorityManager));
