@@ -3,23 +3,18 @@ using Pathfinding;
 
 /// <summary>
 /// Refreshes the navigation grid where the level's geometry changed, such as a door that opened or
-/// closed or a monument that rose. Paths here are straight lines with no baked grid to rescan, so
-/// an update is kept as the area that changed.
+/// closed or a monument that rose: the scene's pathfinder scans the cells of that area again.
 /// </summary>
 public class NavigationManager : Singleton<NavigationManager> {
-	[ShowOnly] public Bounds lastUpdatedBounds;
-	[ShowOnly] public int updateCount;
-
 	void Awake() {
 		CacheSingleton(this);
 	}
 
 	public void UpdateNavigationGrid(GraphUpdateObject graphUpdateObject) {
-		UpdateNavigationGrid(graphUpdateObject.bounds);
+		AstarPath.active.UpdateGraphs(graphUpdateObject);
 	}
 
 	public void UpdateNavigationGrid(Bounds bounds) {
-		lastUpdatedBounds = bounds;
-		updateCount++;
+		AstarPath.active.UpdateGraphs(bounds);
 	}
 }

@@ -186,6 +186,30 @@ namespace Game.Tests {
             Assert.True(Door("LeverDoor").IsOpen);
         }
 
+        /// A closed door keeps the leader steered into it out of the room behind it; once yellow, left
+        /// on the stepper, has opened it, the same push walks the leader in.
+        [Fact]
+        public void AClosedDoorStopsANinjaUntilItsStepperOpensIt() {
+            StartLevel(2);
+            Commands.Drag(Find("Area2"), new Vector2(1250f, 650f), 0f);
+            PlayerLoop.Frames(30);
+            Vector3 north = Doors.StepperDoorPosition + new Vector3(0f, 0f, 2.5f);
+            Ninja(0).position = north;
+            Steer(new Vector2(260f, 120f), 2f);
+            Assert.False(InRoom(Ninja(0).position));
+
+            Ninja(2).position = Doors.StepperPosition;
+            PlayerLoop.Seconds(3f);
+            Assert.True(Door("StepperDoor").IsOpen);
+            Ninja(0).position = north;
+            Steer(new Vector2(260f, 120f), 2f);
+            Assert.True(InRoom(Ninja(0).position));
+        }
+
+        static bool InRoom(Vector3 position) {
+            return position.x > 10.5f && position.z < Doors.StepperDoorPosition.z;
+        }
+
         /// The dispatch stepper's line glow widens while the leader stands on it and thins when it
         /// steps off; by the stepper's door, the neon sign lights with its hum while the leader is under
         /// it.

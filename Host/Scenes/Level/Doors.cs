@@ -1,18 +1,20 @@
 // The level's doors, where the table says "doors": the DoorManager, the pooled sparks and
-// indicators, a stepper (ID 1) by the spawn tube whose spark runs to its door and whose gate opens at
-// once, and a lever (ID 2) west of it whose spark runs to its own door; the lever
-// is pulled from its zone with the action button and switched by a missile hit on its target; a
-// second lever (ID 4, no door of its own) stands north-west of it for the lever tutorial. The
-// number assigners give the doors and activators their IDs as the level's would. Each ninja gets
-// the part that knows the lever zone it stands in, with a small sensor under it that the zone sees.
-// The stepper's door has a push trigger along its south side: a ninja walking into it from the south
-// is pushed back south, the door's wall behind the trigger being the side it may not push toward.
-// Where the table says "dispatch", the dispatch tutorial's stepper and lever stand at the same spots
-// with one shared ID (3), opening one door, as the tutorial asks for both by that ID.
-// Art is absent: the door's animator is given its states here in place of the controller (Closed,
-// Opening, Opened, Closing, moved by the Open bool), and the open and close clips' events are raised
-// as Opened and Closed are entered; the lever's animator has Off and On. Each stepper and lever
-// carries the DebugDataManager its debug lines go to, debugging on.
+// indicators, a stepper (ID 1) by the spawn tube whose spark runs to its door and whose gate opens
+// at once, and a lever (ID 2) west of it whose spark runs to its own door; the lever is pulled from
+// its zone with the action button and switched by a missile hit on its target; a second lever (ID
+// 4, no door of its own) stands north-west of it for the lever tutorial. The number assigners give
+// the doors and activators their IDs as the level's would. Each ninja gets the part that knows the
+// lever zone it stands in, with a small sensor under it that the zone sees. The stepper's door
+// closes the room in the floor's south-east corner (x 10.5 to 15, z -18 to -8) and has a push
+// trigger along its south side: a ninja walking into it from the south is pushed back south, the
+// door's wall behind the trigger being the side it may not push toward. Where the table says
+// "dispatch", the dispatch tutorial's stepper and lever stand at the same spots with one shared ID
+// (3), opening one door, as the tutorial asks for both by that ID. Art is absent: the door's
+// animator is given its states here in place of the controller (Closed, Opening, Opened, Closing,
+// moved by the Open bool), and the open and close clips' events are raised as Opened and Closed are
+// entered, the wall and push trigger sunk into the floor or standing again by then, as the clips
+// would leave it; the lever's animator has Off and On. Each stepper and lever carries the
+// DebugDataManager its debug lines go to, debugging on.
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -45,6 +47,7 @@ namespace Host {
 
             if (level.Holds("doors")) {
                 Push(Door(level, "StepperDoor", StepperDoorPosition, StepperID).transform);
+                Room(level);
                 Gate(level, "StepperGate", StepperGatePosition, StepperID);
                 Stepper(level, StepperPosition, StepperID);
 
@@ -149,11 +152,25 @@ namespace Host {
             door.openDoor = Make.Source(Make.Object("OpenDoor", go.transform), Make.Clip("OpenDoor", 1f));
             door.closeDoor = Make.Source(Make.Object("CloseDoor", go.transform), Make.Clip("CloseDoor", 1f));
 
+            // The open clip leaves the wall sunk into the floor, the close clip standing again.
             ClipEvents.On(animator)
+                .At("Opened", 0f, () => wall.transform.localPosition = new Vector3(0f, -1f, 0f))
                 .At("Opened", 0f, () => Make.Invoke(door, "OnOpenAnimationComplete"))
+                .At("Closed", 0f, () => wall.transform.localPosition = new Vector3(0f, 1f, 0f))
                 .At("Closed", 0f, () => Make.Invoke(door, "OnCloseAnimationComplete"));
             Assign(level, position, id);
             return door;
+        }
+
+        /// The room behind the stepper's door, the floor's south-east corner: a wall from the door's
+        /// east end to the floor's edge, and one from its west end south to the floor's edge.
+        static void Room(Level level) {
+            GameObject east = Make.Object("RoomWallEast", level.root, new Vector3(14.25f, 1f, -8f));
+            east.layer = Ninjas.WallLayer;
+            east.AddComponent<BoxCollider>().size = new Vector3(1.5f, 2f, 0.4f);
+            GameObject west = Make.Object("RoomWallWest", level.root, new Vector3(10.3f, 1f, -13f));
+            west.layer = Ninjas.WallLayer;
+            west.AddComponent<BoxCollider>().size = new Vector3(0.4f, 2f, 10f);
         }
 
         static Transform Corner(GameObject stepper, float x, float z) {
@@ -170,6 +187,10 @@ namespace Host {
             var push = go.AddComponent<PushNinjaOnTrigger>();
             push.pushSettings2 = new PushSettings { pushTime = 0.5f, speed = 6f };
             push.raycastMask = 1 << Ninjas.WallLayer;
+            // It goes down into the floor with the wall.
+            ClipEvents.On(door.GetComponent<Animator>())
+                .At("Opened", 0f, () => go.transform.localPosition = new Vector3(0f, -2f, -1f))
+                .At("Closed", 0f, () => go.transform.localPosition = new Vector3(0f, 1f, -1f));
         }
 
         /// The stepper door's neon sign: it lights, with its hum, while the leader stands under it.

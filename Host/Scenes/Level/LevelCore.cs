@@ -1,6 +1,6 @@
 // The level's core, built first: the managers (gameplay, level, time, effects pool, world audio, the
 // data and the global camera settings, which live on from the first scene that makes them), the
-// camera rig, the floor, the spawn tube that drops the ninjas, the goal tube that takes them, the
+// camera rig, the floor with the pathfinder's grid, the spawn tube that drops the ninjas, the goal tube that takes them, the
 // focus points, the level settings, and the HUD with the in-level menu button, the tips, the zoom
 // stopper, the end-of-level panel and the reward popup. Art is absent: the spawn tube's animator is
 // given its states here, and small stand-ins below do what the tubes' clips would (move the spawn
@@ -85,8 +85,16 @@ namespace Host {
 
         #region Ground and tubes
         /// The floor, 30 by 40 around (0, 2), with a 3 by 3 gap at the fall area (x 10.5 to 13.5, z
-        /// 14.5 to 17.5) that a ninja walking over drops through.
+        /// 14.5 to 17.5) that a ninja walking over drops through; and the pathfinder's grid over it,
+        /// in half-metre cells, that the walls and the solids on the default layer block.
         static void Floor(Level level) {
+            var grid = Make.Add<AstarPath>("Pathfinder");
+            grid.center = new Vector3(0f, 0f, 2f);
+            grid.width = 60;
+            grid.depth = 80;
+            grid.nodeSize = 0.5f;
+            grid.mask = 1 << 0 | 1 << Ninjas.WallLayer;
+
             GameObject go = Make.Object("Floor", level.root, new Vector3(0f, -0.5f, 2f));
             FloorPart(go, new Vector3(-2.25f, 0f, 0f), new Vector3(25.5f, 1f, 40f));
             FloorPart(go, new Vector3(12.75f, 0f, -3.75f), new Vector3(4.5f, 1f, 32.5f));
@@ -104,15 +112,16 @@ namespace Host {
         /// The spawn tube: off until the gameplay manager turns it on after the intro shot. Its
         /// animator goes to SpawnCheckpoint when Enabled is set (2 s here); at points of it the clip's
         /// events show each ninja with its jump and end the jump, and its curves carry each handle
-        /// from inside the tube down to the ninja's spot. Its base collider is off while it spawns.
+        /// from inside the tube down to the ninja's spot. Its base collider, a step the group walks over
+        /// as it forms up, is off while it spawns.
         static void SpawnTube(Level level) {
             GameObject go = Make.Object("SpawnTube", level.root, SpawnPosition);
             var animator = go.AddComponent<Animator>();
             animator.DefineState("SpawnCheckpoint", 2f);
             animator.DefineTransition(null, "Enabled", true, "SpawnCheckpoint");
             animator.enabled = false;
-            GameObject baseCollider = Make.Object("Base", go.transform, new Vector3(0f, 1f, 0f));
-            baseCollider.AddComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
+            GameObject baseCollider = Make.Object("Base", go.transform, new Vector3(0f, 0.1f, 0f));
+            baseCollider.AddComponent<BoxCollider>().size = new Vector3(2f, 0.2f, 2f);
 
             var handles = new Transform[3];
             for (int id = 0; id < 3; id++) handles[id] = Make.Object("HandleNinja" + id, go.transform, new Vector3(0f, 3f, 0f)).transform;

@@ -3,7 +3,8 @@
 // are stuck to while it turns, the bounds of that floor, its sounds and clips, the path it opens on
 // its first emergence and the cover it takes away; and its two targets: a hit on one makes it emerge
 // (or emerge further), a hit on the other turns the revolver a quarter. Art is absent: its legacy
-// clips only have lengths.
+// clips only have lengths, and near their ends the obelisks, solid pillars, stand at the heights the
+// clips would leave them at.
 using UnityEngine;
 
 namespace Host {
@@ -35,8 +36,14 @@ namespace Host {
             var obeliskClips = revolver.gameObject.AddComponent<Animation>();
             obeliskClips.playAutomatically = false;
             obeliskClips.clip = Make.AddClip(obeliskClips, "TurnObelisks", 1f);
-            Transform bottom = Make.Object("BottomObelisk", revolver, new Vector3(2f, 0f, 0f)).transform;
-            Transform top = Make.Object("TopObelisk", revolver, new Vector3(-2f, 0f, 0f)).transform;
+            Transform bottom = Obelisk("BottomObelisk", revolver, 2f);
+            Transform top = Obelisk("TopObelisk", revolver, -2f);
+            // The emerging clips bring the obelisks halfway up, then fully; the hiding clip takes
+            // them down again.
+            ClipEvents.On(clips)
+                .At(showFirst.name, 0.9f, () => Raise(bottom, top, -1.5f))
+                .At(showSecond.name, 0.9f, () => Raise(bottom, top, 0f))
+                .At(hide.name, 0.9f, () => Raise(bottom, top, -3f));
             var sticks = new Transform[3];
             for (int id = 0; id < 3; id++) sticks[id] = Make.Object("StickNinja" + id, revolver).transform;
 
@@ -72,6 +79,22 @@ namespace Host {
 
             Target(level, "MonumentShowNext", ShowNextTargetPosition, monument, MonumentAction.ShowNext);
             Target(level, "MonumentRotate", RotateTargetPosition, monument, MonumentAction.Rotate);
+        }
+
+        /// An obelisk, a solid pillar among the walls, hidden under the floor until the monument
+        /// emerges.
+        static Transform Obelisk(string name, Transform revolver, float x) {
+            GameObject go = Make.Object(name, revolver, new Vector3(x, -3f, 0f));
+            go.layer = Ninjas.WallLayer;
+            var box = go.AddComponent<BoxCollider>();
+            box.center = new Vector3(0f, 1.5f, 0f);
+            box.size = new Vector3(1f, 3f, 1f);
+            return go.transform;
+        }
+
+        static void Raise(Transform bottom, Transform top, float y) {
+            bottom.localPosition = new Vector3(bottom.localPosition.x, y, 0f);
+            top.localPosition = new Vector3(top.localPosition.x, y, 0f);
         }
 
         /// A target a missile hits: a post with its collider, telling the monument what to do; a

@@ -1,6 +1,7 @@
-// Replacement for the A* Pathfinding Project's Seeker: there is no graph to search, so a path is the
-// straight line from start to end at the start's height, the same line the NavMeshAgent stand-in
-// walks, handed to the callback at once.
+// Replacement for the A* Pathfinding Project's Seeker: a path is found on the scene's grid
+// (AstarPath) and handed to the callback at once; the walker keeps the start's height all the way.
+// Without a pathfinder in the scene the path is the straight line.
+using System.Collections.Generic;
 using Pathfinding;
 using UnityEngine;
 
@@ -14,9 +15,14 @@ public class Seeker : MonoBehaviour {
 	/// </summary>
 	public Path StartPath (Vector3 start, Vector3 end, OnPathDelegate callback) {
 		Path p = new Path();
-		p.vectorPath.Add(start);
-		// Like the NavMeshAgent stand-in, the walker keeps its own height all the way.
-		p.vectorPath.Add(new Vector3(end.x, start.y, end.z));
+		List<Vector3> corners = AstarPath.active != null ? AstarPath.active.FindPath(start, end) : new List<Vector3> { start, new Vector3(end.x, start.y, end.z) };
+		if (corners == null) {
+			p.error = true;
+			p.errorLog = "No walkable cell on the grid";
+		}
+		else {
+			p.vectorPath = corners;
+		}
 		if (callback != null) {
 			callback(p);
 		}

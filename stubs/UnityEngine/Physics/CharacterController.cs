@@ -1,6 +1,6 @@
 // Stand-in for Unity's UnityEngine.CharacterController: an upright capsule that Move displaces without
-// pushing anything, standing on the first solid surface under it (where there is none, it falls); it
-// counts as a moving body for trigger messages.
+// pushing anything, standing on the first solid surface under it (where there is none, it falls) and
+// sliding along the solids higher than its step; it counts as a moving body for trigger messages.
 namespace UnityEngine {
     public class CharacterController : Collider {
         public Vector3 center;
@@ -19,9 +19,44 @@ namespace UnityEngine {
                 motion.y = Mathf.Min(0f, Mathf.Max(motion.y, bottom - hit.distance));
             }
             transform.position += motion;
+            StayOutOfSolids(motion);
             float dt = Time.deltaTime;
             lastVelocity = dt > 0f ? motion / dt : Vector3.zero;
             return grounded ? CollisionFlags.Below : CollisionFlags.None;
+        }
+
+        /// Unity's default stepOffset.
+        const float StepOffset = 0.3f;
+
+        /// Pushes the controller back out of the solid colliders it moved into, along the ground, so it
+        /// slides along them; those lower than its step height above its feet are stepped onto, other
+        /// character controllers do not block it, and the layer collision matrix is kept.
+        void StayOutOfSolids(Vector3 motion) {
+            float r = WorldRadius;
+            var solids = new System.Collections.Generic.List<Collider>();
+            foreach (Collider c in Physics.LiveColliders()) {
+                if (c.isTrigger || c is CharacterController || Physics.IgnoresLayers(gameObject.layer, c.gameObject.layer)) continue;
+                if ((c.WorldCenter - WorldCenter).magnitude < c.BoundingRadius + BoundingRadius + motion.magnitude) solids.Add(c);
+            }
+            for (int pass = 0; pass < 3 && solids.Count > 0; pass++) {
+                bool moved = false;
+                float feet = WorldCenter.y - HalfSegment - r, head = WorldCenter.y + HalfSegment + r;
+                foreach (Collider c in solids) {
+                    Vector3 p = WorldCenter;
+                    p.y = Mathf.Clamp(c.WorldCenter.y, feet + StepOffset + 0.01f, head - 0.01f);
+                    Vector3 q = c.ClosestPointTo(p);
+                    if (q.y <= feet + StepOffset || q.y >= head) continue;
+                    Vector3 away = p - q;
+                    away.y = 0f;
+                    float gap = away.magnitude;
+                    if (gap >= r) continue;
+                    // Inside the shape: back out the way it came.
+                    Vector3 push = gap > 1e-5f ? away / gap * (r - gap) : new Vector3(-motion.x, 0f, -motion.z);
+                    transform.position += push;
+                    moved = true;
+                }
+                if (!moved) break;
+            }
         }
 
         internal override Vector3 WorldCenter {

@@ -54,6 +54,10 @@ namespace UnityEngine {
             return WorldCenter;
         }
 
+        public Vector3 ClosestPoint(Vector3 position) {
+            return ClosestPointTo(position);
+        }
+
         /// Distance along the ray to where it enters the shape, or -1 when it misses or starts inside.
         internal virtual float RayEnter(Ray ray, out Vector3 normal) {
             normal = Vector3.zero;

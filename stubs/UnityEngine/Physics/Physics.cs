@@ -36,7 +36,11 @@ namespace UnityEngine {
             ignoredLayers[layer2, layer1] = ignore;
         }
 
-        static List<Collider> LiveColliders() {
+        internal static bool IgnoresLayers(int layer1, int layer2) {
+            return ignoredLayers[layer1, layer2];
+        }
+
+        internal static List<Collider> LiveColliders() {
             var list = new List<Collider>();
             foreach (Object o in PlayerLoop.FindActive(typeof(Collider))) {
                 var c = (Collider)o;
