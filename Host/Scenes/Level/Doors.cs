@@ -165,12 +165,14 @@ namespace Host {
         /// The room behind the stepper's door, the floor's south-east corner: a wall from the door's
         /// east end to the floor's edge, and one from its west end south to the floor's edge.
         static void Room(Level level) {
-            GameObject east = Make.Object("RoomWallEast", level.root, new Vector3(14.25f, 1f, -8f));
-            east.layer = Ninjas.WallLayer;
-            east.AddComponent<BoxCollider>().size = new Vector3(1.5f, 2f, 0.4f);
-            GameObject west = Make.Object("RoomWallWest", level.root, new Vector3(10.3f, 1f, -13f));
-            west.layer = Ninjas.WallLayer;
-            west.AddComponent<BoxCollider>().size = new Vector3(0.4f, 2f, 10f);
+            Wall(level, "RoomWallEast", new Vector3(14.25f, 1f, -8f), new Vector3(1.5f, 2f, 0.4f));
+            Wall(level, "RoomWallWest", new Vector3(10.3f, 1f, -13f), new Vector3(0.4f, 2f, 10f));
+        }
+
+        static void Wall(Level level, string name, Vector3 position, Vector3 size) {
+            GameObject go = Make.Object(name, level.root, position);
+            go.layer = Ninjas.WallLayer;
+            go.AddComponent<BoxCollider>().size = size;
         }
 
         static Transform Corner(GameObject stepper, float x, float z) {

@@ -62,14 +62,10 @@ public class AstarPath : MonoBehaviour {
 		Scan();
 	}
 
-	void OnDestroy() {
-		if (active == this) active = null;
-	}
-
 	/// <summary>
 	/// Scans every cell of the grid.
 	/// </summary>
-	public void Scan() {
+	private void Scan() {
 		walkable = new bool[width * depth];
 		UpdateCells(0, 0, width - 1, depth - 1);
 	}
@@ -172,7 +168,7 @@ public class AstarPath : MonoBehaviour {
 	/// kept where the line between them would cross a blocked cell. When the end cannot be reached
 	/// the path ends at the reachable cell nearest it. Null when the grid has no walkable cell.
 	/// </summary>
-	public List<Vector3> FindPath(Vector3 start, Vector3 end) {
+	internal List<Vector3> FindPath(Vector3 start, Vector3 end) {
 		if (walkable == null) Scan();
 		end.y = start.y;
 		if (IsClear(start, end)) return new List<Vector3> { start, end };
