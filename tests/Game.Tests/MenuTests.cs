@@ -55,6 +55,19 @@ namespace Game.Tests {
             Assert.Equal("en", Data.currentLanguage);
         }
 
+        /// Okay with no language picked chooses none: the texts a level then shows are English, yet
+        /// the choice stays empty, so the next start asks again.
+        [Fact]
+        public void OkayWithNoLanguagePickedLeavesTheChoiceEmptyThroughALevel() {
+            Start();
+            PlayerLoop.Seconds(3.1f);
+            Click("Language/Okay");
+            StartLevel(1);
+            PlayerLoop.Seconds(2f);
+            Assert.Equal("en", SmartLocalization.LanguageManager.Instance.LoadedLanguage);
+            Assert.True(string.IsNullOrEmpty(Data.currentLanguage));
+        }
+
         [Fact]
         public void J02_PanelsSlideAndTheSettingsPanelOpensFilledFromTheSave() {
             Start();

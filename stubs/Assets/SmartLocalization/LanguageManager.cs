@@ -1,6 +1,7 @@
 // Replacement for Smart Localization's LanguageManager: the singleton that loads one language and
 // gives its texts by key. The texts come from the plain language files that ship with the game
-// (see SmartLocalization.Editor.LanguageFiles); English ("en") is loaded until another is chosen.
+// (see SmartLocalization.Editor.LanguageFiles); English ("en") is loaded when the manager is made,
+// without raising OnChangeLanguage, and stays until another is chosen.
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
@@ -26,7 +27,7 @@ namespace SmartLocalization {
 		public event ChangeLanguageEventHandler OnChangeLanguage;
 
 		/// <summary>
-		/// The code of the language loaded now, null before the first.
+		/// The code of the language loaded now.
 		/// </summary>
 		public string LoadedLanguage {
 			get { return loadedLanguage; }
@@ -65,6 +66,8 @@ namespace SmartLocalization {
 			if (dontDestroyOnLoad) {
 				DontDestroyOnLoad(gameObject);
 			}
+			textValues = ReadLanguageFile(LanguageFiles.PathOf(DefaultLanguage));
+			loadedLanguage = DefaultLanguage;
 		}
 
 		/// <summary>
@@ -88,11 +91,8 @@ namespace SmartLocalization {
 		/// The text for key in the current language, or null (with an error) for an unknown key.
 		/// </summary>
 		public string GetTextValue (string key) {
-			if (textValues == null) {
-				ChangeLanguage(DefaultLanguage);
-			}
 			string value;
-			if (textValues != null && textValues.TryGetValue(key, out value)) {
+			if (textValues.TryGetValue(key, out value)) {
 				return value;
 			}
 			Debug.LogError("LanguageManager: invalid key " + key + " for language " + loadedLanguage);
