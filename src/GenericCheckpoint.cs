@@ -15,10 +15,14 @@ public class GenericCheckpoint : Checkpoint, ICameraAngle {
 
 	/// <summary>
 	/// UpdateCurrentCheckpoint shows the glyphs of the ninjas now here and hides the ones that left.
+	/// A ninja still held at an individual checkpoint that is not activated yet keeps that one.
 	/// </summary>
 	protected override void Activate() {
 		IsActivated = true;
 		Show();
 		Singleton<CheckpointManager>.Instance.UpdateCurrentCheckpoint(Singleton<DragManager>.Instance.ActiveNinjas, this);
+		IndividualCheckpoint individualCheckpoint = FindObjectOfType<IndividualCheckpoint>();
+		if (individualCheckpoint != null && !individualCheckpoint.IsActivated)
+			Singleton<CheckpointManager>.Instance.UpdateCurrentCheckpoint(individualCheckpoint.ninjaID, individualCheckpoint);
 	}
 }

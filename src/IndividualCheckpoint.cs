@@ -49,6 +49,10 @@ public class IndividualCheckpoint : BaseCheckpoint {
 		enabled = false;
 	}
 
+	/// <summary>
+	/// Getting the ninja out maps it to the checkpoint with nextCheckpointID, as CheckpointManager.Reset
+	/// does for an activated individual checkpoint.
+	/// </summary>
 	void OnTriggerEnter(Collider other) {
 		IIdentificable iIdentificable = other.GetComponent<IIdentificable>();
 		if (iIdentificable == null || !Singleton<MinionManager>.Instance.AmICurrent(iIdentificable.ID))
@@ -60,6 +64,7 @@ public class IndividualCheckpoint : BaseCheckpoint {
 			IsActivated = true;
 			Show();
 			iIndividualSpawnable.GetOut();
+			Singleton<CheckpointManager>.Instance.AssignNinjaToCheckpoint(ninjaID, nextCheckpointID);
 		}
 	}
 

@@ -248,6 +248,24 @@ namespace Game.Tests {
             Assert.Equal(Position("IndividualCheckpoint/TurcusSpawn"), Position("Ninja1"));
         }
 
+        /// Once the leader got turquoise out of its fall-in, a death respawns it with the others at
+        /// checkpoint 0 instead of holding it there again.
+        [Fact]
+        public void ANinjaOnceOutOfItsOwnCheckpointRespawnsAtTheNextOne() {
+            StartLevel(2);
+            var fall = Commands.Find("Ninja1").GetComponent<FallSpawnNinja>();
+            Commands.Find("Ninja0").transform.position = Host.Checkpoints.IndividualPosition + new Vector3(0f, 0f, 3f);
+            Walk(0f, -100f, 0.5f);
+            for (int i = 0; i < 180 && fall.enabled; i++) PlayerLoop.Frame();
+            Assert.False(fall.enabled);
+
+            Commands.Find("Ninja0").transform.position = Host.Checkpoints.KillZone;
+            for (int i = 0; i < 60 && Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
+            Assert.False(fall.enabled);
+            Assert.InRange(Vector3.Distance(Position("Checkpoint0/HandleNinja1"), Position("Ninja1")), 0f, 0.1f);
+        }
+
         /// The respawn the checkpoints offer: each ninja is put back at the checkpoint it is mapped
         /// to, and the wheel splits the ninjas that respawn apart (two at checkpoint 1, one at 0).
         [Fact]
