@@ -206,6 +206,23 @@ namespace Game.Tests {
             Assert.True(InRoom(Ninja(0).position));
         }
 
+        /// Pink, left south of the closed lever door and brought back onto the wheel, walks round the
+        /// door's end to yellow north of it instead of sticking where it touches the door.
+        [Fact]
+        public void AFollowerRejoiningRoundAClosedDoorReachesTheLeader() {
+            StartLevel(2);
+            Commands.Drag(Find("Area1"), new Vector2(1250f, 650f), 0f);
+            Ninja(0).position = Doors.LeverDoorPosition + new Vector3(0f, 0f, -3f);
+            PlayerLoop.Frames(5);
+            Commands.Drag(Find("Area0"), new Vector2(1250f, 650f), 0f);
+            Ninja(2).position = Doors.LeverDoorPosition + new Vector3(0f, 0f, 3f);
+            PlayerLoop.Seconds(1f);
+
+            Commands.Drag(Find("Head0"), new Vector2(1560f, 330f), 0f);
+            PlayerLoop.Seconds(6f);
+            Assert.InRange(Vector3.Distance(Ninja(0).position, Ninja(2).position), 0f, 2f);
+        }
+
         static bool InRoom(Vector3 position) {
             return position.x > 10.5f && position.z < Doors.StepperDoorPosition.z;
         }

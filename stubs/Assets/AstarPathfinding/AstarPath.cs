@@ -142,24 +142,30 @@ public class AstarPath : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// The walkable cell nearest a point, searched outward ring by ring; false when the grid has
-	/// none.
+	/// The walkable cell whose middle lies nearest a point: rings of cells are searched outward until
+	/// one holds a walkable cell, and the next ring too, whose cells may lie nearer. False when the
+	/// grid has none.
 	/// </summary>
 	private bool NearestWalkable(Vector3 position, out int cx, out int cz) {
 		Cell(position, out cx, out cz);
 		int x0 = cx, z0 = cz;
-		for (int ring = 0; ring < Mathf.Max(width, depth); ring++) {
+		float nearest = float.MaxValue;
+		for (int ring = 0, last = Mathf.Max(width, depth); ring <= last; ring++) {
 			for (int z = z0 - ring; z <= z0 + ring; z++) {
 				for (int x = x0 - ring; x <= x0 + ring; x++) {
-					if (Mathf.Max(Mathf.Abs(x - x0), Mathf.Abs(z - z0)) == ring && IsWalkable(x, z)) {
+					if (Mathf.Max(Mathf.Abs(x - x0), Mathf.Abs(z - z0)) != ring || !IsWalkable(x, z)) continue;
+					Vector3 p = Position(x, z);
+					float distance = new Vector2(p.x - position.x, p.z - position.z).sqrMagnitude;
+					if (distance < nearest) {
+						nearest = distance;
 						cx = x;
 						cz = z;
-						return true;
+						last = Mathf.Min(last, ring + 1);
 					}
 				}
 			}
 		}
-		return false;
+		return nearest < float.MaxValue;
 	}
 
 	/// <summary>
