@@ -1,5 +1,5 @@
 // The Host's commands: the player's input (frames, seconds, click, drag, hold, down, move, up, key),
-// the editor's context menu (menu) and a look at the screen (show). Taps and drags go to a
+// the editor's context menu (menu) and inspector tick (enable) and a look at the screen (show). Taps and drags go to a
 // GameObject's handlers as Unity's input module sends them.
 using System;
 using System.Collections;
@@ -40,6 +40,7 @@ namespace Host {
                     case "move": Move(Find(Rest(parts, 1, 2)), new Vector2(Number(parts[parts.Length - 2]), Number(parts[parts.Length - 1]))); break;
                     case "up": Up(Find(Rest(parts, 1))); break;
                     case "menu": Menu(Find(parts[1]), parts[2], Rest(parts, 3)); break;
+                    case "enable": Enable(Find(parts[1]), parts[2]); break;
                     case "key": Key(parts[1]); break;
                     case "show": Show(Find(Rest(parts, 1))); break;
                     default: output.WriteLine("unknown command: " + parts[0]); break;
@@ -260,7 +261,7 @@ namespace Host {
         }
         #endregion
 
-        #region Context menu
+        #region Context menu and inspector
         /// Runs the item with that label of the object's component of that type, as the editor's
         /// context menu does.
         public static void Menu(GameObject go, string component, string label) {
@@ -277,6 +278,17 @@ namespace Host {
                 }
             }
             throw new ArgumentException("no context menu item " + label + " on " + component + " of " + go.name);
+        }
+
+        /// Ticks the object's component of that type on, as a developer does in the inspector.
+        public static void Enable(GameObject go, string component) {
+            foreach (Behaviour b in go.GetComponents<Behaviour>()) {
+                if (b.GetType().Name != component) continue;
+                b.enabled = true;
+                PlayerLoop.Frame();
+                return;
+            }
+            throw new ArgumentException("no component " + component + " on " + go.name);
         }
         #endregion
 

@@ -10,6 +10,11 @@ namespace Game.Tests {
     /// The debug hotkeys, logs and FPS counters (J37), the level-editor scene (J38), the navigation
     /// glue (J39) and the shared infrastructure the debug tools rest on (J40), in the Host's scenes.
     public class DebugEditorTests : GameTest {
+        /// The developer ticks the DebugManager on in the inspector; the game leaves it off.
+        static void EnableDebugManager() {
+            Commands.Enable(Commands.Find("DebugManager"), "DebugManager");
+        }
+
         /// A hotkey as DebugManager wants it: the first key held down, then the second pressed.
         static void Hotkey(KeyCode hold, KeyCode press) {
             Input.PressKey(hold);
@@ -33,6 +38,11 @@ namespace Game.Tests {
         public void HotkeysOpenDoorsMakeNinjasImmortalSwitchEnemiesAndLogWithTimeAndId() {
             StartLevel(2);
             Assert.True(Singleton<DoorManager>.Instance.AreAllDoorsClosed());
+            int enemies = EnabledEnemies();
+            Hotkey(KeyCode.E, KeyCode.Alpha0);
+            Assert.Equal(enemies, EnabledEnemies());
+
+            EnableDebugManager();
 
             Hotkey(KeyCode.D, KeyCode.O);
             Assert.False(Singleton<DoorManager>.Instance.AreAllDoorsClosed());
@@ -43,7 +53,6 @@ namespace Game.Tests {
                 Assert.True(ninja.GetComponent<DeathMinion>().immortal);
             }
 
-            int enemies = EnabledEnemies();
             Assert.True(enemies > 0);
             Hotkey(KeyCode.E, KeyCode.Alpha0);
             Assert.Equal(0, EnabledEnemies());
@@ -92,6 +101,7 @@ namespace Game.Tests {
         [Fact]
         public void EditorSceneShowsTheHelperObjectsAndPlayHidesThem() {
             StartLevel(1);
+            EnableDebugManager();
             Hotkey(KeyCode.L, KeyCode.P);
             Assert.Equal(EditorScene.Name, SceneManager.GetActiveScene().name);
             Assert.True(uteGLOBAL3dMapEditor.isEditorRunning);
@@ -121,6 +131,7 @@ namespace Game.Tests {
         [Fact]
         public void DebugOverlayTogglesTheDebugCanvasesFoundThroughTheirSingletons() {
             StartLevel(1);
+            EnableDebugManager();
             Hotkey(KeyCode.C, KeyCode.D);
             Assert.False(Singleton<CanvasFPS>.Instance.GetComponent<Canvas>().enabled);
             Assert.False(Singleton<InGameDebugControl>.Instance.GetComponent<Canvas>().enabled);

@@ -1,5 +1,6 @@
 // The developer's tools in a level: the DebugManager (hold one key and press another, see
-// DebugManager.Update; useDebug on, so its "<time> [<id>] <text>" log lines print), the FPS canvas with
+// DebugManager.Update; off as its Awake leaves it until a developer ticks it on, the Host's `enable`
+// command; useDebug on, so its "<time> [<id>] <text>" log lines print), the FPS canvas with
 // its Update and FixedUpdate counters, the debug overlay that shows and hides them with the in-game
 // debug controls (a button that opens the level editor), the screenshot mode (off; it hides the HUDs
 // and the debug canvases, and its logo stays in the shot), the level editor's helper objects, which
@@ -12,7 +13,6 @@ namespace Host {
         public static void Build(Level level) {
             var debugManager = Make.Add<DebugManager>("DebugManager");
             debugManager.useDebug = true;
-            debugManager.gameObject.AddComponent<SwitchOn>().debugManager = debugManager;
 
             Canvas fps = Make.Canvas("CanvasFPS");
             fps.gameObject.AddComponent<CanvasFPS>();
@@ -34,16 +34,6 @@ namespace Host {
 
             Make.Object("RVOSimulator", null, Vector3.zero, typeof(RVOSimulator));
             Make.Object("RVOObstacle", level.root, Vector3.zero, typeof(SimpleRVOObstacle));
-        }
-
-        /// Stands in for the developer ticking the DebugManager on in the inspector once the level
-        /// plays: its Awake switches it off, and nothing in the game turns it back on.
-        sealed class SwitchOn : MonoBehaviour {
-            public DebugManager debugManager;
-
-            void Start() {
-                debugManager.enabled = true;
-            }
         }
     }
 }
