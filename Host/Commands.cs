@@ -1,6 +1,6 @@
 // The Host's commands: the player's input (frames, seconds, click, drag, hold, down, move, up, key),
-// the editor's context menu (menu) and inspector tick (enable) and a look at the screen (show). Taps and drags go to a
-// GameObject's handlers as Unity's input module sends them.
+// the editor's context menu (menu) and inspector tick (enable) and a look at the screen (show). Taps
+// and drags go to a GameObject's handlers as Unity's input module sends them.
 using System;
 using System.Collections;
 using System.Collections.Generic;
