@@ -34,8 +34,9 @@ public class CollisionAnalyzerNinja : MonoBehaviour
 
 	void OnDrawGizmosSelected()
 	{
-		// Hit data is only filled once CheckCollisions has run, which happens only while enabled.
-		if (!enabled)
+		// Hit data is only filled once CheckCollisions has run, which happens only while enabled,
+		// and its arrays only exist once Awake has run.
+		if (!enabled || leftSideHits == null)
 			return;
 
 		for (int i = 0; i < leftSideTransform.Length; i++)

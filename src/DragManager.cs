@@ -40,13 +40,19 @@ public class DragManager : Singleton<DragManager>, IHideable {
     }
 
     private IEnumerator AllowActionButtonAfterSeconds() {
+        canActionButton = false;
         yield return Yielders.GetRealTime(disableActionButtonTime);
         canActionButton = true;
     }
 
     private void AllowDoubleClick(int doubleClickId) {
         this.doubleClickId = doubleClickId;
-        StartCoroutine(AllowDoubleClickRoutine());
+        // A window still open from an earlier tap would close this one early.
+        if (doubleClickRoutine != null) {
+            StopCoroutine(doubleClickRoutine);
+        }
+        doubleClickRoutine = AllowDoubleClickRoutine();
+        StartCoroutine(doubleClickRoutine);
     }
 
     private void FindAndInitializeHeads() {
@@ -359,7 +365,7 @@ public class DragManager : Singleton<DragManager>, IHideable {
     /// container.
     /// </summary>
     private void DoubleClick() {
-        StopCoroutine(AllowDoubleClickRoutine());
+        StopCoroutine(doubleClickRoutine);
         canDoubleClick = false;
         doubleClickId = -1;
 
@@ -516,6 +522,7 @@ public class DragManager : Singleton<DragManager>, IHideable {
 
     private int doubleClickId;
     private bool canDoubleClick;
+    private IEnumerator doubleClickRoutine;
     private bool canActionButton;
     private bool isVisible;
     private List<DragHeadEnableAreaUI> enableAreas = new List<DragHeadEnableAreaUI>(3);
@@ -652,6 +659,7 @@ public class DragManager : Singleton<DragManager>, IHideable {
     public void SeparateContainersExternal() {
         SeparateContainers();
         ReOrderWheel();
+        isRearranging = false;
     }
 
     public void UseContainer(int containerID) {

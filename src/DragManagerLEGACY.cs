@@ -20,6 +20,7 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 	public float disableActionButtonTime;
 	public int currentId;
 	private bool canDoubleClick;
+	private IEnumerator allowDoubleClick;
 	private bool canActionButton;
 	public List<GameObject> allHeads;
 
@@ -178,19 +179,17 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 	
 	void ExitWheel(int id)
 	{
-		// remove from wheelIDs
-		wheelIDs.SafeRemove(id);
-		
-		// Fills container 0 first, then 1; with both occupied the head has already left wheelIDs
-		// but lands in no container.
+		// Fills container 0 first, then 1; with both occupied the head stays on the wheel.
 		if (containerIDs0.IsEmpty()) 
 		{
+			wheelIDs.SafeRemove(id);
 			containerIDs0.SafeAdd(id);
 			Vector2 position = Singleton<ContainerManager>.Instance.GetPosition(0, 0);
 			GetHeadWithID(id).GetComponent<IContainerUI>().AttachToContainer(position);
 		}
 		else if (containerIDs1.IsEmpty()) 
 		{
+			wheelIDs.SafeRemove(id);
 			containerIDs1.SafeAdd(id);
 			Vector2 position = Singleton<ContainerManager>.Instance.GetPosition(1, 0);
 			GetHeadWithID(id).GetComponent<IContainerUI>().AttachToContainer(position);
@@ -373,9 +372,7 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 	
 	void DoubleClick () 
 	{
-		// StopCoroutine with a new enumerator does not stop the running one; clearing
-		// canDoubleClick on the next line is what ends the double-click window.
-		StopCoroutine(AllowDoubleClick());
+		StopCoroutine(allowDoubleClick);
 		canDoubleClick = false;
 		int headID = currentHead.GetComponent<IIdentificableUI>().ID;
 		// Cleared before the group exit so IsDragging is false while the wheel is rebuilt.
@@ -425,27 +422,27 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 		if (IsOperating) return;
 		if (Singleton<InputEventManager>.Instance.isClickingActionButton) return;
 
-		// Looks up the head before the null check below, so an empty slot throws here.
-		Singleton<UIAudioManager>.Instance.PlayHeadButton(GetHeadWithPosition(position).GetComponent<IIdentificableUI>().ID);
-
 		Debug.Log("OnBeginDrag");
-		// Action button stays blocked from here until disableActionButtonTime after the drag ends
-		// or a release.
-		canActionButton = false;
 
 
 		currentHead = GetHeadWithPosition(position);
 		if (currentHead)
 		{
+			Singleton<UIAudioManager>.Instance.PlayHeadButton(currentHead.GetComponent<IIdentificableUI>().ID);
+			// Action button stays blocked from here until disableActionButtonTime after the drag
+			// ends, a release or a double-click.
+			canActionButton = false;
 			// A second press inside doubleClickTime counts as a double-click and skips the drag.
 			if (!canDoubleClick) 
 			{
-				StartCoroutine(AllowDoubleClick());
+				allowDoubleClick = AllowDoubleClick();
+				StartCoroutine(allowDoubleClick);
 				currentHead.GetComponent<IDragableUI>().Initialize(eventData);
 				currentHead.GetComponent<IDragableUI>().StartDrag();
 			}
 			else 
 			{	// rearrange wheel flag
+				StartCoroutine(AllowActionButtonAfterSeconds());
 				DoubleClick();
 				return;
 			}

@@ -121,8 +121,10 @@ public class InvisibleNoiseEffect : MonoBehaviour, INoiseEffect {
 
 		NavMeshHit navMeshHit;
 		// Snaps the noise to the nearest walkable navmesh point within 20 units so guards get a
-		// position they can reach.
-		NavMesh.SamplePosition(tf.position, out navMeshHit, 20f, 1 << NavMeshHash.Walkable);
+		// position they can reach; with none in reach no guard is sent.
+		if (!NavMesh.SamplePosition(tf.position, out navMeshHit, 20f, 1 << NavMeshHash.Walkable)) {
+			return;
+		}
 		// Only the first guard reached gets true for this flag; later ones get false.
 		notice.AddPosition(owner, navMeshHit.position, activatedGuards == 0, null, null, true, false);
 

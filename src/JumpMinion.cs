@@ -40,6 +40,7 @@ public class JumpMinion : BaseBehaviour, IJumpable
 		if(iGravity.GravityModifier >= gravityModifierUp)
 		{
 			iGravity.GravityModifier = 1;
+			isJumping = false;
 			enabled = false;
 		}
 	}
@@ -51,6 +52,7 @@ public class JumpMinion : BaseBehaviour, IJumpable
 	
 	public void Jump()
 	{
+		isJumping = true;
 		enabled = true;
 	}
 	

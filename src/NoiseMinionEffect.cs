@@ -113,8 +113,10 @@ public class NoiseMinionEffect : ObjectPoolItem, IPrewarmable, INoiseEffect
             return;
 
         NavMeshHit hit;
-        // The walk target is searched only on the Walkable area.
-        NavMesh.SamplePosition(tf.position, out hit, 20.0f, 1 << NavMeshHash.Walkable);
+        // The walk target is searched only on the Walkable area; with none in reach no guard is
+        // sent.
+        if (!NavMesh.SamplePosition(tf.position, out hit, 20.0f, 1 << NavMeshHash.Walkable))
+            return;
 
         // activatedGuards == 0 is true only for the first guard this ring reaches.
         other_trigger.AddPosition(owner, hit.position, activatedGuards == 0, null, null, true);

@@ -56,9 +56,9 @@ public class PositionFloatingJoystick : MonoBehaviour, IPointerDownHandler, IPoi
 
     public void OnPointerUp(PointerEventData eventData)
     {
-        // Releases of pointers that never started the joystick, such as ones pressed while not
-        // playing, are ignored.
-        if (this.eventData == null)
+        // Only the release of the pointer that started the joystick stops it; other fingers'
+        // releases, and ones pressed while not playing, are ignored.
+        if (this.eventData != eventData)
         {
             return;
         }

@@ -104,9 +104,10 @@ public class VatNinja : MonoBehaviour, IIndividualSpawnable, IEnablable {
 
 	private void OnDisable()
 	{
-	    // Runs only after a checkpoint was found, so a cancelled spawn never unfreezes or hands
-	    // control back. This also undoes the FreezeAll in GetOut().
-	    if (individualCheckpoint != null)
+	    // Runs once a checkpoint was found or GetOut() froze everything, so only a spawn cancelled
+	    // before GetOut() never unfreezes or hands control back. This also undoes the FreezeAll in
+	    // GetOut().
+	    if (individualCheckpoint != null || state > 0)
 	    {
             if (DragManager.Exists)
             {
@@ -131,8 +132,7 @@ public class VatNinja : MonoBehaviour, IIndividualSpawnable, IEnablable {
 	#region IIndividualSpawnable implementation
 	
 	/// <summary>
-	/// Freezes everything until the climb-out finishes. Unfreezing depends on OnDisable finding the
-	/// checkpoint.
+	/// Freezes everything until the climb-out finishes or is cancelled; OnDisable unfreezes.
 	/// </summary>
 	public void GetOut()
     {

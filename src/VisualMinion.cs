@@ -421,16 +421,15 @@ public class VisualMinion : BaseBehaviour, IPausable, IVisual, IDebugable
 
     public void Show()
     {
-        // StopCoroutine is given a new iterator here, so it does not stop the coroutine that is
-        // already running.
-        StopCoroutine(DeMaterialize());
+        // Stops an earlier Hide, so it can no longer turn the renderers off after this.
+        StopAllCoroutines();
         StartCoroutine(Materialize());
     }
 
     public void Hide()
     {
+        StopAllCoroutines();
         StartCoroutine(DeMaterialize());
-        StopCoroutine(Materialize());
     }
 	#endregion
 	#region IPausable implementation

@@ -188,6 +188,27 @@ namespace Game.Tests {
             Assert.Equal("30", Commands.Find("CanvasFPS/FPSUpdate").GetComponent<Text>().text);
         }
 
+        /// A second finger's tap while the first holds the floating joystick leaves it held: the
+        /// leader walks on and the stick stays shown until the first finger lifts.
+        [Fact]
+        public void ASecondFingersTapLeavesTheFloatingJoystickHeld() {
+            StartLevel(1);
+            Commands.Click(Commands.Find("HUD/SettingsButton"));
+            PlayerLoop.Seconds(0.5f);
+            Commands.Click(Commands.Find("HUD/Settings/VisibleJoystick"));
+            Commands.Click(Commands.Find("HUD/Settings/Close"));
+            GameObject floating = Commands.Find("HUD/MinionControl/FloatingArea");
+            Vector3 start = Commands.Find("Ninja0").transform.position;
+            Commands.Down(floating);
+            Commands.Move(floating, new Vector2(1440f, 740f));
+            Commands.Click(floating);
+            PlayerLoop.Seconds(1f);
+            Assert.Equal(1f, floating.GetComponent<CanvasGroup>().alpha);
+            Assert.True(Commands.Find("Ninja0").transform.position.z > start.z + 3f);
+            Commands.Up(floating);
+            Assert.Equal(0.3f, floating.GetComponent<CanvasGroup>().alpha, 3);
+        }
+
         /// The player picks Spanish in the first start's prompt: the story's subtitles are Spanish.
         [Fact]
         public void J07_TheChosenLanguageIsTheOneTheGameShows() {

@@ -184,6 +184,21 @@ namespace Game.Tests {
             Assert.True(Wheel.HasContainerNinja(0, 2));
         }
 
+        /// Splitting a full container, as the monument does, leaves one head in each container and
+        /// the wheel free for the next drag.
+        [Fact]
+        public void SplittingAFullContainerLeavesTheWheelFreeToDrag() {
+            StartLevel(1);
+            Commands.Click(Commands.Find("Area0"));
+            Commands.Click(Commands.Find("Area0"));
+            Assert.Equal(2, Wheel.FirstContainerNinjasCount);
+
+            Wheel.SeparateContainersExternal();
+            Assert.Equal(1, Wheel.FirstContainerNinjasCount);
+            Assert.Equal(1, Wheel.SecondContainerNinjasCount);
+            Assert.False(Wheel.IsOperating);
+        }
+
         /// The current ninja walking into a ninja left behind picks up that ninja's whole container.
         [Fact]
         public void WalkingIntoANinjaLeftBehindPicksItsGroupUp() {
