@@ -14,12 +14,17 @@ public class SfxCollection {
     private int newId = -1;
 
     public void Play() {
-        // Random mode picks a different index from the last one and needs at least two sounds.
+        // Random mode picks a different index from the last one and needs at least two sounds. It
+        // prefers a source that is not playing; when every other one plays, any other is taken.
         if (randomizeOrder && sounds.Length > 1) {
             newId = id;
+            bool isAnyOtherFree = false;
+            for (int i = 0; i < sounds.Length; i++) {
+                isAnyOtherFree |= i != id && !sounds[i].isPlaying;
+            }
             while (true) {
                 newId = UnityEngine.Random.Range(0, sounds.Length);
-                if (newId != id && !sounds[newId].isPlaying) {
+                if (newId != id && (!isAnyOtherFree || !sounds[newId].isPlaying)) {
                     break;
                 }
             }
