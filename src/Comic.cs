@@ -22,10 +22,12 @@ public class Comic : Singleton<Comic>, IResetable
 
 	/// <summary>
 	/// Animation and music start on separate delays; Update waits for both to have started before
-	/// checking whether they finished.
+	/// checking whether they finished. Each enable starts them anew.
 	/// </summary>
 	void OnEnable()
 	{
+		hasAnimationStarted = false;
+		hasMusicStarted = false;
 		cam.enabled= true;
 		StartCoroutine(PlayAnimationAfterSeconds(legacyAnimation,animationDelay));
 		StartCoroutine(PlayMusicAfterSeconds(music,musicDelay));        

@@ -24,10 +24,13 @@ public class Commercial : Singleton<Commercial> , IResetable
     }
 
     /// <summary>
-    /// Jingle and speech share hasMusicStarted, so whichever starts first sets it.
+    /// Jingle and speech share hasMusicStarted, so whichever starts first sets it. Each enable
+    /// starts them anew.
     /// </summary>
     void OnEnable()
     {
+        hasAnimationStarted = false;
+        hasMusicStarted = false;
         StartCoroutine(PlayAnimationAfterSeconds(legacyAnimation,animationDelay));
         StartCoroutine(PlayMusicAfterSeconds(jingle,jingleDelay,false));
         StartCoroutine(PlayMusicAfterSeconds(speech,speechDelay,true));

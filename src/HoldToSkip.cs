@@ -49,7 +49,7 @@ public class HoldToSkip : Singleton<HoldToSkip>, IPointerDownHandler, IPointerUp
         canvasGroup.alpha = Mathf.MoveTowards(canvasGroup.alpha, targetAlpha, fadeSpeed * Time.deltaTime);
 
         if(!count)return;
-        cnt += Time.deltaTime * 1 / time;
+        cnt += Time.deltaTime;
 
         radial.fillAmount = cnt / time;
 

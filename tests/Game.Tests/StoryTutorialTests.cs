@@ -43,8 +43,8 @@ namespace Game.Tests {
         }
 
         /// J20: the story plays the comic, then the commercial with its subtitles in turn; a hold on
-        /// skip shorter than its fill does nothing, a full one skips the story behind the loading
-        /// block, which lifts as the level begins.
+        /// skip shorter than its fill (two seconds) does nothing, a full one skips the story behind
+        /// the loading block, which lifts as the level begins.
         [Fact]
         public void J20_TheStoryStepsThroughItsSequenceAndAFullHoldSkipsIt() {
             SceneManager.LoadScene(LevelScene.Name(3));
@@ -65,7 +65,7 @@ namespace Game.Tests {
             // A full hold, during the story's own animation, covers the view and stops the story;
             // then the block lifts and the level begins.
             Assert.True(story.IsPlayingAnimation);
-            Commands.Hold(Commands.Find("Story/Skip"), 4.2f);
+            Commands.Hold(Commands.Find("Story/Skip"), 2.2f);
             bool covered = false;
             for (int i = 0; i < 120 && story.enabled; i++) {
                 covered |= Singleton<LoadingScreen>.Instance.IsCompletelyBlocking;
@@ -79,6 +79,23 @@ namespace Game.Tests {
             for (int i = 0; i < 600 && !Singleton<GameplayManager>.Instance.IsPlaying; i++) PlayerLoop.Frame();
             Assert.True(Singleton<GameplayManager>.Instance.IsPlaying);
             Assert.False(Singleton<LoadingScreen>.Instance.IsBlocking);
+        }
+
+        /// J20: the comic and the commercial, ticked on again once the story is over, play their
+        /// animation again and switch off only once it and their sound have finished.
+        [Fact]
+        public void J20_TheComicAndTheCommercialEnabledAgainPlayAgain() {
+            StartLevel(3);
+            var comic = Object.FindObjectOfType<Comic>();
+            var commercial = Object.FindObjectOfType<Commercial>();
+            Commands.Enable(comic.gameObject, "Comic");
+            Commands.Enable(commercial.gameObject, "Commercial");
+            PlayerLoop.Seconds(1f);
+            Assert.True(comic.enabled && comic.legacyAnimation.isPlaying);
+            Assert.True(commercial.enabled && commercial.legacyAnimation.isPlaying);
+            PlayerLoop.Seconds(3.5f);
+            Assert.False(comic.enabled);
+            Assert.False(commercial.enabled);
         }
 
         /// J21: once the leader has walked past the first checkpoint with no ninja released and the
