@@ -67,8 +67,10 @@ public class MenuCanvas : Singleton<MenuCanvas>, IToggleableCanvasGroup
 			return;
 		}
 
-		// Flipping blocksRaycasts is the toggle itself; the panel then shows or hides to match.
+		// Flipping blocksRaycasts is the toggle itself; interactable follows it, and the panel then
+		// shows or hides to match.
 		canvasGroup.blocksRaycasts = !canvasGroup.blocksRaycasts;
+		canvasGroup.interactable = canvasGroup.blocksRaycasts;
 
 		if (canvasGroup.blocksRaycasts)
 		{

@@ -120,7 +120,7 @@ public class PanelManager : Singleton<PanelManager>
         {
             // With switchTime 0.5, speed is 2, so lerpVal reaches 1 after about 0.5 s;
             // LerpUnclamped lets the easing curve overshoot.
-            lerpVal += Time.smoothDeltaTime * speed;
+            lerpVal += Time.unscaledDeltaTime * speed;
             float t = Mathm.Interpolate(0f, 1f, lerpVal, interpolationType);
             rectTransform.anchoredPosition = Vector2.LerpUnclamped(startPosition,
                 targetPosition, t);
@@ -150,7 +150,7 @@ public class PanelManager : Singleton<PanelManager>
         }
         else
         {
-            lerpVal += Time.smoothDeltaTime * speed;
+            lerpVal += Time.unscaledDeltaTime * speed;
             float t = Mathm.Interpolate(0f, 1f, lerpVal, interpolationType);
             menuCamera.transform.position = Vector2.LerpUnclamped(
                 startPosition, targetPosition, t);

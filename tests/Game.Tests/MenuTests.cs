@@ -90,6 +90,29 @@ namespace Game.Tests {
             Assert.False(settings.blocksRaycasts);
         }
 
+        /// A paused game (time scale 0) still slides the panels, on real time.
+        [Fact]
+        public void J02_PanelsSlideWhileTheGameIsPaused() {
+            Start();
+            Time.timeScale = 0f;
+            Click("Canvas/Panels/Main/LevelSelect");
+            PlayerLoop.Seconds(1f);
+            Assert.InRange(((RectTransform)Commands.Find("Canvas/Panels").transform).anchoredPosition.x, -Screen.width - 1f, -Screen.width + 1f);
+        }
+
+        /// The settings panel closed and opened again by its Toggle item takes taps.
+        [Fact]
+        public void J02_TheSettingsPanelToggledOpenAgainTakesTaps() {
+            Start();
+            OpenSettings();
+            Click("Settings/Close");
+            PlayerLoop.Seconds(0.5f);
+            Commands.Menu(Commands.Find("Canvas/Settings"), "MenuCanvas", "Toggle");
+            PlayerLoop.Seconds(0.5f);
+            Click("Settings/PowerSaving");
+            Assert.True(Data.powerSavingMode);
+        }
+
         [Fact]
         public void J03_ALockedLevelDoesNothingAndAnUnlockedOneLoadsItsScene() {
             Start();
