@@ -64,24 +64,24 @@ public class InGameEndLevelControlLEGACY : Singleton<InGameEndLevelControlLEGACY
 
     IEnumerator TimeCount(){
         float cnt = 0;
-        stringBuilder.Length = 5;
+        stringBuilder.Length = 0;
         while(cnt < textCounterTime){
-            cnt = textCounterTime;
+            cnt += Time.unscaledDeltaTime;
             float bestTimeFloat = Mathf.Lerp(0, GameplayManager.Instance.bestLevelTime, cnt / textCounterTime);
             float currentTimeFloat = Mathf.Lerp(0, GameplayManager.Instance.levelTime, cnt / textCounterTime);
 
             stringBuilder.Insert(0, bestTimeFloat);
             // Truncating to five characters keeps only the leading part of the formatted float.
-            // For example, 12.3456 shows as "12.34".
-            stringBuilder.Length = 5;
+            // For example, 12.3456 shows as "12.34"; a shorter one, such as 5, shows whole.
+            stringBuilder.Length = Mathf.Min(stringBuilder.Length, 5);
             bestTimeText.text = stringBuilder.ToString();
-            // This clears all but the last character before the next value is inserted in front.
-            stringBuilder.Remove(0, stringBuilder.Length - 1);
+            // This clears the builder before the next value is inserted.
+            stringBuilder.Remove(0, stringBuilder.Length);
 
             stringBuilder.Insert(0, currentTimeFloat);
-            stringBuilder.Length = 5;
+            stringBuilder.Length = Mathf.Min(stringBuilder.Length, 5);
             currentTimeText.text = stringBuilder.ToString();
-            stringBuilder.Remove(0, stringBuilder.Length - 1);
+            stringBuilder.Remove(0, stringBuilder.Length);
             yield return null;
         }
     }

@@ -169,7 +169,7 @@ namespace Game.Tests {
             WalkIntoGoal();
             Assert.Equal(0.5f, Gameplay.bestLevelTime);
             Assert.Equal(0.5f, Data.bestTimes[1]);
-            Assert.StartsWith("0.5", Commands.Find("EndLevelPanel/BestTime").GetComponent<Text>().text);
+            Assert.Equal("0.5", Commands.Find("EndLevelPanel/BestTime").GetComponent<Text>().text);
             Assert.False(Commands.Find("Reward").GetComponent<Canvas>().enabled);
         }
 
