@@ -225,8 +225,9 @@ public class CheckpointManager : Singleton<CheckpointManager>, INinjaPositions, 
             }
 
             // Checkpoint 0 is never hidden or deactivated, so it always remains the fallback
-            // spawn.
-            if (checkpoints[i].ID != 0) {
+            // spawn; nor is a checkpoint a ninja was just mapped to, such as an individual
+            // checkpoint's next one, so it stays shown as that ninja's spawn.
+            if (checkpoints[i].ID != 0 && !checkpointMap.ContainsValue(checkpoints[i])) {
                 checkpoints[i].Hide();
                 checkpoints[i].IsActivated = false;
             }     

@@ -42,8 +42,7 @@ public class MeshLight : MonoBehaviour, ILight, IFlicker, IGetBounds {
 		if (this) {
 			enabled = false;
 			
-			// This also sets the adaptive collider to enabled, not disabled.
-			if (iAdaptiveCollider != null) iAdaptiveCollider.Enabled = true;
+			if (iAdaptiveCollider != null) iAdaptiveCollider.Enabled = false;
 		}
 	}
 	

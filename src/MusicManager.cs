@@ -93,8 +93,7 @@ public class MusicManager : Singleton<MusicManager> {
         if (loopMusic == null) {
             return;
         }
-        // This checks mainMusic, not loopMusic, for the two-file case.
-        if (introMusic.isPlaying || mainMusic.isPlaying) {
+        if (introMusic.isPlaying || loopMusic.isPlaying) {
             return;
         }
         // Intro length in seconds is samples divided by frequency. For example, 441000 samples at

@@ -30,6 +30,7 @@ public class Snow : Singleton<Snow> {
     void OnDisable() {
         meshRenderer.enabled = false;
         StopAllCoroutines();
+        isFadingOut = false;
         MasterCamera.Instance.SetWindState(false);
     }
 

@@ -76,10 +76,10 @@ public class TrailSpork : MonoBehaviour
         Vector3 currentPosition = spork.VectorPath[index];
         Vector3 nextPosition = spork.VectorPath[index + 1];
 
-        float squareDistance = currentPosition.SquareDistanceXZ(nextPosition);
-        // Squared distance divided by squared speed; for example, a distance of 4 at speed 2 gives
-        // 16 / 4 = 4.
-        float segmentLength = squareDistance / (spork.speed * spork.speed);
+        float distance = currentPosition.DistanceXZ(nextPosition);
+        // The segment's travel time: distance divided by speed; for example, a distance of 4 at
+        // speed 2 gives 2.
+        float segmentLength = distance / spork.speed;
 
         if (!isStartPositionSet)
         {
