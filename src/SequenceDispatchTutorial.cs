@@ -47,9 +47,8 @@ public class SequenceDispatchTutorial : MonoBehaviour, ITutorialElementUI {
 		}
 
 		if (Singleton<DoorManager>.Exists) {
-			// Only the stepper indicator is hidden here; a lever indicator shown by ActivateLever
-			// stays visible if the step is disabled mid-way.
 			Singleton<DoorManager>.Instance.HideIndicator (doorActivatorID, DoorActivatorType.Stepper);
+			Singleton<DoorManager>.Instance.HideIndicator (doorActivatorID, DoorActivatorType.Lever);
 		}
 
 		if (Singleton<SpeechBubbleContainer0>.Exists) {

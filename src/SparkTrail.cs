@@ -23,8 +23,8 @@ public class SparkTrail : MonoBehaviour
 
     private void OnEnable()
     {
-        // The path is read once here; a path assigned to the slave later is not picked up, so
-        // SparkRoutine keeps waiting.
+        // A path assigned to the slave later is picked up by SparkRoutine, which reads it again
+        // each frame while there is none.
         this.navGridPath = this.iNavGridSlave.NavGridPath;
 
         if (this.navGridPath != null)
@@ -61,6 +61,7 @@ public class SparkTrail : MonoBehaviour
         while (this.navGridPath == null)
         {
             yield return null;
+            this.navGridPath = this.iNavGridSlave.NavGridPath;
         }
         
         this.sparkTransform.position = this.navGridPath.vectorPath[0];

@@ -22,12 +22,13 @@ public class StickyLever : MonoBehaviour {
 
 	void OnDisable ()
 	{
-		// The DoorManager is used without an Exists check, so disabling after it is destroyed
-		// would throw.
 		StopAllCoroutines ();
 
-		Singleton<DoorManager>.Instance.HideIndicator (firstLeverId, DoorActivatorType.Lever);
-		Singleton<DoorManager>.Instance.HideIndicator (secondLeverId, DoorActivatorType.Lever);
+		// The Exists check skips the DoorManager once it is torn down, as the scene unloads.
+		if (Singleton<DoorManager>.Exists) {
+			Singleton<DoorManager>.Instance.HideIndicator (firstLeverId, DoorActivatorType.Lever);
+			Singleton<DoorManager>.Instance.HideIndicator (secondLeverId, DoorActivatorType.Lever);
+		}
 	}
 
 	IEnumerator TutorialRoutine ()

@@ -14,7 +14,8 @@ public class ZoneTriggerDoorActivator : MonoBehaviour, IResetable
     private void OnTriggerEnter(Collider other)
     {
         // Expects the collider to sit on a child of the object holding IDoorActivatorZoneable; a
-        // collider with no parent throws here.
+        // collider with no parent is ignored.
+        if (other.transform.parent == null) return;
         IDoorActivatorZoneable zonable = other.transform.parent.GetComponent<IDoorActivatorZoneable>();
         if (zonable != null)
         {
@@ -27,6 +28,7 @@ public class ZoneTriggerDoorActivator : MonoBehaviour, IResetable
 
     private void OnTriggerExit(Collider other)
     {
+        if (other.transform.parent == null) return;
         IDoorActivatorZoneable zonable = other.transform.parent.GetComponent<IDoorActivatorZoneable>();
         if (zonable != null)
         {
