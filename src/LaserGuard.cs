@@ -116,6 +116,7 @@ public class LaserGuard : MonoBehaviour, IWeapon, IWeaponCore, IShotCount, IRese
             crosshairGuard.SetAnimatorNormalizedTime(0);
 
         laserCoreGuardEffect.SafeDisable();
+        laserCoreGuardEffect = null;
 
         // Stops pending DisableCore and Disable waits, so an early disable cannot later switch a
         // fresh cycle off.
@@ -193,6 +194,8 @@ public class LaserGuard : MonoBehaviour, IWeapon, IWeaponCore, IShotCount, IRese
         animator.SetBool(AnimatorHash.ShootLaser, false);
         if(laserCoreGuardEffect)
             laserCoreGuardEffect.Enabled = false;
+        // The core went back to the pool and may be another guard's by the end of the cooldown.
+        laserCoreGuardEffect = null;
         StartCoroutine(Disable(coolDown));
     }
 

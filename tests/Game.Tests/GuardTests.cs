@@ -130,6 +130,22 @@ namespace Game.Tests {
             Assert.True(death.Murderer.GetComponentInParent<LaserCoreGuardEffect>().CanKill);
         }
 
+        /// Guard 1 fires just after guard 0's beam ends, with the laser core guard 0 gave back; guard 0
+        /// cooling down and switching off leaves that beam alone.
+        [Fact]
+        public void J25_AGuardCoolingDownLeavesTheCoreAnotherGuardFires() {
+            StartLevel(2);
+            var first = Commands.Find("Guard0").GetComponent<LaserGuard>();
+            var second = Commands.Find("Guard1").GetComponent<LaserGuard>();
+            first.Charge();
+            Assert.True(RunUntil(() => first.IsFiring, 3f));
+            second.Charge();
+            Assert.True(RunUntil(() => second.IsFiring, 3f));
+            Assert.True(RunUntil(() => !first.enabled, 2f));
+            Assert.True(second.IsFiring);
+            Assert.Contains(Object.FindObjectsOfType<LaserCoreGuardEffect>(), core => core.enabled);
+        }
+
         /// A death sends the guards back to their spawnpoints before play goes on, so the respawned
         /// ninjas are not hunted down.
         [Fact]
