@@ -117,7 +117,7 @@ public class DetectionRobot : MonoBehaviour, IDetectingTransform, IDetectionTran
 			
 			// Reports at once, without the visibility, range and movement checks that Update
 			// applies.
-			spotRobot.Detect(ninjaTargetables[ninjaTargetables.Count - 1].GetTarget().transform);
+			spotRobot.Detect(ninjaTargetables[ninjaTransforms.IndexOf(transform)].GetTarget().transform);
 		}
 	}
 	

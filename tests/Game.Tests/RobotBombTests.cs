@@ -55,6 +55,27 @@ namespace Game.Tests {
             Assert.True(robot.GetComponent<PatrolRobot>().enabled);
         }
 
+        /// Two ninjas walk into the robot's sight one after the other, and the first then touches it:
+        /// the robot turns on the ninja that touched it, not on the one that came in last.
+        [Fact]
+        public void J26_ATouchTurnsTheRobotOnTheNinjaThatTouchedIt() {
+            StartLevel(3);
+            Singleton<MinionManager>.Instance.MakeAllNinjaIndependent();
+            Transform robot = Commands.Find("Robot0").transform;
+            Transform first = Commands.Find("Ninja0").transform;
+            Transform second = Commands.Find("Ninja1").transform;
+            Vector3 south = new Vector3(0f, 0f, -0.5f);
+            first.position = robot.position + robot.forward * 3f + south;
+            var spot = robot.GetComponent<SpotRobot>();
+            for (int i = 0; i < 300 && !spot.enabled; i++) PlayerLoop.Frame();
+            second.position = robot.position + robot.forward * 4.5f + south;
+            PlayerLoop.Frames(5);
+            first.position = robot.position + robot.forward * 0.8f + south;
+            PlayerLoop.Frames(5);
+            var head = robot.Find("Head").GetComponent<PathologicalGames.SmoothLookAtConstraint>();
+            Assert.True(head.target.IsChildOf(first));
+        }
+
         /// The big robot, made by its manager from the prefab, walks its route with the level's
         /// big-robot priority.
         [Fact]
