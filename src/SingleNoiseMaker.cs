@@ -106,12 +106,12 @@ public class SingleNoiseMaker : MonoBehaviour, IMissileReceiver, IVisualNoiseMak
 
     public void DiscardNoisePosition(Transform position, INotice iNotice)
     {
+        if (assignedNotices.Contains(iNotice)) assignedNotices.Remove(iNotice);
         if (noisePosition == position)
         {
             Debug.Log("NoisePosition equals position");
             return;
         }
-        if (assignedNotices.Contains(iNotice)) assignedNotices.Remove(iNotice);
 
         for (int i = 0; i < walkPositions.Length; i++)
         {

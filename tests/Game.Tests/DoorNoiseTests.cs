@@ -152,6 +152,23 @@ namespace Game.Tests {
             Assert.Same(second, gong.GetWalkPosition(null, Vector3.zero));
             Assert.Same(gong.noisePosition, gong.GetWalkPosition(null, Vector3.zero));
         }
+
+        /// The likeable lamp gives each guard it calls a walk spot of its own, and its noise point
+        /// when all are taken; a guard that gives the noise point back is given it again.
+        [Fact]
+        public void ALampsNoisePointGivenBackIsHandedOutAgain() {
+            SceneManager.LoadScene(LevelScene.Name(2));
+            PlayerLoop.Frame();
+            SingleNoiseMaker lamp = Find("SingleNoiseMaker").GetComponent<SingleNoiseMaker>();
+            INotice guard0 = Find("GuardManager/Guard0").GetComponent<NoticeGuard>();
+            INotice guard1 = Find("GuardManager/Guard1").GetComponent<NoticeGuard>();
+
+            Assert.Contains(lamp.GetWalkPosition(null, Vector3.zero), lamp.walkPositions);
+            Assert.Contains(lamp.GetWalkPosition(guard1, Vector3.zero), lamp.walkPositions);
+            Assert.Same(lamp.noisePosition, lamp.GetWalkPosition(guard0, Vector3.zero));
+            lamp.DiscardNoisePosition(lamp.noisePosition, guard0);
+            Assert.Same(lamp.noisePosition, lamp.GetWalkPosition(guard0, Vector3.zero));
+        }
         #endregion
 
         #region J29 Doors, levers, steppers, sparks
