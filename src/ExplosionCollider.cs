@@ -27,13 +27,14 @@ public class ExplosionCollider : MonoBehaviour, IEnablable, IMurderer {
 	
 	void Awake(){
 		sphereCollider = GetComponent<SphereCollider>();
-		// Defaults the murderer to the parent bomb unless one was assigned before Awake; a root
-		// object blames itself.
+		// Defaults the murderer and its identity to the parent bomb unless they were assigned before
+		// Awake; a root object blames itself.
 		if(transform.parent && murderer == null)
 			murderer = transform.parent.transform;
-		else
+		else if(murderer == null)
 			murderer = transform;
-		murdererIdentificable = murderer.GetComponent<IIdentificable>();
+		if(murdererIdentificable == null)
+			murdererIdentificable = murderer.GetComponent<IIdentificable>();
 	}
 	
 	
