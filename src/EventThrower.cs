@@ -35,8 +35,8 @@ public class EventThrower : Singleton<EventThrower>
     // Utility
     public static void MakeNoise(Transform transform)
     {
-        // Throws if nobody has subscribed, since the event is null then.
-        MakeNoiseEvent.Invoke(transform);
+        // Nobody is told while nobody has subscribed, since the event is null then.
+        MakeNoiseEvent?.Invoke(transform);
     }
 
     /// <summary>
