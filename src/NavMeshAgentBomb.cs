@@ -67,9 +67,9 @@ public class NavMeshAgentBomb : BaseBehaviour, INavMeshAgentRobot {
 				audioRobot.PlayFootstep();
 			}
 
-			// The 0.05 margin counts near arrivals as reached; disabling then raises the arrival
-			// event.
-			if(navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance + .05f){
+			// The 0.05 margin counts near arrivals as reached once the path is computed; disabling
+			// then raises the arrival event.
+			if(!navMeshAgent.pathPending && navMeshAgent.remainingDistance <= navMeshAgent.stoppingDistance + .05f){
 				Enabled = false;
 			}
 		}
