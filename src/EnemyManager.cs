@@ -259,18 +259,19 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 			// Spawn height is zeroed and then sampled on the nav mesh within 2 units.
 			posSpawnpoint.y = 0;
 			
+			NavMeshHit navMeshHit;
+			if(NavMesh.SamplePosition(posSpawnpoint, out navMeshHit, 2f, -1)){
+				posSpawnpoint = navMeshHit.position;
+			}	
+			else{
+				Debug.LogError("Could not sample position");
+			}
+			
 			if(enemiesAll.Count > i){
 				enemiesAll[i].name = enemyPrefab.name + routes[i].ID;
 				enemiesAll[i].GetComponent<IIdentificable>().ID = routes[i].ID;
 				enemiesAll[i].GetComponent<IRoute<TRoute>>().Route = routes[i];
 				
-				NavMeshHit navMeshHit;
-				if(NavMesh.SamplePosition(posSpawnpoint, out navMeshHit, 2f, -1)){
-					posSpawnpoint = navMeshHit.position;
-				}	
-				else{
-					Debug.LogError("Could not sample position");
-				}
 				enemiesAll[i].transform.position = posSpawnpoint;
 				IRotateToMatchSpawn irotate = enemiesAll[i].GetComponent<IRotateToMatchSpawn>();
 				if(irotate != null){
