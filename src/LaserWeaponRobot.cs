@@ -119,6 +119,8 @@ public class LaserWeaponRobot : MonoBehaviour, IWeapon, IWeaponRange, ICanWeapon
 		if (laserCoreEffect != null)
 		{
 			laserCoreEffect.enabled = false;
+			// Given back to the pool, the core may be another weapon's by the time OnDisable runs.
+			laserCoreEffect = null;
 		}
 		if (animator.IsHealthy())
 		{
@@ -136,12 +138,13 @@ public class LaserWeaponRobot : MonoBehaviour, IWeapon, IWeaponRange, ICanWeapon
 		Ray ray = new Ray(startLaser.position, (iLookAtTransform.target.position - startLaser.position).normalized);
 		RaycastHit hitInfo;
 		Vector3 endPosition;
-		// Aims straight at the target. If something blocking is hit, the beam ends at that point.
+		// Aims straight at the target. If something blocking is hit, the beam ends at that point
+		// when the muzzle's forward meets a blocker within range too.
 		if (Physics.Raycast(ray, out hitInfo, range, blockingMask))
 		{
 			Ray groundRay = new Ray(startLaser.position, startLaser.forward);
 			RaycastHit groundHitInfo;
-			if (Physics.Raycast(ray, out groundHitInfo, range, blockingMask))
+			if (Physics.Raycast(groundRay, out groundHitInfo, range, blockingMask))
 			{
 				endPosition = hitInfo.point;
 			}
