@@ -127,13 +127,14 @@ public class NoiseLampEffect : ObjectPoolItem, IPrewarmable, INoiseEffect
             return;
 
         NavMeshHit hit;
-        // Snaps the walk target onto the navmesh within 20 units, searching all areas.
-        NavMesh.SamplePosition(walkPosition.position, out hit, 20.0f, -1);
+        // Snaps the walk target onto the navmesh within 20 units, searching all areas; a target
+        // with no navmesh that near is not given to the guard.
+        bool sampled = NavMesh.SamplePosition(walkPosition.position, out hit, 20.0f, -1);
 
 
-        bool success = other_trigger.AddPosition(owner, hit.position, true, iNoiseOwner, walkPosition, true);
+        bool success = sampled && other_trigger.AddPosition(owner, hit.position, true, iNoiseOwner, walkPosition, true);
 
-        // A rejected position is handed back so the noise owner can give it to another guard.
+        // A rejected or unreachable position is handed back so the noise owner can give it to another guard.
         if (!success && iNoiseOwner != null)
         {
             iNoiseOwner.DiscardNoisePosition(walkPosition, other_trigger);
