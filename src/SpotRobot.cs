@@ -206,6 +206,7 @@ public class SpotRobot : MonoBehaviour, IDetectingTransform, IDetectionMoveAgent
     public void Detect(Transform transform) {
         currentTarget = transform;
         triggeredByProximity = true;
+        lookAtConstraint.target = transform;
         enabled = true;
     }
 
