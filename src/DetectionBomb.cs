@@ -71,8 +71,8 @@ public class DetectionBomb : MonoBehaviour, IEnablable, IDebugable, IMissileRece
 		IKillable iKillable = other.GetComponent<IKillable>();
 		IStun iStun = other.GetComponent<IStun>();
 		
-		// A killable collider and a minion tag are checked separately, so one contact can call
-		// Kill and Explode twice.
+		// A killable collider ends the contact here, so its minion or guard tag does not call
+		// Kill and Explode a second time.
 		if(iKillable != null){
 			iKillable.Kill(transform, killType, iIdentificable);
 			explosionBomb.Explode(true);
@@ -80,6 +80,7 @@ public class DetectionBomb : MonoBehaviour, IEnablable, IDebugable, IMissileRece
 				InitializeAndMakeVisualNoise();
 			if(isDebugable)
 				iDebug.Log(this, "Explode because iKillable found");
+			return;
 		}
 		
 		if(other.CompareTag(minionTag)){
