@@ -40,8 +40,8 @@ public class LaserCoreGuardEffect : ObjectPoolItem, IRangedEffect, IKillingEffec
 		lineRenderer.useWorldSpace = true;
 		Singleton<EffectsPool>.Instance.Register<LaserCoreGuardEffect>(this);
 
-		// Subscribes in Awake with no matching unsubscribe, so the handler may fire after
-		// destruction; the this check in OnRestartLevel guards that.
+		// Subscribes in Awake and unsubscribes in OnDestroy, as the event is static and outlives
+		// the scene.
 		GameplayManager.OnRestartingLevel += OnRestartLevel;
 
 		//Prevent material flickering when the referring mesh has not been rendered yet
@@ -81,6 +81,10 @@ public class LaserCoreGuardEffect : ObjectPoolItem, IRangedEffect, IKillingEffec
 		if (!Singleton<EffectsPool>.Exists) return;
 
 		Singleton<EffectsPool>.Instance.Release<LaserCoreGuardEffect>(this);
+	}
+
+	void OnDestroy() {
+		GameplayManager.OnRestartingLevel -= OnRestartLevel;
 	}
 
 	void OnRestartLevel() {
