@@ -31,7 +31,7 @@ public class VisualPathGuardNEWLEGACY : MonoBehaviour, INavMeshPath
 
 	private void OnDisable ()
 	{
-
+		spurk.SafeDisable();
 	}
 
     public void SetPath(UnityEngine.AI.NavMeshPath path)
