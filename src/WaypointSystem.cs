@@ -94,6 +94,7 @@ public class WaypointSystem : MonoBehaviour, IResetable
 	{
 		if (interruptPath.IsComplete ()) {
 			interrupted = false;
+			currentDestination = destination.position;
 			ordinaryPath.MakePath (ref navMeshAgent, destination.position);
 			return ordinaryPath.GetNextPartialWaypoint ();
 		} else {
@@ -119,6 +120,7 @@ public class WaypointSystem : MonoBehaviour, IResetable
 	public Vector3 ResumeOrdinaryRoute ()
 	{
 		interrupted = false;
+		currentDestination = destination.position;
 		ordinaryPath.MakePath (ref navMeshAgent, destination.position);
 		return destination.position;
 	}
@@ -179,6 +181,7 @@ public class WaypointSystem : MonoBehaviour, IResetable
 		interrupted = false;
 		index = 0;
 		destination = waypoints [index];
+		currentDestination = destination.position;
 		ordinaryPath.Reset ();
 		interruptPath.Reset ();
 	}
