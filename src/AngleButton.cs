@@ -50,7 +50,9 @@ public class AngleButton : MonoBehaviour, IPointerDownHandler, IPointerExitHandl
     public void OnPointerDown(PointerEventData eventData) {
         shouldDisable = true;
         doIncrement = true;
-        // A press steps immediately, and Update repeats the step while held.
+        // A press steps immediately, and Update repeats the step once it has been held for
+        // incrementStepTime.
+        stepTimeCnt = 0.0f;
         Increment();
     }
 

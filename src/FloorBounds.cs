@@ -67,8 +67,8 @@ public class FloorBounds : MonoBehaviour {
 		{
 			Vector2 closestPoint = Vector2.zero, closestPoint2 = Vector2.zero;
 
-			// Pass 0 finds the nearest corner, pass 1 the nearest other corner; the edge between
-			// them is used to clamp the target.
+			// Pass 0 finds the nearest corner, pass 1 the other corner along whose edge from it the
+			// target reaches furthest; the edge between them is used to clamp the target.
 			for(int i = 0; i < 2; i++)
 			{
 				float length;
@@ -76,7 +76,7 @@ public class FloorBounds : MonoBehaviour {
 				
 				for(int j = 0; j < corners.Count; j++)
 				{
-					length = Vector2.SqrMagnitude(t-corners[j]);
+					length = i == 0 ? Vector2.SqrMagnitude(t-corners[j]) : -Vector2.Dot(t-closestPoint, (corners[j]-closestPoint).normalized);
 
 					if( length < minLength)
 					{

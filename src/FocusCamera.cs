@@ -266,7 +266,7 @@ public class FocusCamera : MonoBehaviour
 		else
 		{
 			if(waitEvenThoughStayForever)
-				yield return Yielders.Get(timeAtTarget);
+				yield return Yielders.GetRealTime(timeAtTarget);
 
 			enabled = false;
 		}

@@ -16,6 +16,6 @@ public class InverseLookAtMainCamera : MonoBehaviour
 		if(uteGLOBAL3dMapEditor.isEditorRunning){enabled=false;return;}
 
 		if (Singleton<MainCamera>.ExistsNoSearch && Singleton<MainCamera>.Instance.Cam && this)
-			tf.LookAt(-Singleton<MainCamera>.Instance.Cam.transform.position);
+			tf.LookAt(2f * tf.position - Singleton<MainCamera>.Instance.Cam.transform.position);
 	}
 }

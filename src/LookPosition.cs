@@ -160,6 +160,6 @@ public class LookPosition : Look
 
     public bool LookWithDistance(float distance, bool enforce)
     {
-        return ModifyPosition(tf.position + tf.forward * distance, enforce);
+        return ModifyPosition(reference.position + reference.forward * distance, enforce);
     }
 }

@@ -232,8 +232,8 @@ public class MasterCamera : Singleton<MasterCamera>
 		FocusCamera checkedBounds = FocusCameraManager.Instance.CheckBoundsForNinja(CheckpointManager.Instance.GetTransform());
 		if(checkedBounds != null)														
 		{		
-			moveToStartSettings.CopyPropertiesFrom((ICameraTranslation)checkedBounds.focusSettings);
-			MasterCamera.Instance.MoveToPosition(checkedBounds.focusObject.position, moveToStartSettings);
+			moveToStartAfterDeath.CopyPropertiesFrom((ICameraTranslation)checkedBounds.focusSettings);
+			MasterCamera.Instance.MoveToPosition(checkedBounds.focusObject.position, moveToStartAfterDeath);
 		}																	
 		else																
 		{				

@@ -24,8 +24,8 @@ namespace Game.Tests {
 
         #region J31 camera
         /// The size buttons step the field of view by one a press within its limits, and the angle
-        /// buttons turn the follow camera (a tap steps twice: on the press and at the next frame);
-        /// GlobalSettings keeps both for the next levels.
+        /// buttons turn the follow camera (a tap steps once, on the press); GlobalSettings keeps both
+        /// for the next levels.
         [Fact]
         public void J31_SizeAndAngleButtonsChangeTheCameraAndTheGlobalSettings() {
             LoadLevel();
@@ -42,9 +42,9 @@ namespace Game.Tests {
             Assert.Equal(59f, Singleton<GlobalSettings>.Instance.Size);
 
             Click("AngleRight");
-            Assert.Equal(200f, Singleton<SmoothFollow>.Instance.Angle);
-            Assert.Equal(200f, Singleton<GlobalSettings>.Instance.Angle);
-            Assert.Equal(200f, Singleton<LevelSettings>.Instance.playerSettings.Angle);
+            Assert.Equal(190f, Singleton<SmoothFollow>.Instance.Angle);
+            Assert.Equal(190f, Singleton<GlobalSettings>.Instance.Angle);
+            Assert.Equal(190f, Singleton<LevelSettings>.Instance.playerSettings.Angle);
         }
 
         /// Two fingers moving apart zoom in by the change of their distance (a screen height for
@@ -154,6 +154,21 @@ namespace Game.Tests {
             AssertNear(new Vector3(-LimitX, 0f, LimitNorth), limit.GetLimitedDestination(far));
         }
 
+        /// The spawn sign turns its back on the camera; with the camera held off the floor's long
+        /// west side near its north-west corner, the floor marker lies on that side, level with it.
+        [Fact]
+        public void SpawnSignFacesAwayAndTheFloorMarkerKeepsToTheNearestSide() {
+            LoadLevel();
+            PlayerLoop.Seconds(6f);
+            Transform sign = Commands.Find("SpawnSign").transform;
+            AssertNear((sign.position - Camera.main.transform.position).normalized, sign.forward);
+
+            Singleton<MasterCamera>.Instance.DisableAllMovement();
+            Camera.main.transform.position = new Vector3(-20f, 14f, 20f);
+            PlayerLoop.Frame();
+            AssertNear(new Vector3(-15f, 0f, 20f), Commands.Find("FloorBounds/ClosestPoint").transform.position);
+        }
+
         /// A tunnel group opens while something is reported inside and closes when it leaves;
         /// another group's reports leave it alone, and a repeated report changes nothing.
         [Fact]
@@ -214,6 +229,25 @@ namespace Game.Tests {
             AssertNear(Singleton<LimitPositionCamera>.Instance.GetLimitedDestination(leader.position) + new Vector3(0f, 14f, -12f), cam.position);
             Commands.Drag(joystick, new Vector2(260f, 340f), 0.5f);
             Assert.True(leader.position.z > frozenAt.z + 1f);
+        }
+
+        /// A focus trigger that stays on its point and waits there first waits in real seconds, so
+        /// with the game's time stopped it still ends, and the controls thaw.
+        [Fact]
+        public void J34_AFocusThatStaysWaitsInRealTimeWhileTimeIsStopped() {
+            LoadLevel();
+            PlayerLoop.Seconds(6f);
+            var focus = Commands.Find("FocusTrigger").GetComponent<FocusCamera>();
+            focus.enableRetraction = false;
+            focus.stayForever = true;
+            focus.waitEvenThoughStayForever = true;
+            Time.timeScale = 0f;
+
+            focus.enabled = true;
+            PlayerLoop.Seconds(4f);
+            Time.timeScale = 1f;
+            Assert.False(focus.enabled);
+            Assert.True(Commands.Find("Wheel/Area0").GetComponent<UnityEngine.UI.Image>().raycastTarget);
         }
         #endregion
 
