@@ -30,12 +30,16 @@ public class AttachCameraTrigger : MonoBehaviour
 				if (Singleton<MinionManager>.Instance.AmICurrent(iSwitchNinja.ID)) 
 				{
 					Singleton<MasterCamera>.Instance.MoveToNinja();
+					if (enableOnlyOnce)
+						baseCollider.enabled = false;
 				}
 			}
 		}
 		else
 		{
 			Singleton<MasterCamera>.Instance.MoveToNinja();
+			if (enableOnlyOnce)
+				baseCollider.enabled = false;
 		}
 	}
 }

@@ -19,12 +19,12 @@ public static class CameraExtensions {
 	}
 
 	/// <summary>
-	/// Like RendererExtensions.IsPartlyHiddenToCamera: a line from each of eight points halfway
-	/// between the bounds' centre and its corners to the camera; hidden as soon as one is blocked.
+	/// Like RendererExtensions.IsPartlyHiddenToCamera: a line from each of the bounds' eight
+	/// corners to the camera; hidden as soon as one is blocked.
 	/// </summary>
 	public static bool IsObjectPartlyHidden(this Camera camera, Bounds bounds, LayerMask layerMask) {
 		Vector3 center = bounds.center;
-		Vector3 extents = bounds.extents / 2.0f;
+		Vector3 extents = bounds.extents;
 		Vector3 cameraPosition = camera.transform.position;
 		Vector3 corner = Vector3.zero;
 		for (int x = -1; x <= 1; x += 2) {

@@ -44,7 +44,8 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 			
 			RaycastHit[] hits = Physics.RaycastAll(ray, 300, (int)guardDebug.layerMask);
 			if(hits.Length > 0){
-				// RaycastAll does not sort its hits, so hits[0] is not always the closest one.
+				// RaycastAll does not sort its hits, so they are sorted to make hits[0] the closest one.
+				System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
 				Vector3 worldPos = hits[0].point;
 				
 				NoiseMinionEffect effect = Singleton<EffectsPool>.Instance.Claim<NoiseMinionEffect>();
@@ -176,9 +177,8 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 		//FF Front instantly
 		if(Input.GetKey(KeyCode.F) && Input.GetKeyDown(KeyCode.I))
 		{
-            // Overwrites the shared moveToStartSettings object, so later normal moves use these
-            // copied values too.
-            RetractCameraSettings cameraSettings = Singleton<MasterCamera>.Instance.moveToStartSettings;    
+            // Settings of its own, so MasterCamera's shared moveToStartSettings keep their values.
+            RetractCameraSettings cameraSettings = new RetractCameraSettings();
 			cameraSettings.CopyPropertiesFrom(Singleton<LevelSettings>.Instance.originalSettings);
 
 			Singleton<MasterCamera>.Instance.MoveToPosition(
@@ -189,7 +189,7 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 		//FF Overview instantly
 		if(Input.GetKey(KeyCode.F) && Input.GetKeyDown(KeyCode.O))
 		{
-            RetractCameraSettings cameraSettings = Singleton<MasterCamera>.Instance.moveToStartSettings;       
+            RetractCameraSettings cameraSettings = new RetractCameraSettings();
 			cameraSettings.CopyPropertiesFrom(Singleton<LevelSettings>.Instance.showLevelSettingsStart);
 			Singleton<MasterCamera>.Instance.MoveToPosition(
 				Singleton<FocusBeginLevelPerspective>.Instance.transform.position,
@@ -216,8 +216,7 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 		}
 		#endregion
 		#region Restart
-		// Needs G and R pressed down in the same frame, which rarely happens.
-		if(!Input.GetKey(KeyCode.C) && Input.GetKeyDown(KeyCode.G) && Input.GetKeyDown(KeyCode.R))
+		if(!Input.GetKey(KeyCode.C) && Input.GetKey(KeyCode.G) && Input.GetKeyDown(KeyCode.R))
 		{
 			Singleton<GameplayManager>.Instance.Restart(false, true, KillType.ManualRestart, null);
 		}

@@ -86,10 +86,11 @@ public class DebugNavMeshAgent : BaseBehaviour {
 	}
 
 	/// <summary>
-	/// Disabling the component hides the gizmos even while it is selected.
+	/// Disabling the component hides the gizmos even while it is selected, and nothing is drawn
+	/// before Update has read the agent's path.
 	/// </summary>
 	private void OnDrawGizmosSelected() {
-		if (!enabled) {
+		if (!enabled || path == null) {
 			return;
 		}
 
@@ -97,8 +98,6 @@ public class DebugNavMeshAgent : BaseBehaviour {
 		Gizmos.DrawCube(steeringTarget, Vector3.one);
 
 		Gizmos.color = Color.red;
-		// path stays null until Update has run once, so this loop assumes at least one Update
-		// happened before the gizmo draw.
 		for (int i = 0; i < path.corners.Length; i++) {
 			// Each path corner gets a 10 unit vertical red line so corners stay visible above
 			// geometry.

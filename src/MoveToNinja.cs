@@ -25,8 +25,8 @@ public class MoveToNinja : Singleton<MoveToNinja>
 		//Just disabled when we die
 		if(!GameplayManager.Instance.IsPlaying)
 		{
-			// The arrival check below still runs in this same frame.
 			enabled = false;
+			return;
 		}
 		
 		if(MasterCamera.Instance.IsCameraAtPosition)

@@ -11,7 +11,7 @@ public static class RendererExtensions {
 	public static bool IsPartlyHiddenToCamera (this Renderer renderer, Camera camera, LayerMask layerMask) {
 		corner = Vector3.zero;
 		center = renderer.bounds.center;
-		extents = renderer.bounds.extents / 2.0f;
+		extents = renderer.bounds.extents;
 		corner.Set(center.x - extents.x, center.y + extents.y, center.z - extents.z);
 		if( Physics.Linecast( corner, camera.transform.position , (int)layerMask ) ){
 			return true;
