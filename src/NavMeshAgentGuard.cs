@@ -98,8 +98,9 @@ public class NavMeshAgentGuard : BaseBehaviour, IAgentEvents, INavMeshAgent, ICl
 			animator.SetBool(AnimatorHash.Brake, true);
 		}
 
-		// Like the bomb's agent, a 0.05 margin counts a near arrival as reached.
-		if (remainingDistance <= navMeshAgent.stoppingDistance + 0.05f) {
+		// Like the bomb's agent, a 0.05 margin counts a near arrival as reached once the path is
+		// computed.
+		if (!navMeshAgent.pathPending && remainingDistance <= navMeshAgent.stoppingDistance + 0.05f) {
 			Enabled = false;
 		}
 	}
