@@ -31,7 +31,7 @@ public class SparkAgentLEGACY: BaseBehaviour, INavGridSlave, IEnableDisable
     public float floorOffset;
     private bool isCompleting;
 
-    private bool hasClosed;
+    private bool hasOpened;
 
     private List<Vector3> positions = new List<Vector3>();
 
@@ -47,7 +47,7 @@ public class SparkAgentLEGACY: BaseBehaviour, INavGridSlave, IEnableDisable
         traveledDistance = 0.0f;
         vertexCount = 0;
         lineRenderer.SetVertexCount(vertexCount);
-        hasClosed = false;
+        hasOpened = false;
 
         positions.Clear();
         lineRenderer.enabled = true;  
@@ -61,11 +61,11 @@ public class SparkAgentLEGACY: BaseBehaviour, INavGridSlave, IEnableDisable
         //마지막 Waypoint에 도달
         if (currentWaypointId >= maxWaypointId)
         {
-            // Despite its name, hasClosed guards the single door Open call per run.
-            if (!hasClosed)
+            // hasOpened guards the single door Open call per run.
+            if (!hasOpened)
             {
                 Singleton<DoorManager>.Instance.Open(GetComponent<IIdentificable>().ID);
-                hasClosed = true;
+                hasOpened = true;
             }   
      
             return;

@@ -23,15 +23,15 @@ public class ZoomIn : Singleton<ZoomIn>
 
 	void Update()
 	{
-		// Despite the name this is the next orthographic size, shrinking by orthographicSpeed per
-		// second, e.g. size 5 at 0.2 per second is 4.8 after one second.
-		float zoomSpeed = Singleton<MainCamera>.Instance.Size - this.orthographicSpeed * Time.deltaTime;
+		// The next orthographic size, shrinking by orthographicSpeed per second, e.g. size 5 at
+		// 0.2 per second is 4.8 after one second.
+		float orthoSize = Singleton<MainCamera>.Instance.Size - this.orthographicSpeed * Time.deltaTime;
 
 		if(Singleton<MainCamera>.Instance.Cam)
 		{
 			if(Singleton<MainCamera>.Instance.Cam.orthographic)
 			{				
-				Singleton<MainCamera>.Instance.SetMasterOrthoSize(zoomSpeed,false);
+				Singleton<MainCamera>.Instance.SetMasterOrthoSize(orthoSize,false);
 			}
 			else
 			{
