@@ -90,7 +90,7 @@ public class ShurikenMinionLEGACY : MonoBehaviour, ISkill {
         markerNinja.ShowSecond();
         iCoolDown.CoolDownTime = coolDownTime;
         iLimitableSpeed.NormalizedSpeedLimit = normalizedSpeedLimit;
-        animator.SetInteger(AnimatorHash.ShurikenState, 0);
+        animator.SetInteger(AnimatorHash.ShurikenState, AnimatorHash.ShurikenStateDeactivated);
 	    aimShuriken.Show();
 	    iOverrideableRotationProperties.EnableRotationOverride(overrideRotationProperties);
 	    if(instantTimeSwitch)

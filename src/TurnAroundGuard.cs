@@ -11,7 +11,7 @@ public class TurnAroundGuard : BaseBehaviour, ITurnAround, IClearableEvents, IDe
 		get {
 			// Reports true while the turn animation is still playing even after the component is
 			// disabled, so callers wait for it to finish.
-			animatorStateInfo = animator.GetCurrentAnimatorStateInfo (0);
+			animatorStateInfo = animator.GetCurrentAnimatorStateInfo (AnimatorSetup.LAYER_DEFAULT);
 			return enabled || animatorStateInfo.shortNameHash == AnimatorHash.TurnAround;
 		}
 	}
@@ -106,7 +106,7 @@ public class TurnAroundGuard : BaseBehaviour, ITurnAround, IClearableEvents, IDe
 		var isFlipped = false;
 
 		while (true) {
-			animatorStateInfo = animator.GetCurrentAnimatorStateInfo (0);
+			animatorStateInfo = animator.GetCurrentAnimatorStateInfo (AnimatorSetup.LAYER_DEFAULT);
 			if (animatorStateInfo.shortNameHash == AnimatorHash.TurnAround) {
 				// The curve maps the animation's normalized time to a factor on the head's base
 				// angle.

@@ -281,17 +281,17 @@ public class VisualMinion : BaseBehaviour, IPausable, IVisual, IDebugable
 		{
 		    return;
 		}
-		if(iIdentificable.ID == 0)
+		if(iIdentificable.ID == IDHash.PINK)
 		{
 			meshRenderer.material = baseMaterial.pink;
 		    return;
 		}
-		if(iIdentificable.ID == 1)
+		if(iIdentificable.ID == IDHash.TURCUS)
 		{
 			meshRenderer.material = baseMaterial.turcus;
 		    return;
 		}
-		if(iIdentificable.ID == 2)
+		if(iIdentificable.ID == IDHash.YELLOW)
 		{
 			meshRenderer.material = baseMaterial.yellow;
 		    return;
@@ -305,17 +305,17 @@ public class VisualMinion : BaseBehaviour, IPausable, IVisual, IDebugable
 		{
 		    return;
 		}
-		if(iIdentificable.ID == 0)
+		if(iIdentificable.ID == IDHash.PINK)
 		{
 			meshRenderer.material = ghostMaterial.pink;
 		    return;
 		}
-		if(iIdentificable.ID == 1)
+		if(iIdentificable.ID == IDHash.TURCUS)
 		{
 			meshRenderer.material = ghostMaterial.turcus;
 		    return;
 		}
-		if(iIdentificable.ID == 2)
+		if(iIdentificable.ID == IDHash.YELLOW)
 		{
 			meshRenderer.material = ghostMaterial.yellow;
 		    return;
@@ -329,17 +329,17 @@ public class VisualMinion : BaseBehaviour, IPausable, IVisual, IDebugable
 		{
 		    return;
 		}
-		if(iIdentificable.ID == 0)
+		if(iIdentificable.ID == IDHash.PINK)
 		{
 			meshRenderer.material = dashMaterial.pink;
 		    return;
 		}
-		if(iIdentificable.ID == 1)
+		if(iIdentificable.ID == IDHash.TURCUS)
 		{
 			meshRenderer.material = dashMaterial.turcus;
 		    return;
 		}
-		if(iIdentificable.ID == 2)
+		if(iIdentificable.ID == IDHash.YELLOW)
 		{
 			meshRenderer.material = dashMaterial.yellow;
 		    return;
