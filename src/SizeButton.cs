@@ -7,7 +7,7 @@ public class SizeButton : MonoBehaviour, IPointerDownHandler {
 
     public void OnPointerDown(PointerEventData eventData) {
         // Skips when no camera instance exists or its Cam is destroyed.
-        if (MainCamera.ExistsNoSearch && (bool)MainCamera.Instance.Cam) {
+        if (MainCamera.ExistsNoSearch && MainCamera.Instance.Cam) {
             if (MainCamera.Instance.Cam.orthographic) {
                 MainCamera.Instance.IncrementOrthoSize(increment, true);
             } else {

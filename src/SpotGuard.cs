@@ -192,7 +192,7 @@ public class SpotGuard : BaseBehaviour, ISpot, IDebugable {
 	private bool IsNinjaVisible() {
 		return currentTarget != null && currentTarget.gameObject.activeInHierarchy &&
 			(currentDetectable == null || currentDetectable.IsDetectable) &&
-			!Physics.Linecast(head.position, currentTarget.position, (int)raycastMask);
+			!Physics.Linecast(head.position, currentTarget.position, raycastMask);
 	}
 
 	private void SetTarget(Transform target) {
