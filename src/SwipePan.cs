@@ -13,8 +13,7 @@ public class SwipePan : Singleton<SwipePan> {
 	void Update () {
         // Only single-finger touches are read; multi-touch is ignored.
         if(Input.touchCount == 1) {
-            Touch touch = new Touch();
-            touch = Input.GetTouch(0);
+            Touch touch = Input.GetTouch(0);
             if(!rectTransform.Contains(touch.position)) {
                 return;
             }

@@ -84,8 +84,7 @@ public class VatNinja : MonoBehaviour, IIndividualSpawnable, IEnablable {
                     }
                     else
                     {
-                        var position = individualCheckpoint.spawnPosition.position;
-                        tf.position = position;
+                        tf.position = individualCheckpoint.spawnPosition.position;
                         if (animator.IsAnimationComplete(AnimatorHash.VatBreakMinion))
                         {
                             animator.SetInteger(AnimatorHash.VatState, AnimatorHash.VatStateAnimationComplete);
