@@ -21,7 +21,7 @@ public class AlterCamera : MonoBehaviour
 
 		if (interactOnLeaderOnly) 
 		{
-			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>() as IIdentificable;
+			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>();
 			if (iSwitchNinja != null) 
 			{
 				// Only the currently controlled ninja changes the camera in leader-only mode.

@@ -23,7 +23,7 @@ public class AttachCameraTrigger : MonoBehaviour
 
 		if (interactOnLeaderOnly) 
 		{
-			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>() as IIdentificable;
+			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>();
 			if (iSwitchNinja != null) 
 			{
 				// With leader-only set, other squad members entering the zone are ignored.

@@ -31,7 +31,7 @@ public static class CameraExtensions {
 			for (int y = -1; y <= 1; y += 2) {
 				for (int z = -1; z <= 1; z += 2) {
 					corner.Set(center.x + x * extents.x, center.y + y * extents.y, center.z + z * extents.z);
-					if (Physics.Linecast(corner, cameraPosition, (int)layerMask))
+					if (Physics.Linecast(corner, cameraPosition, layerMask))
 						return true;
 				}
 			}

@@ -53,16 +53,16 @@ public class CollisionAnalyzerNinja : MonoBehaviour
 		{
 			// A linecast that hits nothing leaves the hit with a null collider, which the
 			// direction queries read as a free side.
-			Physics.Linecast(tf.position,leftSideTransform[i].position,out leftSideHits[i], (int)rayCastMask);
+			Physics.Linecast(tf.position,leftSideTransform[i].position,out leftSideHits[i], rayCastMask);
 			leftSideDirection[i] = leftSideTransform[i].position - tf.position;
 		}
 		for (int i = 0; i < rightSideTransform.Length; i++)
 		{
-			Physics.Linecast(tf.position,rightSideTransform[i].position,out rightSideHits[i], (int)rayCastMask);
+			Physics.Linecast(tf.position,rightSideTransform[i].position,out rightSideHits[i], rayCastMask);
 			rightSideDirection[i] = rightSideTransform[i].position - tf.position;
 		}
-		Physics.Linecast(tf.position,frontTransform.position,out frontHit, (int)rayCastMask);
-		Physics.Linecast(tf.position,backTransform.position,out backHit, (int)rayCastMask);
+		Physics.Linecast(tf.position,frontTransform.position,out frontHit, rayCastMask);
+		Physics.Linecast(tf.position,backTransform.position,out backHit, rayCastMask);
 		backDirection = backTransform.position - tf.position;
 	}
 

@@ -42,7 +42,7 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 					2000
 					));
 			
-			RaycastHit[] hits = Physics.RaycastAll(ray, 300, (int)guardDebug.layerMask);
+			RaycastHit[] hits = Physics.RaycastAll(ray, 300, guardDebug.layerMask);
 			if(hits.Length > 0){
 				// RaycastAll does not sort its hits, so they are sorted to make hits[0] the closest one.
 				System.Array.Sort(hits, (a, b) => a.distance.CompareTo(b.distance));
@@ -277,7 +277,7 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 
 		if(Input.GetKey(KeyCode.S) && Input.GetKeyDown(KeyCode.Alpha0))
 		{
-			Skyline[] skylines = FindObjectsOfType<Skyline>() as Skyline[];
+			Skyline[] skylines = FindObjectsOfType<Skyline>();
 			 foreach(Skyline skyline in skylines)
 			 {
 			 	skyline.enabled = false;
@@ -362,7 +362,7 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 	void FindRigidbodies()
 	{
 		// FindObjectsOfType returns only active objects.
-		Rigidbody[] rigidbodies = FindObjectsOfType<Rigidbody>() as Rigidbody[] ;
+		Rigidbody[] rigidbodies = FindObjectsOfType<Rigidbody>();
 
 		List<Rigidbody> awakeRigidbodies = new List<Rigidbody>();
 		List<Rigidbody> sleepingRigidbodies = new List<Rigidbody>();
@@ -394,7 +394,7 @@ public class DebugManager : Singleton<DebugManager>, IDebug, IDebugable
 	[ContextMenu("Find ParticleSystems")]
 	void FindParticleSystems()
 	{
-		ParticleSystem[] particleSystems = FindObjectsOfType<ParticleSystem>() as ParticleSystem[] ;
+		ParticleSystem[] particleSystems = FindObjectsOfType<ParticleSystem>();
 		
 		List<ParticleSystem> playingParticleSystems = new List<ParticleSystem>();
 		List<ParticleSystem> stoppedParticleSystems = new List<ParticleSystem>();

@@ -14,7 +14,7 @@ public class DetectionGuard : BaseBehaviour
     /// </summary>
     bool IsNinjaVisible(Transform ninja)
     {
-        if(Physics.Linecast(head.position, ninja.position, (int)raycastMask))
+        if(Physics.Linecast(head.position, ninja.position, raycastMask))
             return false;
 
         return true;

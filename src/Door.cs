@@ -95,7 +95,7 @@ public class Door : BaseBehaviour, IDoor
   public void Open(Priority priority)
   {
     // The stored priority is raised even when the open is refused below for having no activators.
-    if ( (int)priority >= (int)this.priority )
+    if ( priority >= this.priority )
     { this.priority = priority; }
 
     if ( iDoorActivators.Count == 0 )
