@@ -94,10 +94,10 @@ public class AimJoystick : Singleton<AimJoystick> {
         }
 
         // The handle's local right axis after rotation is the aim direction on screen.
-        Vector2 test = rotation * Vector3.right;
+        Vector2 aimDirection = rotation * Vector3.right;
         handle.rotation = rotation;
 
-        return test;
+        return aimDirection;
     }
 
     Vector3 GetWalkDirection(Vector2 direction){

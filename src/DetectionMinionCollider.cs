@@ -13,7 +13,7 @@ public class DetectionMinionCollider : BaseBehaviour, IDetectable, ITargetable
     private List<IIdentificable> iIdentificables = new List<IIdentificable>(3);
     private List<IGroupable> iGroupables = new List<IGroupable>(3);
     private LogicMinion otherSlaveMinion;
-    private const string str = "minion";
+    private const string minionTag = "minion";
 
     void Awake()
     {
@@ -40,7 +40,7 @@ public class DetectionMinionCollider : BaseBehaviour, IDetectable, ITargetable
     {
         int okIndex = -1;
 
-        if (iDetecting != null && other.CompareTag(str))
+        if (iDetecting != null && other.CompareTag(minionTag))
         {
             // Each collider is cached once, so the parallel lists stay aligned by index and repeat
             // entries reuse the first lookup.

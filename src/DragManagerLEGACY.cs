@@ -149,8 +149,8 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 		foreach (int wheelID in wheelIDs)
 		{
 			GameObject dragableObject = GetHeadWithID(wheelID);
-			IPositionableUI position2 = dragableObject.GetComponent<IPositionableUI>();
-			if (position2.CurrentPosition == position)
+			IPositionableUI positionable = dragableObject.GetComponent<IPositionableUI>();
+			if (positionable.CurrentPosition == position)
 			{
 				return dragableObject;
 			}
@@ -162,15 +162,15 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 
 	List<int> GetOthersInWheel(int id)
 	{
-		List<int> temp = new List<int>();
+		List<int> others = new List<int>();
 		foreach (int wheelID in wheelIDs)
 		{
 			if (wheelID != id)
 			{
-				temp.Add(wheelID);
+				others.Add(wheelID);
 			}
 		}
-		return temp;
+		return others;
 	}
 	
 	void ReassignRanks ()
@@ -461,7 +461,7 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 		StartCoroutine(AllowActionButtonAfterSeconds());
 
 		IRotatableUI rotatable = (IRotatableUI) currentHead.GetComponent(typeof(IRotatableUI));
-		IPositionableUI position2 = (IPositionableUI) currentHead.GetComponent(typeof(IPositionableUI));
+		IPositionableUI positionable = (IPositionableUI) currentHead.GetComponent(typeof(IPositionableUI));
 
 		int newPosition = 0;
 		if (eventData != null)
@@ -471,13 +471,13 @@ public class DragManagerLEGACY : Singleton<DragManagerLEGACY>
 			newPosition = Singleton<AngleHandler>.Instance.GetPosition
 															(
 																rotatable.CurrentAngle, 
-																position2.CurrentPosition, 
+																positionable.CurrentPosition, 
 																eventData.delta.Normalize(allHeads[0].GetComponent<RectTransform>()) 
 															);
 		}
 		else newPosition = position;
 
-		if (newPosition != position2.CurrentPosition)
+		if (newPosition != positionable.CurrentPosition)
 		{
 			GameObject switchHead = GetHeadWithPosition(newPosition);
 			// Dropping onto an empty slot ends the drag without re-sorting the wheel.
