@@ -117,8 +117,7 @@ public class AimJoystick : Singleton<AimJoystick> {
 
         joystickDirection = joystickDirection.normalized;
 
-        Vector3 walkDirection = Quaternion.Euler(newEuler) * joystickDirection;
-        return walkDirection;
+        return Quaternion.Euler(newEuler) * joystickDirection;
     }
 
     public void Initialize(PointerEventData eventData){

@@ -218,9 +218,8 @@ public class AimShuriken : MonoBehaviour, IHideable, IFireDirection, IFireTarget
 
 			// The shot direction is the first segment of the curve, so it leaves along the bend
 			// rather than straight at the target.
-			Vector3 shootDir = Mathm.QuadraticBezier(startPosition, depthCurve, endPosition, 1f / segments)
+			shootDirection = Mathm.QuadraticBezier(startPosition, depthCurve, endPosition, 1f / segments)
 												- Mathm.QuadraticBezier(startPosition, depthCurve, endPosition, 0f / segments);
-			shootDirection = shootDir;
 
 			for (int i = 0; i <= segments; i++) {
 
