@@ -42,13 +42,13 @@ public class AlterCamera : MonoBehaviour
 	{
 		for (int i = 0; i < Singleton<DragManager>.Instance.ActiveNinjas.Count; i++) 
 		{
-			if (Singleton<DragManager>.Instance.ActiveNinjas[i] == 0)
+			if (Singleton<DragManager>.Instance.ActiveNinjas[i] == IDHash.PINK)
 				purpleAlterCamera = alterCameraSettings;
 
-			else if (Singleton<DragManager>.Instance.ActiveNinjas[i] == 1)
+			else if (Singleton<DragManager>.Instance.ActiveNinjas[i] == IDHash.TURCUS)
 				turcusAlterCamera = alterCameraSettings;
 
-			else if (Singleton<DragManager>.Instance.ActiveNinjas[i] == 2)
+			else if (Singleton<DragManager>.Instance.ActiveNinjas[i] == IDHash.YELLOW)
 				yellowAlterCamera = alterCameraSettings;
 		}
 	}
@@ -58,13 +58,13 @@ public class AlterCamera : MonoBehaviour
 	/// </summary>
 	public static void UseAlterCameraForNinja(int id)
 	{
-		if (id == 0)
+		if (id == IDHash.PINK)
 			Singleton<SmoothFollow>.Instance.SetNewProperty(purpleAlterCamera);
 
-		else if (id == 1)
+		else if (id == IDHash.TURCUS)
 			Singleton<SmoothFollow>.Instance.SetNewProperty(turcusAlterCamera);
 			
-		else if (id == 2)
+		else if (id == IDHash.YELLOW)
 			Singleton<SmoothFollow>.Instance.SetNewProperty(yellowAlterCamera);
 	}
 
