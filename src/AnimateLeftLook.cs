@@ -41,7 +41,7 @@ public class AnimateLeftLook : BaseBehaviour
     /// </summary>
     private bool ShouldIContinue(AnimatorStateInfo animatorStateInfo)
     {
-        return this.animator.IsInTransition(0) || !(animatorStateInfo.shortNameHash == AnimatorHash.TurnLeft || animatorStateInfo.shortNameHash == AnimatorHash.TurnRight);
+        return this.animator.IsInTransition(AnimatorSetup.LAYER_DEFAULT) || !(animatorStateInfo.shortNameHash == AnimatorHash.TurnLeft || animatorStateInfo.shortNameHash == AnimatorHash.TurnRight);
     }
 
     private IEnumerator AnimateRoutine()
@@ -51,7 +51,7 @@ public class AnimateLeftLook : BaseBehaviour
         while (true)
         {
             yield return null;
-            AnimatorStateInfo animatorStateInfo = this.animator.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo animatorStateInfo = this.animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
             if (ShouldIContinue(animatorStateInfo))
                 continue;
 

@@ -31,7 +31,7 @@ public class AnimationEvent : MonoBehaviour {
         if (animator == null || !animator.enabled) {
             return;
         }
-        animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+        animatorStateInfo = animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
         if (animatorStateInfo.shortNameHash == shortNameHash) {
             // The integer part of normalizedTime counts loops. When it changes, every flag is
             // reset so each point can fire again. For example, moving from 1.9 to 2.1 re-arms all

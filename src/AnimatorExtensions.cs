@@ -14,11 +14,11 @@ public static class AnimatorExtensions {
 	/// True while the state with this short name hash is current on the layer; a transition into
 	/// it does not count yet.
 	/// </summary>
-	public static bool IsCurrentAnimation(this Animator animator, int hash, int layer = 0) {
+	public static bool IsCurrentAnimation(this Animator animator, int hash, int layer = AnimatorSetup.LAYER_DEFAULT) {
 		return animator.GetCurrentAnimatorStateInfo(layer).shortNameHash == hash;
 	}
 
-	public static bool IsAnimationComplete(this Animator animator, int hash, int layer = 0) {
+	public static bool IsAnimationComplete(this Animator animator, int hash, int layer = AnimatorSetup.LAYER_DEFAULT) {
 		return animator.GetCurrentAnimatorStateInfo(layer).IsAnimationComplete(hash);
 	}
 

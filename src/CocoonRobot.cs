@@ -109,7 +109,7 @@ public class CocoonRobot : MonoBehaviour, IStun, IDebugable
 		case 3:
 			// Ends only once the animator has left the off-cocoon state and is not in a transition
 			// on layer 0.
-			if(!animator.IsInTransition(0) && animator.GetCurrentAnimatorStateInfo(0).shortNameHash != AnimatorHash.OffCocoon)
+			if(!animator.IsInTransition(AnimatorSetup.LAYER_DEFAULT) && animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT).shortNameHash != AnimatorHash.OffCocoon)
 			{
 				animator.SetBool(AnimatorHash.IsCocooning, false);
 				enabled = false;
