@@ -127,7 +127,7 @@ public class MeshProjector : MonoBehaviour, ILight, IFlicker, IGetBounds {
 	void SpawnLight() {
 		// The light is spawned at the world origin with no parent, because the vertices are
 		// written in world space.
-		GameObject go = (GameObject)Instantiate(meshLightPrefab, Vector3.zero, Quaternion.identity);
+		GameObject go = Instantiate(meshLightPrefab, Vector3.zero, Quaternion.identity);
 
 		mesh = new Mesh();
 		
