@@ -7,9 +7,9 @@ public class NeonJeremy : MonoBehaviour, IResetable {
 	/// As in Jeremy, the enabled flag is the on state. Triggers turn it on, and an exit may turn it
 	/// off.
 	/// </summary>
-	new Animation legacyAnimation;
+	Animation legacyAnimation;
 	Collider baseCollider;
-	new AudioSource audioSource;
+	AudioSource audioSource;
 	
 	public bool interactOnLeaderOnly;
 	public bool disableOnExitTrigger;
