@@ -129,7 +129,7 @@ public class NoiseLampEffect : ObjectPoolItem, IPrewarmable, INoiseEffect
         NavMeshHit hit;
         // Snaps the walk target onto the navmesh within 20 units, searching all areas; a target
         // with no navmesh that near is not given to the guard.
-        bool sampled = NavMesh.SamplePosition(walkPosition.position, out hit, 20.0f, -1);
+        bool sampled = NavMesh.SamplePosition(walkPosition.position, out hit, 20.0f, NavMesh.AllAreas);
 
 
         bool success = sampled && other_trigger.AddPosition(owner, hit.position, true, iNoiseOwner, walkPosition, true);

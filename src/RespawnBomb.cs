@@ -25,7 +25,7 @@ public class RespawnBomb : MonoBehaviour, IRespawnable {
 			// agent is warped to the raw point.
 			posSpawnpoint.y = 0;
 			NavMeshHit navMeshHit;
-			if(NavMesh.SamplePosition(posSpawnpoint, out navMeshHit, 2f, -1)){
+			if(NavMesh.SamplePosition(posSpawnpoint, out navMeshHit, 2f, NavMesh.AllAreas)){
 				navMeshAgent.Warp(navMeshHit.position);
 			}
 			else{
