@@ -59,7 +59,7 @@ public class RearAnalyzerMinion : BaseBehaviour
 		leftRays.Clear ();
 		rightRays.Clear ();
 
-		float tmp = 0;
+		float angle = 0;
 
 		// An odd count gives one center ray with equal halves, for example 5 rays give 2 left, 1
 		// center and 2 right.
@@ -79,19 +79,19 @@ public class RearAnalyzerMinion : BaseBehaviour
 			if (i < rayCount / 2) {
 				// The left angles go from maxAngle down toward 0; with maxAngle 90 and halfLength
 				// 2 they are 90 and 45.
-				tmp = maxAngle - (maxAngle / halfLength) * i;
-				Quaternion rotation = Quaternion.AngleAxis (tmp, leader.up);
+				angle = maxAngle - (maxAngle / halfLength) * i;
+				Quaternion rotation = Quaternion.AngleAxis (angle, leader.up);
 				rays [i].direction = rotation * -leader.forward;
 
 				// Inserting at the front orders the left rays from the one nearest the center
 				// outward, matching the right list.
 				leftRays.Insert (0, rays [i]);
-				leftAngle.Insert (0, tmp);
+				leftAngle.Insert (0, angle);
 			}
 
 			//Center
 			else if (i == rayCount / 2) {
-				tmp = 0;
+				angle = 0;
 
 				rays [i].direction = -leader.forward;
 
@@ -100,14 +100,14 @@ public class RearAnalyzerMinion : BaseBehaviour
 
 			//Right
 			else if (i > rayCount / 2) {
-				// tmp is 0 after the center ray, so the right angles are 45 and then 90 in the
+				// angle is 0 after the center ray, so the right angles are 45 and then 90 in the
 				// same example.
-				tmp += maxAngle / halfLength;
-				Quaternion rotation = Quaternion.AngleAxis (-tmp, leader.up);
+				angle += maxAngle / halfLength;
+				Quaternion rotation = Quaternion.AngleAxis (-angle, leader.up);
 				rays [i].direction = rotation * -leader.forward;
 
 				rightRays.Add (rays [i]);
-				rightAngle.Add (-tmp);
+				rightAngle.Add (-angle);
 			}
 
 			RaycastHit hitInfo;
