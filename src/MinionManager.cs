@@ -141,8 +141,6 @@ public class MinionManager : Singleton<MinionManager>
 
 	/// <summary>
 	/// From the joystick: direction on the ground, scale 0 to 1 of the current ninja's speed.
-	/// </summary>
-	/// <summary>
 	/// The player steers only while the level plays.
 	/// </summary>
 	public void InitiateMovement(Vector3 direction, float scale)
