@@ -135,7 +135,7 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 	public void InstantiateEmptyEnemies (int count) {
 		for(int i = 0; i < count; i++){
 			
-			GameObject tmp = (GameObject)Instantiate(enemyPrefab, restPosition, Quaternion.identity);
+			GameObject tmp = Instantiate(enemyPrefab, restPosition, Quaternion.identity);
 			tmp.name = noName;
 			tmp.transform.parent = tf;
 			tmp.GetComponent<IIdentificable>().ID = i + 1000;
@@ -285,7 +285,7 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 				}
 			}
 			else{
-				GameObject tmp = (GameObject)Instantiate(enemyPrefab, posSpawnpoint, infoWaypoint.GetSpawnpoint().rotation);
+				GameObject tmp = Instantiate(enemyPrefab, posSpawnpoint, infoWaypoint.GetSpawnpoint().rotation);
 				IRotateToMatchSpawn irotate = tmp.GetComponent<IRotateToMatchSpawn>();
 				tmp.name = enemyPrefab.name + infoWaypoint.ID;
 				tmp.transform.parent = tf;

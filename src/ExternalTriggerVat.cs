@@ -45,7 +45,7 @@ public class ExternalTriggerVat : MonoBehaviour
 	{
 		if (interactOnLeaderOnly) 
 		{
-			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>() as IIdentificable;
+			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>();
 			if (iSwitchNinja != null) 
 			{
 				if (Singleton<MinionManager>.Instance.AmICurrent(iSwitchNinja.ID)) 
@@ -60,7 +60,7 @@ public class ExternalTriggerVat : MonoBehaviour
 	{
 		if (interactOnLeaderOnly) 
 		{
-			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>() as IIdentificable;
+			IIdentificable iSwitchNinja = other.GetComponent<IIdentificable>();
 			if (iSwitchNinja != null) 
 			{
 				if (Singleton<MinionManager>.Instance.AmICurrent(iSwitchNinja.ID)) 

@@ -218,7 +218,7 @@ public class FocusCamera : MonoBehaviour
             {
                 // Retraction targets the player's own camera settings, overwriting the values for
                 // the current projection.
-                retractSettings.CopyPropertiesFrom((ICameraFullProperties)Singleton<LevelSettings>.Instance.playerSettings);
+                retractSettings.CopyPropertiesFrom(Singleton<LevelSettings>.Instance.playerSettings);
 
                 Singleton<MasterCamera>.Instance.MoveToPosition(Singleton<MinionManager>.Instance.currentMinion.transform, retractSettings, transform);
             }
