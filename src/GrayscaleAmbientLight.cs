@@ -23,8 +23,7 @@ public class GrayscaleAmbientLight : Singleton<GrayscaleAmbientLight>
         // Caches before overwriting; OnDisable writes this back, so the order matters.
         sky = RenderSettings.ambientSkyColor;
 
-        Color grayscale = RenderSettings.ambientSkyColor.GetGrayscale();
-        RenderSettings.ambientSkyColor = grayscale;
+        RenderSettings.ambientSkyColor = RenderSettings.ambientSkyColor.GetGrayscale();
     }
 
     private void OnDisable()

@@ -16,8 +16,7 @@ public class GrayscaleLight : MonoBehaviour
         // Color is captured on every enable, so changes made while disabled become the restore
         // value.
         baseColor = baseLight.color;
-        Color grayscale = baseColor.GetGrayscale();
-        baseLight.color = grayscale;
+        baseLight.color = baseColor.GetGrayscale();
     }
 
     private void OnDisable()

@@ -22,8 +22,7 @@ public class HideOnMoveJoystick : MonoBehaviour
         // Without an InputEventManager the handler is never attached, so nothing is ever hidden.
         if (Singleton<InputEventManager>.Exists)
         {
-            InputEventManager inputEventManager = Singleton<InputEventManager>.Instance;
-            inputEventManager.OnStartedMovingJoystick += OnStartedMovingJoystick;
+            Singleton<InputEventManager>.Instance.OnStartedMovingJoystick += OnStartedMovingJoystick;
         }
     }
 
@@ -38,10 +37,9 @@ public class HideOnMoveJoystick : MonoBehaviour
                 tutorialCollider.enabled = false;
             }
 
-            InputEventManager inputEventManager = Singleton<InputEventManager>.Instance;
             // Unsubscribing here makes this a one-shot: later joystick moves do nothing even if
             // the element becomes visible again.
-            inputEventManager.OnStartedMovingJoystick -= OnStartedMovingJoystick;
+            Singleton<InputEventManager>.Instance.OnStartedMovingJoystick -= OnStartedMovingJoystick;
         }
     }
 }
