@@ -13,7 +13,7 @@ public class LoadMenuOnClick : MonoBehaviour, IPointerDownHandler
         yield return Yielders.GetRealTime(waitForSeconds);
 
         Singleton<TipManager>.Instance.Reset();
-        Singleton<GameplayManager>.Instance.LoadLevel("Menu");
+        Singleton<GameplayManager>.Instance.LoadLevel(ValueHash.menuString);
     }
 
     public void OnPointerDown(PointerEventData eventData)
@@ -27,7 +27,7 @@ public class LoadMenuOnClick : MonoBehaviour, IPointerDownHandler
         else
         {
             Singleton<TipManager>.Instance.Reset();
-            Singleton<GameplayManager>.Instance.LoadLevel("Menu");
+            Singleton<GameplayManager>.Instance.LoadLevel(ValueHash.menuString);
         }
     }
 
