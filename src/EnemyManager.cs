@@ -101,16 +101,16 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 			// Guard routes also take moveHeadDuringStationary, read from the first waypoint found
 			// for that guard.
 			if(typeof(TRoute) == typeof(GuardRoute)){
-				GuardRoute tmpRoute = new GuardRoute();
-				tmpRoute.SetParameters(enemyID, waypoints, waits);
-				WaypointGuard tmpInfoWaypoint = infoWaypoints[0] as WaypointGuard;
-				tmpRoute.moveHeadDuringStationary = tmpInfoWaypoint.moveHeadDuringStationary;
-				routes.Add(tmpRoute as TRoute);
+				GuardRoute route = new GuardRoute();
+				route.SetParameters(enemyID, waypoints, waits);
+				WaypointGuard firstWaypoint = infoWaypoints[0] as WaypointGuard;
+				route.moveHeadDuringStationary = firstWaypoint.moveHeadDuringStationary;
+				routes.Add(route as TRoute);
 			}
 			else{
-				TRoute tmpRoute = new TRoute();
-				tmpRoute.SetParameters(enemyID, waypoints, waits);
-				routes.Add(tmpRoute);
+				TRoute route = new TRoute();
+				route.SetParameters(enemyID, waypoints, waits);
+				routes.Add(route);
 			}
 		}
 	}
@@ -119,9 +119,9 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 	/// Spawnpoint is the waypoint with ID 0 of the given enemy; null and an error when absent.
 	/// </summary>
 	Transform GetSpawnpoint (Twaypoint[] waypointEnemies, int enemyID) {
-		foreach(Twaypoint temp in waypointEnemies){
-			if(temp.enemyID == enemyID && temp.waypointID == 0){
-				return temp.transform;
+		foreach(Twaypoint waypointEnemy in waypointEnemies){
+			if(waypointEnemy.enemyID == enemyID && waypointEnemy.waypointID == 0){
+				return waypointEnemy.transform;
 			}
 		}
 		Debug.LogError("A spawnpoint for enemyID " + enemyID + " could not be found");
@@ -135,15 +135,15 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 	public void InstantiateEmptyEnemies (int count) {
 		for(int i = 0; i < count; i++){
 			
-			GameObject tmp = Instantiate(enemyPrefab, restPosition, Quaternion.identity);
-			tmp.name = noName;
-			tmp.transform.parent = tf;
-			tmp.GetComponent<IIdentificable>().ID = i + 1000;
-			tmp.GetComponent<INavMeshAgent>().BaseAvoidancePriority = Singleton<PriorityManager>.Instance.GetPriority<Twaypoint>();
+			GameObject enemy = Instantiate(enemyPrefab, restPosition, Quaternion.identity);
+			enemy.name = noName;
+			enemy.transform.parent = tf;
+			enemy.GetComponent<IIdentificable>().ID = i + 1000;
+			enemy.GetComponent<INavMeshAgent>().BaseAvoidancePriority = Singleton<PriorityManager>.Instance.GetPriority<Twaypoint>();
 			if(Singleton<LevelSettings>.ExistsNoSearch){
-				tmp.GetComponent<NavMeshAgent>().obstacleAvoidanceType = Singleton<LevelSettings>.Instance.GetAvoidanceType<Twaypoint>();
+				enemy.GetComponent<NavMeshAgent>().obstacleAvoidanceType = Singleton<LevelSettings>.Instance.GetAvoidanceType<Twaypoint>();
 			}		
-			RegisterEnemy(tmp);
+			RegisterEnemy(enemy);
 		}
 		
 	}
@@ -285,20 +285,20 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 				}
 			}
 			else{
-				GameObject tmp = Instantiate(enemyPrefab, posSpawnpoint, infoWaypoint.GetSpawnpoint().rotation);
-				IRotateToMatchSpawn irotate = tmp.GetComponent<IRotateToMatchSpawn>();
-				tmp.name = enemyPrefab.name + infoWaypoint.ID;
-				tmp.transform.parent = tf;
-				tmp.GetComponent<IIdentificable>().ID = infoWaypoint.ID;
-				tmp.GetComponent<IRoute<TRoute>>().Route = infoWaypoint;
-				tmp.GetComponent<INavMeshAgent>().BaseAvoidancePriority = Singleton<PriorityManager>.Instance.GetPriority<Twaypoint>();
+				GameObject enemy = Instantiate(enemyPrefab, posSpawnpoint, infoWaypoint.GetSpawnpoint().rotation);
+				IRotateToMatchSpawn irotate = enemy.GetComponent<IRotateToMatchSpawn>();
+				enemy.name = enemyPrefab.name + infoWaypoint.ID;
+				enemy.transform.parent = tf;
+				enemy.GetComponent<IIdentificable>().ID = infoWaypoint.ID;
+				enemy.GetComponent<IRoute<TRoute>>().Route = infoWaypoint;
+				enemy.GetComponent<INavMeshAgent>().BaseAvoidancePriority = Singleton<PriorityManager>.Instance.GetPriority<Twaypoint>();
 				if(Singleton<LevelSettings>.ExistsNoSearch){
-					tmp.GetComponent<NavMeshAgent>().obstacleAvoidanceType = Singleton<LevelSettings>.Instance.GetAvoidanceType<Twaypoint>();
+					enemy.GetComponent<NavMeshAgent>().obstacleAvoidanceType = Singleton<LevelSettings>.Instance.GetAvoidanceType<Twaypoint>();
 				}
 				if(irotate != null){
 					irotate.RotateToMatchSpawnPoint();
 				}
-				RegisterEnemy(tmp);
+				RegisterEnemy(enemy);
 			}
 		}
 		//Fill up with spare enemies up to the initial enemy count
