@@ -27,7 +27,7 @@ public class FocusCameraManager : Singleton<FocusCameraManager>
     public FocusCamera CheckBoundsForNinja(Transform ninja)
     {
         bool found = false;
-        FocusCamera clostestfocusCamera = null;
+        FocusCamera containingFocusCamera = null;
         for (int i = 0; i < focusCamera.Length; i++)
         {
             // Destroyed cameras compare equal to null under Unity's overload, so they are skipped.
@@ -47,7 +47,7 @@ public class FocusCameraManager : Singleton<FocusCameraManager>
             if (focusCamera[i].Contains(ninja.position))
             {
                 found = true;
-                clostestfocusCamera = focusCamera[i];
+                containingFocusCamera = focusCamera[i];
                 break;
             }
         }
@@ -57,7 +57,7 @@ public class FocusCameraManager : Singleton<FocusCameraManager>
             DismissAll();
         }
 
-        return clostestfocusCamera;
+        return containingFocusCamera;
     }
 
 

@@ -398,10 +398,10 @@ public class LaserVisualRobot : MonoBehaviour, ILookAtTransform, ILaserColor, IS
 		// The mesh renderers are recolored only while playing, and always fully opaque.
 		if (Application.isPlaying)
 		{
-			Color lerpColor = endBaseColor;
-			lerpColor.a = 1f;
+			Color opaqueColor = endBaseColor;
+			opaqueColor.a = 1f;
 			
-			renderers.SetColor(lerpColor);
+			renderers.SetColor(opaqueColor);
 		}
 	}
 	

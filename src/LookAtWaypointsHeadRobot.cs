@@ -83,10 +83,10 @@ public class LookAtWaypointsHeadRobot : MonoBehaviour, IForceUpdateTarget, IForc
 	{
 		head.enabled = true;
 		Vector3 result = Vector3.zero;
-		Vector3 vector = Vector3.zero;
+		Vector3 sideOffset = Vector3.zero;
 		float offset = 0f;
 		
-		vector = Vector3.zero;
+		sideOffset = Vector3.zero;
 		if (forceFlipSide)
 		{
 			// With forceFlipSide, lastSign alternates each call, so consecutive targets fall on
@@ -102,9 +102,9 @@ public class LookAtWaypointsHeadRobot : MonoBehaviour, IForceUpdateTarget, IForc
 		// The target is targetLength behind the feet and offset along their negative right, with
 		// height set to zero. Length 5 and offset 2 give a point 5 behind and 2 to the left.
 		result = feet.position + (-feet.forward) * targetLength;
-		vector = -feet.right * offset;
+		sideOffset = -feet.right * offset;
 		result.y = 0f;
-		result += vector;
+		result += sideOffset;
 		
 		// Each retarget plays a servo sound, so an AudioRobot must exist among the children.
 		audioRobot.PlayServoOneShot();

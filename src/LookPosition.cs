@@ -80,7 +80,7 @@ public class LookPosition : Look
 
                 RaycastHit hit;
 
-                var debugDist = 0f;
+                var newDistance = 0f;
 
                 Debug.DrawLine(ray.origin, ray.origin + direction * distance, Color.blue);
 
@@ -92,15 +92,15 @@ public class LookPosition : Look
                     endPosition.y = 0;
 
                     localDistance = Vector3.Distance(endPosition, startPosition);
-                    debugDist = localDistance;
+                    newDistance = localDistance;
 
                     Debug.DrawLine(ray.origin, hit.point, Color.red);
 
-                    debugDist = Mathf.Clamp(debugDist, minDistance, maxDistance);
+                    newDistance = Mathf.Clamp(newDistance, minDistance, maxDistance);
 
                     // The obstacle case jumps straight there with no damping, and never counts as
                     // locked.
-                    tf.SetLocalZ(debugDist);
+                    tf.SetLocalZ(newDistance);
 
                     lockedOnTarget = false;
                 }
@@ -110,11 +110,11 @@ public class LookPosition : Look
 
                     // Damp time 0.01 makes the move almost instant; currentSpeed caps the rate, so
                     // zero speed from Freeze halts it.
-                    debugDist = Mathf.SmoothDamp(tf.localPosition.z, localDistance, ref currentSmoothDampVelocity, 0.01f, currentSpeed, GuardTime.deltaTime);
+                    newDistance = Mathf.SmoothDamp(tf.localPosition.z, localDistance, ref currentSmoothDampVelocity, 0.01f, currentSpeed, GuardTime.deltaTime);
 
-                    debugDist = Mathf.Clamp(debugDist, minDistance, maxDistance);
+                    newDistance = Mathf.Clamp(newDistance, minDistance, maxDistance);
 
-                    tf.SetLocalZ(debugDist);
+                    tf.SetLocalZ(newDistance);
 
                     // Locked means within 0.3 units of the wanted distance before clamping; if
                     // that distance is outside the min–max range it never locks.
