@@ -33,7 +33,7 @@ public class GameCircleButton : MonoBehaviour, IPointerDownHandler
     {
     }
 
-    private IEnumerator DoStuffAfterSeconds(float delay)
+    private IEnumerator ShowOverlayAfterSeconds(float delay)
     {
         isCouroutineRunning = true;
 
@@ -55,7 +55,7 @@ public class GameCircleButton : MonoBehaviour, IPointerDownHandler
         if (!isCouroutineRunning)
         {
             Singleton<UIAudioManager>.Instance.PlayUserInterfaceButton();
-            StartCoroutine(DoStuffAfterSeconds(0.2f));
+            StartCoroutine(ShowOverlayAfterSeconds(0.2f));
         }
     }
 }
