@@ -260,7 +260,7 @@ where Twaypoint : WaypointEnemy where TRoute : BaseRoute, new() where Tbase : Mo
 			posSpawnpoint.y = 0;
 			
 			NavMeshHit navMeshHit;
-			if(NavMesh.SamplePosition(posSpawnpoint, out navMeshHit, 2f, -1)){
+			if(NavMesh.SamplePosition(posSpawnpoint, out navMeshHit, 2f, NavMesh.AllAreas)){
 				posSpawnpoint = navMeshHit.position;
 			}	
 			else{

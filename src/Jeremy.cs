@@ -7,8 +7,8 @@ public class Jeremy : MonoBehaviour, ISmartDoor
 	/// The component's enabled flag is the open state: enabling plays clip 1, disabling may play
 	/// clip 0.
 	/// </summary>
-	new Animation legacyAnimation;
-	new AudioSource audioSource;
+	Animation legacyAnimation;
+	AudioSource audioSource;
 	
     [SerializeField][ShowOnly]
     int id;
