@@ -40,7 +40,7 @@ public class FootstepEventGuard : MonoBehaviour
         if(!animator || !animator.enabled)
             return;
 
-        animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+        animatorStateInfo = animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
 
         if(animatorStateInfo.shortNameHash == shortNameHash)
         {

@@ -35,7 +35,7 @@ public class FootstepEventNinja : MonoBehaviour
 		if(!animator || !animator.enabled)
 			return;
 		
-		animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+		animatorStateInfo = animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
 		
 		if(IsState())
 		{

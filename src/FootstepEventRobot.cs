@@ -29,7 +29,7 @@ public class FootstepEventRobot : MonoBehaviour
 		if (!animator.IsHealthy())
 			return;
 		
-		animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+		animatorStateInfo = animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
 		if (animatorStateInfo.shortNameHash == shortNameHash)
 		{
 			// A new whole part of normalizedTime means a new loop, so every threshold may fire

@@ -45,7 +45,7 @@ public class RotateGuard : BaseBehaviour, IRotatableAnimation, IOnComplete, ICle
     {
         get
         {
-            animatorStateInfo = animator.GetCurrentAnimatorStateInfo(0);
+            animatorStateInfo = animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
             // Reports enabled while the animator is still in a turn state, so callers don't start
             // a new turn during one that is finishing.
             return base.enabled || animatorStateInfo.shortNameHash == AnimatorHash.TurnLeft || animatorStateInfo.shortNameHash == AnimatorHash.TurnRight;
@@ -116,7 +116,7 @@ public class RotateGuard : BaseBehaviour, IRotatableAnimation, IOnComplete, ICle
         while (true)
         {
             yield return null;
-            AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(0);
+            AnimatorStateInfo stateInfo = animator.GetCurrentAnimatorStateInfo(AnimatorSetup.LAYER_DEFAULT);
             // Skips transitions and non-turn states, since their normalized time belongs to
             // another clip and would snap the rotation.
             if (ShouldIContinue(stateInfo))
@@ -181,7 +181,7 @@ public class RotateGuard : BaseBehaviour, IRotatableAnimation, IOnComplete, ICle
     private bool ShouldIContinue(AnimatorStateInfo animatorStateInfo)
     {
         // True while waiting, meaning the turn state has not yet been entered or is blending.
-        return animator.IsInTransition(0) || animatorStateInfo.shortNameHash != AnimatorHash.TurnLeft && animatorStateInfo.shortNameHash != AnimatorHash.TurnRight;
+        return animator.IsInTransition(AnimatorSetup.LAYER_DEFAULT) || animatorStateInfo.shortNameHash != AnimatorHash.TurnLeft && animatorStateInfo.shortNameHash != AnimatorHash.TurnRight;
     }
 
     public void RotateLeft(float speed, Quaternion targetRotation, bool animateLooks)
