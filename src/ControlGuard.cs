@@ -54,7 +54,7 @@ public class ControlGuard : BaseBehaviour, IActivatable, IIdentificable, IEnabla
 
     public bool IsTransitioning
     {
-        get { return this.isDisabling || false; }
+        get { return this.isDisabling; }
     }
 
     public int ID

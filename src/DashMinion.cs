@@ -243,7 +243,7 @@ public class DashMinion : BaseBehaviour, IDash, ISkill
 		distance = Vector3Extensions.DistanceXZ(endPosition, startPosition);
 		// Frame count comes from targetFrameRate. Example: 0.2 s at 60 fps gives 12 frames, so a 6
 		// unit dash moves 0.5 per frame.
-		frameCount = Mathf.CeilToInt(maxDuration * Application.targetFrameRate / 1.0f);
+		frameCount = Mathf.CeilToInt(maxDuration * Application.targetFrameRate);
 		speedPerFrame = distance / frameCount;
 	}
 

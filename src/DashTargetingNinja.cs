@@ -50,7 +50,7 @@ public class DashTargetingNinja : MonoBehaviour
 	private void CalculateAndSetRenderers()
 	{
 		dashPosition = iDash.GetDashPosition();
-		gradientScaleY = Vector3Extensions.DistanceXZ(tf.position, dashPosition);;
+		gradientScaleY = Vector3Extensions.DistanceXZ(tf.position, dashPosition);
 		gradientScale = gradientTransform.localScale;
 		// The gradient length follows the XZ distance to the dash point, scaled, and never goes
 		// below zero.

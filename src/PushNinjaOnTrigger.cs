@@ -61,8 +61,7 @@ public class PushNinjaOnTrigger : MonoBehaviour {
 	/// </summary>
 	public void AnalyzeForbiddenPushDirections() {
 		forbiddenPosition = Position.None;
-		Ray ray;
-		ray = new Ray();
+		Ray ray = new Ray();
 		Vector3 origin = transform.position;
 		origin.y = 0.3f;
 		ray.origin = origin;

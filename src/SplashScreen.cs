@@ -35,7 +35,7 @@ public class SplashScreen : Singleton<SplashScreen>
 			// showLanguageScreen is set.
 			if (string.IsNullOrEmpty(DataManager.Instance.inGamePlayerData.currentLanguage))
 			{
-				animator.SetBool(AnimatorHash.SelectLanguage, true && showLanguageScreen);
+				animator.SetBool(AnimatorHash.SelectLanguage, showLanguageScreen);
 			}
 
 			// UseContinue and FirstTime are always opposites: saved progress (non-zero level or a
