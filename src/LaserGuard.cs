@@ -174,7 +174,7 @@ public class LaserGuard : MonoBehaviour, IWeapon, IWeaponCore, IShotCount, IRese
     {
         Ray ray = new Ray(startPosition, startDirection);
         RaycastHit hit;
-        if(Physics.Raycast(ray, out hit, 15f, (int)raycastMask))
+        if(Physics.Raycast(ray, out hit, 15f, raycastMask))
         {
             endPosition = hit.point;
             endPosition.y += crosshairOffsetY;

@@ -86,7 +86,7 @@ public class LookPosition : Look
 
                 // The non-short-circuit & still casts the ray when enforce is true; only a cast
                 // that hits and is not enforced clamps to the obstacle.
-                if(Physics.Raycast(ray, out hit, distance, (int)rayMask) & enforce == false)
+                if(Physics.Raycast(ray, out hit, distance, rayMask) & enforce == false)
                 {
                     endPosition = reference.InverseTransformPoint(hit.point);
                     endPosition.y = 0;

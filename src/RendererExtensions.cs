@@ -13,35 +13,35 @@ public static class RendererExtensions {
 		center = renderer.bounds.center;
 		extents = renderer.bounds.extents;
 		corner.Set(center.x - extents.x, center.y + extents.y, center.z - extents.z);
-		if( Physics.Linecast( corner, camera.transform.position , (int)layerMask ) ){
+		if( Physics.Linecast( corner, camera.transform.position , layerMask ) ){
 			return true;
 		} else {
 			corner.Set(center.x + extents.x, center.y + extents.y, center.z - extents.z);
-			if (Physics.Linecast( corner, camera.transform.position, (int)layerMask ) ) {
+			if (Physics.Linecast( corner, camera.transform.position, layerMask ) ) {
 				return true;
 			} else {
 				corner.Set(center.x - extents.x, center.y - extents.y, center.z - extents.z);
-				if (Physics.Linecast( corner, camera.transform.position, (int)layerMask ) ) {
+				if (Physics.Linecast( corner, camera.transform.position, layerMask ) ) {
 					return true;
 				} else {
 					corner.Set(center.x + extents.x, center.y - extents.y, center.z - extents.z);
-					if( Physics.Linecast( corner, camera.transform.position , (int)layerMask ) ) {
+					if( Physics.Linecast( corner, camera.transform.position , layerMask ) ) {
 						return true;
 					} else {
 						corner.Set(center.x - extents.x, center.y + extents.y, center.z + extents.z);
-						if( Physics.Linecast( corner, camera.transform.position , (int)layerMask )) {
+						if( Physics.Linecast( corner, camera.transform.position , layerMask )) {
 							return true;
 						} else {
 							corner.Set(center.x + extents.x, center.y + extents.y, center.z + extents.z);
-							if( Physics.Linecast( corner, camera.transform.position , (int)layerMask )) {
+							if( Physics.Linecast( corner, camera.transform.position , layerMask )) {
 								return true;
 							} else {
 								corner.Set(center.x - extents.x, center.y - extents.y, center.z + extents.z);
-								if( Physics.Linecast( corner, camera.transform.position , (int)layerMask )) {
+								if( Physics.Linecast( corner, camera.transform.position , layerMask )) {
 									return true;
 								} else {
 									corner.Set(center.x + extents.x, center.y - extents.y, center.z + extents.z);
-									if( Physics.Linecast( corner, camera.transform.position , (int)layerMask )) {
+									if( Physics.Linecast( corner, camera.transform.position , layerMask )) {
 										return true;
 									} else {
 										return false;
