@@ -91,19 +91,19 @@ public class MasterCamera : Singleton<MasterCamera>
 		if(LevelSettings.ExistsNoSearch)
 		{
 			//Copy everything as needed
-			moveToStartSettings.CopyPropertiesFrom((ICameraFullProperties)LevelSettings.Instance.originalSettings);
+			moveToStartSettings.CopyPropertiesFrom(LevelSettings.Instance.originalSettings);
 			// All three presets start from the level's original settings.
-			moveToStartAfterDeath.CopyPropertiesFrom((ICameraFullProperties)LevelSettings.Instance.originalSettings);
-			moveToMurderedSettings.CopyPropertiesFrom((ICameraFullProperties)LevelSettings.Instance.originalSettings);
+			moveToStartAfterDeath.CopyPropertiesFrom(LevelSettings.Instance.originalSettings);
+			moveToMurderedSettings.CopyPropertiesFrom(LevelSettings.Instance.originalSettings);
 
 			//DEFINITELY copy everything if we're using a global setting
 			if(GlobalSettings.Instance.useGlobalCameraSettings)
 			{
 				// This runs after the level copy, so when global settings are on, their values
 				// overwrite the level values.
-				moveToStartSettings.CopyPropertiesFrom((ICameraFullProperties)GlobalSettings.Instance);
-				moveToStartAfterDeath.CopyPropertiesFrom((ICameraFullProperties)GlobalSettings.Instance);
-				moveToMurderedSettings.CopyPropertiesFrom((ICameraFullProperties)GlobalSettings.Instance);
+				moveToStartSettings.CopyPropertiesFrom(GlobalSettings.Instance);
+				moveToStartAfterDeath.CopyPropertiesFrom(GlobalSettings.Instance);
+				moveToMurderedSettings.CopyPropertiesFrom(GlobalSettings.Instance);
 			}
 		}
 	}
@@ -183,7 +183,7 @@ public class MasterCamera : Singleton<MasterCamera>
 		}
 		else
 		{
-			moveToStartSettings.CopyPropertiesFrom((ICameraFullProperties)LevelSettings.Instance.playerSettings);
+			moveToStartSettings.CopyPropertiesFrom(LevelSettings.Instance.playerSettings);
 		}
 		
 		// A focus zone that contains the checkpoint takes priority over the usual bounded move.

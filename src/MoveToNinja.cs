@@ -16,7 +16,7 @@ public class MoveToNinja : Singleton<MoveToNinja>
 	{
 		// Starts the glide as soon as the component is enabled. MasterCamera.MoveToNinja triggers
 		// this by setting enabled to true.
-		fadeSettings.CopyPropertiesFrom((ICameraFullProperties)LevelSettings.Instance.playerSettings);
+		fadeSettings.CopyPropertiesFrom(LevelSettings.Instance.playerSettings);
 		MasterCamera.Instance.MoveToPosition(MinionManager.Instance.currentMinion.transform, fadeSettings);
 	}
 	
